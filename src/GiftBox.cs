@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; both Unity callbacks are empty.
+/// </summary>
+public class GiftBox : MonoBehaviour {
+
+	void Start()
+	{
+	}
+
+	void Update()
+	{
+
+	}
+}

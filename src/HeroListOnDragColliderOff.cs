@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component.
+/// </summary>
+public class HeroListOnDragColliderOff : MonoBehaviour {
+
+	void Update () 
+	{
+	}
+}

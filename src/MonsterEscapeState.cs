@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Escape behaviour for monsters comes wholly from EscapeState.
+/// </summary>
+public class MonsterEscapeState : EscapeState
+{
+}

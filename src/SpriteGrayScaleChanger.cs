@@ -1,0 +1,188 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Swaps a UISprite atlas, UITexture shader, label colour and UI2DSprite tint to a greyscale look
+/// and back again.
+/// </summary>
+public class SpriteGrayScaleChanger : MonoBehaviour {
+	
+	// 데이터 컨테이너
+	private GrayScaleAtlasContainer AtlasData;
+	// 원래 아틀라스 => SetGrayscale -> ResetColor 순으로 호출되었을때 원래 아틀라스 유지하기 위함.
+	private UIAtlas originalAtlas;
+	// 원래 라벨 컬러 => SetGrayscale -> ResetColor 순으로 호출되었을때 원래 라벨컬러 유지하기 위해
+	private Color originalUILabelColor;
+	// 원래 이펙트 컬러 => SetGrayscale -> ResetColor 순으로 호출되었을때 이펙트 컬로 유지하기 위해
+	private Color originalUILabelEffectColor;
+
+	// 현재 이미지 UISprite인지 체크
+	private UISprite spriteComponent;
+	// 현재 라벨이 UILabel인지 체크	
+	private UILabel uilabelComponent;
+	
+	private UI2DSprite ui2dSprite;
+
+	private UITexture uitextureComponent;
+	
+	// UIAtlas 저장 속성
+	public UIAtlas OriginalAtlas { get; set; }
+	// 라벨 컬러 저장 속성
+	public Color OriginalUILabelColor { get; set; }
+	// Label 아래 그리는 이펙트 컬러 저장 속성
+	public Color OriginalUILabelEffectColor { get; set; }
+	
+	// nullPointerException 막기 위해 숫자 애매하게
+	private Color nullColor = new Color32(12,232,61,87);
+	
+	// 리스트에세팅 된 오브젝트인지 체크
+	public bool isScrollviewItem = false;	
+	
+	void Awake()
+	{
+		// Assumes a GrayscaleAtlasContainer object exists when Awake runs; otherwise this line
+		// throws.
+		AtlasData = GameObject.Find ("GrayscaleAtlasContainer").GetComponent<GrayScaleAtlasContainer>();
+		
+		originalAtlas = null;
+		// nullColor marks that the originals are not yet captured, since a Color value type can
+		// never be null.
+		originalUILabelColor = nullColor;
+		StartCoroutine("SetOriginalValueCo");
+	}
+	
+	IEnumerator SetOriginalValueCo()
+	{
+		// Waits 0.1s, so values set during the first frames after Awake are the ones saved as
+		// originals.
+		yield return new WaitForSeconds(0.1f);
+		SetOriginalValue();
+	}
+	
+	
+	public void SetGrayscale()
+	{
+		// texture인지 체크
+		if (uitextureComponent)
+		{
+			uitextureComponent.shader = AtlasData.GrayscaleShader;
+		}
+		// Covers a call that comes before the delayed capture; that capture will still run later
+		// and overwrite these values.
+		if(originalAtlas == null && originalUILabelColor == nullColor)
+		{
+			// AWAKE에서 못한 부분을 갱신
+			SetOriginalValue();
+		}
+		
+		if(spriteComponent != null)
+		{
+			// Uses the saved originalAtlas, not the current one, so calling this twice does not
+			// look up a grey atlas from a grey atlas.
+			spriteComponent.atlas = AtlasData.GetGrayscaleAtlas(originalAtlas);
+		}
+		else
+		{
+			// nothing
+		}		
+		
+		// 이미지가 라벨인지 체크, 색상변경(라벨은 Atlas가 없다.)
+		if(uilabelComponent != null)
+		{
+			// Labels have no atlas, so white text with no outline is what stands in for greyscale.
+			uilabelComponent.color = Color.white;
+			uilabelComponent.effectStyle = UILabel.Effect.None;
+
+		}
+		else
+		{
+			//nothing
+		}
+		
+		// Grayscaled된 언락 아이콘에 붙어 있는 ui2dsprite 의 색상을 100,100,100,100으로 주어 좀 더 어둡게 한다.
+		// 원래 ui2dsprite가 붙어있지 않은 좀 어두워보이는 풀언락 했을때와 비슷하게 처리하기 위함.
+		if (ui2dSprite != null)
+		{
+			ui2dSprite.color = new Color32(100,100,100,100);
+		}
+	}
+	
+	public void ResetColor()
+	{
+		// texture인지 체크
+		if (uitextureComponent)
+		{
+			uitextureComponent.shader = AtlasData.TransparentShader;
+		}
+		if(originalAtlas == null && originalUILabelColor == nullColor)
+		{
+			// AWAKE에서 못한 부분을 갱신
+			SetOriginalValue();
+		}
+
+		// Skips the swap when the sprite already shows its original atlas.
+		if(spriteComponent != null && originalAtlas != spriteComponent.atlas)
+		{
+			spriteComponent.atlas = AtlasData.GetOriginalAtlas(originalAtlas);
+		}
+		else
+		{
+			// nothing
+		}
+
+		if(uilabelComponent != null)
+		{
+			uilabelComponent.color = originalUILabelColor;
+			// Always restores Outline8; the effect style in use before greying is not saved.
+			uilabelComponent.effectStyle = UILabel.Effect.Outline8;
+			
+		}
+		else
+		{
+			// nothing
+		}
+		
+		// grayscale된 심볼에 원래 애들에 들어갔던 2dsprite가 들어가 있어서 해당 값을 초기화 해줌
+		if (ui2dSprite != null)
+		{
+			ui2dSprite.color = Color.white;
+		}
+	}
+
+	void SetOriginalValue()
+	{
+		// Clears the cached components so parts removed since the last capture are not still used.
+		uilabelComponent = null;
+		originalAtlas = null;
+		uitextureComponent = null;
+		
+		// Scroll view items never take the UITexture shader swap.
+		if (!isScrollviewItem)
+		{
+			uitextureComponent = GetComponent<UITexture>();
+		}
+		
+		spriteComponent = this.gameObject.GetComponent<UISprite>();
+		uilabelComponent = gameObject.GetComponent<UILabel>();
+		ui2dSprite = this.gameObject.GetComponent<UI2DSprite>();
+		
+		// 원래 아틀라스 저장
+		if (spriteComponent)
+		{
+			originalAtlas = spriteComponent.atlas;
+		}
+		
+		// 원래 라벨 저장
+		if(uilabelComponent != null)
+		{
+			originalUILabelColor = uilabelComponent.color;
+			originalUILabelEffectColor = uilabelComponent.effectColor;
+		}
+		else
+		{
+			originalUILabelColor = Color.white;
+			originalUILabelEffectColor = Color.white;
+		}
+	}
+}

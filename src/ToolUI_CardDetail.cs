@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour yet.
+/// </summary>
+public class ToolUI_CardDetail : MonoBehaviour {
+
+    void Start () {
+	    
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,47 @@
+/// <summary>
+/// Values come from position, Axe 0 through Wand 39; inserting a member renumbers everything after
+/// it.
+/// </summary>
+public enum Type_Weapon
+{
+	Axe,
+	Bomb,
+	Bow,
+	Dagger,
+	Dualhandgun,
+	Dualsword,
+	Fist,
+	Greatsword,
+	Hammer,
+	Handgun,
+	Longsword,
+	Magicsword,
+	Musket,
+	Obe,
+	Rod,
+	Spear,
+	Staff,
+	Sword,
+	Swordshild,
+	Cannon,
+	CrystalBall,
+	TwoHandersword,
+	TwinSwords,
+	IronMace,
+	Halberd,
+	Clow,
+	Mace,
+	MusketPistol,
+	SwordShield,
+	MorningStar,
+	Warhammer,
+	TwinAxes,
+	Crossbow,
+	TwoHandedAxes,
+	Trident,
+	ShortBow,
+	Rapier,
+	Lance,
+	Ironmace,
+	Wand
+}

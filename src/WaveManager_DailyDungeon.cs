@@ -1,0 +1,70 @@
+using UnityEngine;
+
+/// <summary>
+/// Daily dungeon: potential starts at level 1, and the cost is that of level 2.
+/// </summary>
+public class WaveManager_DailyDungeon : WaveManager_Normal {
+
+	protected override void StartImpl() {
+		// Spawns one damage label before the stage starts.
+		PathologicalGames.PoolManager.Pools["DamageLabel"].Spawn("DamageLabel");
+		PotentialUpgradeData data = LocalDataManager.Instance.TryGetData<PotentialUpgradeData>(LocalDataManager.Type.PotentialUpgrade, 1);
+		PotentialUpgradeData nextData = LocalDataManager.Instance.TryGetData<PotentialUpgradeData>(LocalDataManager.Type.PotentialUpgrade, 2);
+		PotentialLevel = 1;
+		PotentialGainMpRate = data.GainMpRate;
+		// This needs rows for levels 1 and 2 in the potential upgrade table. A missing row throws
+		// here.
+		PotentialCost = nextData.CostMp;
+		PotentialMax = false;
+
+		transform.root.BroadcastMessage(MessageID.StageMsg.OnPotentialButton.ToString(), SendMessageOptions.DontRequireReceiver);
+		transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialLevel.ToString(), PotentialLevel);
+		transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialMp.ToString(), PotentialGainMpRate);
+		transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialCost.ToString(), PotentialCost);
+
+		Mp = StageInfoManager.Instance.StartMp;
+		transform.root.BroadcastMessage(MessageID.StageMsg.CreateUserCharacter.ToString());
+		transform.root.BroadcastMessage(MessageID.StageMsg.CreateCardCharacters.ToString(), StageInfoManager.Instance.CardCharacterDataList);
+		transform.root.BroadcastMessage(MessageID.StageMsg.SetMaxWave.ToString(), StageInfoManager.Instance.WaveCount);
+
+		transform.root.BroadcastMessage(MessageID.StageMsg.SetDifficultyLevel.ToString(), StageInfoManager.Instance.SelectedDifficultyLevelIndex);
+
+		transform.root.BroadcastMessage(MessageID.StageMsg.OnCard.ToString());
+		// StartWave must follow the character and card broadcasts, because it starts stage time
+		// for them.
+		StartWave(StageInfoManager.Instance.GetWaveInfo(_currentWaveIndex));
+		Singleton<SoundManager>.Instance.PlayBGM(SoundManager.BGM.BGM_Stage_01, SoundManager.BGM.NONE, true, false);
+	}
+
+	protected override void LoadingStageImple() {
+		// Wave numbers in the background key start at 1, while the index starts at 0.
+		SetWaveBegin(StageInfoManager.Instance.StageDailyDungeon.ResourceNumber.ToString(), _currentWaveIndex+1);
+	}
+
+	/// <summary>
+	/// On continue, potential resets to level 1 and its cost is sent again. MP and drops are left
+	/// unchanged.
+	/// </summary>
+	protected override void ContinueStageImpl() {
+		PotentialUpgradeData data = LocalDataManager.Instance.TryGetData<PotentialUpgradeData>(LocalDataManager.Type.PotentialUpgrade, 1);
+		PotentialUpgradeData nextData = LocalDataManager.Instance.TryGetData<PotentialUpgradeData>(LocalDataManager.Type.PotentialUpgrade, 2);
+		PotentialLevel = 1;
+		PotentialGainMpRate = data.GainMpRate;
+		PotentialCost = nextData.CostMp;
+		PotentialMax = false;
+
+		transform.root.BroadcastMessage(MessageID.StageMsg.OnPotentialButton.ToString(), SendMessageOptions.DontRequireReceiver);
+		transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialLevel.ToString(), PotentialLevel);
+		transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialMp.ToString(), PotentialGainMpRate);
+		transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialCost.ToString(), PotentialCost);
+	}
+
+	/// <summary>
+	/// The boss BGM replaces the stage BGM only on boss waves.
+	/// </summary>
+	protected override void ActionWaveNoticeCoroutineImpl() { 
+		if(_bossWave) {
+			Singleton<SoundManager>.Instance.PlayBGM(SoundManager.BGM.BGM_Stage_Boss_01, SoundManager.BGM.NONE, true, false);
+		}
+	}
+}

@@ -1,0 +1,157 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using PathologicalGames;
+
+/// <summary>
+/// Runs a normal stage wave by wave on top of WaveManager, which owns the wave index, current wave
+/// info, mana and potential fields used here.
+/// </summary>
+public class WaveManager_Normal : WaveManager
+{
+    /// <summary>
+    /// Set in NextWaveImpl from the wave just started; it is never set by StartImpl, so the first
+    /// wave never gets the boss warning or boss music.
+    /// </summary>
+    protected bool _bossWave = false;
+
+    /// <summary>
+    /// Reached by message name through BroadcastMessage, so renaming it silently drops the
+    /// quest-fail report.
+    /// </summary>
+    private void UserDied()
+	{
+        transform.root.BroadcastMessage(MessageID.StageMsg.QuestFail.ToString(), GetFailedCompensationData());
+	}
+
+    protected override void StartImpl()
+    {
+        // Spawns one damage label from the pool at stage start; the "DamageLabel" pool must
+        // already exist or the lookup fails.
+        PoolManager.Pools["DamageLabel"].Spawn("DamageLabel");
+
+        // Potential upgrade rows are keyed by level: row 1 gives the mana gain rate, row 2 gives
+        // the cost to reach the next level.
+        PotentialUpgradeData potentialGainMpData = LocalDataManager.Instance.TryGetData<PotentialUpgradeData>(LocalDataManager.Type.PotentialUpgrade,
+            1);
+    	PotentialUpgradeData potentialLevelCostData = LocalDataManager.Instance.TryGetData<PotentialUpgradeData>(LocalDataManager.Type.PotentialUpgrade,
+            2);
+
+        // Potential always restarts at level 1 and not maxed, whatever the previous run reached.
+        PotentialLevel = 1;
+        PotentialGainMpRate = potentialGainMpData.GainMpRate;
+        PotentialCost = potentialLevelCostData.CostMp;
+        PotentialMax = false;
+
+        // This one message tolerates no receiver; the other broadcasts below keep Unity's default,
+        // which logs an error when nothing handles them.
+        transform.root.BroadcastMessage(MessageID.StageMsg.OnPotentialButton.ToString(), SendMessageOptions.DontRequireReceiver);
+        transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialLevel.ToString(), PotentialLevel);
+        transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialMp.ToString(), PotentialGainMpRate);
+        transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialCost.ToString(), PotentialCost);
+
+        // Mana is set after the potential values and before characters and cards are created, so
+        // they start from the stage's full starting mana.
+        Mp = StageInfoManager.Instance.StartMp;
+
+		transform.root.BroadcastMessage(MessageID.StageMsg.CreateUserCharacter.ToString());
+        transform.root.BroadcastMessage(MessageID.StageMsg.CreateCardCharacters.ToString(), StageInfoManager.Instance.CardCharacterDataList);
+
+        transform.root.BroadcastMessage(MessageID.StageMsg.SetMaxWave.ToString(), StageInfoManager.Instance.WaveCount);
+        transform.root.BroadcastMessage(MessageID.StageMsg.SetDifficultyLevel.ToString(), StageInfoManager.Instance.SelectedDifficultyLevelIndex);
+
+        transform.root.BroadcastMessage(MessageID.StageMsg.OnCard.ToString());
+
+        // Starts the wave at the base class's current index, before the stage music begins.
+        StartWave(StageInfoManager.Instance.GetWaveInfo(_currentWaveIndex));
+
+        Singleton<SoundManager>.Instance.PlayStageBGM(StageInfoManager.Instance.StageNormal.SelectedLocalIndex,
+            StageInfoManager.Instance.StageNormal.SelectedAreaIndex,
+            StageInfoManager.Instance.StageNormal.SelectedStageIndex);
+    }
+
+    protected override void FinishWaveImpl()
+	{
+        // The index is compared with the wave count, so by the time this runs it already points
+        // past the finished wave; once it reaches WaveCount the quest is cleared.
+        if (StageInfoManager.Instance.WaveCount <= _currentWaveIndex)
+        {
+            transform.root.BroadcastMessage(MessageID.StageMsg.QuestClear.ToString());
+        }
+        else
+        {
+            transform.root.BroadcastMessage(MessageID.StageMsg.ActionWaveClear.ToString());
+        }
+	}
+
+    protected override void FinishActionWaveNoticeImpl()
+    {
+        if (_bossWave)
+        {
+            // Fires only after the wave notice ends, so the warning plays after the notice instead
+            // of over it.
+            StartCoroutine(PlayBossWarning());
+        }
+    }
+
+    protected override void ActionWaveNoticeCoroutineImpl()
+    {
+        if (_bossWave)
+        {
+            Singleton<SoundManager>.Instance.PlayBossStageBGM(StageInfoManager.Instance.StageNormal.SelectedLocalIndex,
+                StageInfoManager.Instance.StageNormal.SelectedAreaIndex,
+                StageInfoManager.Instance.StageNormal.SelectedStageIndex);
+        }
+    }
+
+    protected override void NextWaveImpl()
+    {
+        StartWave(StageInfoManager.Instance.GetWaveInfo(_currentWaveIndex));
+		// Must follow StartWave, which refreshes _currentWaveInfo; any BossMonster value above
+		// zero marks a boss wave.
+		_bossWave = 0 < _currentWaveInfo.BossMonster;
+    }
+
+    protected override void LoadingStageImple()
+    {
+        // Wave numbers shown to the player are one-based, e.g. index 0 shows as wave 1.
+        SetWaveBegin(StageInfoManager.Instance.StageNormal.ResourceNumber.ToString(), _currentWaveIndex + 1);
+    }
+
+    IEnumerator PlayBossWarning()
+    {
+        Singleton<SoundManager>.Instance.PlayUIFX(SoundManager.FX.FX_Boss_alert);
+        // Holds the alert sound for half a second before the warning effect is broadcast.
+        yield return new WaitForSeconds(0.5f);
+        transform.root.BroadcastMessage(MessageID.StageMsg.ActionBossWarning.ToString());
+    }
+
+    void FinishActionBossWarning()
+    {
+
+    }
+
+    /// <summary>
+    /// Continuing resets only the potential upgrade state; mana, characters and the current wave
+    /// stay as they were.
+    /// </summary>
+    protected override void ContinueStageImpl()
+    {
+        PotentialUpgradeData potentialGainMpData = LocalDataManager.Instance.TryGetData<PotentialUpgradeData>(LocalDataManager.Type.PotentialUpgrade,
+            1);
+    	PotentialUpgradeData potentialLevelCostData = LocalDataManager.Instance.TryGetData<PotentialUpgradeData>(LocalDataManager.Type.PotentialUpgrade,
+            2);
+
+        PotentialLevel = 1;
+        PotentialGainMpRate = potentialGainMpData.GainMpRate;
+        PotentialCost = potentialLevelCostData.CostMp;
+        PotentialMax = false;
+
+        transform.root.BroadcastMessage(MessageID.StageMsg.OnPotentialButton.ToString(), SendMessageOptions.DontRequireReceiver);
+        transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialLevel.ToString(), PotentialLevel);
+        transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialMp.ToString(), PotentialGainMpRate);
+        transform.root.BroadcastMessage(MessageID.StageMsg.SetPotentialCost.ToString(), PotentialCost);
+    }
+
+}

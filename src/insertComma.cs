@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; Update is empty.
+/// </summary>
+public class insertComma : MonoBehaviour {
+
+	void Update () {
+		
+	}
+}
