@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 /// <summary>
 /// Zero-based like java.util.Calendar months: January 0, December 11.
 /// </summary>

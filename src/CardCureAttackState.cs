@@ -40,13 +40,13 @@ public class CardCureAttackState : global::AttackState
 			switch(_changeState)
 			{
 			case AttackState.Run:
-				PlayAnimation(Animation.Run, true);
+				PlayAnimation(BaseCharacter.Animation.Run, true);
 				break;
 			case AttackState.Cure:
-				PlayAnimation(Animation.Attack, false);
+				PlayAnimation(BaseCharacter.Animation.Attack, false);
 				break;
 			case AttackState.Wait:
-				PlayAnimation(Animation.Wait, true);
+				PlayAnimation(BaseCharacter.Animation.Wait, true);
 				break;
 			}
 			
@@ -130,7 +130,7 @@ public class CardCureAttackState : global::AttackState
 		{
             _changeState = AttackState.Wait;
             _attackSpeed = Character.GetAttackSpeed();
-			PlayAnimation(Animation.Wait, true);
+			PlayAnimation(BaseCharacter.Animation.Wait, true);
 		}
 	}
 	
@@ -196,10 +196,10 @@ public class CardCureAttackState : global::AttackState
 	/// </summary>
 	private bool EnableCardCure(BaseCharacter checkCharacter)
 	{
-	    return (checkCharacter.CurrentState == State.Wait || checkCharacter.CurrentState == State.Run || 
-	            checkCharacter.CurrentState == State.Attack || checkCharacter.CurrentState == State.Knockback ||
-	            checkCharacter.CurrentState == State.Escape || checkCharacter.CurrentState == State.Hit ||
-	            State.Stun == checkCharacter.CurrentState);
+	    return (checkCharacter.CurrentState == BaseCharacter.State.Wait || checkCharacter.CurrentState == BaseCharacter.State.Run || 
+	            checkCharacter.CurrentState == BaseCharacter.State.Attack || checkCharacter.CurrentState == BaseCharacter.State.Knockback ||
+	            checkCharacter.CurrentState == BaseCharacter.State.Escape || checkCharacter.CurrentState == BaseCharacter.State.Hit ||
+	            BaseCharacter.State.Stun == checkCharacter.CurrentState);
 	}
 
 	private bool CheckMonster()

@@ -14,7 +14,7 @@ public class CardCureRunState : RunState
 	{
 		_stop = false;
 		Character.FlipX = false;
-		PlayAnimation(Animation.Run, true);
+		PlayAnimation(BaseCharacter.Animation.Run, true);
 	}
 	
 	protected override void UpdateImpl()
@@ -33,7 +33,7 @@ public class CardCureRunState : RunState
 		List<BaseCharacter> monsterList = CharacterManager.GetRange(8, Character.DamagePoint.x-1f, Character.DamagePoint.x + Character.GetAttackRange());
 		if(0 < monsterList.Count)
 		{
-			ChangeState(State.Attack);
+			ChangeState(BaseCharacter.State.Attack);
 		}
 	}
 }

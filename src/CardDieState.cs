@@ -16,7 +16,7 @@ public class CardDieState : DieState
 		Character.FlipX = true;
 		_moveSpeed = Character.GetMoveSpeed() * 3;
 		
-		PlayAnimation(Animation.Run, true);
+		PlayAnimation(BaseCharacter.Animation.Run, true);
 	}
 	
 	protected override void UpdateImpl()
@@ -37,7 +37,7 @@ public class CardDieState : DieState
 		{
 			// Resets facing before Ready so a later summon starts facing right.
 			Character.FlipX = false;
-			Character.ChangeState(State.Ready, true);
+			Character.ChangeState(BaseCharacter.State.Ready, true);
 		}
 	}
 }

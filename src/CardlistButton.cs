@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 
 /// <summary>
 /// Opens the hero list scene from the lobby.

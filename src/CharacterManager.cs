@@ -197,7 +197,7 @@ public class CharacterManager : MonoBehaviour
 	/// <summary>
 	/// 영역 내의 적 리스트 반환.
 	/// </summary>
-	public List<BaseCharacter> GetRange(int characterType, float min, float max, bool descending)
+	public List<BaseCharacter> GetRange(int characterType, float min, float max, bool descending = false)
 	{
 		List<BaseCharacter> characterList = new List<BaseCharacter>();
 		List<BaseCharacter> tempCardCharacterList = null;
@@ -936,7 +936,7 @@ public class CharacterManager : MonoBehaviour
 		for(int index = 0; index < _monsterCharacterList.Count; index++)
 		{
 			if(true == _monsterCharacterList[index].gameObject.activeSelf && _monsterCharacterList[index].IsEnable)
-				_monsterCharacterList[index].Damage(null, (int)minimumDamageValue, Type_Attribute.Dark);
+				_monsterCharacterList[index].Damage(null, (int)minimumDamageValue, Type_Attribute.Dark, string.Empty);
 		}
 	}
 

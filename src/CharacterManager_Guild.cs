@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Message = MessageID.UIMsg;
 
 /// <summary>
 /// Runs the guild defence-boss battle, in which defence monsters are summoned one at a time, on a

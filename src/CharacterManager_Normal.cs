@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Message = MessageID.UIMsg;
 
 /// <summary>
 /// The normal stage: supporters requested from the guild or friends, plus random team supporters,

@@ -1,4 +1,3 @@
-using Message = MessageID.UIMsg;
 
 /// <summary>
 /// Scripted first tutorial stage: the UI sets TutorialCheck, and the manager reports back when a

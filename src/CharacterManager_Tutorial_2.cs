@@ -1,4 +1,3 @@
-using Message = MessageID.UIMsg;
 
 /// <summary>
 /// Scripted second tutorial stage, which freezes the party on its first two waves.

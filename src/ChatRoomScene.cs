@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using MainData;
 
 /// <summary>
 /// Builds the chat room list from local card data and live channel counts, broadcasts it to the

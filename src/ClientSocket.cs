@@ -193,7 +193,7 @@ public class ClientSocket
 
             if (null != _networkReadThread)
             {
-                _networkReadThread.Abort();
+                // No Thread.Abort: the read thread stops once it is no longer _networkReadThread (below).
                 _networkReadThread = null;
             }
 
@@ -263,6 +263,7 @@ public class ClientSocket
 
                     lock (_recvPacketQueue)
                     {
+                        if (Thread.CurrentThread != _networkReadThread) break;
                         if (data.Count > 0)
                         {
                             _packetBuffer.Write(data.Array, data.Offset, data.Count);
@@ -303,7 +304,7 @@ public class ClientSocket
         {
             Singleton<DebugManager>.Instance.LogError("[Exception] NetworkReadProcess:" + e.ToString());
 
-            if (NetworkManager.ServerType.Basic == this.ServerType)
+            if (NetworkManager.ServerType.Game == this.ServerType)
             {
                 Close();
             }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CardManagermentScene;
+using static CardManagermentScene;
 
 /// <summary>
 /// Shows one card's stat labels and tells child graph widgets to redraw as the info grid is

@@ -49,7 +49,7 @@ public class FormulaManager
 	}
 
 	// ユニットの最大レベル取得
-	public static int GetCardMaxLevel(int cardClass, int ultimateCount)
+	public static int GetCardMaxLevel(int cardClass, int ultimateCount = 0)
 	{
 		CardMaxLevelPerClassData cardMaxLevelPerClassData = LocalDataManager.Instance.TryGetData<CardMaxLevelPerClassData>(LocalDataManager.Type.CardMaxLevelPerClass, cardClass);
 		int maxLevel = 1;

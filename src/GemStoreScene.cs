@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MainData;
 
 /// <summary>
 /// Turns the platform's product list into store entries, keeping only products that also exist in

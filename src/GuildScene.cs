@@ -1585,7 +1585,7 @@ public class GuildScene : MonoBehaviour
             LogManager.Instance.GuildChatLeave();
             LogManager.Instance.AddLocalMsg(LogText.My_Left_the_guild);
             UserManager.Instance.UserData.GuildId = 0;
-            UserManager.Instance.UserData.GuildName = String.Empty;
+            UserManager.Instance.UserData.GuildName = string.Empty;
             transform.root.BroadcastMessage(MessageID.GuildUIMsg.SuccessLeaveGuild.ToString());
         }
     }
@@ -1598,7 +1598,7 @@ public class GuildScene : MonoBehaviour
             LogManager.Instance.GuildChatLeave();
             LogManager.Instance.AddLocalMsg(LogText.My_Left_the_guild);
             UserManager.Instance.UserData.GuildId = 0;
-            UserManager.Instance.UserData.GuildName = String.Empty;
+            UserManager.Instance.UserData.GuildName = string.Empty;
             transform.root.BroadcastMessage(MessageID.GuildUIMsg.SuccessLeaveGuild.ToString());
         }
         else

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using Quest;
-using Inventory;
 using Util;
 
 /// <summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using static MessageID;
 
 /// <summary>
 /// Builds the album grid as pages of twelve cards, 1000 units apart, and filters the cards by All,

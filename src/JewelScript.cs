@@ -14,7 +14,7 @@ public class JewelScript : MonoBehaviour {
     {
         switch (type)
         {
-            case Type_RuneClass.None:
+            case (Type_RuneClass)0:
                 upgradeEffect01.SetActive(true);
                 break;
 

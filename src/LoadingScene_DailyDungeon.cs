@@ -24,7 +24,7 @@ public class LoadingScene_DailyDungeon : MonoBehaviour
         PacketDailyDungeonStart recvPacket = (PacketDailyDungeonStart)packet;
         // Any other result shows the server's error and returns to the lobby; nothing in the stage
         // data is touched on failure.
-        if (recvPacket.Recv.Result == (int)(Define.ErrorCode.Success))
+        if (recvPacket.Recv.Result == (int)(ResultID.Succeed))
         {
             Singleton<UserManager>.Instance.UserData.Bp = recvPacket.Recv.UserBp;
             Singleton<UserManager>.Instance.UserData.Gp = recvPacket.Recv.UserGp;
@@ -74,8 +74,8 @@ public class LoadingScene_DailyDungeon : MonoBehaviour
         }
         else
         {
-            Singleton<PopupManager>.Instance.ShowErrorMessage(packet.PacketId, (Define.ErrorCode)recvPacket.Recv.Result, delegate (bool yes) {
-                Singleton<SceneManager>.Instance.LoadScene(SceneType.Lobby);
+            Singleton<PopupManager>.Instance.ShowErrorMessage(packet.PacketId, recvPacket.Recv.Result, delegate (bool yes) {
+                Singleton<SceneManager>.Instance.LoadScene(SceneIndex.Lobby);
             });
         }
     }
@@ -83,13 +83,13 @@ public class LoadingScene_DailyDungeon : MonoBehaviour
     void DelegateErrorNotEnoughBp(bool yes)
     {
         WorldmapScene.StageView = true;
-        Singleton<SceneManager>.Instance.LoadScene(SceneType.Worldmap);
+        Singleton<SceneManager>.Instance.LoadScene(SceneIndex.Worldmap);
     }
 
     IEnumerator StartStage()
     {
         // Waits one frame before asking for the next scene.
         yield return null;
-        transform.SendMessage(MessageID.LoadingMsg.NextScene.ToString(), SceneType.Stage);
+        transform.SendMessage(MessageID.LoadingMsg.NextScene.ToString(), SceneIndex.Stage);
     }
 }

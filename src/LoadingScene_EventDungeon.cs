@@ -21,7 +21,7 @@ public class LoadingScene_EventDungeon : MonoBehaviour
     void NetRecvStageStart(PacketBase packet)
     {
         PacketEventDungeonStart recvPacket = (PacketEventDungeonStart)packet;
-        if (recvPacket.Recv.Result == (int)(Define.ErrorCode.Success))
+        if (recvPacket.Recv.Result == (int)(ResultID.Succeed))
         {
             Singleton<UserManager>.Instance.UserData.Bp = recvPacket.Recv.UserBp;
             Singleton<UserManager>.Instance.UserData.Gp = recvPacket.Recv.UserGp;
@@ -81,8 +81,8 @@ public class LoadingScene_EventDungeon : MonoBehaviour
         else
         {
             // On failure the error popup sends the player back to the lobby.
-            Singleton<PopupManager>.Instance.ShowErrorMessage(packet.PacketId, (Define.ErrorCode)recvPacket.Recv.Result, delegate (bool yes) {
-                Singleton<SceneManager>.Instance.LoadScene(SceneType.Lobby);
+            Singleton<PopupManager>.Instance.ShowErrorMessage(packet.PacketId, recvPacket.Recv.Result, delegate (bool yes) {
+                Singleton<SceneManager>.Instance.LoadScene(SceneIndex.Lobby);
             });
         }
     }
@@ -90,13 +90,13 @@ public class LoadingScene_EventDungeon : MonoBehaviour
     void DelegateErrorNotEnoughBp(bool yes)
     {
         WorldmapScene.StageView = true;
-        Singleton<SceneManager>.Instance.LoadScene(SceneType.Worldmap);
+        Singleton<SceneManager>.Instance.LoadScene(SceneIndex.Worldmap);
     }
 
     IEnumerator StartStage()
     {
         yield return null;
         transform.SendMessage(MessageID.LoadingMsg.NextScene.ToString(), 
-            SceneType.Stage);
+            SceneIndex.Stage);
     }
 }

@@ -22,7 +22,7 @@ public class LoadingScene_Guild : MonoBehaviour
         PacketGuildAttackStart recvPacket = packet as PacketGuildAttackStart;
         // A null result from the as-cast would fail here with a null reference rather than an
         // invalid cast.
-        if (recvPacket.Recv.Result == (int)(Define.ErrorCode.Success))
+        if (recvPacket.Recv.Result == (int)(ResultID.Succeed))
         {
             Singleton<UserManager>.Instance.UserData.Gp = recvPacket.Recv.UserGp;
 
@@ -82,12 +82,12 @@ public class LoadingScene_Guild : MonoBehaviour
             StageInfoManager.Instance.StageGuild.GoldCompensation = guildData.Gold;
             // Unlike the other loaders, this passes the scene name as a string and skips the frame
             // wait.
-            transform.SendMessage(MessageID.LoadingMsg.NextScene.ToString(), (SceneType.Stage).ToString());
+            transform.SendMessage(MessageID.LoadingMsg.NextScene.ToString(), (SceneIndex.Stage).ToString());
         }
         else
         {
-            Singleton<PopupManager>.Instance.ShowErrorMessage(packet.PacketId, (Define.ErrorCode)recvPacket.Recv.Result, delegate (bool yes) {
-                Singleton<SceneManager>.Instance.LoadScene(SceneType.Lobby);
+            Singleton<PopupManager>.Instance.ShowErrorMessage(packet.PacketId, recvPacket.Recv.Result, delegate (bool yes) {
+                Singleton<SceneManager>.Instance.LoadScene(SceneIndex.Lobby);
             });
         }
     }    

@@ -44,7 +44,7 @@ public class LoadingScene_Normal : MonoBehaviour
     void NetRecvStageStart(PacketBase packet)
     {
         PacketStageStart recvPacket = (PacketStageStart)packet;
-        if (recvPacket.Recv.Result == (int)(Define.ErrorCode.Success))
+        if (recvPacket.Recv.Result == (int)(ResultID.Succeed))
         {
             Singleton<UserManager>.Instance.UserData.Bp = recvPacket.Recv.UserBp;
             Singleton<UserManager>.Instance.UserData.ChargeBp = recvPacket.Recv.ChargeBp;
@@ -97,8 +97,8 @@ public class LoadingScene_Normal : MonoBehaviour
         }
         else
         {
-            Singleton<PopupManager>.Instance.ShowErrorMessage(packet.PacketId, (Define.ErrorCode)recvPacket.Recv.Result, delegate (bool yes) {
-                Singleton<SceneManager>.Instance.LoadScene(SceneType.Lobby);
+            Singleton<PopupManager>.Instance.ShowErrorMessage(packet.PacketId, recvPacket.Recv.Result, delegate (bool yes) {
+                Singleton<SceneManager>.Instance.LoadScene(SceneIndex.Lobby);
             });
         }
     }
@@ -107,7 +107,7 @@ public class LoadingScene_Normal : MonoBehaviour
     {
         WorldmapScene.StageView = true;
         WorldmapScene.LocalIndex = StageInfoManager.Instance.StageNormal.SelectedLocalIndex;
-        Singleton<SceneManager>.Instance.LoadScene(SceneType.Worldmap);
+        Singleton<SceneManager>.Instance.LoadScene(SceneIndex.Worldmap);
     }
 
     IEnumerator CheckDialogScene()
@@ -117,7 +117,7 @@ public class LoadingScene_Normal : MonoBehaviour
         // seen on this device.
         List<StoryInfoData> storyList = LocalDataManager.Instance.TryGetList<StoryInfoData>(LocalDataManager.Type.StoryInfo);
         string questInfo = StringConst.CurrentQuest;
-        string sceneName = SceneType.Stage;
+        string sceneName = SceneIndex.Stage;
         for ( int i = 0; i < storyList.Count; ++i )
         {
             if( storyList[i].Local == StageInfoManager.Instance.StageNormal.SelectedLocalIndex &&
@@ -128,7 +128,7 @@ public class LoadingScene_Normal : MonoBehaviour
                 // Records which story to play, then marks it seen, so replaying the stage goes
                 // straight to the battle.
                 PlayerPrefs.SetInt(questInfo, storyList[i].Index);
-                sceneName = SceneType.Dialogue;
+                sceneName = SceneIndex.Dialogue;
                 PlayerPrefs.SetInt(questInfo + storyList[i].Index, 1);
                 break;
             }

@@ -121,6 +121,6 @@ public class LoadingScene_Tutorial : MonoBehaviour
 
         StageInfoManager.Instance.SetStageData(stagePlayData, userCardList);
 
-        transform.SendMessage(MessageID.LoadingMsg.NextScene.ToString(), (SceneType.Stage).ToString());
+        transform.SendMessage(MessageID.LoadingMsg.NextScene.ToString(), (SceneIndex.Stage).ToString());
     }
 }

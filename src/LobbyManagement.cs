@@ -310,7 +310,7 @@ public class LobbyManagement : MonoBehaviour {
 	{
 		Singleton<SoundManager>.Instance.PlayUIFX(SoundManager.FX.FX_Button_Button_01);
 
-		Singleton<SceneManager>.Instance.LoadScene(Type_SceneName.GemStore.ToString());
+		Singleton<SceneManager>.Instance.LoadScene(SceneIndex.GemStore.ToString());
 	}
 
 	public void Touched_MyProfile() {
@@ -327,7 +327,7 @@ public class LobbyManagement : MonoBehaviour {
 	}
 
 	IEnumerator LoadHeroDetailView() {
-		AsyncOperation async = Application.LoadLevelAdditiveAsync(Type_SceneName.HeroDetailView.ToString());
+		AsyncOperation async = Application.LoadLevelAdditiveAsync(SceneIndex.HeroDetailView.ToString());
 		yield return async;
 		MainIllustBase.gameObject.SetActive(false);
 		LobbyUIPanel.SetActive (false);
@@ -363,7 +363,7 @@ public class LobbyManagement : MonoBehaviour {
     private void RecvBpCharge(PacketBase packet)
     {
         var response = (PacketBpCharge)packet;
-        if (response.Recv.Result == (int)ResultID.Success)
+        if (response.Recv.Result == (int)ResultID.Succeed)
         {
             // update user data
             Singleton<UserManager>.Instance.UserData.Diamond = response.Recv.UserDiamond;

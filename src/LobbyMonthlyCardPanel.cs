@@ -82,7 +82,7 @@ public class LobbyMonthlyCardPanel : MonoBehaviour
         // The popup closes before the result is handled, whether it succeeded or not.
         Touched_Close();
 
-        if (resultId == ResultID.Success)
+        if (resultId == ResultID.Succeed)
         {
             Singleton<UserManager>.Instance.UserData.Diamond = receiveMcPacket.Recv.UserDiamond;
             Singleton<UserManager>.Instance.UserData.LastMc = receiveMcPacket.Recv.LastMc;

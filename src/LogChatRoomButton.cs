@@ -40,7 +40,7 @@ public class LogChatRoomButton : MonoBehaviour
 
         // チャット部屋へ読み込み要求
         Singleton<SceneManager>.Instance.LoadScene(
-            Type_SceneName.ChatRoom.ToString());
+            SceneIndex.ChatRoom.ToString());
 
         // ログ削除
         transform.root.BroadcastMessage(

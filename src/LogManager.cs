@@ -376,7 +376,7 @@ public class LogManager
     }
 
     private bool _autoChangeChannel = false;
-    public void JoinChatRoom(int chatId, bool autoChange, JoinedChatRoomDelegate joinedChatRoomDelegate = null)
+    public void JoinChatRoom(int chatId, bool autoChange = true, JoinedChatRoomDelegate joinedChatRoomDelegate = null)
     {
         // Only one public-chat join can be in flight at a time. Calls made during it are dropped
         // and their callbacks are never called.
@@ -925,8 +925,7 @@ public class LogManager
 
             switch ((Type_MsgId)recvData.Recv.MsgId)
             {
-                case Type_MsgId.Type_MsgID_Support_Response_1:
-                case Type_MsgId.Type_MsgID_Support_Response_2:
+                case Type_MsgId.Support_Response:
                 {
                     if (_msgSupportDelegate != null)
                     {
@@ -935,7 +934,7 @@ public class LogManager
                 }
                 break;
 
-                case Type_MsgId.Type_MsgID_GLog_MemberLeave:
+                case Type_MsgId.GLog_MemberLeave:
                 {
                     PacketRecvMsg.RecvData.Data_GLog_MemberLeave recv = recvData.Recv.GetData<PacketRecvMsg.RecvData.Data_GLog_MemberLeave>();
 
@@ -951,7 +950,7 @@ public class LogManager
                 }
                 break;
 
-                case Type_MsgId.Type_MsgID_Guild_Joined:
+                case Type_MsgId.Guild_Joined:
                 {
                     PacketRecvMsg.RecvData.Data_Guild_Joined recv = recvData.Recv.GetData<PacketRecvMsg.RecvData.Data_Guild_Joined>();
 
@@ -962,7 +961,7 @@ public class LogManager
                 }
                 break;
 
-                case Type_MsgId.Type_MsgID_Notice:
+                case Type_MsgId.Notice:
                 {
                     PacketRecvMsg.RecvData.Data_Notice recv = recvData.Recv.GetData<PacketRecvMsg.RecvData.Data_Notice>();
 
@@ -985,7 +984,7 @@ public class LogManager
                 }
                 break;
 
-                case Type_MsgId.Type_MsgID_Notice_UserInfo:
+                case Type_MsgId.UpdateUserInfo:
                 {
                     UserData recv = recvData.Recv.GetData<UserData>();
 
@@ -1155,7 +1154,7 @@ public class LogManager
 
         switch ((Type_MsgId)messageData.MsgId)
         {
-            case Type_MsgId.Type_MsgID_Chat:
+            case Type_MsgId.Chat:
             {
                 data.MessageType = LogType.Chat;
                 PacketRecvMsg.RecvData.Data_Chat recv = messageData.GetData<PacketRecvMsg.RecvData.Data_Chat>();
@@ -1166,7 +1165,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GChat:
+            case Type_MsgId.GChat:
             {
                 data.MessageType = LogType.GChat;
                 PacketRecvMsg.RecvData.Data_GChat recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GChat>();
@@ -1177,7 +1176,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_Support_Request:
+            case Type_MsgId.Support_Request:
             {
                 data.MessageType = LogType.Support_Request;
                 PacketRecvMsg.RecvData.Data_Support_Request recv = messageData.GetData<PacketRecvMsg.RecvData.Data_Support_Request>();
@@ -1198,7 +1197,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GSupport_Request:
+            case Type_MsgId.GSupport_Request:
             {
                 data.MessageType = LogType.GSupport_Request;
                 PacketRecvMsg.RecvData.Data_GSupport_Request recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GSupport_Request>();
@@ -1219,7 +1218,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GLog_FacilityUpgrade:
+            case Type_MsgId.GLog_FacilityUpgrade:
             {
                 data.MessageType = LogType.GLog;
                 PacketRecvMsg.RecvData.Data_GLog_FacilityUpgrade recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GLog_FacilityUpgrade>();
@@ -1246,7 +1245,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GLog_MemberJoin:
+            case Type_MsgId.GLog_MemberJoin:
             {
                 data.MessageType = LogType.GLog;
                 PacketRecvMsg.RecvData.Data_GLog_MemberJoin recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GLog_MemberJoin>();
@@ -1255,7 +1254,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GLog_MemberLeave:
+            case Type_MsgId.GLog_MemberLeave:
             {
                 data.MessageType = LogType.GLog;
                 PacketRecvMsg.RecvData.Data_GLog_MemberLeave recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GLog_MemberLeave>();
@@ -1272,7 +1271,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GLog_ManagerChange:
+            case Type_MsgId.GLog_ManagerChange:
             {
                 data.MessageType = LogType.GLog;
                 PacketRecvMsg.RecvData.Data_GLog_ManagerChange recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GLog_ManagerChange>();
@@ -1281,7 +1280,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GLog_MasterChange:
+            case Type_MsgId.GLog_MasterChange:
             {
                 data.MessageType = LogType.GLog;
                 PacketRecvMsg.RecvData.Data_GLog_MasterChange recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GLog_MasterChange>();
@@ -1290,7 +1289,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GLog_LeagueResult:
+            case Type_MsgId.GLog_LeagueResult:
             {
                 data.MessageType = LogType.GLog;
                 PacketRecvMsg.RecvData.Data_GLog_LeagueResult recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GLog_LeagueResult>();
@@ -1298,7 +1297,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GBattle_AttackStart:
+            case Type_MsgId.GLog_AttackStart:
             {
                 data.MessageType = LogType.GBattle;
                 PacketRecvMsg.RecvData.Data_GLog_AttackStart recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GLog_AttackStart>();
@@ -1307,7 +1306,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GBattle_AttackSuccess:
+            case Type_MsgId.GLog_AttackSuccess:
             {
                 data.MessageType = LogType.GBattle;
                 PacketRecvMsg.RecvData.Data_GLog_AttackSuccess recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GLog_AttackSuccess>();
@@ -1316,7 +1315,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GBattle_Defence:
+            case Type_MsgId.GLog_Defence:
             {
                 data.MessageType = LogType.GBattle;
                 PacketRecvMsg.RecvData.Data_GLog_Defence recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GLog_Defence>();
@@ -1324,7 +1323,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GBattle_Cheer:
+            case Type_MsgId.GLog_Cheer:
             {
                 data.MessageType = LogType.GBattle;
                 PacketRecvMsg.RecvData.Data_GLog_Cheer recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GLog_Cheer>();
@@ -1333,7 +1332,7 @@ public class LogManager
             }
             break;
 
-            case Type_MsgId.Type_MsgID_GBattle_Prayer:
+            case Type_MsgId.GLog_Prayer:
             {
                 data.MessageType = LogType.GBattle;
                 PacketRecvMsg.RecvData.Data_GLog_Prayer recv = messageData.GetData<PacketRecvMsg.RecvData.Data_GLog_Prayer>();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Util;
-using Net;
 
 /// <summary>
 /// Each tab owns an On/Off pair. Exactly one tab, the one whose Tab matches the broadcast value,

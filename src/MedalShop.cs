@@ -238,7 +238,7 @@ public class MedalShop : MonoBehaviour
 				break;
 
 			case MedalShopData.ItemType.TomeOfAwakening:
-			case MedalShopData.ItemType.Enhance:
+			case MedalShopData.ItemType.UpgradeStone:
 				break;
 		}
 

@@ -134,7 +134,7 @@ public class MonsterAttackState : AttackState
 				// target skipped.
 				if (monster.MonsterData.MultipleAttackCount > 1)
 				{
-					List<BaseCharacter> targetCardies = CharacterManager.GetRange(MasterReferenceData.ServerCharacterTypeEnum.CARD, Character.DamagePoint.x - Character.GetAttackRange(), Character.DamagePoint.x + 1.0f, true);
+					List<BaseCharacter> targetCardies = CharacterManager.GetRange((int)CharacterManager.CharacterType.Card, Character.DamagePoint.x - Character.GetAttackRange(), Character.DamagePoint.x + 1.0f, true);
 					int maxAttackCount = monster.MonsterData.MultipleAttackCount - 1;
 					for (int i = 0; i < targetCardies.Count; ++i)
 						if (targetCard != targetCardies[i])
@@ -167,7 +167,7 @@ public class MonsterAttackState : AttackState
 	{
 		// Cards are looked for from attack range behind the damage point to 1 unit ahead, because
 		// monsters move left.
-		List<BaseCharacter> list = CharacterManager.GetRange (MasterReferenceData.ServerCharacterTypeEnum.CARD, Character.DamagePoint.x - Character.GetAttackRange(), Character.DamagePoint.x + 1.0f, true);
+		List<BaseCharacter> list = CharacterManager.GetRange ((int)CharacterManager.CharacterType.Card, Character.DamagePoint.x - Character.GetAttackRange(), Character.DamagePoint.x + 1.0f, true);
 		if (list.Count > 0 && wait == false)
 		{
 			targetCard = list [0];

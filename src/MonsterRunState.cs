@@ -31,7 +31,7 @@ public class MonsterRunState : RunState
 	{
 		// Range runs from attack range behind to 1 unit ahead of the damage point, matching the
 		// attack state search.
-		List<BaseCharacter> list = CharacterManager.GetRange (MasterReferenceData.ServerCharacterTypeEnum.CARD, Character.DamagePoint.x - Character.GetAttackRange(), Character.DamagePoint.x + 1.0f, false);
+		List<BaseCharacter> list = CharacterManager.GetRange ((int)CharacterManager.CharacterType.Card, Character.DamagePoint.x - Character.GetAttackRange(), Character.DamagePoint.x + 1.0f, false);
 		if (0 < list.Count)
 		{
 			_stop = true;

@@ -94,7 +94,7 @@ public class MonsterSlotButton : MonoBehaviour
 
         Illustration.gameObject.SetActive(true);
 
-        Illustration.sprite2D = Singleton<ResourceManager>.Instance.GetSprite(ResourceType.Sprite.PetIllustration, _petData.Index.ToString());
+        Illustration.sprite2D = Singleton<ResourceManager>.Instance.GetSprite(ResourceType.Sprite.MonsterIllustration_Square, _petData.Index.ToString());
         var size = Illustration.sprite2D.bounds.size * 100f;
         float _aspect = size.y * Illustration.width / size.x;
 

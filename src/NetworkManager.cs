@@ -60,7 +60,7 @@ public class NetworkManager : Singleton<NetworkManager>
 		"AES_KEY_PLACEHOLDER_9"
 	};
 
-	public readonly bool PacketEncrypt = true;
+	public readonly bool PacketEncrypt = false;	// false: the keys above are placeholders, so packets go plain (as web data does with no CryptographyKey)
 
 	public string LoginUrl
 	{
@@ -639,18 +639,18 @@ public class NetworkManager : Singleton<NetworkManager>
 						recvData.Packet.SetRecvData(jsonString);
 
 						PacketRecvMsg packetRecvMsg = recvData.Packet as PacketRecvMsg;
-						if (Message.MessageResult.Success == packetRecvMsg.Recv.Result)
+						if ((int)ResultID.Succeed == packetRecvMsg.Recv.Result)
 						{
 							switch (packetRecvMsg.Recv.MsgId)
 							{
-							case (int)Message.MessageID.Connection_Restricted:
+							case (int)Type_MsgId.ForceLogout:
 								Singleton<PopupManager>.Instance.ShowMessage(PopupNumber.Connection_Restricted,
 								(bool yes) =>
 								{
 									Application.Quit();
 								});
 								return;
-							case (int)Message.MessageID.Connection_Kick:
+							case (int)Type_MsgId.Kick:
 								//다른기기 서버, 계정
 								Singleton<PopupManager>.Instance.ShowMessage(PopupNumber.Connection_Kick,
 																			 (bool yes) =>
@@ -658,7 +658,7 @@ public class NetworkManager : Singleton<NetworkManager>
 									Singleton<NetworkManager>.Instance.Reconnect(ServerType.Game);
 								});
 								return;
-							case (int)Message.MessageID.UpdateScene:
+							case (int)Type_MsgId.UpdateUserInfo:
 								LogManager.Instance.RecvMsg(recvData.Packet);
 								UserData userData = packetRecvMsg.Recv.GetData<UserData>();
 								UserManager.Instance.UserData.Diamond = userData.Diamond;
@@ -750,7 +750,7 @@ public class NetworkManager : Singleton<NetworkManager>
                 // Success.
                 if (false == sentData.ErrorHandle)
                 {
-                    if (Message.MessageResult.Success != sentData.Packet.RecvBase.Result)
+                    if ((int)ResultID.Succeed != sentData.Packet.RecvBase.Result)
                     {
                         Singleton<PopupManager>.Instance.ShowErrorMessage((PacketID)packetId, sentData.Packet.RecvBase.Result);
                     }

@@ -58,7 +58,7 @@ public class NotifyButton : MonoBehaviour {
 	public void Touched_Spring()
 	{
         Singleton<SoundManager>.Instance.PlayUIFX(SoundManager.FX.FX_Button_Button_01);
-        Singleton<SceneManager>.Instance.LoadScene(Type_SceneName.MysterySpring.ToString());
+        Singleton<SceneManager>.Instance.LoadScene(SceneIndex.MysterySpring.ToString());
 	}
 
     public void Touched_Event()
@@ -66,7 +66,7 @@ public class NotifyButton : MonoBehaviour {
         // The tab value is stored before the scene loads so the present window can read it.
         DataStorageManager.Instance.PushData(DataStorageManager.DataType.PresentTap_Events, 1);
         Singleton<SoundManager>.Instance.PlayUIFX(SoundManager.FX.FX_Button_Button_01);
-        Singleton<SceneManager>.Instance.LoadScene(Type_SceneName.PresentWindow.ToString());
+        Singleton<SceneManager>.Instance.LoadScene(SceneIndex.PresentWindow.ToString());
     }
 
     public void Touched_PointCard()

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ObjectData;
 
 /// <summary>
 /// Starts a stage with the chosen cards. The reply fixes everything the run uses in advance:

@@ -1,16 +1,6 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Default shows every card in list order; Class and Attribute make the manager drop undiscovered
-/// cards before paging.
-/// </summary>
-public enum AlbumSortType {
-	Default,
-	Class,
-	Attribute
-}
-
-/// <summary>
 /// cardList is shared by reference across manager, pages, containers and cards, which all index
 /// into it by slot.
 /// </summary>

@@ -177,11 +177,11 @@ public class PetAlbumScene : MonoBehaviour
             data.moveSpeed						= (int)(petData.MoveSpeed * 100f);
             data.attackRange					= (int)(petData.AttackRange * 100f);
             data.toughness						= petData.Toughness;
-            data.versusFire						= petData.AttributeCorrection[(int)Type_HeroAttribute.Fire];
-            data.versusWater					= petData.AttributeCorrection[(int)Type_HeroAttribute.Water];
-            data.versusWind						= petData.AttributeCorrection[(int)Type_HeroAttribute.Wind];
-            data.versusLight					= petData.AttributeCorrection[(int)Type_HeroAttribute.Light];
-            data.versusDark						= petData.AttributeCorrection[(int)Type_HeroAttribute.Dark];
+            data.versusFire						= petData.AttributeCorrection[(int)Type_Attribute.Fire];
+            data.versusWater					= petData.AttributeCorrection[(int)Type_Attribute.Water];
+            data.versusWind						= petData.AttributeCorrection[(int)Type_Attribute.Wind];
+            data.versusLight					= petData.AttributeCorrection[(int)Type_Attribute.Light];
+            data.versusDark						= petData.AttributeCorrection[(int)Type_Attribute.Dark];
 
             // This reads the row with key 0 and has no null check, so that row must exist.
             StatusMaxValueData maxValueData		= LocalDataManager.Instance.TryGetData<StatusMaxValueData>(LocalDataManager.Type.StatusMaxValue, 0);
@@ -280,11 +280,11 @@ public class PetAlbumScene : MonoBehaviour
             data.moveSpeed                      = (int)(petData.MoveSpeed * 100f);
             data.attackRange                    = (int)(petData.AttackRange * 100f);
             data.toughness                      = petData.Toughness;
-            data.versusFire                     = petData.AttributeCorrection[(int)Type_HeroAttribute.Fire];
-            data.versusWater                    = petData.AttributeCorrection[(int)Type_HeroAttribute.Water];
-            data.versusWind                     = petData.AttributeCorrection[(int)Type_HeroAttribute.Wind];
-            data.versusLight                    = petData.AttributeCorrection[(int)Type_HeroAttribute.Light];
-            data.versusDark                     = petData.AttributeCorrection[(int)Type_HeroAttribute.Dark];
+            data.versusFire                     = petData.AttributeCorrection[(int)Type_Attribute.Fire];
+            data.versusWater                    = petData.AttributeCorrection[(int)Type_Attribute.Water];
+            data.versusWind                     = petData.AttributeCorrection[(int)Type_Attribute.Wind];
+            data.versusLight                    = petData.AttributeCorrection[(int)Type_Attribute.Light];
+            data.versusDark                     = petData.AttributeCorrection[(int)Type_Attribute.Dark];
 
             StatusMaxValueData maxValueData     = LocalDataManager.Instance.TryGetData<StatusMaxValueData>(LocalDataManager.Type.StatusMaxValue, 0);
             data.maxHP                          = maxValueData.Hp;

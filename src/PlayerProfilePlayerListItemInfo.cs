@@ -44,11 +44,11 @@ public class PlayerProfilePlayerListItemInfo : MonoBehaviour
 				// frame.
 				string thumbnailName = ResourceManager.UI_Texture.thumbnail1.ToString();
 				switch(cardData.Class) {
-				case (int)Type_EvolClass.CLASS_NORMAL:	thumbnailName = ResourceManager.UI_Texture.thumbnail1.ToString();	break;
-				case (int)Type_EvolClass.CLASS_RARE:	thumbnailName = ResourceManager.UI_Texture.thumbnail2.ToString();	break;
-				case (int)Type_EvolClass.CLASS_HERO:	thumbnailName = ResourceManager.UI_Texture.thumbnail3.ToString();	break;
-				case (int)Type_EvolClass.CLASS_LEGEND:	thumbnailName = ResourceManager.UI_Texture.thumbnail4.ToString();	break;
-				case (int)Type_EvolClass.CLASS_UNIQUE:	thumbnailName = ResourceManager.UI_Texture.thumbnail5.ToString();	break;
+				case (int)Type_CardClass.Common:	thumbnailName = ResourceManager.UI_Texture.thumbnail1.ToString();	break;
+				case (int)Type_CardClass.Special:	thumbnailName = ResourceManager.UI_Texture.thumbnail2.ToString();	break;
+				case (int)Type_CardClass.Rare:	thumbnailName = ResourceManager.UI_Texture.thumbnail3.ToString();	break;
+				case (int)Type_CardClass.Epic:	thumbnailName = ResourceManager.UI_Texture.thumbnail4.ToString();	break;
+				case (int)Type_CardClass.Mythic:	thumbnailName = ResourceManager.UI_Texture.thumbnail5.ToString();	break;
 				}
 				
 				GetComponent<UITexture>().mainTexture = 

@@ -11,7 +11,7 @@ public class PlayerProfileScene : MonoBehaviour
 
 	void NetRecvGetPersonalInfo( PacketBase packet ) {
 		PacketGetPersonalInfo recvPacket = packet as PacketGetPersonalInfo;
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS && 
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed && 
 		    recvPacket.Recv.PersonalInfo != null )
 		{
 			PlayerProfileData data = new PlayerProfileData( recvPacket.Recv.PersonalInfo );
@@ -42,7 +42,7 @@ public class PlayerProfileScene : MonoBehaviour
 	
 	void NetRecvGetUserMessageList( PacketBase packet ) {
 		PacketGetUserMessageList recvPacket = packet as PacketGetUserMessageList;
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS ) {
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed ) {
 			// A null list and an empty list are both shown as no messages, even when earlier pages
 			// were already collected.
 			if( recvPacket.Recv.UserMessageList == null ) {
@@ -91,7 +91,7 @@ public class PlayerProfileScene : MonoBehaviour
 
 	void NetRecvGetUserMessageInfo( PacketBase packet ) {
 		PacketGetUserMessageInfo recvPacket = packet as PacketGetUserMessageInfo;
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS ) {
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed ) {
 			PlayerProfileChatData data = new PlayerProfileChatData( recvPacket.Recv.UserMessageInfo );
 			// The message id is taken from the request because the reply data is built without it.
 			data.MessageId = recvPacket.Send.MsgId;
@@ -114,7 +114,7 @@ public class PlayerProfileScene : MonoBehaviour
 
 	void NetRecvSendUserMessage( PacketBase packet ) {
 		PacketSendUserMessage recvPacket = packet as PacketSendUserMessage;
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS ) {
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed ) {
 			PlayerProfileChatData data = new PlayerProfileChatData();
 			// A locally sent message has no server id, so zero is used as its id.
 			data.MessageId = 0;
@@ -141,7 +141,7 @@ public class PlayerProfileScene : MonoBehaviour
 
 	void NetRecvGetFavoriteUserList( PacketBase packet ) {
 		PacketGetFavoriteUserList recvPacket = (packet as PacketGetFavoriteUserList);
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS ) {
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed ) {
 			if( recvPacket.Recv.FavoriteUserList != null ) {
 				transform.root.BroadcastMessage( MessageID.PlayerProfileMsg.SetFriendList.ToString(), recvPacket.Recv.FavoriteUserList );
 			}
@@ -155,7 +155,7 @@ public class PlayerProfileScene : MonoBehaviour
 	
 	void NetRecvGetBlockUserList( PacketBase packet ) {
 		PacketGetBlockUserList recvPacket = (packet as PacketGetBlockUserList);
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS ) {
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed ) {
 			if( recvPacket.Recv.BlockUserList != null ) {
 				transform.root.BroadcastMessage( MessageID.PlayerProfileMsg.SetBlockList.ToString(), recvPacket.Recv.BlockUserList );
 			}
@@ -176,7 +176,7 @@ public class PlayerProfileScene : MonoBehaviour
 	
 	void NetRecvGetPlayerInfo( PacketBase packet ) {
 		PacketGetPersonalInfo recvPacket = packet as PacketGetPersonalInfo;
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS && 
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed && 
 		    recvPacket.Recv.PersonalInfo != null )
 		{
 			PlayerProfileData data = new PlayerProfileData( recvPacket.Recv.PersonalInfo );
@@ -193,7 +193,7 @@ public class PlayerProfileScene : MonoBehaviour
 	
 	void NetRecvUserSearch( PacketBase packet ) {
 		PacketUserSearch recvPacket = packet as PacketUserSearch;
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS ) {
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed ) {
 			PlayerProfileData data = new PlayerProfileData();
 			// UserId stays zero unless PersonalInfo is set; the search panel treats zero as not
 			// found.
@@ -215,7 +215,7 @@ public class PlayerProfileScene : MonoBehaviour
 	
 	void NetRecvSetUserComment( PacketBase packet ) {
 		PacketSetUserComment recvPacket = packet as PacketSetUserComment;
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS ) {
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed ) {
 			transform.root.BroadcastMessage( MessageID.PlayerProfileMsg.SetEditComment.ToString(), recvPacket.Send.Comment);
 		}
 	}
@@ -237,7 +237,7 @@ public class PlayerProfileScene : MonoBehaviour
 	
 	void NetRecvSetFavoriteUser( PacketBase packet ) {
 		PacketSetFavoriteUser recvPacket = packet as PacketSetFavoriteUser;
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS ) {
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed ) {
 			if( recvPacket.Send.Add ) {
 				// Adding reports the new friend count, removing reports the removed user id.
 				transform.root.BroadcastMessage( MessageID.PlayerProfileMsg.ResultAddFriend.ToString(), recvPacket.Recv.FavoriteUserCount );
@@ -265,7 +265,7 @@ public class PlayerProfileScene : MonoBehaviour
 	
 	void NetRecvSetBlockUser( PacketBase packet ) {
 		PacketSetBlockUser recvPacket = packet as PacketSetBlockUser;
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS ) {
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed ) {
 			if( recvPacket.Send.Add ) {
 				// The local block list is updated before the broadcast so listeners see the new
 				// state.
@@ -290,7 +290,7 @@ public class PlayerProfileScene : MonoBehaviour
 	void NetRecvGuildInfo( PacketBase packet )
 	{
 		PacketGuildInfo recvPacket = packet as PacketGuildInfo;
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS )
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed )
 		{
 			GuildSearchResultData data = new GuildSearchResultData();
 			data.guildName = recvPacket.Recv.GuildInfo.Name;
@@ -323,7 +323,7 @@ public class PlayerProfileScene : MonoBehaviour
 	void NetRecvOtherUserInfo( PacketBase packet )
 	{
 		PacketGetPersonalInfo recvPacket = packet as PacketGetPersonalInfo;
-		if( recvPacket.Recv.Result == (int)Protocol.Result.SUCCESS && recvPacket.Recv.PersonalInfo != null )
+		if( recvPacket.Recv.Result == (int)ResultID.Succeed && recvPacket.Recv.PersonalInfo != null )
 		{
 			PlayerProfileData data = new PlayerProfileData ();
 			data.UserId = 0;
@@ -347,7 +347,7 @@ public class PlayerProfileScene : MonoBehaviour
 	private void RecvGuildSignup( PacketBase packet )
 	{
 		PacketGuildJoinRequest recv = (PacketGuildJoinRequest)packet;
-		if (recv.Recv.Result == (int)Protocol.Result.SUCCESS) {
+		if (recv.Recv.Result == (int)ResultID.Succeed) {
 			Singleton<PopupManager>.Instance.ShowMessage(PopupNumber.Guild_Join, null);
 		}
 	}

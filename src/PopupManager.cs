@@ -106,7 +106,7 @@ public class PopupManager : Singleton<PopupManager>
 		}
 	}
 
-	public void ShowMessage(string popupText, PopupTitle title, PopupType popupType, CommonPopup.PopupResponseDelegate response, params object[] args)
+	public void ShowMessage(string popupText, PopupTitle title = PopupTitle.None, PopupType popupType = PopupType.OK, CommonPopup.PopupResponseDelegate response = null, params object[] args)
 	{
 		if (popupType == PopupType.Toast)
 		{

@@ -343,7 +343,7 @@ public class PresentPrefab : MonoBehaviour
         }
 
         // A mail type other than Null overrides the description set by the print methods.
-        if (Data.Present[currentIndex].GiftType != Server.EmailType.Null)
+        if (Data.Present[currentIndex].GiftType != Type_GiftType.Error)
         {
             presentDescription.GetComponent<UILabel>().text = LocalDataManager.Instance.TryGetData<MailboxTextData>(LocalDataManager.Type.MailboxText, (int)Data.Present[currentIndex].GiftType).Text;
         }

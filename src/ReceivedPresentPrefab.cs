@@ -85,7 +85,7 @@ public class ReceivedPresentPrefab : MonoBehaviour {
         UITexture frameTexture = frame.GetComponent<UITexture>();
 
         Texture thumbnail
-            = Singleton<ResourceManager>.Instance.GetTexture(ResourceType.Texture.UI, "thumbnail" + card.Class);
+            = Singleton<ResourceManager>.Instance.GetTexture(ResourceType.Texture.UI_Image, "thumbnail" + card.Class);
         frame.GetComponent<UITexture>().mainTexture = thumbnail;
         frameTexture.mainTexture = thumbnail;
 
@@ -134,7 +134,7 @@ public class ReceivedPresentPrefab : MonoBehaviour {
         UITexture frameTexture = frame.GetComponent<UITexture>();
 
         Texture thumbnail
-            = Singleton<ResourceManager>.Instance.GetTexture(ResourceType.Texture.UI, "thumbnail" + pet.Class);
+            = Singleton<ResourceManager>.Instance.GetTexture(ResourceType.Texture.UI_Image, "thumbnail" + pet.Class);
         frame.GetComponent<UITexture>().mainTexture = thumbnail;
         frameTexture.mainTexture = thumbnail;
 

@@ -869,7 +869,7 @@ public class ResourceManager : Singleton<ResourceManager> {
 		string audioName		= name;
 		string path				= string.Empty;
 		switch(type) {
-		case ResourceType.AudioClip.SFX:
+		case ResourceType.AudioClip.Audio:
 			path				= "Sounds/";
 			break;
 		}
@@ -890,7 +890,7 @@ public class ResourceManager : Singleton<ResourceManager> {
 		string objName			= name;
 		string path				= string.Empty;
 		switch(type) {
-		case ResourceType.Object.AudioMixer:
+		case ResourceType.Object.SoundClip:
 			path				= "Sounds/";
 			break;
 		}

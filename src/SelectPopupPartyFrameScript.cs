@@ -1,5 +1,4 @@
 using System;
-using MessageID = MessageCenter.MessageId;
 
 using UnityEngine;
 

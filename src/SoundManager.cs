@@ -264,7 +264,7 @@ public class SoundManager : Singleton<SoundManager>
         }
     }
 
-    public void PlayBGM(BGM bgm, BGM subBgm, bool loop, bool force = false)
+    public void PlayBGM(BGM bgm, BGM subBgm = BGM.NONE, bool loop = true, bool force = false)
     {
         // Repeating the same main and sub track pair is ignored so the music does not restart.
         if (_lastBGM == bgm && _lastSubBGM == subBgm && !force)

@@ -265,7 +265,7 @@ public class ToolMainScene : MonoBehaviour
 		
 		// Iterates every type from Card up to Num, exclusive; types returning null JSON are
 		// skipped without a file.
-		for (LocalDataManager.Type i = LocalDataManager.Type.Card; i < LocalDataManager.Type.Num; ++i)
+		for (LocalDataManager.Type i = LocalDataManager.Type.Card; i < LocalDataManager.Type.Max; ++i)
 		{
 			jsonText = LocalDataManager.Instance.GetJson(i);
 			if (null != jsonText)

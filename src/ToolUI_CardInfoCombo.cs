@@ -97,7 +97,7 @@ public class ToolUI_CardInfoCombo : MonoBehaviour
 			// ApplyData stores in Origin.
 			string addName;
 			// Starts at None, so None is offered as a choice too.
-			for (Type_Origin_Name i = Type_Origin_Name.None; i < Type_Origin_Name.NumCount; ++i)
+			for (Type_Origin_Name i = Type_Origin_Name.None; i < Type_Origin_Name.Max; ++i)
 			{
 				addName = i.ToString();
 				addName = addName.Replace("_", " ");
@@ -105,7 +105,7 @@ public class ToolUI_CardInfoCombo : MonoBehaviour
 			}
 			break;
 		case Type.Weapon:
-			for (Type_Weapon i = Type_Weapon.Axe; i < Type_Weapon.Num; ++i)
+			for (Type_Weapon i = Type_Weapon.Axe; i <= Type_Weapon.Wand; ++i)
 			{
 				addItemList.Add(i.ToString());
 			}

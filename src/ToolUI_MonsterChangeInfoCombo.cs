@@ -77,7 +77,7 @@ public class ToolUI_MonsterChangeInfoCombo : MonoBehaviour
 				break;
 				
 			case Type.SizeType:
-				for (Type_MonsterSize i = Type_MonsterSize.Small; i < Type_MonsterSize.NumCount; ++i)
+				for (Type_MonsterSize i = Type_MonsterSize.Small; i < Type_MonsterSize.Max; ++i)
 				{
 					addItemList.Add(i.ToString());
 				}

@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using beldarix;
-using beldarix.Data;
 using DG.Tweening;
 using UnityEngine;
 

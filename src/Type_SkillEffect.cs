@@ -1,4 +1,3 @@
-using UniLinq;
 
 
 public enum Type_SkillEffect{

@@ -44,7 +44,7 @@ public class UI_PopupItem : MonoBehaviour {
 			}
 			else
 			{
-				if(backFunctionType == BackButtonFunctionType.notUseBackButton)
+				if(backFunctionType == BackButtonFunctionType.OnOffPopup)
 					gameObject.SetActive(false);
 				else
 					Destroy(ManagerClass);
@@ -60,7 +60,7 @@ public class UI_PopupItem : MonoBehaviour {
 			}
 			else
 			{
-				if(backFunctionType == BackButtonFunctionType.notUseBackButton)
+				if(backFunctionType == BackButtonFunctionType.OnOffPopup)
 				{
 					gameObject.SetActive(false);
 				}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Spine;
 using DG.Tweening;
-using UIOverlay;
 
 /// <summary>
 /// The player character. Its states and skill icons are created when UserData is assigned.

@@ -189,7 +189,7 @@ public partial class UserManager : Singleton<UserManager>
     /// <param name="Ultimatiecount">Upgrade</param>
     /// <returns></returns>
     /// <param name="monster">MonsterIndex</param>
-    public CardData AddCardData(int index, int level, int ultimatieCount, ulong monster, List<ulong> runeList)
+    public CardData AddCardData(int index, int level, int ultimatieCount, ulong monster = 0, List<ulong> runeList = null)
     {
         CardData data = null;
         if (!_cardDic.TryGetValue(index, out data))
@@ -223,7 +223,7 @@ public partial class UserManager : Singleton<UserManager>
     /// <param name="Index"></param>
     /// <param name="Serial"></param>
     /// <param name="Size"></param>
-    public void AddPetData(ulong Serial, int Index, int Size, int Card)
+    public void AddPetData(ulong Serial, int Index, int Size, int Card = 0)
     {
         PetData petData = null;
         if (!_petDic.TryGetValue(Serial, out petData))
@@ -246,7 +246,7 @@ public partial class UserManager : Singleton<UserManager>
     /// <param name="serial"></param>
     /// <param name="index"></param>
     /// <param name="power"></param>
-    public void AddRuneData(ulong serial, int index, int power, int card)
+    public void AddRuneData(ulong serial, int index, int power, int card = 0)
     {
         if (!_runeDic.ContainsKey(serial))
         {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using JsonFx.Json;
-using MessageID = MessageCenter.MessageId;
 
 public class WorldMapData
 {

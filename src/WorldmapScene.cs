@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using JalvedorHotFixDefine;
 
 /// <summary>
 /// Drives the world map: holds the selected region, area, stage, difficulty, action point cost and
@@ -282,9 +281,9 @@ public class WorldmapScene : MonoBehaviour
     /// </summary>
     void RequestStageInfo()
     {
-        int easyStageIndex = StageInfoManager.Instance.GetStageIndex(_selectedLocal, _selectedArea, _selectedStarge, (int)Type_StageDifficultyLevelIndex.Level_Easy);
-        int normalStageIndex = StageInfoManager.Instance.GetStageIndex(_selectedLocal, _selectedArea, _selectedStarge, (int)Type_StageDifficultyLevelIndex.Level_Normal);
-        int hardStageIndex = StageInfoManager.Instance.GetStageIndex(_selectedLocal, _selectedArea, _selectedStarge, (int)Type_StageDifficultyLevelIndex.Level_Hard);
+        int easyStageIndex = StageInfoManager.Instance.GetStageIndex(_selectedLocal, _selectedArea, _selectedStarge, (int)Type_StageDifficultyLevelIndex.Easy);
+        int normalStageIndex = StageInfoManager.Instance.GetStageIndex(_selectedLocal, _selectedArea, _selectedStarge, (int)Type_StageDifficultyLevelIndex.Normal);
+        int hardStageIndex = StageInfoManager.Instance.GetStageIndex(_selectedLocal, _selectedArea, _selectedStarge, (int)Type_StageDifficultyLevelIndex.Hard);
 
         StageData easyStageData = LocalDataManager.Instance.TryGetData<StageData>(LocalDataManager.Type.Stage, easyStageIndex);
         StageData normalStageData = LocalDataManager.Instance.TryGetData<StageData>(LocalDataManager.Type.Stage, normalStageIndex);
@@ -588,7 +587,7 @@ public class WorldmapScene : MonoBehaviour
         ResultID resultID = (ResultID)packetStageSweep.Recv.Result;
         switch (resultID)
         {
-            case ResultID.StageSweepSuccess:
+            case ResultID.Succeed:
                 {
                     StageInfoManager.Instance.CurrentStageType = StageInfoManager.StageType.Normal;
 

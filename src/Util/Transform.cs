@@ -5,7 +5,7 @@ namespace Util
     /// <summary>
     /// 트랜스폼 유틸
     /// </summary>
-    public class Transform
+    public class TransformUtil
     {
         /// <summary>
         /// layer설정
@@ -15,7 +15,7 @@ namespace Util
             node.gameObject.layer = layer;
             for (int i = 0; i < node.childCount; ++i)
             {
-                Transform.ChangeLayer(node.GetChild(i), layer);
+                TransformUtil.ChangeLayer(node.GetChild(i), layer);
             }
         }
     }

@@ -1,12 +1,44 @@
 // The start: stands in for the Unity player. Boots the stand-in servers and the game's first scene,
-// then runs frames and typed commands (see README).
+// then runs frames in real time and the typed commands of the README, one a line from standard input.
 using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using StandIn;
 
 public static class Program
 {
 	public static int Main(string[] args)
 	{
-		Console.WriteLine("Player: engine stand-in not yet able to load scenes");
+		Player.Boot(args.Length > 0 ? args[0] : null);
+		BlockingCollection<string> lines = new BlockingCollection<string>();
+		Thread reader = new Thread(() =>
+		{
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				lines.Add(line);
+			}
+			lines.CompleteAdding();
+		});
+		reader.IsBackground = true;
+		reader.Start();
+		while (!Host.QuitRequested && !lines.IsCompleted)
+		{
+			string line;
+			if (lines.TryTake(out line))
+			{
+				string output = Player.Execute(line);
+				if (output.Length > 0)
+				{
+					Console.Write(output);
+				}
+			}
+			else
+			{
+				Host.Run(1f / 30, true);
+			}
+		}
+		Player.Stop();
 		return 0;
 	}
 }

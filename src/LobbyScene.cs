@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using GooglePlayGames;
 using System;
 using System.Collections.Generic;
 

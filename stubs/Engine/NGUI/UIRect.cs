@@ -1,0 +1,7 @@
+// Stand-in for NGUI (UIRect): the base of widgets and panels; what a TweenAlpha fades.
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour
+{
+	public abstract float alpha { get; set; }
+}

@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.WWWForm: form fields posted as application/x-www-form-urlencoded.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class WWWForm
+	{
+		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+
+		public void AddField(string fieldName, string value)
+		{
+			fields.Add(new KeyValuePair<string, string>(fieldName, value));
+		}
+	}
+}

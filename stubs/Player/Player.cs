@@ -1,0 +1,121 @@
+// The start's part of the Unity player: where the folders are, the stand-in servers and settings,
+// the first scene, and the typed commands (wait, click, send, input, dump, quit).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using StandIn;
+using StandIn.Server;
+using UnityEngine;
+
+public static class Player
+{
+	public static string Root { get; private set; }
+
+	public static Servers Servers { get; private set; }
+
+	// Starts the stand-in servers, points the stand-in settings at them and loads the first scene.
+	public static void Boot(string persistentDataPath)
+	{
+		Root = FindRoot();
+		Host.Reset();
+		Servers = new Servers();
+		Servers.Start(Path.Combine(Root, "data"));
+		Web.Host = Servers.WebUrl;
+		Activity.DataFolder = Path.Combine(Root, "data");
+		Host.ResourcesFolder = Path.Combine(Root, "Resources");
+		Application.persistentDataPath = persistentDataPath ?? Path.Combine(Root, ".player", "persistent");
+		Application.temporaryCachePath = Path.Combine(Application.persistentDataPath, "cache");
+		System.Reflection.Assembly.Load("Assembly-CSharp");
+		Scenes.Register();
+		Application.LoadLevel(SceneIndex.Logo);
+	}
+
+	public static void Stop()
+	{
+		Host.Reset();
+		Servers.Stop();
+	}
+
+	// Runs one typed command and returns what it prints.
+	public static string Execute(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return "";
+		}
+		string arg = words.Length > 1 ? words[1] : null;
+		string rest = words.Length > 2 ? words[2] : null;
+		switch (words[0])
+		{
+		case "wait":
+			Host.Run(float.Parse(arg, CultureInfo.InvariantCulture), true);
+			return "";
+		case "click":
+			return Target(arg, go => go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver));
+		case "send":
+			string[] call = (rest ?? "").Split(new[] { ' ' }, 2);
+			return Target(arg, go =>
+			{
+				if (call.Length > 1)
+					go.SendMessage(call[0], call[1], SendMessageOptions.DontRequireReceiver);
+				else
+					go.SendMessage(call[0], SendMessageOptions.DontRequireReceiver);
+			});
+		case "input":
+			return Target(arg, go => go.GetComponent<UIInput>().value = rest ?? "");
+		case "dump":
+			StringBuilder screen = new StringBuilder();
+			if (arg == null)
+			{
+				foreach (GameObject root in Host.Roots)
+					Dump(root.transform, 0, screen);
+			}
+			else
+			{
+				GameObject go = GameObject.Find(arg);
+				if (go == null)
+					return "no object at " + arg + "\n";
+				Dump(go.transform, 0, screen);
+			}
+			return screen.ToString();
+		case "quit":
+			Application.Quit();
+			return "";
+		}
+		return "unknown command: " + words[0] + "\n";
+	}
+
+	static string Target(string path, Action<GameObject> action)
+	{
+		GameObject go = path == null ? null : GameObject.Find(path);
+		if (go == null)
+			return "no object at " + path + "\n";
+		action(go);
+		return "";
+	}
+
+	static void Dump(Transform t, int depth, StringBuilder screen)
+	{
+		if (!t.gameObject.activeInHierarchy)
+			return;
+		screen.Append(' ', depth * 2).Append(t.name);
+		UILabel label = Array.Find(t.GetComponentsInChildren<UILabel>(true), l => l.transform == t);
+		if (label != null)
+			screen.Append(" \"").Append(label.text).Append('"');
+		screen.Append('\n');
+		for (int i = 0; i < t.childCount; i++)
+			Dump(t.GetChild(i), depth + 1, screen);
+	}
+
+	static string FindRoot()
+	{
+		for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+		{
+			if (File.Exists(Path.Combine(dir.FullName, "Game.sln")))
+				return dir.FullName;
+		}
+		return Directory.GetCurrentDirectory();
+	}
+}

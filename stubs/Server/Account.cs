@@ -1,0 +1,125 @@
+// Stand-in for the game server's database: one player account and what it owns, plus guilds, gifts and messages.
+using System;
+using System.Collections.Generic;
+
+namespace StandIn.Server
+{
+	public class Account
+	{
+		public int UserId;
+		public string UUID;
+		public string Name;
+		public string AuthToken;
+		public string Banned;
+
+		public int Level;
+		public int Exp;
+		public long Gold;
+		public int Diamond;
+		public int Medal;
+		public int GuildStuff;
+		public int Bp;
+		public DateTime BpTime;
+		public int Gp;
+		public int LeaderCard;
+		public uint GuildId;
+		public bool GoogleReviewed;
+		public int BuyCount;
+		public DateTime LastMc;
+		public DateTime ExpireMc;
+
+		public int AttendCount;
+		public DateTime LastAttend;
+		public DateTime SpringReadyAt;
+
+		public Dictionary<int, OwnedCard> Cards = new Dictionary<int, OwnedCard>();
+		public Dictionary<ulong, OwnedMonster> Monsters = new Dictionary<ulong, OwnedMonster>();
+		public Dictionary<ulong, OwnedRune> Runes = new Dictionary<ulong, OwnedRune>();
+		public SortedDictionary<int, int> UpgradeStones = new SortedDictionary<int, int>();
+		public SortedDictionary<int, int> UltimateBooks = new SortedDictionary<int, int>();
+		// local -> area -> stage -> difficulty flags (2 Easy, 4 Normal, 8 Hard)
+		public SortedDictionary<int, SortedDictionary<int, SortedDictionary<int, int>>> ClearedStages = new SortedDictionary<int, SortedDictionary<int, SortedDictionary<int, int>>>();
+		public List<List<int>> PartyList = new List<List<int>>();
+		public List<Gift> Gifts = new List<Gift>();
+		public List<int> BlockList = new List<int>();
+		public List<UserMessage> Messages = new List<UserMessage>();
+	}
+
+	public class OwnedCard
+	{
+		public int Index;
+		public int Level = 1;
+		public int UltimateCount;
+		public ulong Pet;
+		public List<ulong> Runes = new List<ulong>();
+	}
+
+	public class OwnedMonster
+	{
+		public ulong Serial;
+		public int Index;
+		public int Size;
+		public int Card;
+	}
+
+	public class OwnedRune
+	{
+		public ulong Serial;
+		public int Index;
+		public int Power;
+		public int Card;
+	}
+
+	public class Gift
+	{
+		public int GiftId;
+		public int GiftType;
+		public int ItemType;
+		public int ItemCode;
+		public int ItemValue;
+		public int ItemCount;
+		public DateTime Created;
+	}
+
+	public class UserMessage
+	{
+		public int MessageId;
+		public int FromUserId;
+		public string Text;
+		public DateTime Created;
+	}
+
+	public class Guild
+	{
+		public uint GuildId;
+		public string Name;
+		public int Policy;
+		public int MasterId;
+		public int ManagerId;
+		public List<int> Members = new List<int>();
+		public int AltarLevel;
+		public int ClinicLevel;
+		public int GymLevel;
+		public int CanteenLevel;
+		public string Comment = string.Empty;
+		public string Memo = string.Empty;
+		public DateTime Created;
+	}
+
+	// The server's result codes (the client's ResultID).
+	public static class Result
+	{
+		public const int Succeed = 0;
+		public const int Unknown = 1;
+		public const int InputData = 3;
+		public const int NoUser = 5;
+		public const int NoGuild = 11;
+		public const int NotGuildJoin = 28;
+		public const int WrongLengthName = 40;
+		public const int DuplicateName = 41;
+		public const int DuplicateUUID = 42;
+		public const int CanNotJoinChatRoom = 45;
+		public const int BanedUser = 50;
+		public const int AuthCheck = 52;
+	}
+}
