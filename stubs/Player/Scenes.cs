@@ -10,7 +10,7 @@ public static class Scenes
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
 		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root" } },
-		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+LoginTip" } },
+		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
 	};
 

@@ -1,0 +1,17 @@
+using StandIn.Server;
+using Xunit;
+
+public class LoginTests : GameSession
+{
+	[Fact]
+	public void AnExistingAccountBootsToTheLobbyShowingItsValues()
+	{
+		Account account = CreateAccount("Tester");
+		string screen = Run("wait 20", "dump SceneRoot/Lobby");
+		Assert.Contains("IdLabel \"Tester\"", screen);
+		Assert.Contains("GoldLabel \"" + account.Gold.ToString("#,##0") + "\"", screen);
+		Assert.Contains("GemLabel \"" + account.Diamond + "\"", screen);
+		Assert.Contains("LevelLabel \"" + account.Level + "\"", screen);
+		Assert.Contains("BattlePointLabel \"" + account.Bp + "/", screen);
+	}
+}
