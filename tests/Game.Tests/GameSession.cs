@@ -28,6 +28,31 @@ public abstract class GameSession : IDisposable
 			return Server.CreateAccount(DeviceUuid, name);
 	}
 
+	// Creates the account, marks the guided sub-tutorials seen unless asked not to, and runs frames
+	// until the lobby stands.
+	protected Account BootToLobby(string name = "Tester", bool subTutorialsSeen = true)
+	{
+		Account account = CreateAccount(name);
+		if (subTutorialsSeen)
+		{
+			foreach (TutorialManager.Index index in Enum.GetValues(typeof(TutorialManager.Index)))
+				UnityEngine.PlayerPrefs.SetInt(index.ToString(), 1);
+		}
+		Until("SceneRoot/Lobby", 40);
+		Run("wait 1");
+		return account;
+	}
+
+	// Runs frames until the object at path stands, failing after the given seconds.
+	protected void Until(string path, float seconds)
+	{
+		for (float waited = 0; UnityEngine.GameObject.Find(path) == null; waited += 0.2f)
+		{
+			Assert.True(waited < seconds, "nothing at " + path + " after " + seconds + " s");
+			Run("wait 0.2");
+		}
+	}
+
 	protected string Run(params string[] commands)
 	{
 		string output = "";

@@ -6,8 +6,8 @@ public class LoginTests : GameSession
 	[Fact]
 	public void AnExistingAccountBootsToTheLobbyShowingItsValues()
 	{
-		Account account = CreateAccount("Tester");
-		string screen = Run("wait 20", "dump SceneRoot/Lobby");
+		Account account = BootToLobby();
+		string screen = Run("dump SceneRoot/Lobby");
 		Assert.Contains("IdLabel \"Tester\"", screen);
 		Assert.Contains("GoldLabel \"" + account.Gold.ToString("#,##0") + "\"", screen);
 		Assert.Contains("GemLabel \"" + account.Diamond + "\"", screen);
