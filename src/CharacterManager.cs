@@ -45,11 +45,11 @@ public class CharacterManager : MonoBehaviour
 	#endregion
 
 
-	public GameObject					CharacterParent			{ get; set; }
-	public Transform					CardCharacterPositions	{ get; set; }
-	public Transform					MonsterCharacterPositions { get; set; }
-	public DropAnimationController		DropAnimationController	{ get; set; }
-	public StageMinimap					StageMinimap { get; set; }
+	public GameObject					CharacterParent;
+	public Transform					CardCharacterPositions;
+	public Transform					MonsterCharacterPositions;
+	public DropAnimationController		DropAnimationController;
+	public StageMinimap					StageMinimap;
 
 	protected UserCharacter				_user						= null;
 	public UserCharacter				UserCharacter

@@ -29,8 +29,8 @@ public class WaveManager : MonoBehaviour {
 
 	private float _mpDropBonus = 1;
 
-	public DropAnimationController DropAnimationController { get; set; }
-	public StageInfo StageInfo { get; set; }
+	public DropAnimationController DropAnimationController;
+	public StageInfo StageInfo;
 	public int Mp { get; protected set; }
 	public int Coin { get; protected set; }
 	public int GuildStuff { get; protected set; }
@@ -40,6 +40,8 @@ public class WaveManager : MonoBehaviour {
 	public bool PotentialMax { get; set; }
 
 	private void Start() {
+		// The drop controller credits what drops to the wave manager of this stage.
+		DropAnimationController.WaveManager = this;
 		StartImpl();
 		LoadingStage();
 	}

@@ -63,6 +63,8 @@ public class WaveManager_Tutorial_1 : WaveManager
         if (StageInfoManager.Instance.WaveCount <= _currentWaveIndex)
         {
             transform.root.BroadcastMessage(MessageID.StageMsg.QuestClear.ToString());
+            // The tutorial stage is local: its result is what was earned here, shown without a server reply.
+            transform.root.BroadcastMessage(MessageID.StageMsg.QuestCompensation.ToString(), GetFailedCompensationData());
         }
         else
         {

@@ -1,9 +1,12 @@
-// Stand-in for NGUI (UIInput): a text field; the text typed into it, at most characterLimit long.
+// Stand-in for NGUI (UIInput): a text field; the text typed into it, at most characterLimit long, shown in
+// its label (the UILabel on it or under it when none is set).
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
 {
 	string mValue = "";
+
+	public UILabel label;
 
 	public int characterLimit { get; set; }
 
@@ -16,6 +19,14 @@ public class UIInput : MonoBehaviour
 			if (characterLimit > 0 && mValue.Length > characterLimit)
 			{
 				mValue = mValue.Substring(0, characterLimit);
+			}
+			if (label == null)
+			{
+				label = GetComponentInChildren<UILabel>();
+			}
+			if (label != null)
+			{
+				label.text = mValue;
 			}
 		}
 	}

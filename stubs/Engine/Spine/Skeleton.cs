@@ -10,12 +10,13 @@ namespace Spine
 		// in Events, spread evenly over it; an animation not listed fires one "attack" event halfway (the name
 		// CardAttackState's Event enum gives the hit; the attack states act on any event during their attack).
 		// The lists are the events the directions compare names with: DirectionDecisionTime ("first", "next") and
-		// SkillAttackAnimation ("skillAttack").
+		// SkillAttackAnimation ("skillAttack"). "first" has no "closed": WaveManager.Start already loads wave 1, and a
+		// second LoadingStage for the same wave finds its preloaded background used up.
 		public static float DefaultDuration = 0.5f;
 
 		public static readonly Dictionary<string, string[]> Events = new Dictionary<string, string[]>
 		{
-			{ "first", new[] { "closed", "loading", "time", "feverCheck" } },
+			{ "first", new[] { "loading", "time", "feverCheck" } },
 			{ "next", new[] { "closed", "loading", "time", "feverCheck" } },
 			{ "skillAttack", new[] { "skillBegin", "skill", "pet" } }
 		};

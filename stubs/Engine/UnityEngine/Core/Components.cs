@@ -120,10 +120,6 @@ namespace UnityEngine
 
 		static void Fill(MonoBehaviour script)
 		{
-			if (fillDepth >= 3)
-			{
-				return;
-			}
 			fillDepth++;
 			try
 			{
@@ -134,13 +130,18 @@ namespace UnityEngine
 						Type ft = field.FieldType;
 						bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
 						bool reference = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft);
-						if (serialized && reference && !field.IsNotSerialized && !field.IsInitOnly && field.GetValue(script) == null)
+						if (serialized && reference && fillDepth <= 3 && !field.IsNotSerialized && !field.IsInitOnly && field.GetValue(script) == null)
 						{
 							object value = Reference(script, field.Name, ft);
 							if (value != null)
 							{
 								field.SetValue(script, value);
 							}
+						}
+						else if (serialized && !reference && !field.IsNotSerialized && !field.IsInitOnly && field.GetValue(script) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+						{
+							// Unity deserializes an array or list it holds no entries for as an empty one.
+							field.SetValue(script, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
 						}
 					}
 				}
