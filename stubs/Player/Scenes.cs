@@ -21,6 +21,10 @@ public static class Scenes
 	static readonly string Colliders = string.Join("|", Enumerable.Range(0, 55));
 	static readonly string TutorialColliders = string.Join(",", Enumerable.Range(0, 55).Select(i => "Colliders/" + i));
 	const string Items = "ClearPopup/Item1,ClearPopup/Item2,ClearPopup/Item3,ClearPopup/Item4,ClearPopup/Item5";
+	const string AlbumSlots = "1|2|3|4|5|6|7|8|9|10|11|12";
+	const string AlbumSlotList = "1,2,3,4,5,6,7,8,9,10,11,12";
+	const string DetailGrades = "HeroAlbumDetailView/Grade1,HeroAlbumDetailView/Grade2,HeroAlbumDetailView/Grade3,HeroAlbumDetailView/Grade4,HeroAlbumDetailView/Grade5";
+	const string DetailRunes = "HeroAlbumDetailView/Rune1,HeroAlbumDetailView/Rune2,HeroAlbumDetailView/Rune3,HeroAlbumDetailView/Rune4,HeroAlbumDetailView/Rune5,HeroAlbumDetailView/Rune6";
 	const string Jobs = "UI/Images/Slash,UI/Images/Pierce,UI/Images/Impact,UI/Images/Bow,UI/Images/Gun,UI/Images/Magic,UI/Images/Healer";
 
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
@@ -40,6 +44,36 @@ public static class Scenes
 			"Tutorial3:Tutorial3.nameLabel=Tutorial3/NamePopup/confirmPanel/nameLabel", "Tutorial3/NamePopup/inputPanel/OkButton:UIEventTrigger.onClick=Tutorial3@CheckNameAvailability",
 			"Tutorial3/NamePopup/confirmPanel/YesButton:UIEventTrigger.onClick=Tutorial3@namePanel_okButton", "Tutorial3/NamePopup/confirmPanel/NoButton:UIEventTrigger.onClick=Tutorial3@namePanel_noButton",
 			"Tutorial3/Scout+ScoutAnimReceiver", "Tutorial3/Scout:ScoutAnimReceiver.AnimPanelPrefab=~UI/Prefab/ScoutAnimPanel" } },
+		{ "HeroAlbum", new[] { "HeroAlbum/HeroAlbumScene+HeroAlbumScene", "HeroAlbum/albumPanel/scrollViewObj+UIPanel", "HeroAlbum/albumPanel/scrollViewObj/Grid+UICenterOnChild+CommonPageScrollScript",
+			"HeroAlbum/albumPanel/defaultButton|reserveButton|activeButton|SortButton+UITexture+UIEventTrigger", "HeroAlbum/albumPanel/SortPopup/Number|Grade|Element|Role+UIEventTrigger",
+			"HeroAlbum/albumPanel/SortPopup+PopupEnableTween", "HeroAlbum/albumPanel/SortPopup:GameObject.SetActive=False", "HeroAlbum/albumPanel+HeroAlbumManager",
+			"HeroAlbum/albumPanel:HeroAlbumManager.grid=HeroAlbum/albumPanel/scrollViewObj/Grid", "HeroAlbum/albumPanel/defaultButton:UIEventTrigger.onClick=HeroAlbum/albumPanel@Touched_Default",
+			"HeroAlbum/albumPanel/reserveButton:UIEventTrigger.onClick=HeroAlbum/albumPanel@Touched_Active", "HeroAlbum/albumPanel/activeButton:UIEventTrigger.onClick=HeroAlbum/albumPanel@Touched_Reserve",
+			"HeroAlbum/albumPanel/SortButton:UIEventTrigger.onClick=HeroAlbum/albumPanel@OpenSortPopup",
+			"HeroAlbum/albumPanel/SortPopup/Number:UIEventTrigger.onClick=HeroAlbum/albumPanel@SortByCardNumber(HeroAlbum/albumPanel/SortPopup/Number)",
+			"HeroAlbum/albumPanel/SortPopup/Grade:UIEventTrigger.onClick=HeroAlbum/albumPanel@SortByClass(HeroAlbum/albumPanel/SortPopup/Grade)",
+			"HeroAlbum/albumPanel/SortPopup/Element:UIEventTrigger.onClick=HeroAlbum/albumPanel@SortByAttribute(HeroAlbum/albumPanel/SortPopup/Element)",
+			"HeroAlbum/albumPanel/SortPopup/Role:UIEventTrigger.onClick=HeroAlbum/albumPanel@SortByJob(HeroAlbum/albumPanel/SortPopup/Role)",
+			"HeroAlbum/DataReceiver+HeroAlbumDataReceiver", "HeroAlbum/DataReceiver:HeroAlbumDataReceiver.albumPanel=HeroAlbum/albumPanel" } },
+		{ "HeroAlbumDetailView", new[] { "HeroAlbumDetailView/Grade1|Grade2|Grade3|Grade4|Grade5|MonsterGrade1|MonsterGrade2|MonsterGrade3|MonsterGrade4|MonsterGrade5",
+			"HeroAlbumDetailView/RuneSlot1|RuneSlot2|RuneSlot3|RuneSlot4|RuneSlot5|RuneSlot6|Rune1|Rune2|Rune3|Rune4|Rune5|Rune6+UITexture",
+			"HeroAlbumDetailView/Grade1|Grade2|Grade3|Grade4|Grade5|MonsterGrade1|MonsterGrade2|MonsterGrade3|MonsterGrade4|MonsterGrade5|RuneSlot1|RuneSlot2|RuneSlot3|RuneSlot4|RuneSlot5|RuneSlot6:GameObject.SetActive=False",
+			"HeroAlbumDetailView/Rune1|Rune2|Rune3|Rune4|Rune5|Rune6:GameObject.SetActive=False", "HeroAlbumDetailView/reserveButton|activeButton|CloseButton+UITexture+BoxCollider+UIEventTrigger",
+			"HeroAlbumDetailView+HeroAlbumDetailView", "HeroAlbumDetailView:HeroAlbumDetailView.Grade=" + DetailGrades, "HeroAlbumDetailView:HeroAlbumDetailView.MonsterGrade=" + DetailGrades.Replace("Grade", "MonsterGrade"),
+			"HeroAlbumDetailView:HeroAlbumDetailView.RuneSlot=" + DetailRunes.Replace("Rune", "RuneSlot"), "HeroAlbumDetailView:HeroAlbumDetailView.Rune=" + DetailRunes,
+			"HeroAlbumDetailView/reserveButton:UIEventTrigger.onClick=HeroAlbumDetailView@Touched_reserveButton", "HeroAlbumDetailView/activeButton:UIEventTrigger.onClick=HeroAlbumDetailView@Touched_activeButton",
+			"HeroAlbumDetailView/CloseButton:UIEventTrigger.onClick=HeroAlbumDetailView@CloseDetailView" } },
+		{ "PetAlbum", new[] { "PetAlbum+PetAlbumScene", "PetAlbum/albumPanel/scrollViewObj+UIPanel", "PetAlbum/albumPanel/scrollViewObj/Grid+UICenterOnChild+CommonPageScrollScript",
+			"PetAlbum/albumPanel/defaultButton|reserveButton|activeButton|SortButton+UITexture+UIEventTrigger", "PetAlbum/albumPanel/SortPopup/Number|Grade|Element+UIEventTrigger",
+			"PetAlbum/albumPanel/SortPopup+PopupEnableTween", "PetAlbum/albumPanel/SortPopup:GameObject.SetActive=False", "PetAlbum/albumPanel+PetAlbumManager",
+			"PetAlbum/albumPanel:PetAlbumManager.grid=PetAlbum/albumPanel/scrollViewObj/Grid", "PetAlbum/albumPanel/SortButton:UIEventTrigger.onClick=PetAlbum/albumPanel@OpenSortPopup",
+			"PetAlbum/albumPanel/SortPopup/Number:UIEventTrigger.onClick=PetAlbum/albumPanel@SortByNumber", "PetAlbum/albumPanel/SortPopup/Grade:UIEventTrigger.onClick=PetAlbum/albumPanel@SortByClass",
+			"PetAlbum/albumPanel/SortPopup/Element:UIEventTrigger.onClick=PetAlbum/albumPanel@SortByAttribute",
+			"PetAlbum/Receiver+PetAlbumReceiver", "PetAlbum/Receiver:PetAlbumReceiver.albumPanel=PetAlbum/albumPanel" } },
+		{ "PetAlbumDetailView", new[] { "PetAlbumDetailView/Grade1|Grade2|Grade3|Grade4|Grade5:GameObject.SetActive=False", "PetAlbumDetailView/CloseButton+UIEventTrigger",
+			"PetAlbumDetailView+PetAlbumDetailView", "PetAlbumDetailView:PetAlbumDetailView.Grade=" + DetailGrades.Replace("HeroAlbum", "PetAlbum"),
+			"PetAlbumDetailView/CloseButton:UIEventTrigger.onClick=PetAlbumDetailView@CloseDetailView" } },
+		{ "ReplayStory", new[] { "ReplayStory+StoryReplayScene+StoryUIManager", "ReplayStory:StoryUIManager.cardPrefab=~UI/Prefab/StoryListItem" } },
 		{ "Loading", new[] { "Loading+LoadingTip+LoadingScene" } },
 		{ "Stage", new[] { "Stage+StageUI+ResultUI+SkillManager", "Stage/Camera+Camera+CameraFollow+StageMainCamera", "Stage/Top+StageInfo",
 			"Stage/Top:StageInfo.DifficultyLevel=Stage/Top/Easy,Stage/Top/Normal,Stage/Top/Hard,Stage/Top/VeryHard",
@@ -84,6 +118,16 @@ public static class Scenes
 			":ScoutResultAnimationManager.BigbangEffect1_3=~UI/Prefab/BigbangEffect", ":ScoutResultAnimationManager.BigbangEffect4=~UI/Prefab/BigbangEffect",
 			":ScoutResultAnimationManager.BigbangEffect5=~UI/Prefab/BigbangEffect", "touchCollider:UIEventTrigger.onClick=@OpenTheDoor", "skipButton:UIEventTrigger.onClick=@resultAnimationSkip" } },
 		{ "UI/Prefab/BigbangEffect", new[] { "+characterAnimStarter+Animator", ":Animator.clipEvents=0.5@StartCharacterIllustTrigger" } },
+		{ "UI/Prefab/pageContainer", new[] { "+HeroAlbumPageContainer", ":HeroAlbumPageContainer.PageObj=null" } },
+		{ "UI/Prefab/page", new[] { AlbumSlots + "/BlankTexture+UITexture+BoxCollider+WidgetEnableAnimation", AlbumSlots + "+HeroAlbumCardContainer", "+HeroAlbumPage", ":HeroAlbumPage.Cards=" + AlbumSlotList } },
+		{ "UI/Prefab/albumCard", new[] { "gradeStar1|gradeStar2|gradeStar3|gradeStar4|gradeStar5:GameObject.SetActive=False", "+HeroAlbumCardPrefab",
+			":HeroAlbumCardPrefab.gradeStar=gradeStar1,gradeStar2,gradeStar3,gradeStar4,gradeStar5" } },
+		{ "UI/Prefab/petPageContainer", new[] { "+PetAlbumPageContainer", ":PetAlbumPageContainer.PageObj=null" } },
+		{ "UI/Prefab/petPage", new[] { AlbumSlots + "/BlankTexture+UITexture+BoxCollider+WidgetEnableAnimation", AlbumSlots + "+PetAlbumCardContainer", "+PetAlbumPage", ":PetAlbumPage.Cards=" + AlbumSlotList } },
+		{ "UI/Prefab/petAlbumCard", new[] { "gradeStar1|gradeStar2|gradeStar3|gradeStar4|gradeStar5:GameObject.SetActive=False", "+PetAlbumCardPrefab",
+			":PetAlbumCardPrefab.gradeStar=gradeStar1,gradeStar2,gradeStar3,gradeStar4,gradeStar5" } },
+		{ "UI/Prefab/StoryListItem", new[] { "+StoryListItem+BoxCollider" } },
+		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
 		{ "UI/Prefab/TutorialDialogue", new[] { "SpeechBox+UILabel", "CenterAnchor", "leftName|centerName|rightName+UILabel", "RenderCamera0|RenderCamera1|RenderCamera2",
 			"TutorialDataReceiver+TutorialDataReceiver", "TouchCollider", "DefaultCollider|SkipButton+UIEventTrigger", "Colliders/" + Colliders + "+UIEventTrigger", "Colliders/" + Colliders + ":GameObject.SetActive=False",
 			"+UIPanel+Character+DialogueManager+Typewriter+ScreenChanger+TutorialManager", ":TutorialManager.TutorialColliders=" + TutorialColliders,
@@ -117,7 +161,7 @@ public static class Scenes
 	// "Folder/A|B/Child+Script" builds it under Folder/A and Folder/B ("{}" in the rest of the spec standing for each).
 	// "Path:Script.member=Value,Value" sets a member the inspector held (or calls GameObject.SetActive and
 	// the like): a path (from the scene's roots or the prefab) for an object or a component,
-	// "~Path" for a prefab from Resources, "Path@Method" or "Path@Method(Path)" for an EventDelegate, "x y z" for a Vector3, a Resources path for art, or a plain value;
+	// "~Path" for a prefab from Resources, "Path@Method" or "Path@Method(Path)" for an EventDelegate, "x y z" for a Vector3, a Resources path for art, "null" for a member left unset, or a plain value;
 	// an array or a list takes them all. "{StageType}" in a scene spec is the stage type being loaded.
 	static void Build(GameObject parent, string spec, List<GameObject> roots)
 	{
@@ -210,6 +254,8 @@ public static class Scenes
 
 	static object Value(GameObject parent, Type type, string text, List<GameObject> roots)
 	{
+		if (text == "null")
+			return null;
 		if (type == typeof(EventDelegate))
 		{
 			string[] target = text.TrimEnd(')').Split('@', '(');

@@ -37,6 +37,9 @@ namespace StandIn.Server
 		public Dictionary<ulong, OwnedRune> Runes = new Dictionary<ulong, OwnedRune>();
 		public SortedDictionary<int, int> UpgradeStones = new SortedDictionary<int, int>();
 		public SortedDictionary<int, int> UltimateBooks = new SortedDictionary<int, int>();
+		// The albums: every card index found, with its stored level and awakenings (level 0: found, not stored); every pet index found.
+		public SortedDictionary<int, int[]> CardBook = new SortedDictionary<int, int[]>();
+		public SortedSet<int> MonsterBook = new SortedSet<int>();
 		// local -> area -> stage -> difficulty flags (2 Easy, 4 Normal, 8 Hard)
 		public SortedDictionary<int, SortedDictionary<int, SortedDictionary<int, int>>> ClearedStages = new SortedDictionary<int, SortedDictionary<int, SortedDictionary<int, int>>>();
 		public List<List<int>> PartyList = new List<List<int>>();
@@ -113,6 +116,11 @@ namespace StandIn.Server
 		public const int Unknown = 1;
 		public const int InputData = 3;
 		public const int NoUser = 5;
+		public const int NoCard = 6;
+		public const int NoSavedCard = 8;
+		public const int NotEnoughGold = 16;
+		public const int LeaderCard = 34;
+		public const int MaxCarryCard = 37;
 		public const int NoGuild = 11;
 		public const int NotGuildJoin = 28;
 		public const int WrongLengthName = 40;

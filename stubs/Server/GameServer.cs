@@ -45,6 +45,11 @@ namespace StandIn.Server
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);
+			On(1220, GetCardBookIndexList);
+			On(1221, GetCardBookInfoList);
+			On(1240, GetMonsterBookList);
+			On(1304, StoreCard);
+			On(1305, RestoreCard);
 		}
 
 		// A handler for a packet that needs a logged-in connection.
@@ -101,12 +106,17 @@ namespace StandIn.Server
 			{
 				account.Cards[index] = new OwnedCard { Index = index };
 			}
+			if (!account.CardBook.ContainsKey(index))
+			{
+				account.CardBook[index] = new int[2];
+			}
 		}
 
 		void AddMonster(Account account, int index, int size)
 		{
 			ulong serial = _nextSerial++;
 			account.Monsters[serial] = new OwnedMonster { Serial = serial, Index = index, Size = size };
+			account.MonsterBook.Add(index);
 		}
 
 		void AddRune(Account account, int index, int power)
