@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using StandIn;
 using StandIn.Server;
@@ -26,9 +27,24 @@ public static class Player
 		Host.ResourcesFolder = Path.Combine(Root, "Resources");
 		Application.persistentDataPath = persistentDataPath ?? Path.Combine(Root, ".player", "persistent");
 		Application.temporaryCachePath = Path.Combine(Application.persistentDataPath, "cache");
-		System.Reflection.Assembly.Load("Assembly-CSharp");
+		ResetSingletons(System.Reflection.Assembly.Load("Assembly-CSharp"));
 		Scenes.Register();
 		Application.LoadLevel(SceneIndex.Logo);
+	}
+
+	// A start is a new process: the game's plain (not component) singletons begin anew.
+	static void ResetSingletons(Assembly game)
+	{
+		foreach (Type type in game.GetTypes())
+		{
+			FieldInfo instance = type.GetField("Instance", BindingFlags.Public | BindingFlags.Static);
+			if (instance == null || instance.FieldType != type || !instance.IsInitOnly || typeof(UnityEngine.Object).IsAssignableFrom(type))
+				continue;
+			object existing = instance.GetValue(null);
+			object fresh = Activator.CreateInstance(type, true);
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				field.SetValue(existing, field.GetValue(fresh));
+		}
 	}
 
 	public static void Stop()
@@ -59,7 +75,7 @@ public static class Player
 			return Target(arg, go =>
 			{
 				if (call.Length > 1)
-					go.SendMessage(call[0], call[1], SendMessageOptions.DontRequireReceiver);
+					go.SendMessage(call[0], Argument(go, call[0], call[1]), SendMessageOptions.DontRequireReceiver);
 				else
 					go.SendMessage(call[0], SendMessageOptions.DontRequireReceiver);
 			});
@@ -85,6 +101,24 @@ public static class Player
 			return "";
 		}
 		return "unknown command: " + words[0] + "\n";
+	}
+
+	// A button wired with an object argument: ARG is then the path of that object.
+	static object Argument(GameObject go, string method, string arg)
+	{
+		foreach (MonoBehaviour script in Array.FindAll(go.GetComponentsInChildren<MonoBehaviour>(true), c => c.gameObject == go))
+		{
+			foreach (MethodInfo m in script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				Type p = m.Name == method && m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;
+				if (p == typeof(GameObject) || (p != null && typeof(Component).IsAssignableFrom(p)))
+				{
+					GameObject target = GameObject.Find(arg);
+					return target == null || p == typeof(GameObject) ? (object)target : target.GetComponent(p);
+				}
+			}
+		}
+		return arg;
 	}
 
 	static string Target(string path, Action<GameObject> action)

@@ -43,6 +43,11 @@ namespace StandIn.Server
 		public List<Gift> Gifts = new List<Gift>();
 		public List<int> BlockList = new List<int>();
 		public List<UserMessage> Messages = new List<UserMessage>();
+
+		// The last stage this player asked support for, when, and who answered.
+		public int SupportStage;
+		public DateTime SupportRequested;
+		public List<int> Supporters = new List<int>();
 	}
 
 	public class OwnedCard
@@ -104,6 +109,16 @@ namespace StandIn.Server
 		public string Comment = string.Empty;
 		public string Memo = string.Empty;
 		public DateTime Created;
+		public List<GuildLog> Logs = new List<GuildLog>();
+	}
+
+	// A guild or guild battle log line, as the client's RecvMsg reads it.
+	public class GuildLog
+	{
+		public ulong LogId;
+		public int MsgId;
+		public object Data;
+		public DateTime Created;
 	}
 
 	// The server's result codes (the client's ResultID).
@@ -114,6 +129,9 @@ namespace StandIn.Server
 		public const int InputData = 3;
 		public const int NoUser = 5;
 		public const int NoGuild = 11;
+		public const int NoData = 4;
+		public const int NotEnoughBp = 19;
+		public const int ExpiredTime = 27;
 		public const int NotGuildJoin = 28;
 		public const int WrongLengthName = 40;
 		public const int DuplicateName = 41;
@@ -121,5 +139,6 @@ namespace StandIn.Server
 		public const int CanNotJoinChatRoom = 45;
 		public const int BanedUser = 50;
 		public const int AuthCheck = 52;
+		public const int AlreadyReceived = 60;
 	}
 }

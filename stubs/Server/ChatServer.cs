@@ -7,10 +7,13 @@ namespace StandIn.Server
 {
 	public class ChatServer : PacketServer
 	{
-		// The client's Type_MsgId for a chat line.
+		// The client's Type_MsgId for a chat line and a support request.
 		const int MsgChat = 10;
 		const int MsgGuildChat = 20;
-		public const int RoomUserLimit = 50;
+		const int MsgSupportRequest = 200;
+		const int MsgGuildSupportRequest = 210;
+		// A room holds this many users (cs_list.php reports it).
+		public int RoomUserLimit = 50;
 
 		class Member
 		{
@@ -22,12 +25,13 @@ namespace StandIn.Server
 
 		readonly Dictionary<Session, Member> _members = new Dictionary<Session, Member>();
 		readonly GameServer _game;
+		readonly bool _guild;
 		readonly HashSet<long> _channels = new HashSet<long>();
-		ulong _logId;
 
 		public ChatServer(bool guild, GameData data, GameServer game, object sync) : base(guild ? "guild chat" : "chat", sync)
 		{
 			_game = game;
+			_guild = guild;
 			if (guild)
 			{
 				handlers[3202] = GuildChatJoin;
@@ -93,7 +97,12 @@ namespace StandIn.Server
 			{
 				return new { Result = Result.InputData };
 			}
-			object message = Message(msgId, ++_logId, new { member.UserId, member.UserName, member.LeaderCard, Msg = text });
+			Push(room, Message(msgId, _game.NextLogId(), new { member.UserId, member.UserName, member.LeaderCard, Msg = text }));
+			return new { Result = Result.Succeed };
+		}
+
+		public void Push(long room, object message)
+		{
 			foreach (KeyValuePair<Session, Member> pair in _members)
 			{
 				if (pair.Value.Room == room)
@@ -101,7 +110,17 @@ namespace StandIn.Server
 					pair.Key.Send(RecvMsg, message);
 				}
 			}
-			return new { Result = Result.Succeed };
+		}
+
+		// A player's stage start asks the room they chat in, or their guild's room, for support.
+		public void RequestSupport(Account requester, int stageIndex)
+		{
+			Member member = _members.Values.FirstOrDefault(m => m.UserId == requester.UserId);
+			long room = _guild ? requester.GuildId : member == null ? 0 : member.Room;
+			if (room != 0)
+			{
+				Push(room, Message(_guild ? MsgGuildSupportRequest : MsgSupportRequest, _game.NextLogId(), new { requester.UserId, UserName = requester.Name, requester.LeaderCard, StageIndex = stageIndex }));
+			}
 		}
 
 		object SetLeaderCard(Session session, long room, int leaderCard)

@@ -45,6 +45,9 @@ namespace StandIn.Server
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);
+			On(3000, GetGuildLogIdList);
+			On(3001, GetGuildLogInfo);
+			On(3400, ResponseBattleSupport);
 		}
 
 		// A handler for a packet that needs a logged-in connection.

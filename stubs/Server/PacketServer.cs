@@ -147,6 +147,21 @@ namespace StandIn.Server
 		{
 		}
 
+		// Pushes a RecvMsg to every open session logged in as the account.
+		public void Push(Account account, object message)
+		{
+			lock (_sessions)
+			{
+				foreach (Session session in _sessions)
+				{
+					if (session.Account == account)
+					{
+						session.Send(RecvMsg, message);
+					}
+				}
+			}
+		}
+
 		// The client reads the push as its RecvMsg packet: Result, MsgId, Created (unix seconds), LogId, Data.
 		public static object Message(int msgId, ulong logId, object data)
 		{

@@ -23,6 +23,9 @@ namespace StandIn.Server
 			PublicChat = new ChatServer(false, Data, Game, sync);
 			GuildChat = new ChatServer(true, Data, Game, sync);
 			Web = new WebServer(Data, Game, PublicChat, GuildChat);
+			Game.SupportRequested += PublicChat.RequestSupport;
+			Game.SupportRequested += GuildChat.RequestSupport;
+			Game.GuildLogged += GuildChat.Push;
 			Game.Start();
 			PublicChat.Start();
 			GuildChat.Start();

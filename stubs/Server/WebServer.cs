@@ -204,7 +204,7 @@ namespace StandIn.Server
 					return new
 					{
 						Result = Result.Succeed,
-						CHAT_ROOM_USER_LIMIT = ChatServer.RoomUserLimit,
+						CHAT_ROOM_USER_LIMIT = _chat.RoomUserLimit,
 						servers = _data.Rows("ChatRoomList").Select(row => new object[] { (string)row["server"], "127.0.0.1", _chat.Port, row["list"].Select(id => new[] { (int)id, _chat.CountIn((int)id) }).ToArray() }).ToArray(),
 					};
 				}
