@@ -1480,6 +1480,7 @@ public class GuildScene : MonoBehaviour
 
         if (recvPacket.Recv.Result == 0)
         {
+            this.data.policy = (Type_GuildPolicy)recvPacket.Send.Policy;
             PopupManager.Instance.ShowMessage(PopupNumber.Guild_StanceChanged);
         }
     }

@@ -3,6 +3,8 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Text;
 using StandIn;
 using StandIn.Server;
@@ -59,7 +61,7 @@ public static class Player
 			return Target(arg, go =>
 			{
 				if (call.Length > 1)
-					go.SendMessage(call[0], call[1], SendMessageOptions.DontRequireReceiver);
+					go.SendMessage(call[0], Argument(go, call[0], call[1]), SendMessageOptions.DontRequireReceiver);
 				else
 					go.SendMessage(call[0], SendMessageOptions.DontRequireReceiver);
 			});
@@ -94,6 +96,27 @@ public static class Player
 			return "no object at " + path + "\n";
 		action(go);
 		return "";
+	}
+
+	// The inspector's typed argument: an object by its path, a number or an enum name, else the text.
+	static object Argument(GameObject go, string method, string text)
+	{
+		foreach (MonoBehaviour c in Array.FindAll(go.GetComponentsInChildren<MonoBehaviour>(true), b => b.gameObject == go))
+		{
+			MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1);
+			if (m == null)
+				continue;
+			Type type = m.GetParameters()[0].ParameterType;
+			if (type == typeof(GameObject))
+				return GameObject.Find(text);
+			if (type.IsEnum)
+				return Enum.Parse(type, text);
+			if (type.IsPrimitive)
+				return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+			break;
+		}
+		return text;
 	}
 
 	static void Dump(Transform t, int depth, StringBuilder screen)

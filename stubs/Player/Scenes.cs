@@ -1,6 +1,10 @@
 // The start's scene and prefab tables: what the unwritten scenes and prefabs held that code finds by
 // name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
 using StandIn;
 using UnityEngine;
 
@@ -9,14 +13,33 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
-		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root" } },
+		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "SceneRoot/menus+BottomMenuScript" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
+		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
+			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
+			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
+			"Guild+GuildPrefabManager" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
+		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
+		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
+			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
+			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
+			"GuildSearchResultPanel/*7+GuildTagPrefab", "GuildSearchResultPanel+GuildSearchResult+inactive", "+GuildSearchDataReceiver" } },
+		{ "UI/Prefab/GuildMember", new[] { "Member*20+GuildMemberPrefab+AuthGuildMember+inactive", "executePopup+GuildMemberManagementPopup+PopupEnableTween+inactive",
+			"+GuildMemberDataReceiver+GuildMemberPanel+GuildMembers=Member*20" } },
+		{ "UI/Prefab/ApplicantsManagement", new[] { "Applicant*20+ApplicantPrefab+inactive", "+GuildApplicantDataReceiver+applicantPanel=+ApplicantsManagement+ApplicantCards=Applicant*20" } },
+		{ "UI/Prefab/GuildSetting", new[] { "settingPanel/guildStancePopup/Casual", "settingPanel/guildStancePopup/Battle",
+			"settingPanel/guildStancePopup+GuildStanceSelectPopup+stanceText=../guildStance+PopupEnableTween+inactive", "settingPanel/textPopup+GuildSettingTextPopup+PopupEnableTween+inactive",
+			"settingPanel/BattleDaySettingPopup+GuildBattleDaySetPopup+checkIcon=*7+inactive", "settingPanel/LeaveExecutePopup+GuildLeaveExecutePopup+PopupEnableTween+inactive",
+			"settingPanel+GuildSettingPanel+AuthGuildSettingPopup+inactive", "+GuildSettingDataReceiver" } },
 	};
+
+	// The roots built for the scene being loaded, so "Root/Child" specs add to the same root.
+	static readonly List<GameObject> sceneRoots = new List<GameObject>();
 
 	public static void Register()
 	{
@@ -25,6 +48,7 @@ public static class Scenes
 			string[] objects = scene.Value;
 			Host.Scenes[scene.Key] = () =>
 			{
+				sceneRoots.Clear();
 				foreach (string spec in objects)
 					Build(null, spec);
 			};
@@ -41,26 +65,93 @@ public static class Scenes
 	}
 
 	// Builds "Path+Script+Script" under parent (or at the root): a prefab's own scripts have an empty path.
+	// "Name*N" builds Name0..Name(N-1); a part "member=value" sets a value, an object or an array of
+	// objects (paths from the object, ".." its parent, "Row*N" for N rows) on the script just added, as the inspector did;
+	// a part "inactive" leaves the object inactive, as it was saved.
 	static void Build(GameObject parent, string spec)
 	{
 		string[] parts = spec.Split('+');
-		GameObject go = parent;
-		if (parts[0].Length > 0)
+		foreach (string path in Expand(parts[0]))
 		{
-			foreach (string name in parts[0].Split('/'))
+			GameObject go = Walk(parent, path);
+			Component last = null;
+			for (int i = 1; i < parts.Length; i++)
 			{
-				Transform child = go == null ? null : go.transform.FindChild(name);
-				if (child == null)
-				{
-					GameObject created = new GameObject(name);
-					if (go != null)
-						created.transform.parent = go.transform;
-					child = created.transform;
-				}
-				go = child.gameObject;
+				if (parts[i] == "inactive")
+					go.SetActive(false);
+				else if (parts[i].Contains("="))
+					Assign(last, go, parts[i]);
+				else
+					last = go.AddComponent(parts[i]);
 			}
 		}
-		for (int i = 1; i < parts.Length; i++)
-			go.AddComponent(parts[i]);
+	}
+
+	static IEnumerable<string> Expand(string path)
+	{
+		int star = path.LastIndexOf('*');
+		if (star < 0)
+			return new[] { path };
+		string prefix = path.Substring(0, star);
+		return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
+	}
+
+	static GameObject Walk(GameObject go, string path)
+	{
+		if (path.Length == 0)
+			return go;
+		foreach (string name in path.Split('/'))
+		{
+			Transform child = go == null ? sceneRoots.Find(r => r.name == name)?.transform : name == ".." ? go.transform.parent : go.transform.FindChild(name);
+			if (child == null)
+			{
+				GameObject created = new GameObject(name);
+				if (go != null)
+					created.transform.parent = go.transform;
+				else
+					sceneRoots.Add(created);
+				child = created.transform;
+			}
+			go = child.gameObject;
+		}
+		return go;
+	}
+
+	static object Reference(GameObject go, Type type)
+	{
+		return type == typeof(GameObject) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
+	}
+
+	static void Assign(Component script, GameObject go, string part)
+	{
+		string name = part.Substring(0, part.IndexOf('='));
+		string value = part.Substring(name.Length + 1);
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		FieldInfo field = null;
+		PropertyInfo property = null;
+		for (Type t = script.GetType(); t != null && field == null && property == null; t = t.BaseType)
+		{
+			field = t.GetField(name, flags | BindingFlags.DeclaredOnly);
+			property = field == null ? t.GetProperty(name, flags | BindingFlags.DeclaredOnly) : null;
+		}
+		Type type = field != null ? field.FieldType : property.PropertyType;
+		object converted;
+		if (type.IsArray)
+		{
+			Type element = type.GetElementType();
+			List<GameObject> rows = value.Split(',').SelectMany(Expand).Select(path => Walk(go, path)).ToList();
+			Array array = Array.CreateInstance(element, rows.Count);
+			for (int i = 0; i < rows.Count; i++)
+				array.SetValue(Reference(rows[i], element), i);
+			converted = array;
+		}
+		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			converted = Reference(Walk(go, value), type);
+		else
+			converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+		if (field != null)
+			field.SetValue(script, converted);
+		else
+			property.SetValue(script, converted);
 	}
 }

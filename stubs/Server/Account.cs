@@ -23,6 +23,11 @@ namespace StandIn.Server
 		public int Gp;
 		public int LeaderCard;
 		public uint GuildId;
+		// In a guild (or applying): the two pets shared with it, when the player joined, the CP gathered for it.
+		public List<ulong> GuildMonsters = new List<ulong>();
+		public DateTime GuildJoined;
+		public int GuildCp;
+		public DateTime LastLogin;
 		public bool GoogleReviewed;
 		public int BuyCount;
 		public DateTime LastMc;
@@ -103,6 +108,8 @@ namespace StandIn.Server
 		public int CanteenLevel;
 		public string Comment = string.Empty;
 		public string Memo = string.Empty;
+		public int BattleWeek;
+		public List<int> Applicants = new List<int>();
 		public DateTime Created;
 	}
 
@@ -114,12 +121,19 @@ namespace StandIn.Server
 		public const int InputData = 3;
 		public const int NoUser = 5;
 		public const int NoGuild = 11;
+		public const int NoGuildMember = 12;
+		public const int NotEnoughUserLevel = 24;
 		public const int NotGuildJoin = 28;
+		public const int NoAuthorityUser = 30;
+		public const int AlreadyGuildJoined = 39;
 		public const int WrongLengthName = 40;
 		public const int DuplicateName = 41;
 		public const int DuplicateUUID = 42;
 		public const int CanNotJoinChatRoom = 45;
+		public const int MaxGuildMember = 46;
+		public const int ExistsMember = 47;
 		public const int BanedUser = 50;
 		public const int AuthCheck = 52;
+		public const int GuildMaster = 54;
 	}
 }

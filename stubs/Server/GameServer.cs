@@ -45,6 +45,23 @@ namespace StandIn.Server
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);
+			On(2200, GuildCreate);
+			On(2202, GetGuildMemberList);
+			On(2204, SetGuildManager);
+			On(2205, GuildMasterDelegate);
+			On(2206, GuildManagerDelegate);
+			On(2207, SetGuildPolicy);
+			On(2208, SetGuildComment);
+			On(2209, SetGuildMemo);
+			On(2210, SetGuildBattleWeek);
+			On(2211, GuildMemberBanish);
+			On(2212, GuildLeave);
+			On(2213, GuildDisband);
+			On(2217, GetRecommendGuildList);
+			On(2218, SearchGuildList);
+			On(2219, GetGuildJoinList);
+			On(2220, GuildJoinRequest);
+			On(2221, GuildJoinReply);
 		}
 
 		// A handler for a packet that needs a logged-in connection.
@@ -74,6 +91,7 @@ namespace StandIn.Server
 				LeaderCard = (int)init["leader_card"],
 				BpTime = now,
 				SpringReadyAt = now,
+				LastLogin = now,
 			};
 			account.Exp = (int)Growth(account.Level)["min_exp"];
 			account.Bp = MaxBp(account);
@@ -312,6 +330,7 @@ namespace StandIn.Server
 			session.Account = account;
 
 			DateTime now = DateTime.UtcNow;
+			account.LastLogin = now;
 			int attend = Attend(account, now);
 			UpdateBp(account, now);
 			return new
@@ -466,6 +485,7 @@ namespace StandIn.Server
 				guild.CanteenLevel,
 				guild.Comment,
 				guild.Memo,
+				guild.BattleWeek,
 				Created = new DateTimeOffset(guild.Created).ToUnixTimeSeconds(),
 			};
 		}
