@@ -25,8 +25,9 @@ public static class Scenes
 			string[] objects = scene.Value;
 			Host.Scenes[scene.Key] = () =>
 			{
+				Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
 				foreach (string spec in objects)
-					Build(null, spec);
+					Build(null, spec, roots);
 			};
 		}
 		foreach (KeyValuePair<string, string[]> prefab in prefabs)
@@ -35,13 +36,13 @@ public static class Scenes
 			Host.Prefabs[prefab.Key] = go =>
 			{
 				foreach (string spec in objects)
-					Build(go, spec);
+					Build(go, spec, null);
 			};
 		}
 	}
 
-	// Builds "Path+Script+Script" under parent (or at the root): a prefab's own scripts have an empty path.
-	static void Build(GameObject parent, string spec)
+	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
+	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');
 		GameObject go = parent;
@@ -49,15 +50,20 @@ public static class Scenes
 		{
 			foreach (string name in parts[0].Split('/'))
 			{
-				Transform child = go == null ? null : go.transform.FindChild(name);
+				GameObject child = null;
+				if (go == null)
+					roots.TryGetValue(name, out child);
+				else if (go.transform.FindChild(name) != null)
+					child = go.transform.FindChild(name).gameObject;
 				if (child == null)
 				{
-					GameObject created = new GameObject(name);
-					if (go != null)
-						created.transform.parent = go.transform;
-					child = created.transform;
+					child = new GameObject(name);
+					if (go == null)
+						roots[name] = child;
+					else
+						child.transform.parent = go.transform;
 				}
-				go = child.gameObject;
+				go = child;
 			}
 		}
 		for (int i = 1; i < parts.Length; i++)

@@ -15,3 +15,32 @@ public class LoginTests : GameSession
 		Assert.Contains("BattlePointLabel \"" + account.Bp + "/", screen);
 	}
 }
+
+public class LoginErrorTests : GameSession
+{
+	[Fact]
+	public void ABannedAccountGetsTheRestrictedPopupWhoseOkQuits()
+	{
+		CreateAccount("Banned").Banned = "cheating";
+		Until("PopupManager/CommonPopup(Clone)", 20);
+		Assert.Contains("This account has been restricted.", Run("dump PopupManager"));
+		Run("send PopupManager/CommonPopup(Clone) ClickNo", "wait 1");
+		Assert.True(StandIn.Host.QuitRequested);
+	}
+
+	[Fact]
+	public void MaintenanceShowsItsNoticeAndStopsBeforeTheDownload()
+	{
+		StandIn.Activity.Maintenance = "<p>back soon</p>";
+		try
+		{
+			Until("SceneRoot/Login/LoginServerMaintain", 20);
+			Run("wait 2");
+			Assert.DoesNotContain(Player.Servers.Web.Requests, path => path.Contains("connect.json"));
+		}
+		finally
+		{
+			StandIn.Activity.Maintenance = null;
+		}
+	}
+}

@@ -17,6 +17,9 @@ namespace StandIn
 		// The billing service answers every purchase unpaid; only a test sets this.
 		public static bool PurchasePays;
 
+		// The publisher's back end announcing an hour of maintenance with this notice (a test's setting).
+		public static string Maintenance;
+
 		Activity() : base("com.unity3d.player.UnityPlayerActivity")
 		{
 		}
@@ -74,6 +77,12 @@ namespace StandIn
 			foreach (string flag in new string[] { "isMaintain", "CashShowFlag", "RateShowFlag", "OfferShowFlag", "ShowNotice", "LoginTrackFlag", "BugCollectFlag" })
 			{
 				update[flag] = "0";
+			}
+			if (Maintenance != null)
+			{
+				update["isMaintain"] = "1";
+				update["MaintainContent"] = Maintenance;
+				update["EndTime"] = DateTime.UtcNow.AddHours(-4).ToString("yyyy-MM-dd HH:mm:ss");
 			}
 			Dictionary<string, object> server = new Dictionary<string, object>();
 			server["Url"] = Web.Host + "/gl";
