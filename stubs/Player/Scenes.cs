@@ -49,8 +49,9 @@ public static class Scenes
 			Host.Scenes[scene.Key] = () =>
 			{
 				sceneRoots.Clear();
+				Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
 				foreach (string spec in objects)
-					Build(null, spec);
+					Build(null, spec, roots);
 			};
 		}
 		foreach (KeyValuePair<string, string[]> prefab in prefabs)
@@ -59,7 +60,7 @@ public static class Scenes
 			Host.Prefabs[prefab.Key] = go =>
 			{
 				foreach (string spec in objects)
-					Build(go, spec);
+					Build(go, spec, null);
 			};
 		}
 	}
@@ -69,6 +70,8 @@ public static class Scenes
 	// objects (paths from the object, ".." its parent, "Row*N" for N rows) on the script just added, as the inspector did;
 	// a part "inactive" leaves the object inactive, as it was saved.
 	static void Build(GameObject parent, string spec)
+	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
+	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');
 		foreach (string path in Expand(parts[0]))
@@ -83,6 +86,20 @@ public static class Scenes
 					Assign(last, go, parts[i]);
 				else
 					last = go.AddComponent(parts[i]);
+				GameObject child = null;
+				if (go == null)
+					roots.TryGetValue(name, out child);
+				else if (go.transform.FindChild(name) != null)
+					child = go.transform.FindChild(name).gameObject;
+				if (child == null)
+				{
+					child = new GameObject(name);
+					if (go == null)
+						roots[name] = child;
+					else
+						child.transform.parent = go.transform;
+				}
+				go = child;
 			}
 		}
 	}
