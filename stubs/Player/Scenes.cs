@@ -38,9 +38,6 @@ public static class Scenes
 			"settingPanel+GuildSettingPanel+AuthGuildSettingPopup+inactive", "+GuildSettingDataReceiver" } },
 	};
 
-	// The roots built for the scene being loaded, so "Root/Child" specs add to the same root.
-	static readonly List<GameObject> sceneRoots = new List<GameObject>();
-
 	public static void Register()
 	{
 		foreach (KeyValuePair<string, string[]> scene in scenes)
@@ -48,7 +45,6 @@ public static class Scenes
 			string[] objects = scene.Value;
 			Host.Scenes[scene.Key] = () =>
 			{
-				sceneRoots.Clear();
 				Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
 				foreach (string spec in objects)
 					Build(null, spec, roots);
@@ -65,18 +61,16 @@ public static class Scenes
 		}
 	}
 
-	// Builds "Path+Script+Script" under parent (or at the root): a prefab's own scripts have an empty path.
+	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
 	// "Name*N" builds Name0..Name(N-1); a part "member=value" sets a value, an object or an array of
 	// objects (paths from the object, ".." its parent, "Row*N" for N rows) on the script just added, as the inspector did;
 	// a part "inactive" leaves the object inactive, as it was saved.
-	static void Build(GameObject parent, string spec)
-	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');
 		foreach (string path in Expand(parts[0]))
 		{
-			GameObject go = Walk(parent, path);
+			GameObject go = Walk(parent, path, roots);
 			Component last = null;
 			for (int i = 1; i < parts.Length; i++)
 			{
@@ -86,20 +80,6 @@ public static class Scenes
 					Assign(last, go, parts[i]);
 				else
 					last = go.AddComponent(parts[i]);
-				GameObject child = null;
-				if (go == null)
-					roots.TryGetValue(name, out child);
-				else if (go.transform.FindChild(name) != null)
-					child = go.transform.FindChild(name).gameObject;
-				if (child == null)
-				{
-					child = new GameObject(name);
-					if (go == null)
-						roots[name] = child;
-					else
-						child.transform.parent = go.transform;
-				}
-				go = child;
 			}
 		}
 	}
@@ -113,23 +93,28 @@ public static class Scenes
 		return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
 	}
 
-	static GameObject Walk(GameObject go, string path)
+	static GameObject Walk(GameObject go, string path, Dictionary<string, GameObject> roots = null)
 	{
 		if (path.Length == 0)
 			return go;
 		foreach (string name in path.Split('/'))
 		{
-			Transform child = go == null ? sceneRoots.Find(r => r.name == name)?.transform : name == ".." ? go.transform.parent : go.transform.FindChild(name);
+			GameObject child = null;
+			if (go == null)
+				roots.TryGetValue(name, out child);
+			else if (name == "..")
+				child = go.transform.parent.gameObject;
+			else if (go.transform.FindChild(name) != null)
+				child = go.transform.FindChild(name).gameObject;
 			if (child == null)
 			{
-				GameObject created = new GameObject(name);
-				if (go != null)
-					created.transform.parent = go.transform;
+				child = new GameObject(name);
+				if (go == null)
+					roots[name] = child;
 				else
-					sceneRoots.Add(created);
-				child = created.transform;
+					child.transform.parent = go.transform;
 			}
-			go = child.gameObject;
+			go = child;
 		}
 		return go;
 	}
