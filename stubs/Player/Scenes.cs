@@ -1,10 +1,12 @@
 // The start's scene and prefab tables: what the unwritten scenes and prefabs held that code finds by
 // name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
 
@@ -62,7 +64,7 @@ public static class Scenes
 	}
 
 	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
-	// "Name*N" builds Name0..Name(N-1); a part "member=value" sets a value, an object or an array of
+	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB; a part "member=value" sets a value, an object or an array of
 	// objects (paths from the object, ".." its parent, "Row*N" for N rows) on the script just added, as the inspector did;
 	// a part "inactive" leaves the object inactive, as it was saved.
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
@@ -87,10 +89,17 @@ public static class Scenes
 	static IEnumerable<string> Expand(string path)
 	{
 		int star = path.LastIndexOf('*');
-		if (star < 0)
+		if (star >= 0)
+		{
+			string prefix = path.Substring(0, star);
+			return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
+		}
+		Match range = Regex.Match(path, @"(\d+)-(\d+)$");
+		if (!range.Success)
 			return new[] { path };
-		string prefix = path.Substring(0, star);
-		return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
+		int first = int.Parse(range.Groups[1].Value);
+		string head = path.Substring(0, range.Index);
+		return Enumerable.Range(first, int.Parse(range.Groups[2].Value) - first + 1).Select(i => head + i);
 	}
 
 	static GameObject Walk(GameObject go, string path, Dictionary<string, GameObject> roots = null)
@@ -138,14 +147,19 @@ public static class Scenes
 		}
 		Type type = field != null ? field.FieldType : property.PropertyType;
 		object converted;
-		if (type.IsArray)
+		if (type.IsArray || typeof(IList).IsAssignableFrom(type))
 		{
-			Type element = type.GetElementType();
+			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 			List<GameObject> rows = value.Split(',').SelectMany(Expand).Select(path => Walk(go, path)).ToList();
-			Array array = Array.CreateInstance(element, rows.Count);
+			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
 			for (int i = 0; i < rows.Count; i++)
-				array.SetValue(Reference(rows[i], element), i);
-			converted = array;
+			{
+				if (type.IsArray)
+					list[i] = Reference(rows[i], element);
+				else
+					list.Add(Reference(rows[i], element));
+			}
+			converted = list;
 		}
 		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			converted = Reference(Walk(go, value), type);
