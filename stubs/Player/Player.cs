@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using StandIn;
@@ -103,24 +104,6 @@ public static class Player
 		return "unknown command: " + words[0] + "\n";
 	}
 
-	// A button wired with an object argument: ARG is then the path of that object.
-	static object Argument(GameObject go, string method, string arg)
-	{
-		foreach (MonoBehaviour script in Array.FindAll(go.GetComponentsInChildren<MonoBehaviour>(true), c => c.gameObject == go))
-		{
-			foreach (MethodInfo m in script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			{
-				Type p = m.Name == method && m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;
-				if (p == typeof(GameObject) || (p != null && typeof(Component).IsAssignableFrom(p)))
-				{
-					GameObject target = GameObject.Find(arg);
-					return target == null || p == typeof(GameObject) ? (object)target : target.GetComponent(p);
-				}
-			}
-		}
-		return arg;
-	}
-
 	static string Target(string path, Action<GameObject> action)
 	{
 		GameObject go = path == null ? null : GameObject.Find(path);
@@ -128,6 +111,29 @@ public static class Player
 			return "no object at " + path + "\n";
 		action(go);
 		return "";
+	}
+
+	// The inspector's typed argument: an object by its path, a number or an enum name, else the text.
+	static object Argument(GameObject go, string method, string text)
+	{
+		foreach (MonoBehaviour c in Array.FindAll(go.GetComponentsInChildren<MonoBehaviour>(true), b => b.gameObject == go))
+		{
+			MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1);
+			if (m == null)
+				continue;
+			Type type = m.GetParameters()[0].ParameterType;
+			if (type == typeof(GameObject))
+				return GameObject.Find(text);
+			if (typeof(Component).IsAssignableFrom(type))
+				return GameObject.Find(text).GetComponent(type);
+			if (type.IsEnum)
+				return Enum.Parse(type, text);
+			if (type.IsPrimitive)
+				return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+			break;
+		}
+		return text;
 	}
 
 	static void Dump(Transform t, int depth, StringBuilder screen)

@@ -1,11 +1,12 @@
 // The start's scene and prefab tables: what the unwritten scenes and prefabs held that code finds by
-// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts;
-// "+Field=Value" after a script sets what the inspector set: an enum, number or text, or a path (a child's,
-// else one from the root, else a prefab's), comma-separated for an array. A leading "-" leaves the object inactive.
+// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
 
@@ -19,24 +20,28 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
-		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root",
-			"SceneRoot/menus+BottomMenuScript" } },
+		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "SceneRoot/menus+BottomMenuScript" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
+		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
+			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
+			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
+			"Guild+GuildPrefabManager" } },
 		{ "ChatRoom", new[] { "ChatRoom/scrollViewObj+UIPanel", "ChatRoom/scrollViewObj/grid+CommonPageScrollScript",
 			"ChatRoom+ChatRoomScene+ChatRoomManager+grid=scrollViewObj/grid+chatRoomPagePrefab=UI/Prefab/ChatRoomPage" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
-		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
 		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
-		{ "UI/Prefab/ChatRoomPage", ChatRoomPage() },
+		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
+		{ "UI/Prefab/ChatRoomPage", new[] { "Icon1-12+ChatRoomIcon+BoxCollider+inactive", "Icon1-12/activeTag+inactive", "Icon1-12/vacancyGreen+inactive",
+			"Icon1-12/vacancyBlue+inactive", "Icon1-12/vacancyRed+inactive", "+ChatRoomIconPage+Icons=Icon1-12" } },
 		{ "UI/Prefab/Log", new[] { "Tabs/GuildLog+LogTabButton+Tab=GuildLog", "Tabs/GuildSupport+LogTabButton+Tab=GuildSupport",
 			"Tabs/GuildBattle+LogTabButton+Tab=GuildBattle", "Tabs/ChatLog+LogTabButton+Tab=ChatLog", "Tabs/Support+LogTabButton+Tab=Support",
 			"Tabs/Log+LogTabButton+Tab=Log", "Chat+LogChat", "Chat/On/Input+UIInput", "Chat/On/ChatRoomButton+LogChatRoomButton+UITextureButton+BoxCollider",
-			"MessageBox/ScrollView+UIPanel+UIScrollView", "MessageBox/ScrollBar", "MessageBox/ScrollView/Grid+UIGrid+LogMessageContainer+ScrollView=MessageBox/ScrollView"
-			+ "+ScrollBar=MessageBox/ScrollBar+MyMessage=UI/Prefab/LogMyMessage+YourMessage=UI/Prefab/LogYourMessage"
+			"MessageBox/ScrollView+UIPanel+UIScrollView", "MessageBox/ScrollBar", "MessageBox/ScrollView/Grid+UIGrid+LogMessageContainer+ScrollView=.."
+			+ "+ScrollBar=../../ScrollBar+MyMessage=UI/Prefab/LogMyMessage+YourMessage=UI/Prefab/LogYourMessage"
 			+ "+SystemMessage=UI/Prefab/LogSystemMessage+SupportMessage=UI/Prefab/LogSupportMessage",
 			"MessageBox+LogMessageBox", "MessageBox/NoGuild/JoinButton+LogGuildJoinButton+UITextureButton+BoxCollider",
 			"Setting+LogSettingButton", "Setting/SettingPanel/GuildButton+LogSettingOnOffSwitch",
@@ -48,24 +53,18 @@ public static class Scenes
 			"Text+UILabel+LogMessageInfo+InfoType=Text" } },
 		{ "UI/Prefab/LogSupportMessage", new[] { "+LogMessageSupportInfo+LogMessageUserInfo+WidgetEnableAnimation", "Name+UILabel+LogMessageInfo+InfoType=Name",
 			"Text+UILabel+LogMessageInfo+InfoType=Text", "SupportButton+UITextureButton+BoxCollider" } },
+		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
+			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
+			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
+			"GuildSearchResultPanel/*7+GuildTagPrefab", "GuildSearchResultPanel+GuildSearchResult+inactive", "+GuildSearchDataReceiver" } },
+		{ "UI/Prefab/GuildMember", new[] { "Member*20+GuildMemberPrefab+AuthGuildMember+inactive", "executePopup+GuildMemberManagementPopup+PopupEnableTween+inactive",
+			"+GuildMemberDataReceiver+GuildMemberPanel+GuildMembers=Member*20" } },
+		{ "UI/Prefab/ApplicantsManagement", new[] { "Applicant*20+ApplicantPrefab+inactive", "+GuildApplicantDataReceiver+applicantPanel=+ApplicantsManagement+ApplicantCards=Applicant*20" } },
+		{ "UI/Prefab/GuildSetting", new[] { "settingPanel/guildStancePopup/Casual", "settingPanel/guildStancePopup/Battle",
+			"settingPanel/guildStancePopup+GuildStanceSelectPopup+stanceText=../guildStance+PopupEnableTween+inactive", "settingPanel/textPopup+GuildSettingTextPopup+PopupEnableTween+inactive",
+			"settingPanel/BattleDaySettingPopup+GuildBattleDaySetPopup+checkIcon=*7+inactive", "settingPanel/LeaveExecutePopup+GuildLeaveExecutePopup+PopupEnableTween+inactive",
+			"settingPanel+GuildSettingPanel+AuthGuildSettingPopup+inactive", "+GuildSettingDataReceiver" } },
 	};
-
-	// A page of 12 room icons, switched on as rooms fill them; each gauge and the active tag start off.
-	static string[] ChatRoomPage()
-	{
-		List<string> specs = new List<string>();
-		string icons = "";
-		for (int i = 1; i <= 12; i++)
-		{
-			string icon = "Icon" + i;
-			specs.Add("-" + icon + "+ChatRoomIcon+BoxCollider");
-			foreach (string off in new[] { "activeTag", "vacancyGreen", "vacancyBlue", "vacancyRed" })
-				specs.Add("-" + icon + "/" + off);
-			icons += (i > 1 ? "," : "") + icon;
-		}
-		specs.Add("+ChatRoomIconPage+Icons=" + icons);
-		return specs.ToArray();
-	}
 
 	public static void Register()
 	{
@@ -74,8 +73,9 @@ public static class Scenes
 			string[] objects = scene.Value;
 			Host.Scenes[scene.Key] = () =>
 			{
+				Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
 				foreach (string spec in objects)
-					Build(null, spec);
+					Build(null, spec, roots);
 			};
 		}
 		foreach (KeyValuePair<string, string[]> prefab in prefabs)
@@ -84,76 +84,129 @@ public static class Scenes
 			Host.Prefabs[prefab.Key] = go =>
 			{
 				foreach (string spec in objects)
-					Build(go, spec);
+					Build(go, spec, null);
 			};
 		}
 	}
 
-	// Builds "Path+Script+Script" under parent (or at the root): a prefab's own scripts have an empty path.
-	static void Build(GameObject parent, string spec)
+	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
+	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB (also as a path's middle segment); a part "member=value"
+	// sets a value, an object or an array of objects (paths from the object, ".." its parent, "Row*N" for N rows, or a
+	// prefab of the table) on the script just added, as the inspector did, dropping the placeholder the reference rule
+	// made for it; a part "inactive" leaves the object inactive, as it was saved.
+	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
-		string[] parts = spec.TrimStart('-').Split('+');
-		GameObject go = parent;
-		if (parts[0].Length > 0)
+		string[] parts = spec.Split('+');
+		foreach (string path in Expand(parts[0]))
 		{
-			foreach (string name in parts[0].Split('/'))
+			GameObject go = Walk(parent, path, roots);
+			Component last = null;
+			for (int i = 1; i < parts.Length; i++)
 			{
-				// A path's root is the one an earlier line of the table made.
-				GameObject root = go == null ? Array.FindLast(Host.Roots, r => r.name == name) : null;
-				Transform child = go == null ? (root == null ? null : root.transform) : go.transform.FindChild(name);
-				if (child == null)
-				{
-					GameObject created = new GameObject(name);
-					if (go != null)
-						created.transform.parent = go.transform;
-					child = created.transform;
-				}
-				go = child.gameObject;
+				if (parts[i] == "inactive")
+					go.SetActive(false);
+				else if (parts[i].Contains("="))
+					Assign(last, go, parts[i]);
+				else
+					last = go.AddComponent(parts[i]);
 			}
 		}
-		if (spec.StartsWith("-"))
-			go.SetActive(false);
-		Component script = null;
-		for (int i = 1; i < parts.Length; i++)
-		{
-			int equals = parts[i].IndexOf('=');
-			if (equals < 0)
-				script = go.AddComponent(parts[i]);
-			else
-				Set(script, parts[i].Substring(0, equals), parts[i].Substring(equals + 1));
-		}
 	}
 
-	// An inspector value; a placeholder the reference rule made for the field is dropped.
-	static void Set(Component script, string name, string value)
+	static IEnumerable<string> Expand(string path)
 	{
-		FieldInfo field = script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		Type type = field.FieldType;
-		object old = field.GetValue(script);
-		if (type.IsArray)
+		int star = path.LastIndexOf('*');
+		if (star >= 0)
 		{
-			string[] items = value.Split(',');
-			Array array = Array.CreateInstance(type.GetElementType(), items.Length);
-			for (int i = 0; i < items.Length; i++)
-				array.SetValue(Value(script, type.GetElementType(), items[i]), i);
-			field.SetValue(script, array);
+			string prefix = path.Substring(0, star);
+			return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
 		}
+		Match range = Regex.Match(path, @"(\d+)-(\d+)(?=/|$)");
+		if (!range.Success)
+			return new[] { path };
+		int first = int.Parse(range.Groups[1].Value);
+		string head = path.Substring(0, range.Index);
+		string tail = path.Substring(range.Index + range.Length);
+		return Enumerable.Range(first, int.Parse(range.Groups[2].Value) - first + 1).Select(i => head + i + tail);
+	}
+
+	static GameObject Walk(GameObject go, string path, Dictionary<string, GameObject> roots = null)
+	{
+		if (path.Length == 0)
+			return go;
+		foreach (string name in path.Split('/'))
+		{
+			GameObject child = null;
+			if (go == null)
+				roots.TryGetValue(name, out child);
+			else if (name == "..")
+				child = go.transform.parent.gameObject;
+			else if (go.transform.FindChild(name) != null)
+				child = go.transform.FindChild(name).gameObject;
+			if (child == null)
+			{
+				child = new GameObject(name);
+				if (go == null)
+					roots[name] = child;
+				else
+					child.transform.parent = go.transform;
+			}
+			go = child;
+		}
+		return go;
+	}
+
+	static object Reference(GameObject go, Type type)
+	{
+		return type == typeof(GameObject) || type == typeof(UnityEngine.Object) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
+	}
+
+	// The object at a path from go, or the prefab a path of the table names.
+	static GameObject Target(GameObject go, string path)
+	{
+		return Host.Prefabs.ContainsKey(path) ? (GameObject)Resources.Load(path, typeof(GameObject)) : Walk(go, path);
+	}
+
+	static void Assign(Component script, GameObject go, string part)
+	{
+		string name = part.Substring(0, part.IndexOf('='));
+		string value = part.Substring(name.Length + 1);
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		FieldInfo field = null;
+		PropertyInfo property = null;
+		for (Type t = script.GetType(); t != null && field == null && property == null; t = t.BaseType)
+		{
+			field = t.GetField(name, flags | BindingFlags.DeclaredOnly);
+			property = field == null ? t.GetProperty(name, flags | BindingFlags.DeclaredOnly) : null;
+		}
+		Type type = field != null ? field.FieldType : property.PropertyType;
+		object converted;
+		if (type.IsArray || typeof(IList).IsAssignableFrom(type))
+		{
+			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+			List<GameObject> rows = value.Split(',').SelectMany(Expand).Select(path => Walk(go, path)).ToList();
+			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
+			for (int i = 0; i < rows.Count; i++)
+			{
+				if (type.IsArray)
+					list[i] = Reference(rows[i], element);
+				else
+					list.Add(Reference(rows[i], element));
+			}
+			converted = list;
+		}
+		else if (type == typeof(GameObject) || type == typeof(UnityEngine.Object) || typeof(Component).IsAssignableFrom(type))
+			converted = Reference(Target(go, value), type);
 		else
-			field.SetValue(script, Value(script, type, value));
+			converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+		object old = field != null ? field.GetValue(script) : null;
+		if (field != null)
+			field.SetValue(script, converted);
+		else
+			property.SetValue(script, converted);
 		GameObject made = old is Component ? ((Component)old).gameObject : old as GameObject;
-		object now = field.GetValue(script);
-		if (made != null && made != (now is Component ? ((Component)now).gameObject : now as GameObject) && made.name == name && made.transform.parent == script.transform)
+		GameObject now = converted is Component ? ((Component)converted).gameObject : converted as GameObject;
+		if (made != null && made != now && made.name == name && made.transform.parent == go.transform)
 			UnityEngine.Object.DestroyImmediate(made);
-	}
-
-	static object Value(Component script, Type type, string value)
-	{
-		if (type.IsEnum)
-			return Enum.Parse(type, value);
-		if (!typeof(UnityEngine.Object).IsAssignableFrom(type))
-			return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-		Transform child = script.transform.Find(value) ?? script.transform.root.Find(value);
-		GameObject go = child != null ? child.gameObject : (GameObject)Resources.Load(value, typeof(GameObject));
-		return typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : go;
 	}
 }

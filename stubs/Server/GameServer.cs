@@ -48,6 +48,23 @@ namespace StandIn.Server
 			On(3000, GetGuildLogIdList);
 			On(3001, GetGuildLogInfo);
 			On(3400, ResponseBattleSupport);
+			On(2200, GuildCreate);
+			On(2202, GetGuildMemberList);
+			On(2204, SetGuildManager);
+			On(2205, GuildMasterDelegate);
+			On(2206, GuildManagerDelegate);
+			On(2207, SetGuildPolicy);
+			On(2208, SetGuildComment);
+			On(2209, SetGuildMemo);
+			On(2210, SetGuildBattleWeek);
+			On(2211, GuildMemberBanish);
+			On(2212, GuildLeave);
+			On(2213, GuildDisband);
+			On(2217, GetRecommendGuildList);
+			On(2218, SearchGuildList);
+			On(2219, GetGuildJoinList);
+			On(2220, GuildJoinRequest);
+			On(2221, GuildJoinReply);
 		}
 
 		// A handler for a packet that needs a logged-in connection.
@@ -77,6 +94,7 @@ namespace StandIn.Server
 				LeaderCard = (int)init["leader_card"],
 				BpTime = now,
 				SpringReadyAt = now,
+				LastLogin = now,
 			};
 			account.Exp = (int)Growth(account.Level)["min_exp"];
 			account.Bp = MaxBp(account);
@@ -315,6 +333,7 @@ namespace StandIn.Server
 			session.Account = account;
 
 			DateTime now = DateTime.UtcNow;
+			account.LastLogin = now;
 			int attend = Attend(account, now);
 			UpdateBp(account, now);
 			return new
@@ -469,6 +488,7 @@ namespace StandIn.Server
 				guild.CanteenLevel,
 				guild.Comment,
 				guild.Memo,
+				guild.BattleWeek,
 				Created = new DateTimeOffset(guild.Created).ToUnixTimeSeconds(),
 			};
 		}
