@@ -20,7 +20,8 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
-		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "SceneRoot/menus+BottomMenuScript" } },
+		// The scenes load under SceneRoot inside the UI root, where the Log popup's broadcasts reach them (LogMessageUserInfo, StageLogButton).
+		{ "Start", new[] { "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root/SceneRoot/menus+BottomMenuScript" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
 		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
@@ -29,6 +30,25 @@ public static class Scenes
 			"Guild+GuildPrefabManager" } },
 		{ "ChatRoom", new[] { "ChatRoom/scrollViewObj+UIPanel", "ChatRoom/scrollViewObj/grid+CommonPageScrollScript",
 			"ChatRoom+ChatRoomScene+ChatRoomManager+grid=scrollViewObj/grid+chatRoomPagePrefab=UI/Prefab/ChatRoomPage" } },
+		{ "PlayerProfile", new[] { "PlayerProfile/PlayerList/ListBox/ScrollView+UIPanel+UIScrollView", "PlayerProfile/PlayerList/ListBox/ScrollBar",
+			"PlayerProfile/PlayerList/ListBox/ScrollView/Grid+UIGrid+PlayerProfilePlayerListContainer+ScrollView=..+ScrollBar=../../ScrollBar"
+			+ "+PlayerListItem=UI/Prefab/PlayerProfilePlayerListItem", "PlayerProfile/PlayerList/ListBox+PlayerProfilePlayerListBox",
+			"PlayerProfile/PlayerList/PlayerCount+UILabel", "PlayerProfile/PlayerList+PlayerProfilePlayerList",
+			"PlayerProfile/Chat/MessageBox/ScrollView+UIPanel+UIScrollView", "PlayerProfile/Chat/MessageBox/ScrollBar",
+			"PlayerProfile/Chat/MessageBox/ScrollView/Grid+UIGrid+PlayerProfileMessageContainer+ScrollView=..+ScrollBar=../../ScrollBar"
+			+ "+ChatMessage=UI/Prefab/PlayerProfileMessage", "PlayerProfile/Chat/MessageBox+PlayerProfileMessageBox", "PlayerProfile/Chat/ChatInput+UIInput",
+			"PlayerProfile/Chat+PlayerProfileChatPanel+PopupEnableTween", "PlayerProfile/MyPage/SearchPanel/InputText+UIInput",
+			"PlayerProfile/MyPage/SearchPanel+PlayerProfileSearchPanel+PopupEnableTween", "PlayerProfile/MyPage/CommentEdit/Input+UIInput",
+			"PlayerProfile/MyPage/CommentEdit+PlayerProfileCommentEditPanel", "PlayerProfile/MyPage/Illustration+PlayerProfileInfo+InfoType=Illustration",
+			"PlayerProfile/MyPage/Name+UILabel+PlayerProfileInfo+InfoType=Name", "PlayerProfile/MyPage/Level+UILabel+PlayerProfileInfo+InfoType=Level",
+			"PlayerProfile/MyPage/ChatName+UILabel+PlayerProfileInfo+InfoType=ChatName", "PlayerProfile/MyPage/GuildName+UILabel+PlayerProfileInfo+InfoType=GuildName",
+			"PlayerProfile/MyPage/Comment+UILabel+PlayerProfileInfo+InfoType=Comment", "PlayerProfile/MyPage/LastLogin+UILabel+PlayerProfileInfo+InfoType=LastLogin",
+			"PlayerProfile/MyPage+PlayerProfileMyPage", "PlayerProfile/OtherPage/Illustration+PlayerProfileInfo+InfoType=Illustration",
+			"PlayerProfile/OtherPage/Name+UILabel+PlayerProfileInfo+InfoType=Name", "PlayerProfile/OtherPage/Level+UILabel+PlayerProfileInfo+InfoType=Level",
+			"PlayerProfile/OtherPage/ChatName+UILabel+PlayerProfileInfo+InfoType=ChatName", "PlayerProfile/OtherPage/GuildName+UILabel+PlayerProfileInfo+InfoType=GuildName",
+			"PlayerProfile/OtherPage/Comment+UILabel+PlayerProfileInfo+InfoType=Comment", "PlayerProfile/OtherPage/LastLogin+UILabel+PlayerProfileInfo+InfoType=LastLogin",
+			"PlayerProfile/OtherPage+PlayerProfileOtherPage", "PlayerProfile+PlayerProfileScene+PlayerProfileController+PlayerProfileChatPanelController"
+			+ "+PlayerProfileGuildDetailPanel+PlayerProfileGuildSignUpPanel" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
@@ -47,6 +67,16 @@ public static class Scenes
 			"Setting+LogSettingButton", "Setting/SettingPanel/GuildButton+LogSettingOnOffSwitch",
 			"Setting/SettingPanel/ChatButton+LogSettingOnOffSwitch", "Setting/SettingPanel+LogSettingPanel+GuildButton=GuildButton+ChatButton=ChatButton+PopupEnableTween",
 			"+LogScene+LogCloseButton+PopupEnableTween+SubPopupClosedCheck" } },
+		{ "UI/Prefab/PlayerProfilePlayerListItem", new[] { "Container/Illustration+UI2DSprite+PlayerProfilePlayerListItemInfo+InfoType=Illustration",
+			"Container/Name+UILabel+PlayerProfilePlayerListItemInfo+InfoType=Name", "Container/Level+UILabel+PlayerProfilePlayerListItemInfo+InfoType=Level",
+			"Container/LastLogin+UILabel+PlayerProfilePlayerListItemInfo+InfoType=LastLogin", "+PlayerProfilePlayerListItem+WidgetEnableAnimation" } },
+		{ "UI/Prefab/PlayerProfileMessage", new[] { "MyMessage/Name+UILabel+PlayerProfileMessageInfo+InfoType=Name",
+			"MyMessage/Date+UILabel+PlayerProfileMessageInfo+InfoType=Date", "MyMessage/Text+UILabel+PlayerProfileMessageInfo+InfoType=Text",
+			"OtherMessage/Illustration+UI2DSprite+PlayerProfileMessageInfo+InfoType=Illustration", "OtherMessage/Name+UILabel+PlayerProfileMessageInfo+InfoType=Name",
+			"OtherMessage/Date+UILabel+PlayerProfileMessageInfo+InfoType=Date", "OtherMessage/Text+UILabel+PlayerProfileMessageInfo+InfoType=Text",
+			"+PlayerProfileMessage+WidgetEnableAnimation" } },
+		{ "UI/Prefab/GuildDetailInformation", new[] { "+GuildDetailInformationPopup+UIPanel+PopupEnableTween" } },
+		{ "UI/Prefab/GuildSignConfirmPopup", new[] { "+GuildSignConfirmPopup+UIPanel+PopupEnableTween" } },
 		{ "UI/Prefab/LogMyMessage", UserMessageRow },
 		{ "UI/Prefab/LogYourMessage", UserMessageRow },
 		{ "UI/Prefab/LogSystemMessage", new[] { "+LogMessageInfoAsync+WidgetEnableAnimation", "Date+UILabel+LogMessageInfo+InfoType=Date",

@@ -48,6 +48,10 @@ namespace StandIn.Server
 		public List<Gift> Gifts = new List<Gift>();
 		public List<int> BlockList = new List<int>();
 		public List<UserMessage> Messages = new List<UserMessage>();
+		// The profile: its comment, the favourites, the public chat room last joined.
+		public string Comment = string.Empty;
+		public List<int> FavoriteList = new List<int>();
+		public int ChatId;
 
 		// The last stage this player asked support for, when, and who answered.
 		public int SupportStage;
@@ -91,10 +95,12 @@ namespace StandIn.Server
 		public DateTime Created;
 	}
 
+	// A private message, held by both its sender and its addressee.
 	public class UserMessage
 	{
 		public int MessageId;
 		public int FromUserId;
+		public int ToUserId;
 		public string Text;
 		public DateTime Created;
 	}
@@ -152,6 +158,7 @@ namespace StandIn.Server
 		public const int ExistsMember = 47;
 		public const int BanedUser = 50;
 		public const int AuthCheck = 52;
+		public const int BlockedUser = 53;
 		public const int GuildMaster = 54;
 		public const int AlreadyReceived = 60;
 	}

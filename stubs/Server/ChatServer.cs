@@ -61,6 +61,11 @@ namespace StandIn.Server
 		void Join(Session session, JObject body, long room)
 		{
 			_members[session] = new Member { UserId = body.Value<int>("UserId"), UserName = body.Value<string>("UserName"), LeaderCard = body.Value<int>("LeaderCard"), Room = room };
+			Account account = _game.AccountById(body.Value<int>("UserId"));
+			if (!_guild && account != null)
+			{
+				account.ChatId = (int)room;
+			}
 		}
 
 		// 3102 {ChatId, UserName, LeaderCard} -> {ChatId}; an unknown or full channel refuses the join.

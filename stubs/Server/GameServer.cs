@@ -48,6 +48,15 @@ namespace StandIn.Server
 			On(3000, GetGuildLogIdList);
 			On(3001, GetGuildLogInfo);
 			On(3400, ResponseBattleSupport);
+			On(1101, SetUserComment);
+			On(2100, UserSearch);
+			On(2101, GetPersonalInfo);
+			On(2102, GetFavoriteUserList);
+			On(2104, GetUserMessageList);
+			On(2105, GetUserMessageInfo);
+			On(2106, SetFavoriteUser);
+			On(2107, SetBlockUser);
+			On(2108, SendUserMessage);
 			On(2200, GuildCreate);
 			On(2202, GetGuildMemberList);
 			On(2204, SetGuildManager);

@@ -8,18 +8,6 @@ public class ChatTests : GameSession
 	const string Rooms = "ChatRoom/scrollViewObj/grid/ChatRoomPage(Clone)/";
 	const string Rows = "Log(Clone)/MessageBox/ScrollView/Grid";
 
-	// Runs frames until the dump of path shows text.
-	string UntilShown(string path, string text, float seconds = 3)
-	{
-		string screen = Run("dump " + path);
-		for (float waited = 0; !screen.Contains(text); waited += 0.2f)
-		{
-			Assert.True(waited < seconds, "no " + text + " in:\n" + screen);
-			screen = Run("wait 0.2", "dump " + path);
-		}
-		return screen;
-	}
-
 	void OpenChatRooms()
 	{
 		Run("send menus Touched_Menu", "wait 0.3", "send BottomMenuPanel(Clone) ChatRoomSelect");

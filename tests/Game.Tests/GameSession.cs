@@ -58,6 +58,18 @@ public abstract class GameSession : IDisposable
 		}
 	}
 
+	// Runs frames until the dump of path shows text, failing after the given seconds; returns the dump.
+	protected string UntilShown(string path, string text, float seconds = 3)
+	{
+		string screen = Run("dump " + path);
+		for (float waited = 0; !screen.Contains(text); waited += 0.2f)
+		{
+			Assert.True(waited < seconds, "no " + text + " in:\n" + screen);
+			screen = Run("wait 0.2", "dump " + path);
+		}
+		return screen;
+	}
+
 	protected string Run(params string[] commands)
 	{
 		string output = "";

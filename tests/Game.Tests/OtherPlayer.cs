@@ -6,14 +6,14 @@ using Newtonsoft.Json.Linq;
 using StandIn.Server;
 
 // A second player on the stand-in servers: a raw client speaking the 12-byte header framing, logged
-// in on the game server and joined to the game client's chat room.
+// in on the game server and, given a room, joined to that public chat room.
 public sealed class OtherPlayer : IDisposable
 {
 	readonly TcpClient _game;
 	readonly TcpClient _chat;
 	public readonly Account Account;
 
-	public OtherPlayer(string name, int chatId)
+	public OtherPlayer(string name, int chatId = 0)
 	{
 		Servers servers = Player.Servers;
 		lock (servers.Game.Sync)
@@ -23,8 +23,11 @@ public sealed class OtherPlayer : IDisposable
 		}
 		_game = new TcpClient("127.0.0.1", servers.GamePort) { ReceiveTimeout = 5000 };
 		Call(_game, 1000, new { UUID = Account.UUID, Account.AuthToken });
-		_chat = new TcpClient("127.0.0.1", servers.PublicChatPort) { ReceiveTimeout = 5000 };
-		Call(_chat, 3102, new { Account.UserId, ChatId = chatId, UserName = name, Account.LeaderCard });
+		if (chatId != 0)
+		{
+			_chat = new TcpClient("127.0.0.1", servers.PublicChatPort) { ReceiveTimeout = 5000 };
+			Call(_chat, 3102, new { Account.UserId, ChatId = chatId, UserName = name, Account.LeaderCard });
+		}
 	}
 
 	public JObject Game(int id, object body)
@@ -71,6 +74,7 @@ public sealed class OtherPlayer : IDisposable
 	public void Dispose()
 	{
 		_game.Close();
-		_chat.Close();
+		if (_chat != null)
+			_chat.Close();
 	}
 }
