@@ -191,6 +191,9 @@ public class PartyManagementScene : MonoBehaviour
                 // 실제 변경사항 반영
                 tempParty[_partyNumber][_position] = addedCardIndex;
             }
+
+            Singleton<UserManager>.Instance.UserData.CardGroupBonusMpList[_partyNumber] = FormulaManager.GetCardGroupBonusMp(
+                tempParty[_partyNumber].ConvertAll(index => Singleton<UserManager>.Instance.GetCardData(index)), Singleton<UserManager>.Instance.UserData.GuildAltarLevel, 0);
         }
 
         // This runs even when the slot check failed, and it indexes CardGroupBonusMpList by

@@ -1,5 +1,5 @@
 // The start's part of the Unity player: where the folders are, the stand-in servers and settings,
-// the first scene, and the typed commands (wait, click, send, input, dump, quit).
+// the first scene, and the typed commands (wait, click, send, drag, input, dump, quit).
 using System;
 using System.Globalization;
 using System.IO;
@@ -63,6 +63,11 @@ public static class Player
 				else
 					go.SendMessage(call[0], SendMessageOptions.DontRequireReceiver);
 			});
+		case "drag":
+			GameObject dragged = arg == null ? null : GameObject.Find(arg);
+			if (dragged == null)
+				return "no object at " + arg + "\n";
+			return Target(rest, go => go.SendMessage("OnDrop", dragged, SendMessageOptions.DontRequireReceiver));
 		case "input":
 			return Target(arg, go => go.GetComponent<UIInput>().value = rest ?? "");
 		case "dump":

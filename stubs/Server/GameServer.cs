@@ -31,6 +31,7 @@ namespace StandIn.Server
 		{
 			_data = data;
 			handlers[1000] = Login;
+			On(1100, SetLeaderCard);
 			On(1210, GetCardIndexList);
 			On(1211, GetCardInfoList);
 			On(1230, GetMonsterIdList);
@@ -41,6 +42,9 @@ namespace StandIn.Server
 			On(1270, GetUltimateBookList);
 			On(1280, GetWorldClearedLocalIndexList);
 			On(1281, GetWorldClearedLocalInfoList);
+			On(1300, CardEvolution);
+			On(1301, CardSell);
+			On(1303, CardUpgrade);
 			On(1640, GetSpringRemainSeconds);
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);

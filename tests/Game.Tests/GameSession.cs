@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using StandIn.Server;
 using Xunit;
 
@@ -16,7 +17,23 @@ public abstract class GameSession : IDisposable
 		Directory.CreateDirectory(_folder);
 		File.WriteAllText(Path.Combine(_folder, "device-account.json"),
 			"{\"DeviceId\":\"0123456789abcdef\",\"GuestId\":\"" + DeviceUuid + "\",\"SignedKey\":\"00000000000000000000000000000000\"}");
+		ResetSingletons();
 		Player.Boot(_folder);
+	}
+
+	// The game's plain singletons ("static readonly T Instance = new T()") outlive a session in this
+	// process: each session starts them afresh, as a new start of the app does.
+	static void ResetSingletons()
+	{
+		foreach (Type type in typeof(LogManager).Assembly.GetTypes())
+		{
+			FieldInfo instance = type.GetField("Instance", BindingFlags.Public | BindingFlags.Static);
+			if (instance == null || instance.FieldType != type || !instance.IsInitOnly)
+				continue;
+			object fresh = Activator.CreateInstance(type, true);
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				field.SetValue(instance.GetValue(null), field.GetValue(fresh));
+		}
 	}
 
 	protected GameServer Server { get { return Player.Servers.Game; } }
@@ -28,11 +45,13 @@ public abstract class GameSession : IDisposable
 			return Server.CreateAccount(DeviceUuid, name);
 	}
 
-	// Creates the account, marks the guided sub-tutorials seen unless asked not to, and runs frames
-	// until the lobby stands.
-	protected Account BootToLobby(string name = "Tester", bool subTutorialsSeen = true)
+	// Creates the account (prepare changes it before the login), marks the guided sub-tutorials seen
+	// unless asked not to, and runs frames until the lobby stands.
+	protected Account BootToLobby(string name = "Tester", bool subTutorialsSeen = true, Action<Account> prepare = null)
 	{
 		Account account = CreateAccount(name);
+		if (prepare != null)
+			prepare(account);
 		if (subTutorialsSeen)
 		{
 			foreach (TutorialManager.Index index in Enum.GetValues(typeof(TutorialManager.Index)))

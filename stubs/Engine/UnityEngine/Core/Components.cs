@@ -9,6 +9,28 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
 		static int fillDepth;
+		// Scripts added while a scene or a prefab is built: their references are filled when the build
+		// ends, as Unity resolves a scene's references together.
+		static List<MonoBehaviour> unfilled;
+
+		internal static void Build(Action build)
+		{
+			List<MonoBehaviour> outer = unfilled;
+			unfilled = new List<MonoBehaviour>();
+			try
+			{
+				build();
+			}
+			finally
+			{
+				List<MonoBehaviour> added = unfilled;
+				unfilled = outer;
+				foreach (MonoBehaviour script in added)
+				{
+					Fill(script);
+				}
+			}
+		}
 
 		internal static bool CanAdd(Type type)
 		{
@@ -104,12 +126,30 @@ namespace UnityEngine
 					Add(go, needed);
 				}
 			}
-			Component c = (Component)Activator.CreateInstance(type, true);
+			// Unity makes a script that has no parameterless constructor all the same: the nearest base
+			// class's constructor runs.
+			Component c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			for (Type t = type; t != null; t = t.BaseType)
+			{
+				ConstructorInfo constructor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				if (constructor != null)
+				{
+					constructor.Invoke(c, null);
+					break;
+				}
+			}
 			c.Attach(go);
 			go.components.Add(c);
 			if (IsGameScript(type))
 			{
-				Fill((MonoBehaviour)c);
+				if (unfilled != null)
+				{
+					unfilled.Add((MonoBehaviour)c);
+				}
+				else
+				{
+					Fill((MonoBehaviour)c);
+				}
 			}
 			if (c is MonoBehaviour)
 			{
@@ -156,7 +196,12 @@ namespace UnityEngine
 			if (IsGameScript(type))
 			{
 				GameObject own = script.transform.root.gameObject;
-				Component found = FirstInChildren(own, type, true);
+				Component found = null;
+				// The nearest one: under the script's own object first, then under each parent in turn.
+				for (Transform t = script.transform; t != null && found == null; t = t.parent)
+				{
+					found = FirstInChildren(t.gameObject, type, true);
+				}
 				foreach (GameObject root in own.isTemplate ? new GameObject[0] : Loop.roots.ToArray())
 				{
 					found = found ?? FirstInChildren(root, type, true);

@@ -57,6 +57,16 @@ namespace StandIn
 			}
 		}
 
+		// A child standing in for an unwritten object, as the serialized-reference rule makes one for a field:
+		// GetComponent adds what is asked for (DESIGN.md, rules 3 and 4).
+		public static GameObject Placeholder(Transform parent, string name)
+		{
+			Transform named = parent.FindChild(name);
+			GameObject child = named != null ? named.gameObject : new GameObject(name, parent);
+			child.isPlaceholder = true;
+			return child;
+		}
+
 		public static void Post(Action action)
 		{
 			posted.Enqueue(action);

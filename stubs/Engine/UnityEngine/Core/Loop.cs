@@ -442,7 +442,7 @@ namespace UnityEngine
 			Loop.building++;
 			try
 			{
-				Loop.Protect(Host.Scenes[p.name]);
+				Loop.Protect(() => Components.Build(Host.Scenes[p.name]));
 			}
 			finally
 			{

@@ -101,7 +101,7 @@ namespace UnityEngine
 				Loop.building++;
 				try
 				{
-					build(prefab);
+					Components.Build(() => build(prefab));
 				}
 				finally
 				{
