@@ -25,6 +25,7 @@ public static class Scenes
 			"HeroListManagement/ResultPanel/popup1+ScoutResultSinglePanel", "HeroListManagement/ResultPanel/popup1.gradeStars=Star1-5",
 			"HeroListManagement/SellButton/sellPopup+HeroSellPopup", "HeroListManagement/SellButton+SellFunction_heroList+UITexture+BoxCollider",
 			"HeroListManagement+SellPopupDataReceiver", "HeroListManagement.SellPopup=SellButton/sellPopup",
+			"HeroListManagement+ChangeMonsterCardReceiver+RunePageDataReceiver",
 			"HeroListManagement.PartyPage=PartyGrid/0-2", "HeroListManagement.partyBonusMpLabel=PartyMp0-2",
 			"HeroListManagement/HeroCardPanel/0-9+HeroCard+CardTextureContainer+HeroCardColorSelector+WidgetEnableAnimation",
 			"HeroListManagement/HeroCardPanel/0-9.Grade=Grade1-5", "HeroListManagement/HeroCardPanel/0-9.MonsterGrade=MonsterGrade1-5",
@@ -41,7 +42,19 @@ public static class Scenes
 			"HeroListManagement/HeroListManagementDetail" } },
 		{ "HeroDetailView", new[] {
 			"HeroDetailView+DetailViewManagement", "HeroDetailView.Grade=Grade1-5", "HeroDetailView.MonsterGrade=MonsterGrade1-5",
-			"HeroDetailView.RuneSlot=RuneSlot1-6", "HeroDetailView.Rune=Rune1-6", "HeroDetailView/SetLeaderPopup+LeaderPopup" } },
+			"HeroDetailView.RuneSlot=RuneSlot1-6", "HeroDetailView.Rune=Rune1-6", "HeroDetailView/SetLeaderPopup+LeaderPopup", "HeroDetailView/CardDetailRoot",
+			"HeroDetailView/StatusGraph+DetailViewGraphPrefab", "HeroDetailView/StatusGraph/Graph+DrawStatusGraph+MeshFilter",
+			"HeroDetailView/StatusGraph/Graph.Positioner=Spoke1-6", "HeroDetailView/StatusGraph/Indicator+IndicatorController",
+			"HeroDetailView/StatusGraph/Indicator.indicators=Page0-1" } },
+		{ "HeroList_monsterCardEquip", new[] {
+			"HeroList_monsterCardEquip+MonsterCandidate", "HeroList_monsterCardEquip.Cards=0-9",
+			"HeroList_monsterCardEquip/0-9+MonsterCardPrefab_cardListscene+MonsterCardTextureContainer+CommonLabelColorChanger_grade+WidgetEnableAnimation",
+			"HeroList_monsterCardEquip/0-9.Grade=Grade1-5", "HeroList_monsterCardEquip/0-9.EqdByCardsGrade=EqdByCardsGrade1-5",
+			"HeroList_monsterCardEquip/0-9.labels=monsterCardName" } },
+		{ "Hero_runeEquip", new[] {
+			"Hero_runeEquip+RuneListManagement", "Hero_runeEquip.runeSlotIndex=Sockets/0-5", "Hero_runeEquip.runeIconIndex=Sockets/0-5/runeTexture",
+			"Hero_runeEquip/Sockets/0-5+RuneSlot+BoxCollider", "Hero_runeEquip/Sockets+RuneSockets", "Hero_runeEquip/Sockets.slots=0-5",
+			"Hero_runeEquip/RunePrefab+RuneContainer", "Hero_runeEquip/SortButton+RuneSortOrderButton" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>

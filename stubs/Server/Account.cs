@@ -114,6 +114,8 @@ namespace StandIn.Server
 		public const int InputData = 3;
 		public const int NoUser = 5;
 		public const int NoCard = 6;
+		public const int NoMonster = 9;
+		public const int NoRune = 10;
 		public const int NoGuild = 11;
 		public const int NotEnoughGold = 16;
 		public const int NotEnoughUpgradeStone = 22;

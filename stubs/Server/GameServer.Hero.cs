@@ -1,4 +1,4 @@
-// Stand-in for the game server's hero packets: leader, upgrade, evolution and sale of the account's cards.
+// Stand-in for the game server's hero packets: leader, upgrade, evolution, sale, and the pet and runes a card wears.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -40,6 +40,18 @@ namespace StandIn.Server
 			{
 				rune.Card = 0;
 			}
+		}
+
+		// The card's rune slots, FormulaManager.GetCardMaxRuneSlot of them, 0 where none is worn.
+		List<ulong> RuneSlots(OwnedCard card)
+		{
+			JObject slots = _data.Row("CardMaxRuneSlot", "ultimate_count", card.UltimateCount);
+			int count = slots == null ? 0 : (int)slots["class" + CardRow(card.Index)["class"]];
+			while (card.Runes.Count < count)
+			{
+				card.Runes.Add(0);
+			}
+			return card.Runes;
 		}
 
 		// 1100 {CardIndex}: an owned card becomes the leader.
@@ -163,6 +175,86 @@ namespace StandIn.Server
 			}
 			account.Gold += earned;
 			return new { Result = Result.Succeed, UserGold = account.Gold, EarnedGold = earned };
+		}
+
+		// 1400 {CardIndex, MonsterId}: the card wears the pet (0 takes its pet off); the pet leaves the card
+		// that wore it, and the card's previous pet is freed.
+		object MonsterEquip(Account account, JObject body)
+		{
+			int index = body.Value<int>("CardIndex");
+			ulong serial = body.Value<ulong>("MonsterId");
+			OwnedCard card;
+			OwnedMonster monster = null;
+			if (!account.Cards.TryGetValue(index, out card))
+			{
+				return new { Result = Result.NoCard };
+			}
+			if (serial != 0 && !account.Monsters.TryGetValue(serial, out monster))
+			{
+				return new { Result = Result.NoMonster };
+			}
+			OwnedMonster previous;
+			if (account.Monsters.TryGetValue(card.Pet, out previous))
+			{
+				previous.Card = 0;
+			}
+			if (monster != null)
+			{
+				OwnedCard wearer;
+				if (account.Cards.TryGetValue(monster.Card, out wearer))
+				{
+					wearer.Pet = 0;
+				}
+				monster.Card = index;
+			}
+			card.Pet = serial;
+			return new { Result = Result.Succeed, CardIndex = index, MonsterId = serial };
+		}
+
+		// 1500 {CardIndex, RuneIdList}: rune serial per slot, 0 for an empty one; a rune moves off the card that wore it.
+		object RuneEquip(Account account, JObject body)
+		{
+			int index = body.Value<int>("CardIndex");
+			List<ulong> serials = Ids<ulong>(body, "RuneIdList");
+			OwnedCard card;
+			if (!account.Cards.TryGetValue(index, out card))
+			{
+				return new { Result = Result.NoCard };
+			}
+			List<ulong> slots = RuneSlots(card);
+			if (serials.Count > slots.Count)
+			{
+				return new { Result = Result.InputData };
+			}
+			if (serials.Any(serial => serial != 0 && !account.Runes.ContainsKey(serial)))
+			{
+				return new { Result = Result.NoRune };
+			}
+			for (int i = 0; i < serials.Count; i++)
+			{
+				OwnedRune old;
+				if (account.Runes.TryGetValue(slots[i], out old))
+				{
+					old.Card = 0;
+				}
+				slots[i] = 0;
+			}
+			for (int i = 0; i < serials.Count; i++)
+			{
+				OwnedRune rune;
+				if (!account.Runes.TryGetValue(serials[i], out rune))
+				{
+					continue;
+				}
+				OwnedCard wearer;
+				if (account.Cards.TryGetValue(rune.Card, out wearer) && wearer.Runes.Contains(rune.Serial))
+				{
+					wearer.Runes[wearer.Runes.IndexOf(rune.Serial)] = 0;
+				}
+				rune.Card = index;
+				slots[i] = rune.Serial;
+			}
+			return new { Result = Result.Succeed, CardIndex = index, RuneIdList = serials };
 		}
 	}
 }

@@ -45,6 +45,8 @@ namespace StandIn.Server
 			On(1300, CardEvolution);
 			On(1301, CardSell);
 			On(1303, CardUpgrade);
+			On(1400, MonsterEquip);
+			On(1500, RuneEquip);
 			On(1640, GetSpringRemainSeconds);
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
@@ -331,7 +333,7 @@ namespace StandIn.Server
 			};
 		}
 
-		// 1210 -> every owned card index; 1211 {CardIndexList} -> [index, level, ultimate count, pet serial, [rune serials]].
+		// 1210 -> every owned card index; 1211 {CardIndexList} -> [index, level, ultimate count, pet serial, [rune serial per slot]].
 		object GetCardIndexList(Account account, JObject body)
 		{
 			return new { Result = Result.Succeed, CardIndexList = account.Cards.Keys.ToList() };
@@ -345,7 +347,7 @@ namespace StandIn.Server
 				OwnedCard card;
 				if (account.Cards.TryGetValue(index, out card))
 				{
-					list.Add(new object[] { card.Index, card.Level, card.UltimateCount, card.Pet, card.Runes });
+					list.Add(new object[] { card.Index, card.Level, card.UltimateCount, card.Pet, RuneSlots(card) });
 				}
 			}
 			return new { Result = Result.Succeed, CardInfoList = list };
