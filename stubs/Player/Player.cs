@@ -1,8 +1,10 @@
 // The start's part of the Unity player: where the folders are, the stand-in servers and settings,
-// the first scene, and the typed commands (wait, click, send, drag, input, dump, quit).
+// the first scene, and the typed commands (wait, click, send, input, dump, quit).
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Text;
 using StandIn;
 using StandIn.Server;
@@ -59,15 +61,10 @@ public static class Player
 			return Target(arg, go =>
 			{
 				if (call.Length > 1)
-					go.SendMessage(call[0], call[1], SendMessageOptions.DontRequireReceiver);
+					go.SendMessage(call[0], Argument(go, call[0], call[1]), SendMessageOptions.DontRequireReceiver);
 				else
 					go.SendMessage(call[0], SendMessageOptions.DontRequireReceiver);
 			});
-		case "drag":
-			GameObject dragged = arg == null ? null : GameObject.Find(arg);
-			if (dragged == null)
-				return "no object at " + arg + "\n";
-			return Target(rest, go => go.SendMessage("OnDrop", dragged, SendMessageOptions.DontRequireReceiver));
 		case "input":
 			return Target(arg, go => go.GetComponent<UIInput>().value = rest ?? "");
 		case "dump":
@@ -99,6 +96,27 @@ public static class Player
 			return "no object at " + path + "\n";
 		action(go);
 		return "";
+	}
+
+	// The inspector's typed argument: an object by its path, a number or an enum name, else the text.
+	static object Argument(GameObject go, string method, string text)
+	{
+		foreach (MonoBehaviour c in Array.FindAll(go.GetComponentsInChildren<MonoBehaviour>(true), b => b.gameObject == go))
+		{
+			MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1);
+			if (m == null)
+				continue;
+			Type type = m.GetParameters()[0].ParameterType;
+			if (type == typeof(GameObject))
+				return GameObject.Find(text);
+			if (type.IsEnum)
+				return Enum.Parse(type, text);
+			if (type.IsPrimitive)
+				return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+			break;
+		}
+		return text;
 	}
 
 	static void Dump(Transform t, int depth, StringBuilder screen)

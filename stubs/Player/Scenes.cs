@@ -1,10 +1,10 @@
 // The start's scene and prefab tables: what the unwritten scenes and prefabs held that code finds by
 // name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts.
-// "Path.Field=A,B" sets the field of a script at Path to the placeholders at its child paths A and B (an
-// array or list takes them all). A name ending in "1-5" stands for the names ending in 1 to 5.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using StandIn;
@@ -18,54 +18,53 @@ public static class Scenes
 		{ "Start", new[] { "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "UI Root/SceneRoot/menus+BottomMenuScript" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
-		{ "HeroListManagement", new[] {
-			"HeroListManagement+HeroListManagement+CardManagermentScene+HeroDataReceiver+PartyManagementScene+HeroListPartyDataReceiver+DetailViewDataReceiver+UI_PopupListManager",
-			"HeroListManagement+UpgradePopupDataReceiver+EvolvePopupDataReceiver+ScoutResultPopupReceiver",
-			"HeroListManagement/ResultPanel+ScoutResultPopup+EvolveResultPopupCloseReceiver+PopupEnableTween",
-			"HeroListManagement/ResultPanel/popup1+ScoutResultSinglePanel", "HeroListManagement/ResultPanel/popup1.gradeStars=Star1-5",
-			"HeroListManagement/SellButton/sellPopup+HeroSellPopup", "HeroListManagement/SellButton+SellFunction_heroList+UITexture+BoxCollider",
-			"HeroListManagement+SellPopupDataReceiver", "HeroListManagement.SellPopup=SellButton/sellPopup",
-			"HeroListManagement+ChangeMonsterCardReceiver+RunePageDataReceiver",
-			"HeroListManagement.PartyPage=PartyGrid/0-2", "HeroListManagement.partyBonusMpLabel=PartyMp0-2",
-			"HeroListManagement/HeroCardPanel/0-9+HeroCard+CardTextureContainer+HeroCardColorSelector+WidgetEnableAnimation",
-			"HeroListManagement/HeroCardPanel/0-9.Grade=Grade1-5", "HeroListManagement/HeroCardPanel/0-9.MonsterGrade=MonsterGrade1-5",
-			"HeroListManagement/HeroCardPanel/0-9.Rune=Rune1-6", "HeroListManagement/HeroCardPanel/0-9.Labels=CardName",
-			"HeroListManagement/HeroCardPanel+HeroCandidateManager", "HeroListManagement/HeroCardPanel.Cards=0-9",
-			"HeroListManagement/HeroCardPanel/scrollbar+UIScrollBar+ScrollBarPositionReset",
-			"HeroListManagement/PartyGrid+PartyPageChanger+UICenterOnChild", "HeroListManagement/PartyGrid.PartyPage=0-2",
-			"HeroListManagement/PartyGrid/0-2/Slot1-5+HeroListPartySlot+HeroListPartyRemoveScript+BoxCollider",
-			"HeroListManagement/PartyGrid/0-2+HeroListParty", "HeroListManagement/PartyGrid/0-2.PartySlotList=Slot1-5",
-			"HeroListManagement/PartyGrid/0-2/Slot1-5/HeroListCardThumbnail+HeroListCardThumbnail+UITexture",
-			"HeroListManagement/PartyGrid/0-2/Slot1-5/HeroListCardThumbnail.ThumbnailList=Grade1-5",
-			"HeroListManagement/PartyGrid/0-2/Slot1-5/HeroListCardThumbnail.AttributeList=Attribute1-5",
-			"HeroListManagement/PartyGrid/0-2/Slot1-5/HeroListCardThumbnail.JobList=Job2-8",
-			"HeroListManagement/HeroListManagementDetail" } },
-		{ "HeroDetailView", new[] {
-			"HeroDetailView+DetailViewManagement", "HeroDetailView.Grade=Grade1-5", "HeroDetailView.MonsterGrade=MonsterGrade1-5",
-			"HeroDetailView.RuneSlot=RuneSlot1-6", "HeroDetailView.Rune=Rune1-6", "HeroDetailView/SetLeaderPopup+LeaderPopup", "HeroDetailView/CardDetailRoot",
-			"HeroDetailView/StatusGraph+DetailViewGraphPrefab", "HeroDetailView/StatusGraph/Graph+DrawStatusGraph+MeshFilter",
-			"HeroDetailView/StatusGraph/Graph.Positioner=Spoke1-6", "HeroDetailView/StatusGraph/Indicator+IndicatorController",
-			"HeroDetailView/StatusGraph/Indicator.indicators=Page0-1" } },
-		{ "HeroList_monsterCardEquip", new[] {
-			"HeroList_monsterCardEquip+MonsterCandidate", "HeroList_monsterCardEquip.Cards=0-9",
-			"HeroList_monsterCardEquip/0-9+MonsterCardPrefab_cardListscene+MonsterCardTextureContainer+CommonLabelColorChanger_grade+WidgetEnableAnimation",
-			"HeroList_monsterCardEquip/0-9.Grade=Grade1-5", "HeroList_monsterCardEquip/0-9.EqdByCardsGrade=EqdByCardsGrade1-5",
-			"HeroList_monsterCardEquip/0-9.labels=monsterCardName" } },
-		{ "Hero_runeEquip", new[] {
-			"Hero_runeEquip+RuneListManagement", "Hero_runeEquip.runeSlotIndex=Sockets/0-5", "Hero_runeEquip.runeIconIndex=Sockets/0-5/runeTexture",
-			"Hero_runeEquip/Sockets/0-5+RuneSlot+BoxCollider", "Hero_runeEquip/Sockets+RuneSockets", "Hero_runeEquip/Sockets.slots=0-5",
+		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
+			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
+			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
+			"Guild+GuildPrefabManager" } },
+		{ "HeroListManagement", new[] { "HeroListManagement+HeroListManagement+CardManagermentScene+PartyManagementScene+HeroDataReceiver+DetailViewDataReceiver+UI_PopupListManager",
+			"HeroListManagement+HeroListPartyDataReceiver+PartyPage=PartyGrid/0-2+partyBonusMpLabel=PartyMp0-2",
+			"HeroListManagement+UpgradePopupDataReceiver+EvolvePopupDataReceiver+ScoutResultPopupReceiver+ChangeMonsterCardReceiver+RunePageDataReceiver",
+			"HeroListManagement+SellPopupDataReceiver+SellPopup=SellButton/sellPopup",
+			"HeroListManagement/HeroCardPanel/0-9/Rune1-6+UITexture", "HeroListManagement/HeroCardPanel/0-9+HeroCard+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+Rune=Rune1-6"
+				+ "+CardTextureContainer+HeroCardColorSelector+Labels=CardName+WidgetEnableAnimation",
+			"HeroListManagement/HeroCardPanel/scrollbar+UIScrollBar+ScrollBarPositionReset", "HeroListManagement/HeroCardPanel+HeroCandidateManager+Cards=0-9",
+			"HeroListManagement/PartyGrid/0-2/Slot1-5/HeroListCardThumbnail+UITexture+HeroListCardThumbnail+ThumbnailList=Grade1-5+AttributeList=Attribute1-5+JobList=Job2-8"
+				+ "+isPartyThumbnail=True+alphaTweenTime=0.3+inactive",
+			"HeroListManagement/PartyGrid/0-2/Slot1-5+BoxCollider+HeroListPartySlot+HeroListPartyRemoveScript", "HeroListManagement/PartyGrid/0-2+HeroListParty+PartySlotList=Slot1-5",
+			"HeroListManagement/PartyGrid+UICenterOnChild+PartyPageChanger+PartyPage=0-2", "HeroListManagement/HeroListManagementDetail",
+			"HeroListManagement/ResultPanel/popup1+ScoutResultSinglePanel+gradeStars=Star1-5", "HeroListManagement/ResultPanel+ScoutResultPopup+EvolveResultPopupCloseReceiver+PopupEnableTween+inactive",
+			"HeroListManagement/SellButton/sellPopup+HeroSellPopup+inactive", "HeroListManagement/SellButton+UITexture+BoxCollider+SellFunction_heroList" } },
+		{ "HeroDetailView", new[] { "HeroDetailView+DetailViewManagement+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+RuneSlot=RuneSlot1-6+Rune=Rune1-6", "HeroDetailView/Rune1-6+UITexture",
+			"HeroDetailView/SetLeaderPopup+LeaderPopup+inactive", "HeroDetailView/LeaderConfirmPopup+inactive", "HeroDetailView/CardDetailRoot",
+			"HeroDetailView/StatusGraph+DetailViewGraphPrefab", "HeroDetailView/StatusGraph/Graph+MeshFilter+DrawStatusGraph+Positioner=Spoke1-6",
+			"HeroDetailView/StatusGraph/Indicator+IndicatorController+indicators=Page0-1" } },
+		{ "HeroList_monsterCardEquip", new[] { "HeroList_monsterCardEquip+MonsterCandidate+Cards=0-9",
+			"HeroList_monsterCardEquip/0-9+MonsterCardTextureContainer+CommonLabelColorChanger_grade+labels=monsterCardName+WidgetEnableAnimation"
+				+ "+MonsterCardPrefab_cardListscene+Grade=Grade1-5+EqdByCardsGrade=EqdByCardsGrade1-5" } },
+		{ "Hero_runeEquip", new[] { "Hero_runeEquip+RuneListManagement+runeSlotIndex=Sockets/0-5+runeIconIndex=Sockets/0-5/runeTexture",
+			"Hero_runeEquip/Sockets/0-5/runeTexture+UITexture", "Hero_runeEquip/Sockets/0-5+BoxCollider+RuneSlot", "Hero_runeEquip/Sockets+RuneSockets+slots=0-5",
 			"Hero_runeEquip/RunePrefab+RuneContainer", "Hero_runeEquip/SortButton+RuneSortOrderButton" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
+		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
 		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
 		{ "UI/Prefab/UpgradePopupRoot_hero", new[] { "+UpgradeManager+PopupEnableTween", "AnimPanel+UpgradeAnim" } },
-		{ "UI/Prefab/EvolutionPopup_hero", new[] { "+EvolutionManager+PopupEnableTween", ".gradeStars=Star1-5" } },
+		{ "UI/Prefab/EvolutionPopup_hero", new[] { "+EvolutionManager+gradeStars=Star1-5+PopupEnableTween" } },
+		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
+			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
+			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
+			"GuildSearchResultPanel/*7+GuildTagPrefab", "GuildSearchResultPanel+GuildSearchResult+inactive", "+GuildSearchDataReceiver" } },
+		{ "UI/Prefab/GuildMember", new[] { "Member*20+GuildMemberPrefab+AuthGuildMember+inactive", "executePopup+GuildMemberManagementPopup+PopupEnableTween+inactive",
+			"+GuildMemberDataReceiver+GuildMemberPanel+GuildMembers=Member*20" } },
+		{ "UI/Prefab/ApplicantsManagement", new[] { "Applicant*20+ApplicantPrefab+inactive", "+GuildApplicantDataReceiver+applicantPanel=+ApplicantsManagement+ApplicantCards=Applicant*20" } },
+		{ "UI/Prefab/GuildSetting", new[] { "settingPanel/guildStancePopup/Casual", "settingPanel/guildStancePopup/Battle",
+			"settingPanel/guildStancePopup+GuildStanceSelectPopup+stanceText=../guildStance+PopupEnableTween+inactive", "settingPanel/textPopup+GuildSettingTextPopup+PopupEnableTween+inactive",
+			"settingPanel/BattleDaySettingPopup+GuildBattleDaySetPopup+checkIcon=*7+inactive", "settingPanel/LeaveExecutePopup+GuildLeaveExecutePopup+PopupEnableTween+inactive",
+			"settingPanel+GuildSettingPanel+AuthGuildSettingPopup+inactive", "+GuildSettingDataReceiver" } },
 	};
-
-	// The root objects of the scene being built.
-	static readonly List<GameObject> roots = new List<GameObject>();
 
 	public static void Register()
 	{
@@ -74,10 +73,9 @@ public static class Scenes
 			string[] objects = scene.Value;
 			Host.Scenes[scene.Key] = () =>
 			{
-				roots.Clear();
+				Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
 				foreach (string spec in objects)
-					foreach (string one in Expand(spec.Split('=')[0]))
-						Build(null, one, spec);
+					Build(null, spec, roots);
 			};
 		}
 		foreach (KeyValuePair<string, string[]> prefab in prefabs)
@@ -86,105 +84,126 @@ public static class Scenes
 			Host.Prefabs[prefab.Key] = go =>
 			{
 				foreach (string spec in objects)
-					foreach (string one in Expand(spec.Split('=')[0]))
-						Build(go, one, spec);
+					Build(go, spec, null);
 			};
 		}
 	}
 
-	// Builds "Path+Script+Script" or sets "Path.Field=..." under parent (or at the root): a prefab's own
-	// scripts have an empty path.
-	static void Build(GameObject parent, string path, string spec)
+	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
+	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB, in any segment of the path; a part "member=value" sets a value, an object or an array of
+	// objects (paths from the object, ".." its parent, "Row*N" for N rows) on the script just added, as the inspector did;
+	// a part "inactive" leaves the object inactive, as it was saved.
+	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
-		string field = null;
-		int set = spec.IndexOf('=');
-		if (set >= 0)
+		string[] parts = spec.Split('+');
+		foreach (string path in Expand(parts[0]))
 		{
-			field = path.Substring(path.LastIndexOf('.') + 1);
-			path = path.Substring(0, path.LastIndexOf('.'));
-		}
-		string[] parts = path.Split('+');
-		GameObject go = parent;
-		if (parts[0].Length > 0)
-		{
-			foreach (string name in parts[0].Split('/'))
+			GameObject go = Walk(parent, path, roots);
+			Component last = null;
+			for (int i = 1; i < parts.Length; i++)
 			{
-				Transform child = go == null ? roots.Find(root => root.name == name)?.transform : go.transform.FindChild(name);
-				if (child == null)
-				{
-					GameObject created = new GameObject(name);
-					if (go != null)
-						created.transform.parent = go.transform;
-					else
-						roots.Add(created);
-					child = created.transform;
-				}
-				go = child.gameObject;
+				if (parts[i] == "inactive")
+					go.SetActive(false);
+				else if (parts[i].Contains("="))
+					Assign(last, go, parts[i]);
+				else
+					last = go.AddComponent(parts[i]);
 			}
 		}
-		for (int i = 1; i < parts.Length; i++)
-			go.AddComponent(parts[i]);
-		if (field != null)
-			Set(go, field, spec.Substring(set + 1).Split(','));
 	}
 
-	// The field's script is the first one at go that has it; each item is a placeholder child (or blank art).
-	static void Set(GameObject go, string name, string[] items)
+	static IEnumerable<string> Expand(string path)
 	{
-		foreach (MonoBehaviour script in Array.FindAll(go.GetComponentsInChildren<MonoBehaviour>(true), own => own.gameObject == go))
-		{
-			FieldInfo field = script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (field == null)
-				continue;
-			Type type = field.FieldType;
-			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : type;
-			List<object> values = new List<object>();
-			foreach (string item in items)
-				foreach (string one in Expand(item))
-				{
-					if (element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element))
-					{
-						values.Add(Resources.Load(one, element));
-						continue;
-					}
-					GameObject child = go;
-					foreach (string step in one.Split('/'))
-						child = Host.Placeholder(child.transform, step);
-					values.Add(element == typeof(GameObject) ? child : (object)child.GetComponent(element));
-				}
-			if (type.IsArray)
-			{
-				Array array = Array.CreateInstance(element, values.Count);
-				for (int i = 0; i < values.Count; i++)
-					array.SetValue(values[i], i);
-				field.SetValue(script, array);
-			}
-			else if (type.IsGenericType)
-			{
-				IList list = (IList)Activator.CreateInstance(type);
-				foreach (object value in values)
-					list.Add(value);
-				field.SetValue(script, list);
-			}
-			else
-				field.SetValue(script, values[0]);
-			return;
-		}
-		Debug.LogError("Scenes: no script at " + go.name + " has a field " + name);
-	}
-
-	// "Name1-3" stands for Name1, Name2 and Name3, in any segment of a path.
-	static List<string> Expand(string text)
-	{
-		List<string> all = new List<string>();
-		Match range = Regex.Match(text, @"(?<=^|[/,=])([^/,=+.]*?)(\d+)-(\d+)(?=$|[/,+.=])");
-		if (!range.Success)
-		{
-			all.Add(text);
-			return all;
-		}
-		for (int i = int.Parse(range.Groups[2].Value); i <= int.Parse(range.Groups[3].Value); i++)
-			all.AddRange(Expand(text.Substring(0, range.Index) + range.Groups[1].Value + i + text.Substring(range.Index + range.Length)));
+		IEnumerable<string> all = Name(path.Split('/')[0]);
+		foreach (string name in path.Split('/').Skip(1))
+			all = all.SelectMany(head => Name(name).Select(one => head + "/" + one));
 		return all;
+	}
+
+	static IEnumerable<string> Name(string path)
+	{
+		int star = path.LastIndexOf('*');
+		if (star >= 0)
+		{
+			string prefix = path.Substring(0, star);
+			return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
+		}
+		Match range = Regex.Match(path, @"(\d+)-(\d+)$");
+		if (!range.Success)
+			return new[] { path };
+		int first = int.Parse(range.Groups[1].Value);
+		string head = path.Substring(0, range.Index);
+		return Enumerable.Range(first, int.Parse(range.Groups[2].Value) - first + 1).Select(i => head + i);
+	}
+
+	static GameObject Walk(GameObject go, string path, Dictionary<string, GameObject> roots = null)
+	{
+		if (path.Length == 0)
+			return go;
+		foreach (string name in path.Split('/'))
+		{
+			GameObject child = null;
+			if (go == null)
+				roots.TryGetValue(name, out child);
+			else if (name == "..")
+				child = go.transform.parent.gameObject;
+			else if (go.transform.FindChild(name) != null)
+				child = go.transform.FindChild(name).gameObject;
+			if (child == null)
+			{
+				child = new GameObject(name);
+				if (go == null)
+					roots[name] = child;
+				else
+					child.transform.parent = go.transform;
+			}
+			go = child;
+		}
+		return go;
+	}
+
+	static object Reference(GameObject go, Type type)
+	{
+		return type == typeof(GameObject) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
+	}
+
+	static void Assign(Component script, GameObject go, string part)
+	{
+		string name = part.Substring(0, part.IndexOf('='));
+		string value = part.Substring(name.Length + 1);
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		FieldInfo field = null;
+		PropertyInfo property = null;
+		for (Type t = script.GetType(); t != null && field == null && property == null; t = t.BaseType)
+		{
+			field = t.GetField(name, flags | BindingFlags.DeclaredOnly);
+			property = field == null ? t.GetProperty(name, flags | BindingFlags.DeclaredOnly) : null;
+		}
+		Type type = field != null ? field.FieldType : property.PropertyType;
+		object converted;
+		if (type.IsArray || typeof(IList).IsAssignableFrom(type))
+		{
+			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+			// Objects by their paths from the object; art (textures and the like) blank, named after the path.
+			bool art = element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element);
+			List<object> rows = value.Split(',').SelectMany(Expand).Select(path => art ? Resources.Load(path, element) : Reference(Walk(go, path), element)).ToList();
+			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
+			for (int i = 0; i < rows.Count; i++)
+			{
+				if (type.IsArray)
+					list[i] = rows[i];
+				else
+					list.Add(rows[i]);
+			}
+			converted = list;
+		}
+		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			converted = Reference(Walk(go, value), type);
+		else
+			converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+		if (field != null)
+			field.SetValue(script, converted);
+		else
+			property.SetValue(script, converted);
 	}
 }

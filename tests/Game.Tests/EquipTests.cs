@@ -14,7 +14,7 @@ public class EquipTests : GameSession
 	// The lobby, the hero list and Alden's detail view.
 	Account OpenAldensDetail(System.Action<Account> prepare)
 	{
-		Account account = BootToLobby(prepare: prepare);
+		Account account = BootToLobby(setup: prepare);
 		Run("send SceneRoot/menus Touched_Menu", "wait 0.5", "send SceneRoot/menus/BottomMenuPanel(Clone) CardListSceneLoad");
 		Until(List + "/HeroCardPanel/0/CardName", 10);
 		Run("wait 0.5", "send " + List + "/HeroCardPanel/0 Touched_Profile");

@@ -20,7 +20,7 @@ public class HeroTests : GameSession
 
 	Account OpenHeroList(System.Action<Account> prepare, params int[] cards)
 	{
-		Account account = BootToLobby(prepare: a =>
+		Account account = BootToLobby(setup: a =>
 		{
 			foreach (int card in cards)
 				a.Cards[card] = new OwnedCard { Index = card };
@@ -68,7 +68,7 @@ public class HeroTests : GameSession
 		Assert.DoesNotContain("partyTag", Run("dump " + Card("Dara")));
 
 		// Dara is dropped on the fourth slot: 10 + 10 + 10 + 20 and the base 100.
-		Run("drag " + Card("Dara") + " " + List + "/PartyGrid/0/Slot4", "wait 0.5");
+		Run("send " + List + "/PartyGrid/0/Slot4 OnDrop " + Card("Dara"), "wait 0.5");
 		Assert.Equal(new List<int> { Alden, Brina, Corin, Dara, 0 }, Party(0));
 		Assert.Contains("partyTag", Run("dump " + Card("Dara")));
 		Assert.Contains("PartyMp0 \"150\"", Run("dump " + List));
@@ -80,7 +80,7 @@ public class HeroTests : GameSession
 		Assert.Contains("PartyMp0 \"140\"", Run("dump " + List));
 
 		// Brina moves from the second slot to the fifth.
-		Run("drag " + Card("Brina") + " " + List + "/PartyGrid/0/Slot5", "wait 0.5");
+		Run("send " + List + "/PartyGrid/0/Slot5 OnDrop " + Card("Brina"), "wait 0.5");
 		Assert.Equal(new List<int> { 0, 0, Corin, Dara, Brina }, Party(0));
 		Assert.Contains("PartyMp0 \"140\"", Run("dump " + List));
 	}
