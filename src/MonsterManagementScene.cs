@@ -536,8 +536,7 @@ public class MonsterManagementScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Only a successful reply updates the local size and stone count. Both branches broadcast
-    /// true.
+    /// Only a successful reply updates the local size and stone count.
     /// </summary>
     void NetRecvMonsterUpgrade(PacketBase packet)
     {
@@ -562,7 +561,7 @@ public class MonsterManagementScene : MonoBehaviour
         }
         else
         {
-            transform.root.BroadcastMessage(MessageID.MonsterCardManagementMsg.SuccessMonsterUpgrade.ToString(), true);
+            transform.root.BroadcastMessage(MessageID.MonsterCardManagementMsg.SuccessMonsterUpgrade.ToString(), false);
         }
 
 

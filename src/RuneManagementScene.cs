@@ -191,7 +191,7 @@ public class RuneManagementScene : MonoBehaviour
         }
         else
         {
-            transform.root.BroadcastMessage(MessageID.RuneListManagementMsg.SuccessRuneUpgrade.ToString(), true);
+            transform.root.BroadcastMessage(MessageID.RuneListManagementMsg.SuccessRuneUpgrade.ToString(), false);
         }
     }
 

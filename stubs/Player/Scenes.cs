@@ -1,6 +1,11 @@
 // The start's scene and prefab tables: what the unwritten scenes and prefabs held that code finds by
-// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts.
+// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts;
+// a part "Field=a,b" sets the last script's list or array field to its children a and b (made if missing),
+// "Field=@Path" sets its prefab field to the prefab at that Resources path; a leading "-" leaves the object inactive.
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using StandIn;
 using UnityEngine;
 
@@ -9,13 +14,31 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
-		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root" } },
+		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "SceneRoot/menus+BottomMenuScript", "GrayscaleAtlasContainer+GrayScaleAtlasContainer" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
+		{ "MonsterManagement", new[] { "MonsterManagement+MonsterManagementScene+MonsterListDataReceiver+MonsterDetailViewReceiver+MonsterUpgradePopupDataReceiver+UpgradePopup=@MonsterManagement/UpgradePopup+MonsterSellPopupDataReceiver",
+			"MonsterManagement/MessageRoot/UI Root", "-MonsterManagement/SellPopup+MonsterSellPopup+PopupEnableTween", "MonsterManagement/SellButton+UITexture+SellFunction_heroList",
+			"MonsterManagement/MonsterCardListPanel+MonsterCardManagement+Cards=0,1,2", "MonsterManagement/MonsterCardListPanel/scrollbar+ScrollBarPositionReset",
+			"MonsterManagement/MonsterCardListPanel/0+MonsterCardPrefab+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+EqdByCardsGrade=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation+HeroCardColorSelector+Labels=+MonsterCardTextureContainer",
+			"MonsterManagement/MonsterCardListPanel/1+MonsterCardPrefab+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+EqdByCardsGrade=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation+HeroCardColorSelector+Labels=+MonsterCardTextureContainer",
+			"MonsterManagement/MonsterCardListPanel/2+MonsterCardPrefab+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+EqdByCardsGrade=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation+HeroCardColorSelector+Labels=+MonsterCardTextureContainer" } },
+		{ "RuneManagement", new[] { "RuneManagement+RuneManagementScene+RuneCardListDataReceiver+RuneUpgradePopupDataReceiver+LevelUpPanel=@RuneManagement/LevelUpPanel+RuneSellPopupDataReceiver",
+			"RuneManagement/MessageRoot/UI Root", "-RuneManagement/SellPopup+RuneSellPopup+PopupEnableTween", "-RuneManagement/SellResultPopup+RuneSellResultPopup",
+			"RuneManagement/RuneCardListPanel+RuneCardManagement+runeCardPrefab=@RuneManagement/RuneCard",
+			"RuneManagement/Filter+RuneFilterButton", "RuneManagement/Filter/sellConfirmButton+RuneCardExecutioner", "RuneManagement/CardCount+UILabel+MyCardCount" } },
+		{ "MonsterDetailView", new[] { "MonsterDetailView+MonsterDetailViewManagement+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+MonsterDetailViewForceClose",
+			"MonsterDetailView/upgradeButton+SpriteGrayScaleChanger", "MonsterDetailView/sellButton+SpriteGrayScaleChanger" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
+		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
+		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
+		{ "MonsterManagement/UpgradePopup", new[] { "+PopupEnableTween+MonsterUpgradeManager+AnimPanel=@MonsterManagement/AnimPanel" } },
+		{ "RuneManagement/LevelUpPanel", new[] { "+PopupEnableTween+RuneUpgradeManager", "-AnimPanel+RuneUpgradeAnim", "AnimPanel/UpgradeFx+JewelScript" } },
+		{ "RuneManagement/RuneCard", new[] { "+RunePrefab+WidgetEnableAnimation" } },
+		{ "MonsterManagement/AnimPanel", new[] { "+MonsterUpgradeAnim", "UpgradeFx+JewelScript" } },
 	};
 
 	public static void Register()
@@ -43,13 +66,15 @@ public static class Scenes
 	// Builds "Path+Script+Script" under parent (or at the root): a prefab's own scripts have an empty path.
 	static void Build(GameObject parent, string spec)
 	{
-		string[] parts = spec.Split('+');
+		bool inactive = spec.StartsWith("-");
+		string[] parts = spec.TrimStart('-').Split('+');
 		GameObject go = parent;
 		if (parts[0].Length > 0)
 		{
 			foreach (string name in parts[0].Split('/'))
 			{
-				Transform child = go == null ? null : go.transform.FindChild(name);
+				GameObject root = go == null ? Array.FindLast(Host.Roots, r => r.name == name) : null;
+				Transform child = go == null ? (root == null ? null : root.transform) : go.transform.FindChild(name);
 				if (child == null)
 				{
 					GameObject created = new GameObject(name);
@@ -60,7 +85,45 @@ public static class Scenes
 				go = child.gameObject;
 			}
 		}
+		Component script = null;
 		for (int i = 1; i < parts.Length; i++)
-			go.AddComponent(parts[i]);
+		{
+			int equals = parts[i].IndexOf('=');
+			if (equals < 0)
+				script = go.AddComponent(parts[i]);
+			else
+				SetField(go, script, parts[i].Substring(0, equals), parts[i].Substring(equals + 1));
+		}
+		if (inactive)
+			go.SetActive(false);
+	}
+
+	static void SetField(GameObject go, Component script, string fieldName, string value)
+	{
+		FieldInfo field = script.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		if (value.StartsWith("@"))
+		{
+			GameObject prefab = Resources.Load<GameObject>(value.Substring(1));
+			field.SetValue(script, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
+			return;
+		}
+		string[] names = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+		Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+		IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+		foreach (string name in names)
+		{
+			Transform child = go.transform.FindChild(name);
+			GameObject item = child != null ? child.gameObject : new GameObject(name);
+			item.transform.parent = go.transform;
+			items.Add(type == typeof(GameObject) ? (object)item : item.GetComponent(type) ?? item.AddComponent(type));
+		}
+		if (field.FieldType.IsArray)
+		{
+			Array array = Array.CreateInstance(type, items.Count);
+			items.CopyTo(array, 0);
+			field.SetValue(script, array);
+		}
+		else
+			field.SetValue(script, items);
 	}
 }

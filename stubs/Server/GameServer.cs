@@ -45,6 +45,10 @@ namespace StandIn.Server
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);
+			On(1401, MonsterSell);
+			On(1403, MonsterUpgrade);
+			On(1501, RuneSell);
+			On(1503, RuneUpgrade);
 		}
 
 		// A handler for a packet that needs a logged-in connection.
