@@ -11,6 +11,8 @@ public class MedalShopLimitedTimer : MonoBehaviour {
 	int remainSecond;
 
 	public void SetTime( int time ) {
+		remainSecond = time;
+		StartCoroutine( limitedClock() );
 	}
 
 	IEnumerator limitedClock() { //= timer action

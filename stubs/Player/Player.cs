@@ -74,7 +74,7 @@ public static class Player
 			}
 			else
 			{
-				GameObject go = GameObject.Find(arg);
+				GameObject go = Find(arg);
 				if (go == null)
 					return "no object at " + arg + "\n";
 				Dump(go.transform, 0, screen);
@@ -89,11 +89,35 @@ public static class Player
 
 	static string Target(string path, Action<GameObject> action)
 	{
-		GameObject go = path == null ? null : GameObject.Find(path);
+		GameObject go = path == null ? null : Find(path);
 		if (go == null)
 			return "no object at " + path + "\n";
 		action(go);
 		return "";
+	}
+
+	// GameObject.Find, where a segment "Name#N" after the first picks the Nth active child of that name.
+	static GameObject Find(string path)
+	{
+		string[] segments = path.Split('/');
+		int first = Array.FindIndex(segments, s => s.Contains('#'));
+		if (first < 1)
+			return GameObject.Find(path);
+		GameObject go = GameObject.Find(string.Join("/", segments, 0, first));
+		for (int i = first; i < segments.Length && go != null; i++)
+		{
+			string[] pick = segments[i].Split('#');
+			int n = pick.Length > 1 ? int.Parse(pick[1], CultureInfo.InvariantCulture) : 1;
+			Transform parent = go.transform;
+			go = null;
+			for (int c = 0; c < parent.childCount && n > 0; c++)
+			{
+				Transform child = parent.GetChild(c);
+				if (child.name == pick[0] && child.gameObject.activeInHierarchy && --n == 0)
+					go = child.gameObject;
+			}
+		}
+		return go;
 	}
 
 	static void Dump(Transform t, int depth, StringBuilder screen)

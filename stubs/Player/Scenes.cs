@@ -27,6 +27,18 @@ public static class Scenes
 			"RuneManagement/MessageRoot/UI Root", "-RuneManagement/SellPopup+RuneSellPopup+PopupEnableTween", "-RuneManagement/SellResultPopup+RuneSellResultPopup",
 			"RuneManagement/RuneCardListPanel+RuneCardManagement+runeCardPrefab=@RuneManagement/RuneCard",
 			"RuneManagement/Filter+RuneFilterButton", "RuneManagement/Filter/sellConfirmButton+RuneCardExecutioner", "RuneManagement/CardCount+UILabel+MyCardCount" } },
+		{ "ItemList", new[] { "ItemList+ItemListScene+ItemDataReceiver", "ItemList/ItemListPanel+ItemListManager+itemCardPrefab=@ItemList/ItemCard", "ItemList/CardCount+UILabel+MyCardCount",
+			"-ItemList/targetCardPanel+UltimateBookTargetSelectPanel+Cards=0,1,2",
+			"-ItemList/targetCardPanel/0+ItemUseTarget+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+Rune=Rune1,Rune2,Rune3,Rune4,Rune5,Rune6+UITexture+CardTextureContainer+HeroCardColorSelector+Labels=+WidgetEnableAnimation",
+			"-ItemList/targetCardPanel/1+ItemUseTarget+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+Rune=Rune1,Rune2,Rune3,Rune4,Rune5,Rune6+UITexture+CardTextureContainer+HeroCardColorSelector+Labels=+WidgetEnableAnimation",
+			"-ItemList/targetCardPanel/2+ItemUseTarget+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+Rune=Rune1,Rune2,Rune3,Rune4,Rune5,Rune6+UITexture+CardTextureContainer+HeroCardColorSelector+Labels=+WidgetEnableAnimation" } },
+		{ "MedalShop", new[] { "MedalShop+MedalShop+MedalShopDataReceiver+MedalShopPurchasePopupReceiver+MedalShopPurchasedResultReceriver+animPanelPrefab=@Scout/ScoutAnimPanel",
+			"-MedalShop/purchasePopup+MedalShopPurchaseCheckPopup+PopupEnableTween", "MedalShop/MedalBox+MedalBox",
+			"MedalShop/Tabs+MedalShopTabController+tabIcons=Icon1,Icon2,Icon3+casePositions=Case1,Case2,Case3+ScrollViewContainers=Tomes,Items,Heroes"
+				+ "+MedalShopCardGenerator+tomePrefab=@MedalShop/TomeCard_forMedalShop+itemPrefab=@MedalShop/ItemCard_forMedalShop+heroPrefab=@MedalShop/HeroCard_forMedalShop+ScrollViewObjects=Tomes,Items,Heroes",
+			"MedalShop/Tabs/Icon1+UITexture", "MedalShop/Tabs/Icon2+UITexture", "MedalShop/Tabs/Icon3+UITexture",
+			"MedalShop/Tabs/Tomes+UIScrollView", "MedalShop/Tabs/Items+UIScrollView", "MedalShop/Tabs/Heroes+UIScrollView",
+			"MedalShop/EventCards+EventCardController_forMedalShop+cardPositions=Slot1,Slot2+cardPrefab=@MedalShop/HeroCard_forMedalShop" } },
 		{ "MonsterDetailView", new[] { "MonsterDetailView+MonsterDetailViewManagement+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+MonsterDetailViewForceClose",
 			"MonsterDetailView/upgradeButton+SpriteGrayScaleChanger", "MonsterDetailView/sellButton+SpriteGrayScaleChanger" } },
 	};
@@ -38,6 +50,8 @@ public static class Scenes
 		{ "MonsterManagement/UpgradePopup", new[] { "+PopupEnableTween+MonsterUpgradeManager+AnimPanel=@MonsterManagement/AnimPanel" } },
 		{ "RuneManagement/LevelUpPanel", new[] { "+PopupEnableTween+RuneUpgradeManager", "-AnimPanel+RuneUpgradeAnim", "AnimPanel/UpgradeFx+JewelScript" } },
 		{ "RuneManagement/RuneCard", new[] { "+RunePrefab+WidgetEnableAnimation" } },
+		{ "ItemList/ItemCard", new[] { "+ItemPrefabScript", "-useButton" } },
+		{ "Scout/ScoutAnimPanel", new[] { "+ScoutResultAnimationManager" } },
 		{ "MonsterManagement/AnimPanel", new[] { "+MonsterUpgradeAnim", "UpgradeFx+JewelScript" } },
 	};
 

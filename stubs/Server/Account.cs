@@ -113,12 +113,16 @@ namespace StandIn.Server
 		public const int Unknown = 1;
 		public const int InputData = 3;
 		public const int NoUser = 5;
+		public const int NoCard = 6;
 		public const int NoMonster = 9;
 		public const int NoRune = 10;
 		public const int NoGuild = 11;
+		public const int NotEnoughMedal = 18;
 		public const int NotEnoughUpgradeStone = 22;
+		public const int NotEnoughUltimateBook = 23;
 		public const int NotGuildJoin = 28;
 		public const int MaxUpgrade = 35;
+		public const int MaxUltimate = 36;
 		public const int AlreadyEquiped = 38;
 		public const int WrongLengthName = 40;
 		public const int DuplicateName = 41;

@@ -49,6 +49,9 @@ namespace StandIn.Server
 			On(1403, MonsterUpgrade);
 			On(1501, RuneSell);
 			On(1503, RuneUpgrade);
+			On(1302, CardUltimate);
+			On(1610, GetMedalExchangeCardIndexList);
+			On(1611, MedalExchange);
 		}
 
 		// A handler for a packet that needs a logged-in connection.
