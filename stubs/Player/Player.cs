@@ -58,7 +58,9 @@ public static class Player
 			string[] call = (rest ?? "").Split(new[] { ' ' }, 2);
 			return Target(arg, go =>
 			{
-				if (call.Length > 1)
+				if (call.Length > 1 && call[1].StartsWith("@"))
+					go.SendMessage(call[0], Find(call[1].Substring(1)), SendMessageOptions.DontRequireReceiver);
+				else if (call.Length > 1)
 					go.SendMessage(call[0], call[1], SendMessageOptions.DontRequireReceiver);
 				else
 					go.SendMessage(call[0], SendMessageOptions.DontRequireReceiver);

@@ -1,6 +1,7 @@
 // The start's scene and prefab tables: what the unwritten scenes and prefabs held that code finds by
 // name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts;
 // a part "Field=a,b" sets the last script's list or array field to its children a and b (made if missing),
+// "Field=a" a single reference field to its child a,
 // "Field=@Path" sets its prefab field to the prefab at that Resources path; a leading "-" leaves the object inactive.
 using System;
 using System.Collections;
@@ -39,6 +40,12 @@ public static class Scenes
 			"MedalShop/Tabs/Icon1+UITexture", "MedalShop/Tabs/Icon2+UITexture", "MedalShop/Tabs/Icon3+UITexture",
 			"MedalShop/Tabs/Tomes+UIScrollView", "MedalShop/Tabs/Items+UIScrollView", "MedalShop/Tabs/Heroes+UIScrollView",
 			"MedalShop/EventCards+EventCardController_forMedalShop+cardPositions=Slot1,Slot2+cardPrefab=@MedalShop/HeroCard_forMedalShop" } },
+		{ "ScoutScene", new[] { "ScoutScene+ScoutScene+ScoutMenuDataReceiver+ScoutAnimReceiver+AnimPanelPrefab=@Scout/ScoutAnimPanel+ScoutMenuPanel=ScoutPanel"
+				+ "+ScoutResultPopupReceiver+ResultPanel=ScoutResultPanel+ScoutCardListDataReceiver",
+			"ScoutScene/ScoutPanel/Tabs+ScoutIconOnOff", "ScoutScene/ScoutPanel+ScoutBasicPanelManager", "-ScoutScene/ScoutPanel/RouletteConfirmPopup+ScoutRouletteConfirmPopup+PopupEnableTween",
+			"ScoutScene/ScoutPanel/Tabs/diamond", "ScoutScene/ScoutPanel/Tabs/rare", "ScoutScene/ScoutPanel/Tabs/gold", "ScoutScene/ScoutPanel/Tabs/0List", "ScoutScene/ScoutPanel/Tabs/1List", "ScoutScene/ScoutPanel/Tabs/2List",
+			"-ScoutScene/ScoutResultPanel+ScoutResultPopup+PopupEnableTween", "-ScoutScene/ScoutResultPanel/popup1+ScoutResultSinglePanel+gradeStars=Star1,Star2,Star3,Star4,Star5",
+			"-ScoutScene/ScoutResultPanel/popup2+ScoutResultScrollViewManager+ScoutCandidateCardPrefab=@Scout/ScoutResultCard" } },
 		{ "MonsterDetailView", new[] { "MonsterDetailView+MonsterDetailViewManagement+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+MonsterDetailViewForceClose",
 			"MonsterDetailView/upgradeButton+SpriteGrayScaleChanger", "MonsterDetailView/sellButton+SpriteGrayScaleChanger" } },
 	};
@@ -52,6 +59,8 @@ public static class Scenes
 		{ "RuneManagement/RuneCard", new[] { "+RunePrefab+WidgetEnableAnimation" } },
 		{ "ItemList/ItemCard", new[] { "+ItemPrefabScript", "-useButton" } },
 		{ "Scout/ScoutAnimPanel", new[] { "+ScoutResultAnimationManager" } },
+		{ "Scout/ScoutResultCard", new[] { "+ScoutResultCard+stars=Star1,Star2,Star3,Star4,Star5", "-newMark", "-upMark", "-arrow" } },
+		{ "UI/Prefab/ScoutCardListPanel", new[] { "0+ScoutCandidateCard+gradeStar=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation", "1+ScoutCandidateCard+gradeStar=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation", "2+ScoutCandidateCard+gradeStar=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation", "+ScoutScrollViewManager+RoasterCards=0,1,2+PopupEnableTween" } },
 		{ "MonsterManagement/AnimPanel", new[] { "+MonsterUpgradeAnim", "UpgradeFx+JewelScript" } },
 	};
 
@@ -115,14 +124,19 @@ public static class Scenes
 	static void SetField(GameObject go, Component script, string fieldName, string value)
 	{
 		FieldInfo field = script.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		// The placeholder the serialized-reference rule made for the field goes.
+		Transform filled = go.transform.FindChild(fieldName);
+		if (filled != null && value != fieldName)
+			UnityEngine.Object.DestroyImmediate(filled.gameObject);
 		if (value.StartsWith("@"))
 		{
 			GameObject prefab = Resources.Load<GameObject>(value.Substring(1));
 			field.SetValue(script, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
 			return;
 		}
+		bool list = field.FieldType.IsArray || typeof(IList).IsAssignableFrom(field.FieldType);
 		string[] names = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-		Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+		Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : list ? field.FieldType.GetGenericArguments()[0] : field.FieldType;
 		IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
 		foreach (string name in names)
 		{
@@ -131,7 +145,9 @@ public static class Scenes
 			item.transform.parent = go.transform;
 			items.Add(type == typeof(GameObject) ? (object)item : item.GetComponent(type) ?? item.AddComponent(type));
 		}
-		if (field.FieldType.IsArray)
+		if (!list)
+			field.SetValue(script, items[0]);
+		else if (field.FieldType.IsArray)
 		{
 			Array array = Array.CreateInstance(type, items.Count);
 			items.CopyTo(array, 0);

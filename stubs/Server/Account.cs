@@ -117,12 +117,15 @@ namespace StandIn.Server
 		public const int NoMonster = 9;
 		public const int NoRune = 10;
 		public const int NoGuild = 11;
+		public const int NotEnoughGold = 16;
+		public const int NotEnoughDiamond = 17;
 		public const int NotEnoughMedal = 18;
 		public const int NotEnoughUpgradeStone = 22;
 		public const int NotEnoughUltimateBook = 23;
 		public const int NotGuildJoin = 28;
 		public const int MaxUpgrade = 35;
 		public const int MaxUltimate = 36;
+		public const int MaxCarryCard = 37;
 		public const int AlreadyEquiped = 38;
 		public const int WrongLengthName = 40;
 		public const int DuplicateName = 41;

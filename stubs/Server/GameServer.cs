@@ -52,6 +52,7 @@ namespace StandIn.Server
 			On(1302, CardUltimate);
 			On(1610, GetMedalExchangeCardIndexList);
 			On(1611, MedalExchange);
+			On(1600, Scout);
 		}
 
 		// A handler for a packet that needs a logged-in connection.
