@@ -23,6 +23,8 @@ public static class Player
 		Servers.Start(Path.Combine(Root, "data"));
 		Web.Host = Servers.WebUrl;
 		Activity.DataFolder = Path.Combine(Root, "data");
+		Activity.PurchasePays = false;
+		Activity.Paid = (server, user, product) => Servers.Game.Charge(user, product);
 		Host.ResourcesFolder = Path.Combine(Root, "Resources");
 		Application.persistentDataPath = persistentDataPath ?? Path.Combine(Root, ".player", "persistent");
 		Application.temporaryCachePath = Path.Combine(Application.persistentDataPath, "cache");

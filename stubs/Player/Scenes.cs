@@ -1,7 +1,7 @@
 // The start's scene and prefab tables: what the unwritten scenes and prefabs held that code finds by
 // name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts;
 // a part "Field=a,b" sets the last script's list or array field to its children a and b (made if missing),
-// "Field=a" a single reference field to its child a,
+// "Field=a" a single reference field to its child a ("Field=" to none),
 // "Field=@Path" sets its prefab field to the prefab at that Resources path; a leading "-" leaves the object inactive.
 using System;
 using System.Collections;
@@ -46,6 +46,8 @@ public static class Scenes
 			"ScoutScene/ScoutPanel/Tabs/diamond", "ScoutScene/ScoutPanel/Tabs/rare", "ScoutScene/ScoutPanel/Tabs/gold", "ScoutScene/ScoutPanel/Tabs/0List", "ScoutScene/ScoutPanel/Tabs/1List", "ScoutScene/ScoutPanel/Tabs/2List",
 			"-ScoutScene/ScoutResultPanel+ScoutResultPopup+PopupEnableTween", "-ScoutScene/ScoutResultPanel/popup1+ScoutResultSinglePanel+gradeStars=Star1,Star2,Star3,Star4,Star5",
 			"-ScoutScene/ScoutResultPanel/popup2+ScoutResultScrollViewManager+ScoutCandidateCardPrefab=@Scout/ScoutResultCard" } },
+		{ "GemStore", new[] { "GemStore+GemStoreScene+GemStoreDataReceiver", "GemStore/storePanel+GemStoreManager+ItemPrefab=@GemStore/GemStoreItemPrefab",
+			"-GemStore/storePanel/FirstBonusPopup+PopupEnableTween" } },
 		{ "MonsterDetailView", new[] { "MonsterDetailView+MonsterDetailViewManagement+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+MonsterDetailViewForceClose",
 			"MonsterDetailView/upgradeButton+SpriteGrayScaleChanger", "MonsterDetailView/sellButton+SpriteGrayScaleChanger" } },
 	};
@@ -58,6 +60,7 @@ public static class Scenes
 		{ "RuneManagement/LevelUpPanel", new[] { "+PopupEnableTween+RuneUpgradeManager", "-AnimPanel+RuneUpgradeAnim", "AnimPanel/UpgradeFx+JewelScript" } },
 		{ "RuneManagement/RuneCard", new[] { "+RunePrefab+WidgetEnableAnimation" } },
 		{ "ItemList/ItemCard", new[] { "+ItemPrefabScript", "-useButton" } },
+		{ "GemStore/GemStoreItemPrefab", new[] { "+GemStoreItemPrefab+GemStoreManager=", "-hotTag", "-newTag" } },
 		{ "Scout/ScoutAnimPanel", new[] { "+ScoutResultAnimationManager" } },
 		{ "Scout/ScoutResultCard", new[] { "+ScoutResultCard+stars=Star1,Star2,Star3,Star4,Star5", "-newMark", "-upMark", "-arrow" } },
 		{ "UI/Prefab/ScoutCardListPanel", new[] { "0+ScoutCandidateCard+gradeStar=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation", "1+ScoutCandidateCard+gradeStar=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation", "2+ScoutCandidateCard+gradeStar=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation", "+ScoutScrollViewManager+RoasterCards=0,1,2+PopupEnableTween" } },
@@ -146,7 +149,7 @@ public static class Scenes
 			items.Add(type == typeof(GameObject) ? (object)item : item.GetComponent(type) ?? item.AddComponent(type));
 		}
 		if (!list)
-			field.SetValue(script, items[0]);
+			field.SetValue(script, items.Count > 0 ? items[0] : null);
 		else if (field.FieldType.IsArray)
 		{
 			Array array = Array.CreateInstance(type, items.Count);

@@ -147,6 +147,21 @@ namespace StandIn.Server
 		{
 		}
 
+		// Pushes body as RecvMsg to every open session that to picks.
+		protected void Push(Func<Session, bool> to, object body)
+		{
+			lock (_sessions)
+			{
+				foreach (Session session in _sessions)
+				{
+					if (to(session))
+					{
+						session.Send(RecvMsg, body);
+					}
+				}
+			}
+		}
+
 		// The client reads the push as its RecvMsg packet: Result, MsgId, Created (unix seconds), LogId, Data.
 		public static object Message(int msgId, ulong logId, object data)
 		{

@@ -17,6 +17,9 @@ namespace StandIn
 		// The billing service answers every purchase unpaid; only a test sets this.
 		public static bool PurchasePays;
 
+		// Told of each paid purchase (server name, user id, product id), as the billing service tells the game's servers.
+		public static Action<string, string, string> Paid;
+
 		Activity() : base("com.unity3d.player.UnityPlayerActivity")
 		{
 		}
@@ -57,6 +60,10 @@ namespace StandIn
 					break;
 				case "Purchase":
 					Reply("ResponsePruchase", PurchasePays ? "succeed" : "cancelled");
+					if (PurchasePays && Paid != null)
+					{
+						Paid((string)args[0], (string)args[1], (string)args[2]);
+					}
 					break;
 				default:
 					Debug.Log("Android: " + methodName + " has no answer");
