@@ -1,12 +1,12 @@
 // The start's scene and prefab tables: what the unwritten scenes and prefabs held that code finds by
-// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts;
-// a part "Field=a,b" sets the last script's list or array field to its children a and b (made if missing),
-// "Field=a" a single reference field to its child a ("Field=" to none),
-// "Field=@Path" sets its prefab field to the prefab at that Resources path; a leading "-" leaves the object inactive.
+// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
 
@@ -15,56 +15,71 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
-		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "SceneRoot/menus+BottomMenuScript", "GrayscaleAtlasContainer+GrayScaleAtlasContainer" } },
+		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "SceneRoot/menus+BottomMenuScript",
+			"GrayscaleAtlasContainer+GrayScaleAtlasContainer" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
-		{ "MonsterManagement", new[] { "MonsterManagement+MonsterManagementScene+MonsterListDataReceiver+MonsterDetailViewReceiver+MonsterUpgradePopupDataReceiver+UpgradePopup=@MonsterManagement/UpgradePopup+MonsterSellPopupDataReceiver",
-			"MonsterManagement/MessageRoot/UI Root", "-MonsterManagement/SellPopup+MonsterSellPopup+PopupEnableTween", "MonsterManagement/SellButton+UITexture+SellFunction_heroList",
-			"MonsterManagement/MonsterCardListPanel+MonsterCardManagement+Cards=0,1,2", "MonsterManagement/MonsterCardListPanel/scrollbar+ScrollBarPositionReset",
-			"MonsterManagement/MonsterCardListPanel/0+MonsterCardPrefab+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+EqdByCardsGrade=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation+HeroCardColorSelector+Labels=+MonsterCardTextureContainer",
-			"MonsterManagement/MonsterCardListPanel/1+MonsterCardPrefab+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+EqdByCardsGrade=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation+HeroCardColorSelector+Labels=+MonsterCardTextureContainer",
-			"MonsterManagement/MonsterCardListPanel/2+MonsterCardPrefab+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+EqdByCardsGrade=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation+HeroCardColorSelector+Labels=+MonsterCardTextureContainer" } },
+		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
+			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
+			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
+			"Guild+GuildPrefabManager" } },
+		{ "MonsterManagement", new[] { "MonsterManagement+MonsterManagementScene+MonsterListDataReceiver+MonsterDetailViewReceiver+MonsterUpgradePopupDataReceiver"
+				+ "+UpgradePopup=@MonsterManagement/UpgradePopup+MonsterSellPopupDataReceiver",
+			"MonsterManagement/MessageRoot/UI Root", "MonsterManagement/SellPopup+MonsterSellPopup+PopupEnableTween+inactive", "MonsterManagement/SellButton+UITexture+SellFunction_heroList",
+			"MonsterManagement/MonsterCardListPanel+MonsterCardManagement+Cards=0-2", "MonsterManagement/MonsterCardListPanel/scrollbar+ScrollBarPositionReset",
+			"MonsterManagement/MonsterCardListPanel/0-2+MonsterCardPrefab+Grade=Grade1-5+EqdByCardsGrade=Star1-5+WidgetEnableAnimation+HeroCardColorSelector+Labels=monsterCardName"
+				+ "+MonsterCardTextureContainer" } },
+		{ "MonsterDetailView", new[] { "MonsterDetailView+MonsterDetailViewManagement+Grade=Grade1-5+MonsterDetailViewForceClose",
+			"MonsterDetailView/upgradeButton+SpriteGrayScaleChanger", "MonsterDetailView/sellButton+SpriteGrayScaleChanger" } },
 		{ "RuneManagement", new[] { "RuneManagement+RuneManagementScene+RuneCardListDataReceiver+RuneUpgradePopupDataReceiver+LevelUpPanel=@RuneManagement/LevelUpPanel+RuneSellPopupDataReceiver",
-			"RuneManagement/MessageRoot/UI Root", "-RuneManagement/SellPopup+RuneSellPopup+PopupEnableTween", "-RuneManagement/SellResultPopup+RuneSellResultPopup",
+			"RuneManagement/MessageRoot/UI Root", "RuneManagement/SellPopup+RuneSellPopup+PopupEnableTween+inactive", "RuneManagement/SellResultPopup+RuneSellResultPopup+inactive",
 			"RuneManagement/RuneCardListPanel+RuneCardManagement+runeCardPrefab=@RuneManagement/RuneCard",
 			"RuneManagement/Filter+RuneFilterButton", "RuneManagement/Filter/sellConfirmButton+RuneCardExecutioner", "RuneManagement/CardCount+UILabel+MyCardCount" } },
 		{ "ItemList", new[] { "ItemList+ItemListScene+ItemDataReceiver", "ItemList/ItemListPanel+ItemListManager+itemCardPrefab=@ItemList/ItemCard", "ItemList/CardCount+UILabel+MyCardCount",
-			"-ItemList/targetCardPanel+UltimateBookTargetSelectPanel+Cards=0,1,2",
-			"-ItemList/targetCardPanel/0+ItemUseTarget+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+Rune=Rune1,Rune2,Rune3,Rune4,Rune5,Rune6+UITexture+CardTextureContainer+HeroCardColorSelector+Labels=+WidgetEnableAnimation",
-			"-ItemList/targetCardPanel/1+ItemUseTarget+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+Rune=Rune1,Rune2,Rune3,Rune4,Rune5,Rune6+UITexture+CardTextureContainer+HeroCardColorSelector+Labels=+WidgetEnableAnimation",
-			"-ItemList/targetCardPanel/2+ItemUseTarget+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+Rune=Rune1,Rune2,Rune3,Rune4,Rune5,Rune6+UITexture+CardTextureContainer+HeroCardColorSelector+Labels=+WidgetEnableAnimation" } },
+			"ItemList/targetCardPanel+UltimateBookTargetSelectPanel+Cards=0-2+inactive",
+			"ItemList/targetCardPanel/0-2+ItemUseTarget+Grade=Grade1-5+Rune=Rune1-6+UITexture+CardTextureContainer+HeroCardColorSelector+Labels=CardName+WidgetEnableAnimation+inactive" } },
 		{ "MedalShop", new[] { "MedalShop+MedalShop+MedalShopDataReceiver+MedalShopPurchasePopupReceiver+MedalShopPurchasedResultReceriver+animPanelPrefab=@Scout/ScoutAnimPanel",
-			"-MedalShop/purchasePopup+MedalShopPurchaseCheckPopup+PopupEnableTween", "MedalShop/MedalBox+MedalBox",
-			"MedalShop/Tabs+MedalShopTabController+tabIcons=Icon1,Icon2,Icon3+casePositions=Case1,Case2,Case3+ScrollViewContainers=Tomes,Items,Heroes"
-				+ "+MedalShopCardGenerator+tomePrefab=@MedalShop/TomeCard_forMedalShop+itemPrefab=@MedalShop/ItemCard_forMedalShop+heroPrefab=@MedalShop/HeroCard_forMedalShop+ScrollViewObjects=Tomes,Items,Heroes",
-			"MedalShop/Tabs/Icon1+UITexture", "MedalShop/Tabs/Icon2+UITexture", "MedalShop/Tabs/Icon3+UITexture",
-			"MedalShop/Tabs/Tomes+UIScrollView", "MedalShop/Tabs/Items+UIScrollView", "MedalShop/Tabs/Heroes+UIScrollView",
-			"MedalShop/EventCards+EventCardController_forMedalShop+cardPositions=Slot1,Slot2+cardPrefab=@MedalShop/HeroCard_forMedalShop" } },
+			"MedalShop/purchasePopup+MedalShopPurchaseCheckPopup+PopupEnableTween+inactive", "MedalShop/MedalBox+MedalBox",
+			"MedalShop/Tabs/Icon1-3+UITexture", "MedalShop/Tabs/Tomes+UIScrollView", "MedalShop/Tabs/Items+UIScrollView", "MedalShop/Tabs/Heroes+UIScrollView",
+			"MedalShop/Tabs+MedalShopTabController+tabIcons=Icon1-3+casePositions=Case1-3+ScrollViewContainers=Tomes,Items,Heroes+MedalShopCardGenerator"
+				+ "+tomePrefab=@MedalShop/TomeCard_forMedalShop+itemPrefab=@MedalShop/ItemCard_forMedalShop+heroPrefab=@MedalShop/HeroCard_forMedalShop+ScrollViewObjects=Tomes,Items,Heroes",
+			"MedalShop/EventCards+EventCardController_forMedalShop+cardPositions=Slot1-2+cardPrefab=@MedalShop/HeroCard_forMedalShop" } },
 		{ "ScoutScene", new[] { "ScoutScene+ScoutScene+ScoutMenuDataReceiver+ScoutAnimReceiver+AnimPanelPrefab=@Scout/ScoutAnimPanel+ScoutMenuPanel=ScoutPanel"
 				+ "+ScoutResultPopupReceiver+ResultPanel=ScoutResultPanel+ScoutCardListDataReceiver",
-			"ScoutScene/ScoutPanel/Tabs+ScoutIconOnOff", "ScoutScene/ScoutPanel+ScoutBasicPanelManager", "-ScoutScene/ScoutPanel/RouletteConfirmPopup+ScoutRouletteConfirmPopup+PopupEnableTween",
-			"ScoutScene/ScoutPanel/Tabs/diamond", "ScoutScene/ScoutPanel/Tabs/rare", "ScoutScene/ScoutPanel/Tabs/gold", "ScoutScene/ScoutPanel/Tabs/0List", "ScoutScene/ScoutPanel/Tabs/1List", "ScoutScene/ScoutPanel/Tabs/2List",
-			"-ScoutScene/ScoutResultPanel+ScoutResultPopup+PopupEnableTween", "-ScoutScene/ScoutResultPanel/popup1+ScoutResultSinglePanel+gradeStars=Star1,Star2,Star3,Star4,Star5",
-			"-ScoutScene/ScoutResultPanel/popup2+ScoutResultScrollViewManager+ScoutCandidateCardPrefab=@Scout/ScoutResultCard" } },
+			"ScoutScene/ScoutPanel/Tabs+ScoutIconOnOff", "ScoutScene/ScoutPanel+ScoutBasicPanelManager",
+			"ScoutScene/ScoutPanel/RouletteConfirmPopup+ScoutRouletteConfirmPopup+PopupEnableTween+inactive",
+			"ScoutScene/ScoutPanel/Tabs/diamond", "ScoutScene/ScoutPanel/Tabs/rare", "ScoutScene/ScoutPanel/Tabs/gold", "ScoutScene/ScoutPanel/Tabs/0List", "ScoutScene/ScoutPanel/Tabs/1List",
+			"ScoutScene/ScoutPanel/Tabs/2List", "ScoutScene/ScoutResultPanel+ScoutResultPopup+PopupEnableTween+inactive",
+			"ScoutScene/ScoutResultPanel/popup1+ScoutResultSinglePanel+gradeStars=Star1-5+inactive",
+			"ScoutScene/ScoutResultPanel/popup2+ScoutResultScrollViewManager+ScoutCandidateCardPrefab=@Scout/ScoutResultCard+inactive" } },
 		{ "GemStore", new[] { "GemStore+GemStoreScene+GemStoreDataReceiver", "GemStore/storePanel+GemStoreManager+ItemPrefab=@GemStore/GemStoreItemPrefab",
-			"-GemStore/storePanel/FirstBonusPopup+PopupEnableTween" } },
-		{ "MonsterDetailView", new[] { "MonsterDetailView+MonsterDetailViewManagement+Grade=Grade1,Grade2,Grade3,Grade4,Grade5+MonsterDetailViewForceClose",
-			"MonsterDetailView/upgradeButton+SpriteGrayScaleChanger", "MonsterDetailView/sellButton+SpriteGrayScaleChanger" } },
+			"GemStore/storePanel/FirstBonusPopup+PopupEnableTween+inactive" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
-		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
 		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
+		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
 		{ "MonsterManagement/UpgradePopup", new[] { "+PopupEnableTween+MonsterUpgradeManager+AnimPanel=@MonsterManagement/AnimPanel" } },
-		{ "RuneManagement/LevelUpPanel", new[] { "+PopupEnableTween+RuneUpgradeManager", "-AnimPanel+RuneUpgradeAnim", "AnimPanel/UpgradeFx+JewelScript" } },
-		{ "RuneManagement/RuneCard", new[] { "+RunePrefab+WidgetEnableAnimation" } },
-		{ "ItemList/ItemCard", new[] { "+ItemPrefabScript", "-useButton" } },
-		{ "GemStore/GemStoreItemPrefab", new[] { "+GemStoreItemPrefab+GemStoreManager=", "-hotTag", "-newTag" } },
-		{ "Scout/ScoutAnimPanel", new[] { "+ScoutResultAnimationManager" } },
-		{ "Scout/ScoutResultCard", new[] { "+ScoutResultCard+stars=Star1,Star2,Star3,Star4,Star5", "-newMark", "-upMark", "-arrow" } },
-		{ "UI/Prefab/ScoutCardListPanel", new[] { "0+ScoutCandidateCard+gradeStar=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation", "1+ScoutCandidateCard+gradeStar=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation", "2+ScoutCandidateCard+gradeStar=Star1,Star2,Star3,Star4,Star5+WidgetEnableAnimation", "+ScoutScrollViewManager+RoasterCards=0,1,2+PopupEnableTween" } },
 		{ "MonsterManagement/AnimPanel", new[] { "+MonsterUpgradeAnim", "UpgradeFx+JewelScript" } },
+		{ "RuneManagement/LevelUpPanel", new[] { "+PopupEnableTween+RuneUpgradeManager", "AnimPanel+RuneUpgradeAnim+inactive", "AnimPanel/UpgradeFx+JewelScript" } },
+		{ "RuneManagement/RuneCard", new[] { "+RunePrefab+WidgetEnableAnimation" } },
+		{ "ItemList/ItemCard", new[] { "+ItemPrefabScript", "useButton+inactive" } },
+		{ "Scout/ScoutAnimPanel", new[] { "+ScoutResultAnimationManager" } },
+		{ "Scout/ScoutResultCard", new[] { "+ScoutResultCard+stars=Star1-5", "newMark+inactive", "upMark+inactive", "arrow+inactive" } },
+		{ "UI/Prefab/ScoutCardListPanel", new[] { "0-2+ScoutCandidateCard+gradeStar=Star1-5+WidgetEnableAnimation", "+ScoutScrollViewManager+RoasterCards=0-2+PopupEnableTween" } },
+		{ "GemStore/GemStoreItemPrefab", new[] { "+GemStoreItemPrefab", "hotTag+inactive", "newTag+inactive" } },
+		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
+			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
+			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
+			"GuildSearchResultPanel/*7+GuildTagPrefab", "GuildSearchResultPanel+GuildSearchResult+inactive", "+GuildSearchDataReceiver" } },
+		{ "UI/Prefab/GuildMember", new[] { "Member*20+GuildMemberPrefab+AuthGuildMember+inactive", "executePopup+GuildMemberManagementPopup+PopupEnableTween+inactive",
+			"+GuildMemberDataReceiver+GuildMemberPanel+GuildMembers=Member*20" } },
+		{ "UI/Prefab/ApplicantsManagement", new[] { "Applicant*20+ApplicantPrefab+inactive", "+GuildApplicantDataReceiver+applicantPanel=+ApplicantsManagement+ApplicantCards=Applicant*20" } },
+		{ "UI/Prefab/GuildSetting", new[] { "settingPanel/guildStancePopup/Casual", "settingPanel/guildStancePopup/Battle",
+			"settingPanel/guildStancePopup+GuildStanceSelectPopup+stanceText=../guildStance+PopupEnableTween+inactive", "settingPanel/textPopup+GuildSettingTextPopup+PopupEnableTween+inactive",
+			"settingPanel/BattleDaySettingPopup+GuildBattleDaySetPopup+checkIcon=*7+inactive", "settingPanel/LeaveExecutePopup+GuildLeaveExecutePopup+PopupEnableTween+inactive",
+			"settingPanel+GuildSettingPanel+AuthGuildSettingPopup+inactive", "+GuildSettingDataReceiver" } },
 	};
 
 	public static void Register()
@@ -74,8 +89,9 @@ public static class Scenes
 			string[] objects = scene.Value;
 			Host.Scenes[scene.Key] = () =>
 			{
+				Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
 				foreach (string spec in objects)
-					Build(null, spec);
+					Build(null, spec, roots);
 			};
 		}
 		foreach (KeyValuePair<string, string[]> prefab in prefabs)
@@ -84,79 +100,124 @@ public static class Scenes
 			Host.Prefabs[prefab.Key] = go =>
 			{
 				foreach (string spec in objects)
-					Build(go, spec);
+					Build(go, spec, null);
 			};
 		}
 	}
 
-	// Builds "Path+Script+Script" under parent (or at the root): a prefab's own scripts have an empty path.
-	static void Build(GameObject parent, string spec)
+	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
+	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB; a part "member=value" sets a value, an object or an array of
+	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the prefab at that Resources path) on the
+// script just added, as the inspector did;
+	// a part "inactive" leaves the object inactive, as it was saved.
+	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
-		bool inactive = spec.StartsWith("-");
-		string[] parts = spec.TrimStart('-').Split('+');
-		GameObject go = parent;
-		if (parts[0].Length > 0)
+		string[] parts = spec.Split('+');
+		foreach (string path in Expand(parts[0]))
 		{
-			foreach (string name in parts[0].Split('/'))
+			GameObject go = Walk(parent, path, roots);
+			Component last = null;
+			for (int i = 1; i < parts.Length; i++)
 			{
-				GameObject root = go == null ? Array.FindLast(Host.Roots, r => r.name == name) : null;
-				Transform child = go == null ? (root == null ? null : root.transform) : go.transform.FindChild(name);
-				if (child == null)
-				{
-					GameObject created = new GameObject(name);
-					if (go != null)
-						created.transform.parent = go.transform;
-					child = created.transform;
-				}
-				go = child.gameObject;
+				if (parts[i] == "inactive")
+					go.SetActive(false);
+				else if (parts[i].Contains("="))
+					Assign(last, go, parts[i]);
+				else
+					last = go.AddComponent(parts[i]);
 			}
 		}
-		Component script = null;
-		for (int i = 1; i < parts.Length; i++)
-		{
-			int equals = parts[i].IndexOf('=');
-			if (equals < 0)
-				script = go.AddComponent(parts[i]);
-			else
-				SetField(go, script, parts[i].Substring(0, equals), parts[i].Substring(equals + 1));
-		}
-		if (inactive)
-			go.SetActive(false);
 	}
 
-	static void SetField(GameObject go, Component script, string fieldName, string value)
+	static IEnumerable<string> Expand(string path)
 	{
-		FieldInfo field = script.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		// The placeholder the serialized-reference rule made for the field goes.
-		Transform filled = go.transform.FindChild(fieldName);
-		if (filled != null && value != fieldName)
-			UnityEngine.Object.DestroyImmediate(filled.gameObject);
+		int star = path.LastIndexOf('*');
+		if (star >= 0)
+		{
+			string prefix = path.Substring(0, star);
+			return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
+		}
+		Match range = Regex.Match(path, @"(\d+)-(\d+)$");
+		if (!range.Success)
+			return new[] { path };
+		int first = int.Parse(range.Groups[1].Value);
+		string head = path.Substring(0, range.Index);
+		return Enumerable.Range(first, int.Parse(range.Groups[2].Value) - first + 1).Select(i => head + i);
+	}
+
+	static GameObject Walk(GameObject go, string path, Dictionary<string, GameObject> roots = null)
+	{
+		if (path.Length == 0)
+			return go;
+		foreach (string name in path.Split('/'))
+		{
+			GameObject child = null;
+			if (go == null)
+				roots.TryGetValue(name, out child);
+			else if (name == "..")
+				child = go.transform.parent.gameObject;
+			else if (go.transform.FindChild(name) != null)
+				child = go.transform.FindChild(name).gameObject;
+			if (child == null)
+			{
+				child = new GameObject(name);
+				if (go == null)
+					roots[name] = child;
+				else
+					child.transform.parent = go.transform;
+			}
+			go = child;
+		}
+		return go;
+	}
+
+	static object Reference(GameObject go, Type type)
+	{
+		return type == typeof(GameObject) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
+	}
+
+	static void Assign(Component script, GameObject go, string part)
+	{
+		string name = part.Substring(0, part.IndexOf('='));
+		string value = part.Substring(name.Length + 1);
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		FieldInfo field = null;
+		PropertyInfo property = null;
+		for (Type t = script.GetType(); t != null && field == null && property == null; t = t.BaseType)
+		{
+			field = t.GetField(name, flags | BindingFlags.DeclaredOnly);
+			property = field == null ? t.GetProperty(name, flags | BindingFlags.DeclaredOnly) : null;
+		}
+		Type type = field != null ? field.FieldType : property.PropertyType;
+		object converted;
 		if (value.StartsWith("@"))
 		{
-			GameObject prefab = Resources.Load<GameObject>(value.Substring(1));
-			field.SetValue(script, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.GetComponent(field.FieldType));
-			return;
+			// A prefab, not the placeholder child the serialized-reference rule made for the member.
+			converted = Reference(Resources.Load<GameObject>(value.Substring(1)), type);
+			if (go.transform.FindChild(name) != null)
+				UnityEngine.Object.DestroyImmediate(go.transform.FindChild(name).gameObject);
 		}
-		bool list = field.FieldType.IsArray || typeof(IList).IsAssignableFrom(field.FieldType);
-		string[] names = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-		Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : list ? field.FieldType.GetGenericArguments()[0] : field.FieldType;
-		IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
-		foreach (string name in names)
+		else if (type.IsArray || typeof(IList).IsAssignableFrom(type))
 		{
-			Transform child = go.transform.FindChild(name);
-			GameObject item = child != null ? child.gameObject : new GameObject(name);
-			item.transform.parent = go.transform;
-			items.Add(type == typeof(GameObject) ? (object)item : item.GetComponent(type) ?? item.AddComponent(type));
+			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+			List<GameObject> rows = value.Split(',').SelectMany(Expand).Select(path => Walk(go, path)).ToList();
+			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
+			for (int i = 0; i < rows.Count; i++)
+			{
+				if (type.IsArray)
+					list[i] = Reference(rows[i], element);
+				else
+					list.Add(Reference(rows[i], element));
+			}
+			converted = list;
 		}
-		if (!list)
-			field.SetValue(script, items.Count > 0 ? items[0] : null);
-		else if (field.FieldType.IsArray)
-		{
-			Array array = Array.CreateInstance(type, items.Count);
-			items.CopyTo(array, 0);
-			field.SetValue(script, array);
-		}
+		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			converted = Reference(Walk(go, value), type);
 		else
-			field.SetValue(script, items);
+			converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+		if (field != null)
+			field.SetValue(script, converted);
+		else
+			property.SetValue(script, converted);
 	}
 }

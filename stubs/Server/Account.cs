@@ -23,6 +23,11 @@ namespace StandIn.Server
 		public int Gp;
 		public int LeaderCard;
 		public uint GuildId;
+		// In a guild (or applying): the two pets shared with it, when the player joined, the CP gathered for it.
+		public List<ulong> GuildMonsters = new List<ulong>();
+		public DateTime GuildJoined;
+		public int GuildCp;
+		public DateTime LastLogin;
 		public bool GoogleReviewed;
 		public int BuyCount;
 		public DateTime LastMc;
@@ -103,6 +108,8 @@ namespace StandIn.Server
 		public int CanteenLevel;
 		public string Comment = string.Empty;
 		public string Memo = string.Empty;
+		public int BattleWeek;
+		public List<int> Applicants = new List<int>();
 		public DateTime Created;
 	}
 
@@ -117,21 +124,28 @@ namespace StandIn.Server
 		public const int NoMonster = 9;
 		public const int NoRune = 10;
 		public const int NoGuild = 11;
+		public const int NoGuildMember = 12;
 		public const int NotEnoughGold = 16;
 		public const int NotEnoughDiamond = 17;
 		public const int NotEnoughMedal = 18;
 		public const int NotEnoughUpgradeStone = 22;
 		public const int NotEnoughUltimateBook = 23;
+		public const int NotEnoughUserLevel = 24;
 		public const int NotGuildJoin = 28;
+		public const int NoAuthorityUser = 30;
 		public const int MaxUpgrade = 35;
 		public const int MaxUltimate = 36;
 		public const int MaxCarryCard = 37;
 		public const int AlreadyEquiped = 38;
+		public const int AlreadyGuildJoined = 39;
 		public const int WrongLengthName = 40;
 		public const int DuplicateName = 41;
 		public const int DuplicateUUID = 42;
 		public const int CanNotJoinChatRoom = 45;
+		public const int MaxGuildMember = 46;
+		public const int ExistsMember = 47;
 		public const int BanedUser = 50;
 		public const int AuthCheck = 52;
+		public const int GuildMaster = 54;
 	}
 }

@@ -45,7 +45,7 @@ public class ScoutTests : GameSession
 		Assert.Contains("goldPriceLabel10 \"9000 Gold\"", menu);
 		Assert.Contains("diamondLabel \"100\"", menu);
 
-		string pool = Run("send " + Panel + "/Tabs Touched_ScoutCardListButton @" + Panel + "/Tabs/0List", "wait 0.5", "dump SceneRoot/ScoutScene/ScoutCardListPanel(Clone)");
+		string pool = Run("send " + Panel + "/Tabs Touched_ScoutCardListButton " + Panel + "/Tabs/0List", "wait 0.5", "dump SceneRoot/ScoutScene/ScoutCardListPanel(Clone)");
 		Assert.Contains("cardName \"Dara\"", pool);
 		Assert.Contains("cardName \"Eron\"", pool);
 		Run("send SceneRoot/ScoutScene/ScoutCardListPanel(Clone) Touched_BackButton", "wait 0.5");
@@ -70,7 +70,7 @@ public class ScoutTests : GameSession
 		Account account = BootToLobby(setup: a => a.Gold = 20000);
 		long gold = account.Gold;
 		OpenScout();
-		Run("send " + Panel + "/Tabs ChangeActiveTab @" + Panel + "/Tabs/gold", "send " + Panel + " Spin10", "wait 0.5");
+		Run("send " + Panel + "/Tabs ChangeActiveTab " + Panel + "/Tabs/gold", "send " + Panel + " Spin10", "wait 0.5");
 		Assert.Contains("message \"Spend 10000 Gold to hire?\"", Run("dump " + Panel + "/RouletteConfirmPopup"));
 
 		string result = Confirm();

@@ -20,6 +20,9 @@ namespace StandIn
 		// Told of each paid purchase (server name, user id, product id), as the billing service tells the game's servers.
 		public static Action<string, string, string> Paid;
 
+		// The publisher's back end announcing an hour of maintenance with this notice (a test's setting).
+		public static string Maintenance;
+
 		Activity() : base("com.unity3d.player.UnityPlayerActivity")
 		{
 		}
@@ -81,6 +84,12 @@ namespace StandIn
 			foreach (string flag in new string[] { "isMaintain", "CashShowFlag", "RateShowFlag", "OfferShowFlag", "ShowNotice", "LoginTrackFlag", "BugCollectFlag" })
 			{
 				update[flag] = "0";
+			}
+			if (Maintenance != null)
+			{
+				update["isMaintain"] = "1";
+				update["MaintainContent"] = Maintenance;
+				update["EndTime"] = DateTime.UtcNow.AddHours(-4).ToString("yyyy-MM-dd HH:mm:ss");
 			}
 			Dictionary<string, object> server = new Dictionary<string, object>();
 			server["Url"] = Web.Host + "/gl";
