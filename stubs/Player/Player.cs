@@ -25,6 +25,8 @@ public static class Player
 		Servers.Start(Path.Combine(Root, "data"));
 		Web.Host = Servers.WebUrl;
 		Activity.DataFolder = Path.Combine(Root, "data");
+		Activity.PurchasePays = false;
+		Activity.Paid = (server, user, product) => Servers.Game.Charge(user, product);
 		Host.ResourcesFolder = Path.Combine(Root, "Resources");
 		Application.persistentDataPath = persistentDataPath ?? Path.Combine(Root, ".player", "persistent");
 		Application.temporaryCachePath = Path.Combine(Application.persistentDataPath, "cache");
@@ -76,7 +78,7 @@ public static class Player
 			}
 			else
 			{
-				GameObject go = GameObject.Find(arg);
+				GameObject go = Find(arg);
 				if (go == null)
 					return "no object at " + arg + "\n";
 				Dump(go.transform, 0, screen);
@@ -91,11 +93,35 @@ public static class Player
 
 	static string Target(string path, Action<GameObject> action)
 	{
-		GameObject go = path == null ? null : GameObject.Find(path);
+		GameObject go = path == null ? null : Find(path);
 		if (go == null)
 			return "no object at " + path + "\n";
 		action(go);
 		return "";
+	}
+
+	// GameObject.Find, where a segment "Name#N" after the first picks the Nth active child of that name.
+	static GameObject Find(string path)
+	{
+		string[] segments = path.Split('/');
+		int first = Array.FindIndex(segments, s => s.Contains('#'));
+		if (first < 1)
+			return GameObject.Find(path);
+		GameObject go = GameObject.Find(string.Join("/", segments, 0, first));
+		for (int i = first; i < segments.Length && go != null; i++)
+		{
+			string[] pick = segments[i].Split('#');
+			int n = pick.Length > 1 ? int.Parse(pick[1], CultureInfo.InvariantCulture) : 1;
+			Transform parent = go.transform;
+			go = null;
+			for (int c = 0; c < parent.childCount && n > 0; c++)
+			{
+				Transform child = parent.GetChild(c);
+				if (child.name == pick[0] && child.gameObject.activeInHierarchy && --n == 0)
+					go = child.gameObject;
+			}
+		}
+		return go;
 	}
 
 	// The inspector's typed argument: an object by its path, a number or an enum name, else the text.
@@ -109,7 +135,7 @@ public static class Player
 				continue;
 			Type type = m.GetParameters()[0].ParameterType;
 			if (type == typeof(GameObject))
-				return GameObject.Find(text);
+				return Find(text);
 			if (type.IsEnum)
 				return Enum.Parse(type, text);
 			if (type.IsPrimitive)
