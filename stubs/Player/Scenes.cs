@@ -20,23 +20,78 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
-		// The scenes load under SceneRoot inside the UI root, where the Log popup's broadcasts reach them (LogMessageUserInfo, StageLogButton).
-		{ "Start", new[] { "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root/SceneRoot/menus+BottomMenuScript" } },
+		{ "Start", new[] { "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "UI Root/SceneRoot/menus+BottomMenuScript",
+			"GrayscaleAtlasContainer+GrayScaleAtlasContainer" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
 		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
 			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
 			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
 			"Guild+GuildPrefabManager" } },
+		{ "HeroListManagement", new[] { "HeroListManagement+HeroListManagement+CardManagermentScene+PartyManagementScene+HeroDataReceiver+DetailViewDataReceiver+UI_PopupListManager",
+			"HeroListManagement+HeroListPartyDataReceiver+PartyPage=PartyGrid/0-2+partyBonusMpLabel=PartyMp0-2",
+			"HeroListManagement+UpgradePopupDataReceiver+EvolvePopupDataReceiver+ScoutResultPopupReceiver+ChangeMonsterCardReceiver+RunePageDataReceiver",
+			"HeroListManagement+SellPopupDataReceiver+SellPopup=SellButton/sellPopup",
+			"HeroListManagement/HeroCardPanel/0-9/Rune1-6+UITexture", "HeroListManagement/HeroCardPanel/0-9+HeroCard+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+Rune=Rune1-6"
+				+ "+CardTextureContainer+HeroCardColorSelector+Labels=CardName+WidgetEnableAnimation",
+			"HeroListManagement/HeroCardPanel/scrollbar+UIScrollBar+ScrollBarPositionReset", "HeroListManagement/HeroCardPanel+HeroCandidateManager+Cards=0-9",
+			"HeroListManagement/PartyGrid/0-2/Slot1-5/HeroListCardThumbnail+UITexture+HeroListCardThumbnail+ThumbnailList=Grade1-5+AttributeList=Attribute1-5+JobList=Job2-8"
+				+ "+isPartyThumbnail=True+alphaTweenTime=0.3+inactive",
+			"HeroListManagement/PartyGrid/0-2/Slot1-5+BoxCollider+HeroListPartySlot+HeroListPartyRemoveScript", "HeroListManagement/PartyGrid/0-2+HeroListParty+PartySlotList=Slot1-5",
+			"HeroListManagement/PartyGrid+UICenterOnChild+PartyPageChanger+PartyPage=0-2", "HeroListManagement/HeroListManagementDetail",
+			"HeroListManagement/ResultPanel/popup1+ScoutResultSinglePanel+gradeStars=Star1-5", "HeroListManagement/ResultPanel+ScoutResultPopup+EvolveResultPopupCloseReceiver+PopupEnableTween+inactive",
+			"HeroListManagement/SellButton/sellPopup+HeroSellPopup+inactive", "HeroListManagement/SellButton+UITexture+BoxCollider+SellFunction_heroList" } },
+		{ "HeroDetailView", new[] { "HeroDetailView+DetailViewManagement+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+RuneSlot=RuneSlot1-6+Rune=Rune1-6", "HeroDetailView/Rune1-6+UITexture",
+			"HeroDetailView/SetLeaderPopup+LeaderPopup+inactive", "HeroDetailView/LeaderConfirmPopup+inactive", "HeroDetailView/CardDetailRoot",
+			"HeroDetailView/StatusGraph+DetailViewGraphPrefab", "HeroDetailView/StatusGraph/Graph+MeshFilter+DrawStatusGraph+Positioner=Spoke1-6",
+			"HeroDetailView/StatusGraph/Indicator+IndicatorController+indicators=Page0-1" } },
+		{ "HeroList_monsterCardEquip", new[] { "HeroList_monsterCardEquip+MonsterCandidate+Cards=0-9",
+			"HeroList_monsterCardEquip/0-9+MonsterCardTextureContainer+CommonLabelColorChanger_grade+labels=monsterCardName+WidgetEnableAnimation"
+				+ "+MonsterCardPrefab_cardListscene+Grade=Grade1-5+EqdByCardsGrade=EqdByCardsGrade1-5" } },
+		{ "Hero_runeEquip", new[] { "Hero_runeEquip+RuneListManagement+runeSlotIndex=Sockets/0-5+runeIconIndex=Sockets/0-5/runeTexture",
+			"Hero_runeEquip/Sockets/0-5/runeTexture+UITexture", "Hero_runeEquip/Sockets/0-5+BoxCollider+RuneSlot", "Hero_runeEquip/Sockets+RuneSockets+slots=0-5",
+			"Hero_runeEquip/RunePrefab+RuneContainer", "Hero_runeEquip/SortButton+RuneSortOrderButton" } },
+		{ "MonsterManagement", new[] { "MonsterManagement+MonsterManagementScene+MonsterListDataReceiver+MonsterDetailViewReceiver+MonsterUpgradePopupDataReceiver"
+				+ "+UpgradePopup=@MonsterManagement/UpgradePopup+MonsterSellPopupDataReceiver",
+			"MonsterManagement/MessageRoot/UI Root", "MonsterManagement/SellPopup+MonsterSellPopup+PopupEnableTween+inactive", "MonsterManagement/SellButton+UITexture+SellFunction_heroList",
+			"MonsterManagement/MonsterCardListPanel+MonsterCardManagement+Cards=0-2", "MonsterManagement/MonsterCardListPanel/scrollbar+ScrollBarPositionReset",
+			"MonsterManagement/MonsterCardListPanel/0-2+MonsterCardPrefab+Grade=Grade1-5+EqdByCardsGrade=Star1-5+WidgetEnableAnimation+HeroCardColorSelector+Labels=monsterCardName"
+				+ "+MonsterCardTextureContainer" } },
+		{ "MonsterDetailView", new[] { "MonsterDetailView+MonsterDetailViewManagement+Grade=Grade1-5+MonsterDetailViewForceClose",
+			"MonsterDetailView/upgradeButton+SpriteGrayScaleChanger", "MonsterDetailView/sellButton+SpriteGrayScaleChanger" } },
+		{ "RuneManagement", new[] { "RuneManagement+RuneManagementScene+RuneCardListDataReceiver+RuneUpgradePopupDataReceiver+LevelUpPanel=@RuneManagement/LevelUpPanel+RuneSellPopupDataReceiver",
+			"RuneManagement/MessageRoot/UI Root", "RuneManagement/SellPopup+RuneSellPopup+PopupEnableTween+inactive", "RuneManagement/SellResultPopup+RuneSellResultPopup+inactive",
+			"RuneManagement/RuneCardListPanel+RuneCardManagement+runeCardPrefab=@RuneManagement/RuneCard",
+			"RuneManagement/Filter+RuneFilterButton", "RuneManagement/Filter/sellConfirmButton+RuneCardExecutioner", "RuneManagement/CardCount+UILabel+MyCardCount" } },
+		{ "ItemList", new[] { "ItemList+ItemListScene+ItemDataReceiver", "ItemList/ItemListPanel+ItemListManager+itemCardPrefab=@ItemList/ItemCard", "ItemList/CardCount+UILabel+MyCardCount",
+			"ItemList/targetCardPanel+UltimateBookTargetSelectPanel+Cards=0-2+inactive",
+			"ItemList/targetCardPanel/0-2+ItemUseTarget+Grade=Grade1-5+Rune=Rune1-6+UITexture+CardTextureContainer+HeroCardColorSelector+Labels=CardName+WidgetEnableAnimation+inactive",
+			"ItemList/targetCardPanel/0-2/Rune1-6+UITexture" } },
+		{ "MedalShop", new[] { "MedalShop+MedalShop+MedalShopDataReceiver+MedalShopPurchasePopupReceiver+MedalShopPurchasedResultReceriver+animPanelPrefab=@Scout/ScoutAnimPanel",
+			"MedalShop/purchasePopup+MedalShopPurchaseCheckPopup+PopupEnableTween+inactive", "MedalShop/MedalBox+MedalBox",
+			"MedalShop/Tabs/Icon1-3+UITexture", "MedalShop/Tabs/Tomes+UIScrollView", "MedalShop/Tabs/Items+UIScrollView", "MedalShop/Tabs/Heroes+UIScrollView",
+			"MedalShop/Tabs+MedalShopTabController+tabIcons=Icon1-3+casePositions=Case1-3+ScrollViewContainers=Tomes,Items,Heroes+MedalShopCardGenerator"
+				+ "+tomePrefab=@MedalShop/TomeCard_forMedalShop+itemPrefab=@MedalShop/ItemCard_forMedalShop+heroPrefab=@MedalShop/HeroCard_forMedalShop+ScrollViewObjects=Tomes,Items,Heroes",
+			"MedalShop/EventCards+EventCardController_forMedalShop+cardPositions=Slot1-2+cardPrefab=@MedalShop/HeroCard_forMedalShop" } },
+		{ "ScoutScene", new[] { "ScoutScene+ScoutScene+ScoutMenuDataReceiver+ScoutAnimReceiver+AnimPanelPrefab=@Scout/ScoutAnimPanel+ScoutMenuPanel=ScoutPanel"
+				+ "+ScoutResultPopupReceiver+ResultPanel=ScoutResultPanel+ScoutCardListDataReceiver",
+			"ScoutScene/ScoutPanel/Tabs+ScoutIconOnOff", "ScoutScene/ScoutPanel+ScoutBasicPanelManager",
+			"ScoutScene/ScoutPanel/RouletteConfirmPopup+ScoutRouletteConfirmPopup+PopupEnableTween+inactive",
+			"ScoutScene/ScoutPanel/Tabs/diamond", "ScoutScene/ScoutPanel/Tabs/rare", "ScoutScene/ScoutPanel/Tabs/gold", "ScoutScene/ScoutPanel/Tabs/0List", "ScoutScene/ScoutPanel/Tabs/1List",
+			"ScoutScene/ScoutPanel/Tabs/2List", "ScoutScene/ScoutResultPanel+ScoutResultPopup+PopupEnableTween+inactive",
+			"ScoutScene/ScoutResultPanel/popup1+ScoutResultSinglePanel+gradeStars=Star1-5+inactive",
+			"ScoutScene/ScoutResultPanel/popup2+ScoutResultScrollViewManager+ScoutCandidateCardPrefab=@Scout/ScoutResultCard+inactive" } },
+		{ "GemStore", new[] { "GemStore+GemStoreScene+GemStoreDataReceiver", "GemStore/storePanel+GemStoreManager+ItemPrefab=@GemStore/GemStoreItemPrefab",
+			"GemStore/storePanel/FirstBonusPopup+PopupEnableTween+inactive" } },
 		{ "ChatRoom", new[] { "ChatRoom/scrollViewObj+UIPanel", "ChatRoom/scrollViewObj/grid+CommonPageScrollScript",
-			"ChatRoom+ChatRoomScene+ChatRoomManager+grid=scrollViewObj/grid+chatRoomPagePrefab=UI/Prefab/ChatRoomPage" } },
+			"ChatRoom+ChatRoomScene+ChatRoomManager+grid=scrollViewObj/grid+chatRoomPagePrefab=@UI/Prefab/ChatRoomPage" } },
 		{ "PlayerProfile", new[] { "PlayerProfile/PlayerList/ListBox/ScrollView+UIPanel+UIScrollView", "PlayerProfile/PlayerList/ListBox/ScrollBar",
 			"PlayerProfile/PlayerList/ListBox/ScrollView/Grid+UIGrid+PlayerProfilePlayerListContainer+ScrollView=..+ScrollBar=../../ScrollBar"
-			+ "+PlayerListItem=UI/Prefab/PlayerProfilePlayerListItem", "PlayerProfile/PlayerList/ListBox+PlayerProfilePlayerListBox",
+			+ "+PlayerListItem=@UI/Prefab/PlayerProfilePlayerListItem", "PlayerProfile/PlayerList/ListBox+PlayerProfilePlayerListBox",
 			"PlayerProfile/PlayerList/PlayerCount+UILabel", "PlayerProfile/PlayerList+PlayerProfilePlayerList",
 			"PlayerProfile/Chat/MessageBox/ScrollView+UIPanel+UIScrollView", "PlayerProfile/Chat/MessageBox/ScrollBar",
 			"PlayerProfile/Chat/MessageBox/ScrollView/Grid+UIGrid+PlayerProfileMessageContainer+ScrollView=..+ScrollBar=../../ScrollBar"
-			+ "+ChatMessage=UI/Prefab/PlayerProfileMessage", "PlayerProfile/Chat/MessageBox+PlayerProfileMessageBox", "PlayerProfile/Chat/ChatInput+UIInput",
+			+ "+ChatMessage=@UI/Prefab/PlayerProfileMessage", "PlayerProfile/Chat/MessageBox+PlayerProfileMessageBox", "PlayerProfile/Chat/ChatInput+UIInput",
 			"PlayerProfile/Chat+PlayerProfileChatPanel+PopupEnableTween", "PlayerProfile/MyPage/SearchPanel/InputText+UIInput",
 			"PlayerProfile/MyPage/SearchPanel+PlayerProfileSearchPanel+PopupEnableTween", "PlayerProfile/MyPage/CommentEdit/Input+UIInput",
 			"PlayerProfile/MyPage/CommentEdit+PlayerProfileCommentEditPanel", "PlayerProfile/MyPage/Illustration+PlayerProfileInfo+InfoType=Illustration",
@@ -55,18 +110,35 @@ public static class Scenes
 	{
 		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
 		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
+		{ "UI/Prefab/UpgradePopupRoot_hero", new[] { "+UpgradeManager+PopupEnableTween", "AnimPanel+UpgradeAnim" } },
+		{ "UI/Prefab/EvolutionPopup_hero", new[] { "+EvolutionManager+gradeStars=Star1-5+PopupEnableTween" } },
+		{ "MonsterManagement/UpgradePopup", new[] { "+PopupEnableTween+MonsterUpgradeManager+AnimPanel=@MonsterManagement/AnimPanel" } },
+		{ "MonsterManagement/AnimPanel", new[] { "+MonsterUpgradeAnim", "UpgradeFx+JewelScript" } },
+		{ "RuneManagement/LevelUpPanel", new[] { "+PopupEnableTween+RuneUpgradeManager", "AnimPanel+RuneUpgradeAnim+inactive", "AnimPanel/UpgradeFx+JewelScript" } },
+		{ "RuneManagement/RuneCard", new[] { "+RunePrefab+WidgetEnableAnimation" } },
+		{ "ItemList/ItemCard", new[] { "+ItemPrefabScript", "useButton+inactive" } },
+		{ "Scout/ScoutAnimPanel", new[] { "+ScoutResultAnimationManager" } },
+		{ "Scout/ScoutResultCard", new[] { "+ScoutResultCard+stars=Star1-5", "newMark+inactive", "upMark+inactive", "arrow+inactive" } },
+		{ "UI/Prefab/ScoutCardListPanel", new[] { "0-2+ScoutCandidateCard+gradeStar=Star1-5+WidgetEnableAnimation", "+ScoutScrollViewManager+RoasterCards=0-2+PopupEnableTween" } },
+		{ "GemStore/GemStoreItemPrefab", new[] { "+GemStoreItemPrefab", "hotTag+inactive", "newTag+inactive" } },
 		{ "UI/Prefab/ChatRoomPage", new[] { "Icon1-12+ChatRoomIcon+BoxCollider+inactive", "Icon1-12/activeTag+inactive", "Icon1-12/vacancyGreen+inactive",
 			"Icon1-12/vacancyBlue+inactive", "Icon1-12/vacancyRed+inactive", "+ChatRoomIconPage+Icons=Icon1-12" } },
 		{ "UI/Prefab/Log", new[] { "Tabs/GuildLog+LogTabButton+Tab=GuildLog", "Tabs/GuildSupport+LogTabButton+Tab=GuildSupport",
 			"Tabs/GuildBattle+LogTabButton+Tab=GuildBattle", "Tabs/ChatLog+LogTabButton+Tab=ChatLog", "Tabs/Support+LogTabButton+Tab=Support",
 			"Tabs/Log+LogTabButton+Tab=Log", "Chat+LogChat", "Chat/On/Input+UIInput", "Chat/On/ChatRoomButton+LogChatRoomButton+UITextureButton+BoxCollider",
 			"MessageBox/ScrollView+UIPanel+UIScrollView", "MessageBox/ScrollBar", "MessageBox/ScrollView/Grid+UIGrid+LogMessageContainer+ScrollView=.."
-			+ "+ScrollBar=../../ScrollBar+MyMessage=UI/Prefab/LogMyMessage+YourMessage=UI/Prefab/LogYourMessage"
-			+ "+SystemMessage=UI/Prefab/LogSystemMessage+SupportMessage=UI/Prefab/LogSupportMessage",
+			+ "+ScrollBar=../../ScrollBar+MyMessage=@UI/Prefab/LogMyMessage+YourMessage=@UI/Prefab/LogYourMessage"
+			+ "+SystemMessage=@UI/Prefab/LogSystemMessage+SupportMessage=@UI/Prefab/LogSupportMessage",
 			"MessageBox+LogMessageBox", "MessageBox/NoGuild/JoinButton+LogGuildJoinButton+UITextureButton+BoxCollider",
 			"Setting+LogSettingButton", "Setting/SettingPanel/GuildButton+LogSettingOnOffSwitch",
 			"Setting/SettingPanel/ChatButton+LogSettingOnOffSwitch", "Setting/SettingPanel+LogSettingPanel+GuildButton=GuildButton+ChatButton=ChatButton+PopupEnableTween",
 			"+LogScene+LogCloseButton+PopupEnableTween+SubPopupClosedCheck" } },
+		{ "UI/Prefab/LogMyMessage", UserMessageRow },
+		{ "UI/Prefab/LogYourMessage", UserMessageRow },
+		{ "UI/Prefab/LogSystemMessage", new[] { "+LogMessageInfoAsync+WidgetEnableAnimation", "Date+UILabel+LogMessageInfo+InfoType=Date",
+			"Text+UILabel+LogMessageInfo+InfoType=Text" } },
+		{ "UI/Prefab/LogSupportMessage", new[] { "+LogMessageSupportInfo+LogMessageUserInfo+WidgetEnableAnimation", "Name+UILabel+LogMessageInfo+InfoType=Name",
+			"Text+UILabel+LogMessageInfo+InfoType=Text", "SupportButton+UITextureButton+BoxCollider" } },
 		{ "UI/Prefab/PlayerProfilePlayerListItem", new[] { "Container/Illustration+UI2DSprite+PlayerProfilePlayerListItemInfo+InfoType=Illustration",
 			"Container/Name+UILabel+PlayerProfilePlayerListItemInfo+InfoType=Name", "Container/Level+UILabel+PlayerProfilePlayerListItemInfo+InfoType=Level",
 			"Container/LastLogin+UILabel+PlayerProfilePlayerListItemInfo+InfoType=LastLogin", "+PlayerProfilePlayerListItem+WidgetEnableAnimation" } },
@@ -77,12 +149,6 @@ public static class Scenes
 			"+PlayerProfileMessage+WidgetEnableAnimation" } },
 		{ "UI/Prefab/GuildDetailInformation", new[] { "+GuildDetailInformationPopup+UIPanel+PopupEnableTween" } },
 		{ "UI/Prefab/GuildSignConfirmPopup", new[] { "+GuildSignConfirmPopup+UIPanel+PopupEnableTween" } },
-		{ "UI/Prefab/LogMyMessage", UserMessageRow },
-		{ "UI/Prefab/LogYourMessage", UserMessageRow },
-		{ "UI/Prefab/LogSystemMessage", new[] { "+LogMessageInfoAsync+WidgetEnableAnimation", "Date+UILabel+LogMessageInfo+InfoType=Date",
-			"Text+UILabel+LogMessageInfo+InfoType=Text" } },
-		{ "UI/Prefab/LogSupportMessage", new[] { "+LogMessageSupportInfo+LogMessageUserInfo+WidgetEnableAnimation", "Name+UILabel+LogMessageInfo+InfoType=Name",
-			"Text+UILabel+LogMessageInfo+InfoType=Text", "SupportButton+UITextureButton+BoxCollider" } },
 		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
 			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
 			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
@@ -120,10 +186,10 @@ public static class Scenes
 	}
 
 	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
-	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB (also as a path's middle segment); a part "member=value"
-	// sets a value, an object or an array of objects (paths from the object, ".." its parent, "Row*N" for N rows, or a
-	// prefab of the table) on the script just added, as the inspector did, dropping the placeholder the reference rule
-	// made for it; a part "inactive" leaves the object inactive, as it was saved.
+	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB, in any segment of the path; a part "member=value" sets a value, an object or an array of
+	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the prefab at that Resources path) on the
+	// script just added, as the inspector did, dropping the placeholder the reference rule made for the member;
+	// a part "inactive" leaves the object inactive, as it was saved.
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');
@@ -145,19 +211,26 @@ public static class Scenes
 
 	static IEnumerable<string> Expand(string path)
 	{
+		IEnumerable<string> all = Name(path.Split('/')[0]);
+		foreach (string name in path.Split('/').Skip(1))
+			all = all.SelectMany(head => Name(name).Select(one => head + "/" + one));
+		return all;
+	}
+
+	static IEnumerable<string> Name(string path)
+	{
 		int star = path.LastIndexOf('*');
 		if (star >= 0)
 		{
 			string prefix = path.Substring(0, star);
 			return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
 		}
-		Match range = Regex.Match(path, @"(\d+)-(\d+)(?=/|$)");
+		Match range = Regex.Match(path, @"(\d+)-(\d+)$");
 		if (!range.Success)
 			return new[] { path };
 		int first = int.Parse(range.Groups[1].Value);
 		string head = path.Substring(0, range.Index);
-		string tail = path.Substring(range.Index + range.Length);
-		return Enumerable.Range(first, int.Parse(range.Groups[2].Value) - first + 1).Select(i => head + i + tail);
+		return Enumerable.Range(first, int.Parse(range.Groups[2].Value) - first + 1).Select(i => head + i);
 	}
 
 	static GameObject Walk(GameObject go, string path, Dictionary<string, GameObject> roots = null)
@@ -191,12 +264,6 @@ public static class Scenes
 		return type == typeof(GameObject) || type == typeof(UnityEngine.Object) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
 	}
 
-	// The object at a path from go, or the prefab a path of the table names.
-	static GameObject Target(GameObject go, string path)
-	{
-		return Host.Prefabs.ContainsKey(path) ? (GameObject)Resources.Load(path, typeof(GameObject)) : Walk(go, path);
-	}
-
 	static void Assign(Component script, GameObject go, string part)
 	{
 		string name = part.Substring(0, part.IndexOf('='));
@@ -211,22 +278,31 @@ public static class Scenes
 		}
 		Type type = field != null ? field.FieldType : property.PropertyType;
 		object converted;
-		if (type.IsArray || typeof(IList).IsAssignableFrom(type))
+		if (value.StartsWith("@"))
+		{
+			// A prefab, not the placeholder child the serialized-reference rule made for the member.
+			converted = Reference(Resources.Load<GameObject>(value.Substring(1)), type);
+			if (go.transform.FindChild(name) != null)
+				UnityEngine.Object.DestroyImmediate(go.transform.FindChild(name).gameObject);
+		}
+		else if (type.IsArray || typeof(IList).IsAssignableFrom(type))
 		{
 			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-			List<GameObject> rows = value.Split(',').SelectMany(Expand).Select(path => Walk(go, path)).ToList();
+			// Objects by their paths from the object; art (textures and the like) blank, named after the path.
+			bool art = element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element);
+			List<object> rows = value.Split(',').SelectMany(Expand).Select(path => art ? Resources.Load(path, element) : Reference(Walk(go, path), element)).ToList();
 			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
 			for (int i = 0; i < rows.Count; i++)
 			{
 				if (type.IsArray)
-					list[i] = Reference(rows[i], element);
+					list[i] = rows[i];
 				else
-					list.Add(Reference(rows[i], element));
+					list.Add(rows[i]);
 			}
 			converted = list;
 		}
-		else if (type == typeof(GameObject) || type == typeof(UnityEngine.Object) || typeof(Component).IsAssignableFrom(type))
-			converted = Reference(Target(go, value), type);
+		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			converted = Reference(Walk(go, value), type);
 		else
 			converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		object old = field != null ? field.GetValue(script) : null;

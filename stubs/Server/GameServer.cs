@@ -31,6 +31,7 @@ namespace StandIn.Server
 		{
 			_data = data;
 			handlers[1000] = Login;
+			On(1100, SetLeaderCard);
 			On(1210, GetCardIndexList);
 			On(1211, GetCardInfoList);
 			On(1230, GetMonsterIdList);
@@ -41,6 +42,11 @@ namespace StandIn.Server
 			On(1270, GetUltimateBookList);
 			On(1280, GetWorldClearedLocalIndexList);
 			On(1281, GetWorldClearedLocalInfoList);
+			On(1300, CardEvolution);
+			On(1301, CardSell);
+			On(1303, CardUpgrade);
+			On(1400, MonsterEquip);
+			On(1500, RuneEquip);
 			On(1640, GetSpringRemainSeconds);
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
@@ -57,6 +63,14 @@ namespace StandIn.Server
 			On(2106, SetFavoriteUser);
 			On(2107, SetBlockUser);
 			On(2108, SendUserMessage);
+			On(1401, MonsterSell);
+			On(1403, MonsterUpgrade);
+			On(1501, RuneSell);
+			On(1503, RuneUpgrade);
+			On(1302, CardUltimate);
+			On(1610, GetMedalExchangeCardIndexList);
+			On(1611, MedalExchange);
+			On(1600, Scout);
 			On(2200, GuildCreate);
 			On(2202, GetGuildMemberList);
 			On(2204, SetGuildManager);
@@ -358,7 +372,7 @@ namespace StandIn.Server
 			};
 		}
 
-		// 1210 -> every owned card index; 1211 {CardIndexList} -> [index, level, ultimate count, pet serial, [rune serials]].
+		// 1210 -> every owned card index; 1211 {CardIndexList} -> [index, level, ultimate count, pet serial, [rune serial per slot]].
 		object GetCardIndexList(Account account, JObject body)
 		{
 			return new { Result = Result.Succeed, CardIndexList = account.Cards.Keys.ToList() };
@@ -372,7 +386,7 @@ namespace StandIn.Server
 				OwnedCard card;
 				if (account.Cards.TryGetValue(index, out card))
 				{
-					list.Add(new object[] { card.Index, card.Level, card.UltimateCount, card.Pet, card.Runes });
+					list.Add(new object[] { card.Index, card.Level, card.UltimateCount, card.Pet, RuneSlots(card) });
 				}
 			}
 			return new { Result = Result.Succeed, CardInfoList = list };

@@ -150,13 +150,19 @@ namespace StandIn.Server
 		// Pushes a RecvMsg to every open session logged in as the account.
 		public void Push(Account account, object message)
 		{
+			Push(session => session.Account == account, message);
+		}
+
+		// Pushes body as RecvMsg to every open session that to picks.
+		protected void Push(Func<Session, bool> to, object body)
+		{
 			lock (_sessions)
 			{
 				foreach (Session session in _sessions)
 				{
-					if (session.Account == account)
+					if (to(session))
 					{
-						session.Send(RecvMsg, message);
+						session.Send(RecvMsg, body);
 					}
 				}
 			}
