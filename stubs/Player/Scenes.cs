@@ -1,137 +1,235 @@
 // The start's scene and prefab tables: what the unwritten scenes and prefabs held that code finds by
-// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts;
-// "Path:Script.member=Value" is a member the inspector wired (see Build).
+// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
 
 public static class Scenes
 {
-	const string Slots = "Slot1|Slot2|Slot3|Slot4|Slot5";
-	const string CardSlots = "Stage/CardSlots/Slot1,Stage/CardSlots/Slot2,Stage/CardSlots/Slot3,Stage/CardSlots/Slot4,Stage/CardSlots/Slot5";
-	const string PetSlots = "Stage/MonsterSlots/Slot1,Stage/MonsterSlots/Slot2,Stage/MonsterSlots/Slot3,Stage/MonsterSlots/Slot4,Stage/MonsterSlots/Slot5";
-	const string Frames = "UI/Images/Frame1,UI/Images/Frame2,UI/Images/Frame3,UI/Images/Frame4,UI/Images/Frame5";
-	const string Attributes = "UI/Images/Fire,UI/Images/Water,UI/Images/Wind,UI/Images/Light,UI/Images/Dark";
-	// TutorialManager's colliders by function number, up to 53; the last is its black screen.
-	static readonly string Colliders = string.Join("|", Enumerable.Range(0, 55));
-	static readonly string TutorialColliders = string.Join(",", Enumerable.Range(0, 55).Select(i => "Colliders/" + i));
-	const string Items = "ClearPopup/Item1,ClearPopup/Item2,ClearPopup/Item3,ClearPopup/Item4,ClearPopup/Item5";
-	const string AlbumSlots = "1|2|3|4|5|6|7|8|9|10|11|12";
-	const string AlbumSlotList = "1,2,3,4,5,6,7,8,9,10,11,12";
-	const string DetailGrades = "HeroAlbumDetailView/Grade1,HeroAlbumDetailView/Grade2,HeroAlbumDetailView/Grade3,HeroAlbumDetailView/Grade4,HeroAlbumDetailView/Grade5";
-	const string DetailRunes = "HeroAlbumDetailView/Rune1,HeroAlbumDetailView/Rune2,HeroAlbumDetailView/Rune3,HeroAlbumDetailView/Rune4,HeroAlbumDetailView/Rune5,HeroAlbumDetailView/Rune6";
-	const string Jobs = "UI/Images/Slash,UI/Images/Pierce,UI/Images/Impact,UI/Images/Bow,UI/Images/Gun,UI/Images/Magic,UI/Images/Healer";
+	// A chat row: the leader's illustration and frame, the name, date and text.
+	static readonly string[] UserMessageRow = { "+LogMessageUserInfo+WidgetEnableAnimation", "Illustration+UI2DSprite+LogMessageInfo+InfoType=Illustration",
+		"Frame+UITexture+LogMessageInfo+InfoType=CardFrame", "Name+UILabel+LogMessageInfo+InfoType=Name", "Date+UILabel+LogMessageInfo+InfoType=Date",
+		"Text+UILabel+LogMessageInfo+InfoType=Text" };
+
+	// A battle slot's art: frames by class, attributes, jobs (Slash to Healer).
+	const string SlotArt = "+FrameList=UI/Images/Frame1-5+FrameBorderList=UI/Images/Frame1-5+AttributeList=UI/Images/Attribute1-5+JobList=UI/Images/Job2-8";
 
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
-		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root" } },
+		{ "Start", new[] { "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "UI Root/SceneRoot/menus+BottomMenuScript",
+			"GrayscaleAtlasContainer+GrayScaleAtlasContainer" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
+		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
+			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
+			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
+			"Guild+GuildPrefabManager" } },
+		{ "HeroListManagement", new[] { "HeroListManagement+HeroListManagement+CardManagermentScene+PartyManagementScene+HeroDataReceiver+DetailViewDataReceiver+UI_PopupListManager",
+			"HeroListManagement+HeroListPartyDataReceiver+PartyPage=PartyGrid/0-2+partyBonusMpLabel=PartyMp0-2",
+			"HeroListManagement+UpgradePopupDataReceiver+EvolvePopupDataReceiver+ScoutResultPopupReceiver+ChangeMonsterCardReceiver+RunePageDataReceiver",
+			"HeroListManagement+SellPopupDataReceiver+SellPopup=SellButton/sellPopup",
+			"HeroListManagement/HeroCardPanel/0-9/Rune1-6+UITexture", "HeroListManagement/HeroCardPanel/0-9+HeroCard+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+Rune=Rune1-6"
+				+ "+CardTextureContainer+HeroCardColorSelector+Labels=CardName+WidgetEnableAnimation",
+			"HeroListManagement/HeroCardPanel/scrollbar+UIScrollBar+ScrollBarPositionReset", "HeroListManagement/HeroCardPanel+HeroCandidateManager+Cards=0-9",
+			"HeroListManagement/PartyGrid/0-2/Slot1-5/HeroListCardThumbnail+UITexture+HeroListCardThumbnail+ThumbnailList=Grade1-5+AttributeList=Attribute1-5+JobList=Job2-8"
+				+ "+isPartyThumbnail=True+alphaTweenTime=0.3+inactive",
+			"HeroListManagement/PartyGrid/0-2/Slot1-5+BoxCollider+HeroListPartySlot+HeroListPartyRemoveScript", "HeroListManagement/PartyGrid/0-2+HeroListParty+PartySlotList=Slot1-5",
+			"HeroListManagement/PartyGrid+UICenterOnChild+PartyPageChanger+PartyPage=0-2", "HeroListManagement/HeroListManagementDetail",
+			"HeroListManagement/ResultPanel/popup1+ScoutResultSinglePanel+gradeStars=Star1-5", "HeroListManagement/ResultPanel+ScoutResultPopup+EvolveResultPopupCloseReceiver+PopupEnableTween+inactive",
+			"HeroListManagement/SellButton/sellPopup+HeroSellPopup+inactive", "HeroListManagement/SellButton+UITexture+BoxCollider+SellFunction_heroList" } },
+		{ "HeroDetailView", new[] { "HeroDetailView+DetailViewManagement+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+RuneSlot=RuneSlot1-6+Rune=Rune1-6", "HeroDetailView/Rune1-6+UITexture",
+			"HeroDetailView/SetLeaderPopup+LeaderPopup+inactive", "HeroDetailView/LeaderConfirmPopup+inactive", "HeroDetailView/CardDetailRoot",
+			"HeroDetailView/StatusGraph+DetailViewGraphPrefab", "HeroDetailView/StatusGraph/Graph+MeshFilter+DrawStatusGraph+Positioner=Spoke1-6",
+			"HeroDetailView/StatusGraph/Indicator+IndicatorController+indicators=Page0-1" } },
+		{ "HeroList_monsterCardEquip", new[] { "HeroList_monsterCardEquip+MonsterCandidate+Cards=0-9",
+			"HeroList_monsterCardEquip/0-9+MonsterCardTextureContainer+CommonLabelColorChanger_grade+labels=monsterCardName+WidgetEnableAnimation"
+				+ "+MonsterCardPrefab_cardListscene+Grade=Grade1-5+EqdByCardsGrade=EqdByCardsGrade1-5" } },
+		{ "Hero_runeEquip", new[] { "Hero_runeEquip+RuneListManagement+runeSlotIndex=Sockets/0-5+runeIconIndex=Sockets/0-5/runeTexture",
+			"Hero_runeEquip/Sockets/0-5/runeTexture+UITexture", "Hero_runeEquip/Sockets/0-5+BoxCollider+RuneSlot", "Hero_runeEquip/Sockets+RuneSockets+slots=0-5",
+			"Hero_runeEquip/RunePrefab+RuneContainer", "Hero_runeEquip/SortButton+RuneSortOrderButton" } },
+		{ "MonsterManagement", new[] { "MonsterManagement+MonsterManagementScene+MonsterListDataReceiver+MonsterDetailViewReceiver+MonsterUpgradePopupDataReceiver"
+				+ "+UpgradePopup=@MonsterManagement/UpgradePopup+MonsterSellPopupDataReceiver",
+			"MonsterManagement/MessageRoot/UI Root", "MonsterManagement/SellPopup+MonsterSellPopup+PopupEnableTween+inactive", "MonsterManagement/SellButton+UITexture+SellFunction_heroList",
+			"MonsterManagement/MonsterCardListPanel+MonsterCardManagement+Cards=0-2", "MonsterManagement/MonsterCardListPanel/scrollbar+ScrollBarPositionReset",
+			"MonsterManagement/MonsterCardListPanel/0-2+MonsterCardPrefab+Grade=Grade1-5+EqdByCardsGrade=Star1-5+WidgetEnableAnimation+HeroCardColorSelector+Labels=monsterCardName"
+				+ "+MonsterCardTextureContainer" } },
+		{ "MonsterDetailView", new[] { "MonsterDetailView+MonsterDetailViewManagement+Grade=Grade1-5+MonsterDetailViewForceClose",
+			"MonsterDetailView/upgradeButton+SpriteGrayScaleChanger", "MonsterDetailView/sellButton+SpriteGrayScaleChanger" } },
+		{ "RuneManagement", new[] { "RuneManagement+RuneManagementScene+RuneCardListDataReceiver+RuneUpgradePopupDataReceiver+LevelUpPanel=@RuneManagement/LevelUpPanel+RuneSellPopupDataReceiver",
+			"RuneManagement/MessageRoot/UI Root", "RuneManagement/SellPopup+RuneSellPopup+PopupEnableTween+inactive", "RuneManagement/SellResultPopup+RuneSellResultPopup+inactive",
+			"RuneManagement/RuneCardListPanel+RuneCardManagement+runeCardPrefab=@RuneManagement/RuneCard",
+			"RuneManagement/Filter+RuneFilterButton", "RuneManagement/Filter/sellConfirmButton+RuneCardExecutioner", "RuneManagement/CardCount+UILabel+MyCardCount" } },
+		{ "ItemList", new[] { "ItemList+ItemListScene+ItemDataReceiver", "ItemList/ItemListPanel+ItemListManager+itemCardPrefab=@ItemList/ItemCard", "ItemList/CardCount+UILabel+MyCardCount",
+			"ItemList/targetCardPanel+UltimateBookTargetSelectPanel+Cards=0-2+inactive",
+			"ItemList/targetCardPanel/0-2+ItemUseTarget+Grade=Grade1-5+Rune=Rune1-6+UITexture+CardTextureContainer+HeroCardColorSelector+Labels=CardName+WidgetEnableAnimation+inactive",
+			"ItemList/targetCardPanel/0-2/Rune1-6+UITexture" } },
+		{ "MedalShop", new[] { "MedalShop+MedalShop+MedalShopDataReceiver+MedalShopPurchasePopupReceiver+MedalShopPurchasedResultReceriver+animPanelPrefab=@Scout/ScoutAnimPanel",
+			"MedalShop/purchasePopup+MedalShopPurchaseCheckPopup+PopupEnableTween+inactive", "MedalShop/MedalBox+MedalBox",
+			"MedalShop/Tabs/Icon1-3+UITexture", "MedalShop/Tabs/Tomes+UIScrollView", "MedalShop/Tabs/Items+UIScrollView", "MedalShop/Tabs/Heroes+UIScrollView",
+			"MedalShop/Tabs+MedalShopTabController+tabIcons=Icon1-3+casePositions=Case1-3+ScrollViewContainers=Tomes,Items,Heroes+MedalShopCardGenerator"
+				+ "+tomePrefab=@MedalShop/TomeCard_forMedalShop+itemPrefab=@MedalShop/ItemCard_forMedalShop+heroPrefab=@MedalShop/HeroCard_forMedalShop+ScrollViewObjects=Tomes,Items,Heroes",
+			"MedalShop/EventCards+EventCardController_forMedalShop+cardPositions=Slot1-2+cardPrefab=@MedalShop/HeroCard_forMedalShop" } },
+		{ "ScoutScene", new[] { "ScoutScene+ScoutScene+ScoutMenuDataReceiver+ScoutAnimReceiver+AnimPanelPrefab=@Scout/ScoutAnimPanel+ScoutMenuPanel=ScoutPanel"
+				+ "+ScoutResultPopupReceiver+ResultPanel=ScoutResultPanel+ScoutCardListDataReceiver",
+			"ScoutScene/ScoutPanel/Tabs+ScoutIconOnOff", "ScoutScene/ScoutPanel+ScoutBasicPanelManager",
+			"ScoutScene/ScoutPanel/RouletteConfirmPopup+ScoutRouletteConfirmPopup+PopupEnableTween+inactive",
+			"ScoutScene/ScoutPanel/Tabs/diamond", "ScoutScene/ScoutPanel/Tabs/rare", "ScoutScene/ScoutPanel/Tabs/gold", "ScoutScene/ScoutPanel/Tabs/0List", "ScoutScene/ScoutPanel/Tabs/1List",
+			"ScoutScene/ScoutPanel/Tabs/2List", "ScoutScene/ScoutResultPanel+ScoutResultPopup+PopupEnableTween+inactive",
+			"ScoutScene/ScoutResultPanel/popup1+ScoutResultSinglePanel+gradeStars=Star1-5+inactive",
+			"ScoutScene/ScoutResultPanel/popup2+ScoutResultScrollViewManager+ScoutCandidateCardPrefab=@Scout/ScoutResultCard+inactive" } },
+		{ "GemStore", new[] { "GemStore+GemStoreScene+GemStoreDataReceiver", "GemStore/storePanel+GemStoreManager+ItemPrefab=@GemStore/GemStoreItemPrefab",
+			"GemStore/storePanel/FirstBonusPopup+PopupEnableTween+inactive" } },
+		{ "ChatRoom", new[] { "ChatRoom/scrollViewObj+UIPanel", "ChatRoom/scrollViewObj/grid+CommonPageScrollScript",
+			"ChatRoom+ChatRoomScene+ChatRoomManager+grid=scrollViewObj/grid+chatRoomPagePrefab=@UI/Prefab/ChatRoomPage" } },
+		{ "PlayerProfile", new[] { "PlayerProfile/PlayerList/ListBox/ScrollView+UIPanel+UIScrollView", "PlayerProfile/PlayerList/ListBox/ScrollBar",
+			"PlayerProfile/PlayerList/ListBox/ScrollView/Grid+UIGrid+PlayerProfilePlayerListContainer+ScrollView=..+ScrollBar=../../ScrollBar"
+			+ "+PlayerListItem=@UI/Prefab/PlayerProfilePlayerListItem", "PlayerProfile/PlayerList/ListBox+PlayerProfilePlayerListBox",
+			"PlayerProfile/PlayerList/PlayerCount+UILabel", "PlayerProfile/PlayerList+PlayerProfilePlayerList",
+			"PlayerProfile/Chat/MessageBox/ScrollView+UIPanel+UIScrollView", "PlayerProfile/Chat/MessageBox/ScrollBar",
+			"PlayerProfile/Chat/MessageBox/ScrollView/Grid+UIGrid+PlayerProfileMessageContainer+ScrollView=..+ScrollBar=../../ScrollBar"
+			+ "+ChatMessage=@UI/Prefab/PlayerProfileMessage", "PlayerProfile/Chat/MessageBox+PlayerProfileMessageBox", "PlayerProfile/Chat/ChatInput+UIInput",
+			"PlayerProfile/Chat+PlayerProfileChatPanel+PopupEnableTween", "PlayerProfile/MyPage/SearchPanel/InputText+UIInput",
+			"PlayerProfile/MyPage/SearchPanel+PlayerProfileSearchPanel+PopupEnableTween", "PlayerProfile/MyPage/CommentEdit/Input+UIInput",
+			"PlayerProfile/MyPage/CommentEdit+PlayerProfileCommentEditPanel", "PlayerProfile/MyPage/Illustration+PlayerProfileInfo+InfoType=Illustration",
+			"PlayerProfile/MyPage/Name+UILabel+PlayerProfileInfo+InfoType=Name", "PlayerProfile/MyPage/Level+UILabel+PlayerProfileInfo+InfoType=Level",
+			"PlayerProfile/MyPage/ChatName+UILabel+PlayerProfileInfo+InfoType=ChatName", "PlayerProfile/MyPage/GuildName+UILabel+PlayerProfileInfo+InfoType=GuildName",
+			"PlayerProfile/MyPage/Comment+UILabel+PlayerProfileInfo+InfoType=Comment", "PlayerProfile/MyPage/LastLogin+UILabel+PlayerProfileInfo+InfoType=LastLogin",
+			"PlayerProfile/MyPage+PlayerProfileMyPage", "PlayerProfile/OtherPage/Illustration+PlayerProfileInfo+InfoType=Illustration",
+			"PlayerProfile/OtherPage/Name+UILabel+PlayerProfileInfo+InfoType=Name", "PlayerProfile/OtherPage/Level+UILabel+PlayerProfileInfo+InfoType=Level",
+			"PlayerProfile/OtherPage/ChatName+UILabel+PlayerProfileInfo+InfoType=ChatName", "PlayerProfile/OtherPage/GuildName+UILabel+PlayerProfileInfo+InfoType=GuildName",
+			"PlayerProfile/OtherPage/Comment+UILabel+PlayerProfileInfo+InfoType=Comment", "PlayerProfile/OtherPage/LastLogin+UILabel+PlayerProfileInfo+InfoType=LastLogin",
+			"PlayerProfile/OtherPage+PlayerProfileOtherPage", "PlayerProfile+PlayerProfileScene+PlayerProfileController+PlayerProfileChatPanelController"
+			+ "+PlayerProfileGuildDetailPanel+PlayerProfileGuildSignUpPanel" } },
 		{ "Dialogue", new[] { "Dialogue+Character+DialogueManager+Typewriter+ScreenChanger+DialogueDataReceiver", "Dialogue/SpeechBox+UILabel", "Dialogue/CenterAnchor",
-			"Dialogue/leftName+UILabel", "Dialogue/centerName+UILabel", "Dialogue/rightName+UILabel", "Dialogue/RenderCamera0", "Dialogue/RenderCamera1", "Dialogue/RenderCamera2",
-			"Dialogue/SpineCloudCamera+FogMemory", "Dialogue/SpeechBG" } },
-		{ "Tutorial3", new[] { "Tutorial3/NamePopup/inputPanel/inputfield+UILabel+UIInput", "Tutorial3/NamePopup/inputPanel/AlertNameIsInvalid+TweenScale",
-			"Tutorial3/NamePopup/inputPanel/OkButton+UIEventTrigger", "Tutorial3/NamePopup/confirmPanel/YesButton|NoButton+UIEventTrigger", "Tutorial3/NamePopup/confirmPanel/nameLabel+UILabel",
-			"Tutorial3/NamePopup/confirmPanel:GameObject.SetActive=False", "Tutorial3/NamePopup:GameObject.SetActive=False", "Tutorial3+Tutorial3",
-			"Tutorial3:Tutorial3.inputPanel=Tutorial3/NamePopup/inputPanel", "Tutorial3:Tutorial3.inputfield=Tutorial3/NamePopup/inputPanel/inputfield",
-			"Tutorial3:Tutorial3.AlertNameIsInvalid=Tutorial3/NamePopup/inputPanel/AlertNameIsInvalid", "Tutorial3:Tutorial3.confirmPanel=Tutorial3/NamePopup/confirmPanel",
-			"Tutorial3:Tutorial3.nameLabel=Tutorial3/NamePopup/confirmPanel/nameLabel", "Tutorial3/NamePopup/inputPanel/OkButton:UIEventTrigger.onClick=Tutorial3@CheckNameAvailability",
-			"Tutorial3/NamePopup/confirmPanel/YesButton:UIEventTrigger.onClick=Tutorial3@namePanel_okButton", "Tutorial3/NamePopup/confirmPanel/NoButton:UIEventTrigger.onClick=Tutorial3@namePanel_noButton",
-			"Tutorial3/Scout+ScoutAnimReceiver", "Tutorial3/Scout:ScoutAnimReceiver.AnimPanelPrefab=~UI/Prefab/ScoutAnimPanel" } },
-		{ "HeroAlbum", new[] { "HeroAlbum/HeroAlbumScene+HeroAlbumScene", "HeroAlbum/albumPanel/scrollViewObj+UIPanel", "HeroAlbum/albumPanel/scrollViewObj/Grid+UICenterOnChild+CommonPageScrollScript",
-			"HeroAlbum/albumPanel/defaultButton|reserveButton|activeButton|SortButton+UITexture+UIEventTrigger", "HeroAlbum/albumPanel/SortPopup/Number|Grade|Element|Role+UIEventTrigger",
-			"HeroAlbum/albumPanel/SortPopup+PopupEnableTween", "HeroAlbum/albumPanel/SortPopup:GameObject.SetActive=False", "HeroAlbum/albumPanel+HeroAlbumManager",
-			"HeroAlbum/albumPanel:HeroAlbumManager.grid=HeroAlbum/albumPanel/scrollViewObj/Grid", "HeroAlbum/albumPanel/defaultButton:UIEventTrigger.onClick=HeroAlbum/albumPanel@Touched_Default",
-			"HeroAlbum/albumPanel/reserveButton:UIEventTrigger.onClick=HeroAlbum/albumPanel@Touched_Active", "HeroAlbum/albumPanel/activeButton:UIEventTrigger.onClick=HeroAlbum/albumPanel@Touched_Reserve",
-			"HeroAlbum/albumPanel/SortButton:UIEventTrigger.onClick=HeroAlbum/albumPanel@OpenSortPopup",
-			"HeroAlbum/albumPanel/SortPopup/Number:UIEventTrigger.onClick=HeroAlbum/albumPanel@SortByCardNumber(HeroAlbum/albumPanel/SortPopup/Number)",
-			"HeroAlbum/albumPanel/SortPopup/Grade:UIEventTrigger.onClick=HeroAlbum/albumPanel@SortByClass(HeroAlbum/albumPanel/SortPopup/Grade)",
-			"HeroAlbum/albumPanel/SortPopup/Element:UIEventTrigger.onClick=HeroAlbum/albumPanel@SortByAttribute(HeroAlbum/albumPanel/SortPopup/Element)",
-			"HeroAlbum/albumPanel/SortPopup/Role:UIEventTrigger.onClick=HeroAlbum/albumPanel@SortByJob(HeroAlbum/albumPanel/SortPopup/Role)",
-			"HeroAlbum/DataReceiver+HeroAlbumDataReceiver", "HeroAlbum/DataReceiver:HeroAlbumDataReceiver.albumPanel=HeroAlbum/albumPanel" } },
-		{ "HeroAlbumDetailView", new[] { "HeroAlbumDetailView/Grade1|Grade2|Grade3|Grade4|Grade5|MonsterGrade1|MonsterGrade2|MonsterGrade3|MonsterGrade4|MonsterGrade5",
-			"HeroAlbumDetailView/RuneSlot1|RuneSlot2|RuneSlot3|RuneSlot4|RuneSlot5|RuneSlot6|Rune1|Rune2|Rune3|Rune4|Rune5|Rune6+UITexture",
-			"HeroAlbumDetailView/Grade1|Grade2|Grade3|Grade4|Grade5|MonsterGrade1|MonsterGrade2|MonsterGrade3|MonsterGrade4|MonsterGrade5|RuneSlot1|RuneSlot2|RuneSlot3|RuneSlot4|RuneSlot5|RuneSlot6:GameObject.SetActive=False",
-			"HeroAlbumDetailView/Rune1|Rune2|Rune3|Rune4|Rune5|Rune6:GameObject.SetActive=False", "HeroAlbumDetailView/reserveButton|activeButton|CloseButton+UITexture+BoxCollider+UIEventTrigger",
-			"HeroAlbumDetailView+HeroAlbumDetailView", "HeroAlbumDetailView:HeroAlbumDetailView.Grade=" + DetailGrades, "HeroAlbumDetailView:HeroAlbumDetailView.MonsterGrade=" + DetailGrades.Replace("Grade", "MonsterGrade"),
-			"HeroAlbumDetailView:HeroAlbumDetailView.RuneSlot=" + DetailRunes.Replace("Rune", "RuneSlot"), "HeroAlbumDetailView:HeroAlbumDetailView.Rune=" + DetailRunes,
-			"HeroAlbumDetailView/reserveButton:UIEventTrigger.onClick=HeroAlbumDetailView@Touched_reserveButton", "HeroAlbumDetailView/activeButton:UIEventTrigger.onClick=HeroAlbumDetailView@Touched_activeButton",
-			"HeroAlbumDetailView/CloseButton:UIEventTrigger.onClick=HeroAlbumDetailView@CloseDetailView" } },
-		{ "PetAlbum", new[] { "PetAlbum+PetAlbumScene", "PetAlbum/albumPanel/scrollViewObj+UIPanel", "PetAlbum/albumPanel/scrollViewObj/Grid+UICenterOnChild+CommonPageScrollScript",
-			"PetAlbum/albumPanel/defaultButton|reserveButton|activeButton|SortButton+UITexture+UIEventTrigger", "PetAlbum/albumPanel/SortPopup/Number|Grade|Element+UIEventTrigger",
-			"PetAlbum/albumPanel/SortPopup+PopupEnableTween", "PetAlbum/albumPanel/SortPopup:GameObject.SetActive=False", "PetAlbum/albumPanel+PetAlbumManager",
-			"PetAlbum/albumPanel:PetAlbumManager.grid=PetAlbum/albumPanel/scrollViewObj/Grid", "PetAlbum/albumPanel/SortButton:UIEventTrigger.onClick=PetAlbum/albumPanel@OpenSortPopup",
-			"PetAlbum/albumPanel/SortPopup/Number:UIEventTrigger.onClick=PetAlbum/albumPanel@SortByNumber", "PetAlbum/albumPanel/SortPopup/Grade:UIEventTrigger.onClick=PetAlbum/albumPanel@SortByClass",
-			"PetAlbum/albumPanel/SortPopup/Element:UIEventTrigger.onClick=PetAlbum/albumPanel@SortByAttribute",
-			"PetAlbum/Receiver+PetAlbumReceiver", "PetAlbum/Receiver:PetAlbumReceiver.albumPanel=PetAlbum/albumPanel" } },
-		{ "PetAlbumDetailView", new[] { "PetAlbumDetailView/Grade1|Grade2|Grade3|Grade4|Grade5:GameObject.SetActive=False", "PetAlbumDetailView/CloseButton+UIEventTrigger",
-			"PetAlbumDetailView+PetAlbumDetailView", "PetAlbumDetailView:PetAlbumDetailView.Grade=" + DetailGrades.Replace("HeroAlbum", "PetAlbum"),
-			"PetAlbumDetailView/CloseButton:UIEventTrigger.onClick=PetAlbumDetailView@CloseDetailView" } },
-		{ "ReplayStory", new[] { "ReplayStory+StoryReplayScene+StoryUIManager", "ReplayStory:StoryUIManager.cardPrefab=~UI/Prefab/StoryListItem" } },
+			"Dialogue/leftName+UILabel", "Dialogue/centerName+UILabel", "Dialogue/rightName+UILabel", "Dialogue/RenderCamera0-2", "Dialogue/SpineCloudCamera+FogMemory", "Dialogue/SpeechBG" } },
 		{ "Loading", new[] { "Loading+LoadingTip+LoadingScene" } },
-		{ "Stage", new[] { "Stage+StageUI+ResultUI+SkillManager", "Stage/Camera+Camera+CameraFollow+StageMainCamera", "Stage/Top+StageInfo",
-			"Stage/Top:StageInfo.DifficultyLevel=Stage/Top/Easy,Stage/Top/Normal,Stage/Top/Hard,Stage/Top/VeryHard",
-			"Stage/WaveDirection/WaveStart+TweenScale+StageWaveStart", "Stage/WaveDirection/WaveStart:TweenScale.onFinished=Stage/WaveDirection/WaveStart@FinishAction",
-			"Stage/WaveDirection/WaveStart:StageWaveStart.NumberList=UI/Images/Number0,UI/Images/Number1,UI/Images/Number2,UI/Images/Number3",
+		{ "Stage", new[] { "Stage+StageUI+ResultUI+SkillManager", "Stage/Camera+Camera+CameraFollow+StageMainCamera", "Stage/Top+StageInfo+DifficultyLevel=Easy,Normal,Hard,VeryHard",
+			"Stage/WaveDirection/WaveStart+StageWaveStart+NumberList=UI/Images/Number0-3+TweenScale+onFinished=>FinishAction",
 			"Stage/WaveDirection/WaveClear/ClearTween+StageWaveClearTween", "Stage/WaveDirection/WaveClear+StageWaveClear", "Stage/WaveDirection+StageWaveDirection",
-			"Stage/DirectionDecisionTime+DirectionDecisionTime", "Stage/CardSlots/" + Slots + "+SlotButton", "Stage/MonsterSlots/" + Slots + "+MonsterSlotButton",
-			"Stage/CardSlots/" + Slots + ":SlotButton.FrameList=" + Frames, "Stage/CardSlots/" + Slots + ":SlotButton.FrameBorderList=" + Frames,
-			"Stage/CardSlots/" + Slots + ":SlotButton.AttributeList=" + Attributes, "Stage/CardSlots/" + Slots + ":SlotButton.JobList=" + Jobs,
-			"Stage/MonsterSlots/" + Slots + ":MonsterSlotButton.FrameList=" + Frames, "Stage/MonsterSlots/" + Slots + ":MonsterSlotButton.FrameBorderList=" + Frames,
-			"Stage/MonsterSlots/" + Slots + ":MonsterSlotButton.AttributeList=" + Attributes, "Stage/MonsterSlots/" + Slots + ":MonsterSlotButton.JobList=" + Jobs,
-			"Stage/CardSlots+SlotButtons", "Stage/CardSlots:SlotButtons.SlotButtonList=" + CardSlots, "Stage/MonsterSlots+UIWidget+MonsterSlots",
-			"Stage/MonsterSlots:MonsterSlots.MonsterSlotButtonList=" + PetSlots, "Stage/CardSkillToggleButton+CardAndSkillButton", "Stage/DamageLabelPool|DropItemPool|DropItemEffectPool+SpawnPool",
-			"Stage/StageManagers/DropAnimationController/Monster|UpgradeStone|Rune|GuildStuff|Coin|Mp",
-			"Stage/StageManagers/CardCharacterPositions+CharacterPositon", "Stage/StageManagers/CardCharacterPositions/Pos1:Transform.localPosition=0 0 0",
-			"Stage/StageManagers/CardCharacterPositions/Pos2:Transform.localPosition=-0.3 -0.3 0", "Stage/StageManagers/CardCharacterPositions/Pos3:Transform.localPosition=-0.6 -0.6 0",
-			"Stage/StageManagers/CardCharacterPositions/Pos4:Transform.localPosition=-0.9 -0.9 0", "Stage/StageManagers/CardCharacterPositions/Pos5:Transform.localPosition=-1.2 -1.2 0",
-			"Stage/StageManagers/CardCharacterPositions/User:Transform.localPosition=-2 -0.6 0", "Stage/StageManagers/CardCharacterPositions/Back:Transform.localPosition=-4 -0.6 0",
-			"Stage/StageManagers/CardCharacterPositions/Front:Transform.localPosition=2 -0.6 0", "Stage/StageManagers/CardCharacterPositions/Drop1|Drop2|Drop3",
-			"Stage/StageManagers/MonsterCharacterPositions/M1:Transform.localPosition=8 0 0", "Stage/StageManagers/MonsterCharacterPositions/M2:Transform.localPosition=9 -0.3 0",
-			"Stage/StageManagers/MonsterCharacterPositions/M3:Transform.localPosition=10 -0.6 0", "Stage/StageManagers/MonsterCharacterPositions/M4:Transform.localPosition=11 -0.9 0",
-			"Stage/StageManagers/MonsterCharacterPositions/M5:Transform.localPosition=12 -1.2 0", "Stage/StageManagers/StageMinimap+StageMinimap", "Stage/StageManagers/StageMinimap/Unit+UITexture",
-			"Stage/StageManagers/StageMinimap:StageMinimap.UserObject=Stage/StageManagers/StageMinimap/Unit", "Stage/StageManagers/StageMinimap:StageMinimap.HeroObject=Stage/StageManagers/StageMinimap/Unit",
-			"Stage/StageManagers/StageMinimap:StageMinimap.MonsterObject=Stage/StageManagers/StageMinimap/Unit", "Stage/StageManagers/StageMinimap:StageMinimap.SupporterObject=Stage/StageManagers/StageMinimap/Unit",
-			"Stage/StageManagers+CharacterManager_{StageType}+WaveManager_{StageType}", "Stage/StageManagers:WaveManager_{StageType}.SlotButton=" + CardSlots,
-			"Stage/StageManagers:WaveManager_{StageType}.MonsterSlotButton=" + PetSlots } },
+			"Stage/DirectionDecisionTime+DirectionDecisionTime", "Stage/CardSlots/Slot1-5+SlotButton" + SlotArt, "Stage/MonsterSlots/Slot1-5+MonsterSlotButton" + SlotArt,
+			"Stage/CardSlots+SlotButtons+SlotButtonList=Slot1-5", "Stage/MonsterSlots+UIWidget+MonsterSlots+MonsterSlotButtonList=Slot1-5",
+			"Stage/CardSkillToggleButton+CardAndSkillButton", "Stage/DamageLabelPool+SpawnPool", "Stage/DropItemPool+SpawnPool", "Stage/DropItemEffectPool+SpawnPool",
+			"Stage/StageManagers/DropAnimationController/Monster", "Stage/StageManagers/DropAnimationController/UpgradeStone", "Stage/StageManagers/DropAnimationController/Rune",
+			"Stage/StageManagers/DropAnimationController/GuildStuff", "Stage/StageManagers/DropAnimationController/Coin", "Stage/StageManagers/DropAnimationController/Mp",
+			"Stage/StageManagers/CardCharacterPositions+CharacterPositon", "Stage/StageManagers/CardCharacterPositions/Pos1+Transform+localPosition=0 0 0",
+			"Stage/StageManagers/CardCharacterPositions/Pos2+Transform+localPosition=-0.3 -0.3 0", "Stage/StageManagers/CardCharacterPositions/Pos3+Transform+localPosition=-0.6 -0.6 0",
+			"Stage/StageManagers/CardCharacterPositions/Pos4+Transform+localPosition=-0.9 -0.9 0", "Stage/StageManagers/CardCharacterPositions/Pos5+Transform+localPosition=-1.2 -1.2 0",
+			"Stage/StageManagers/CardCharacterPositions/User+Transform+localPosition=-2 -0.6 0", "Stage/StageManagers/CardCharacterPositions/Back+Transform+localPosition=-4 -0.6 0",
+			"Stage/StageManagers/CardCharacterPositions/Front+Transform+localPosition=2 -0.6 0", "Stage/StageManagers/CardCharacterPositions/Drop1-3",
+			"Stage/StageManagers/MonsterCharacterPositions/M1+Transform+localPosition=8 0 0", "Stage/StageManagers/MonsterCharacterPositions/M2+Transform+localPosition=9 -0.3 0",
+			"Stage/StageManagers/MonsterCharacterPositions/M3+Transform+localPosition=10 -0.6 0", "Stage/StageManagers/MonsterCharacterPositions/M4+Transform+localPosition=11 -0.9 0",
+			"Stage/StageManagers/MonsterCharacterPositions/M5+Transform+localPosition=12 -1.2 0", "Stage/StageManagers/StageMinimap/Unit+UITexture",
+			"Stage/StageManagers/StageMinimap+StageMinimap+UserObject=Unit+HeroObject=Unit+MonsterObject=Unit+SupporterObject=Unit",
+			"Stage/StageManagers+CharacterManager_{StageType}+WaveManager_{StageType}+SlotButton=../CardSlots/Slot1-5+MonsterSlotButton=../MonsterSlots/Slot1-5" } },
+		{ "Tutorial3", new[] { "Tutorial3+Tutorial3+NamePopup=NamePopup+inputPanel=NamePopup/inputPanel+inputfield=NamePopup/inputPanel/inputfield"
+				+ "+AlertNameIsInvalid=NamePopup/inputPanel/AlertNameIsInvalid+confirmPanel=NamePopup/confirmPanel+nameLabel=NamePopup/confirmPanel/nameLabel",
+			"Tutorial3/NamePopup/inputPanel/inputfield+UILabel+UIInput", "Tutorial3/NamePopup/inputPanel/AlertNameIsInvalid+TweenScale",
+			"Tutorial3/NamePopup/inputPanel/OkButton+UIEventTrigger+onClick=../../..>CheckNameAvailability", "Tutorial3/NamePopup/confirmPanel/nameLabel+UILabel",
+			"Tutorial3/NamePopup/confirmPanel/YesButton+UIEventTrigger+onClick=../../..>namePanel_okButton",
+			"Tutorial3/NamePopup/confirmPanel/NoButton+UIEventTrigger+onClick=../../..>namePanel_noButton", "Tutorial3/NamePopup/confirmPanel+inactive", "Tutorial3/NamePopup+inactive",
+			"Tutorial3/Scout+ScoutAnimReceiver+AnimPanelPrefab=@Scout/ScoutAnimPanel" } },
+		{ "HeroAlbum", new[] { "HeroAlbum/HeroAlbumScene+HeroAlbumScene", "HeroAlbum/albumPanel+HeroAlbumManager+grid=scrollViewObj/Grid",
+			"HeroAlbum/albumPanel/scrollViewObj+UIPanel", "HeroAlbum/albumPanel/scrollViewObj/Grid+UICenterOnChild+CommonPageScrollScript",
+			"HeroAlbum/albumPanel/defaultButton+UITexture+UIEventTrigger+onClick=..>Touched_Default", "HeroAlbum/albumPanel/reserveButton+UITexture+UIEventTrigger+onClick=..>Touched_Active",
+			"HeroAlbum/albumPanel/activeButton+UITexture+UIEventTrigger+onClick=..>Touched_Reserve", "HeroAlbum/albumPanel/SortButton+UIEventTrigger+onClick=..>OpenSortPopup",
+			"HeroAlbum/albumPanel/SortPopup/Number+UIEventTrigger+onClick=../..>SortByCardNumber>", "HeroAlbum/albumPanel/SortPopup/Grade+UIEventTrigger+onClick=../..>SortByClass>",
+			"HeroAlbum/albumPanel/SortPopup/Element+UIEventTrigger+onClick=../..>SortByAttribute>", "HeroAlbum/albumPanel/SortPopup/Role+UIEventTrigger+onClick=../..>SortByJob>",
+			"HeroAlbum/albumPanel/SortPopup+PopupEnableTween+inactive", "HeroAlbum/DataReceiver+HeroAlbumDataReceiver+albumPanel=../albumPanel" } },
+		{ "HeroAlbumDetailView", new[] { "HeroAlbumDetailView+HeroAlbumDetailView+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+RuneSlot=RuneSlot1-6+Rune=Rune1-6",
+			"HeroAlbumDetailView/Grade1-5+inactive", "HeroAlbumDetailView/MonsterGrade1-5+inactive", "HeroAlbumDetailView/RuneSlot1-6+UITexture+inactive",
+			"HeroAlbumDetailView/Rune1-6+UITexture+inactive", "HeroAlbumDetailView/reserveButton+UITexture+BoxCollider+UIEventTrigger+onClick=..>Touched_reserveButton",
+			"HeroAlbumDetailView/activeButton+UITexture+BoxCollider+UIEventTrigger+onClick=..>Touched_activeButton",
+			"HeroAlbumDetailView/CloseButton+UIEventTrigger+onClick=..>CloseDetailView" } },
+		{ "PetAlbum", new[] { "PetAlbum+PetAlbumScene", "PetAlbum/albumPanel+PetAlbumManager+grid=scrollViewObj/Grid", "PetAlbum/albumPanel/scrollViewObj+UIPanel",
+			"PetAlbum/albumPanel/scrollViewObj/Grid+UICenterOnChild+CommonPageScrollScript", "PetAlbum/albumPanel/defaultButton+UITexture", "PetAlbum/albumPanel/reserveButton+UITexture",
+			"PetAlbum/albumPanel/activeButton+UITexture", "PetAlbum/albumPanel/SortButton+UIEventTrigger+onClick=..>OpenSortPopup",
+			"PetAlbum/albumPanel/SortPopup/Number+UIEventTrigger+onClick=../..>SortByNumber", "PetAlbum/albumPanel/SortPopup/Grade+UIEventTrigger+onClick=../..>SortByClass",
+			"PetAlbum/albumPanel/SortPopup/Element+UIEventTrigger+onClick=../..>SortByAttribute", "PetAlbum/albumPanel/SortPopup+PopupEnableTween+inactive",
+			"PetAlbum/Receiver+PetAlbumReceiver+albumPanel=../albumPanel" } },
+		{ "PetAlbumDetailView", new[] { "PetAlbumDetailView+PetAlbumDetailView+Grade=Grade1-5", "PetAlbumDetailView/Grade1-5+inactive",
+			"PetAlbumDetailView/CloseButton+UIEventTrigger+onClick=..>CloseDetailView" } },
+		{ "ReplayStory", new[] { "ReplayStory+StoryReplayScene+StoryUIManager+cardPrefab=@UI/Prefab/StoryListItem" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
-		{ "Story/Prefab/Prologue1", new[] { "+Prologue1Manager" } },
-		{ "Stages/1_Forest/1_Gate/4010101_1m", new[] { "Near", "Ground", "Far", "Sky" } },
-		{ "Stages/1_Forest/1_Gate/4010101_2m", new[] { "Near", "Ground", "Far", "Sky" } },
-		{ "UI/Prefab/ClearPopup", new[] { ":GameObject.SetActive=False", "+ClearDataReceiver", "ClearPopup/Item1|Item2|Item3|Item4|Item5", "ClearPopup/Item1|Item2|Item3|Item4|Item5/Count+UILabel",
-			"ClearPopup/ExpPercent1|ExpPercent2+UILabel", "ClearPopup/NextButton+UIEventTrigger", "ClearPopup+TweenScale+NormalStageClearPopup", "ClearPopup:GameObject.SetActive=False",
-			"ClearPopup:NormalStageClearPopup.itemIcon=" + Items, "ClearPopup:NormalStageClearPopup.itemAura=" + Items, "ClearPopup:NormalStageClearPopup.itemImage=" + Items,
-			"ClearPopup:NormalStageClearPopup.itemCount=ClearPopup/Item1/Count,ClearPopup/Item2/Count,ClearPopup/Item3/Count,ClearPopup/Item4/Count,ClearPopup/Item5/Count",
-			"ClearPopup:NormalStageClearPopup.expPercentage=ClearPopup/ExpPercent1,ClearPopup/ExpPercent2", "ClearPopup:TweenScale.onFinished=ClearPopup@Complete",
-			"ClearPopup/NextButton:UIEventTrigger.onClick=ClearPopup@LoadAnotherScene" } },
-		{ "UI/Prefab/ScoutAnimPanel", new[] { "touchCollider|skipButton+UIEventTrigger", "touchCollider|skipButton:GameObject.SetActive=False", "starsAnim/End1|End2|End3|End4|End5",
-			"starsAnim+ScoutGradeStarAnim", "starsAnim:ScoutGradeStarAnim.endPos=starsAnim/End1,starsAnim/End2,starsAnim/End3,starsAnim/End4,starsAnim/End5", "+ScoutResultAnimationManager",
-			":ScoutResultAnimationManager.BigbangEffect1_3=~UI/Prefab/BigbangEffect", ":ScoutResultAnimationManager.BigbangEffect4=~UI/Prefab/BigbangEffect",
-			":ScoutResultAnimationManager.BigbangEffect5=~UI/Prefab/BigbangEffect", "touchCollider:UIEventTrigger.onClick=@OpenTheDoor", "skipButton:UIEventTrigger.onClick=@resultAnimationSkip" } },
-		{ "UI/Prefab/BigbangEffect", new[] { "+characterAnimStarter+Animator", ":Animator.clipEvents=0.5@StartCharacterIllustTrigger" } },
-		{ "UI/Prefab/pageContainer", new[] { "+HeroAlbumPageContainer", ":HeroAlbumPageContainer.PageObj=null" } },
-		{ "UI/Prefab/page", new[] { AlbumSlots + "/BlankTexture+UITexture+BoxCollider+WidgetEnableAnimation", AlbumSlots + "+HeroAlbumCardContainer", "+HeroAlbumPage", ":HeroAlbumPage.Cards=" + AlbumSlotList } },
-		{ "UI/Prefab/albumCard", new[] { "gradeStar1|gradeStar2|gradeStar3|gradeStar4|gradeStar5:GameObject.SetActive=False", "+HeroAlbumCardPrefab",
-			":HeroAlbumCardPrefab.gradeStar=gradeStar1,gradeStar2,gradeStar3,gradeStar4,gradeStar5" } },
-		{ "UI/Prefab/petPageContainer", new[] { "+PetAlbumPageContainer", ":PetAlbumPageContainer.PageObj=null" } },
-		{ "UI/Prefab/petPage", new[] { AlbumSlots + "/BlankTexture+UITexture+BoxCollider+WidgetEnableAnimation", AlbumSlots + "+PetAlbumCardContainer", "+PetAlbumPage", ":PetAlbumPage.Cards=" + AlbumSlotList } },
-		{ "UI/Prefab/petAlbumCard", new[] { "gradeStar1|gradeStar2|gradeStar3|gradeStar4|gradeStar5:GameObject.SetActive=False", "+PetAlbumCardPrefab",
-			":PetAlbumCardPrefab.gradeStar=gradeStar1,gradeStar2,gradeStar3,gradeStar4,gradeStar5" } },
-		{ "UI/Prefab/StoryListItem", new[] { "+StoryListItem+BoxCollider" } },
 		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
-		{ "UI/Prefab/TutorialDialogue", new[] { "SpeechBox+UILabel", "CenterAnchor", "leftName|centerName|rightName+UILabel", "RenderCamera0|RenderCamera1|RenderCamera2",
-			"TutorialDataReceiver+TutorialDataReceiver", "TouchCollider", "DefaultCollider|SkipButton+UIEventTrigger", "Colliders/" + Colliders + "+UIEventTrigger", "Colliders/" + Colliders + ":GameObject.SetActive=False",
-			"+UIPanel+Character+DialogueManager+Typewriter+ScreenChanger+TutorialManager", ":TutorialManager.TutorialColliders=" + TutorialColliders,
-			"DefaultCollider:UIEventTrigger.onClick=@NextFunction", "SkipButton:UIEventTrigger.onClick=@ClickSkip", "Colliders/" + Colliders + ":UIEventTrigger.onClick=@ClickCollider(Colliders/{})" } },
+		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
+		{ "UI/Prefab/UpgradePopupRoot_hero", new[] { "+UpgradeManager+PopupEnableTween", "AnimPanel+UpgradeAnim" } },
+		{ "UI/Prefab/EvolutionPopup_hero", new[] { "+EvolutionManager+gradeStars=Star1-5+PopupEnableTween" } },
+		{ "MonsterManagement/UpgradePopup", new[] { "+PopupEnableTween+MonsterUpgradeManager+AnimPanel=@MonsterManagement/AnimPanel" } },
+		{ "MonsterManagement/AnimPanel", new[] { "+MonsterUpgradeAnim", "UpgradeFx+JewelScript" } },
+		{ "RuneManagement/LevelUpPanel", new[] { "+PopupEnableTween+RuneUpgradeManager", "AnimPanel+RuneUpgradeAnim+inactive", "AnimPanel/UpgradeFx+JewelScript" } },
+		{ "RuneManagement/RuneCard", new[] { "+RunePrefab+WidgetEnableAnimation" } },
+		{ "ItemList/ItemCard", new[] { "+ItemPrefabScript", "useButton+inactive" } },
+		{ "Scout/ScoutAnimPanel", new[] { "+ScoutResultAnimationManager" } },
+		{ "Scout/ScoutResultCard", new[] { "+ScoutResultCard+stars=Star1-5", "newMark+inactive", "upMark+inactive", "arrow+inactive" } },
+		{ "UI/Prefab/ScoutCardListPanel", new[] { "0-2+ScoutCandidateCard+gradeStar=Star1-5+WidgetEnableAnimation", "+ScoutScrollViewManager+RoasterCards=0-2+PopupEnableTween" } },
+		{ "GemStore/GemStoreItemPrefab", new[] { "+GemStoreItemPrefab", "hotTag+inactive", "newTag+inactive" } },
+		{ "UI/Prefab/ChatRoomPage", new[] { "Icon1-12+ChatRoomIcon+BoxCollider+inactive", "Icon1-12/activeTag+inactive", "Icon1-12/vacancyGreen+inactive",
+			"Icon1-12/vacancyBlue+inactive", "Icon1-12/vacancyRed+inactive", "+ChatRoomIconPage+Icons=Icon1-12" } },
+		{ "UI/Prefab/Log", new[] { "Tabs/GuildLog+LogTabButton+Tab=GuildLog", "Tabs/GuildSupport+LogTabButton+Tab=GuildSupport",
+			"Tabs/GuildBattle+LogTabButton+Tab=GuildBattle", "Tabs/ChatLog+LogTabButton+Tab=ChatLog", "Tabs/Support+LogTabButton+Tab=Support",
+			"Tabs/Log+LogTabButton+Tab=Log", "Chat+LogChat", "Chat/On/Input+UIInput", "Chat/On/ChatRoomButton+LogChatRoomButton+UITextureButton+BoxCollider",
+			"MessageBox/ScrollView+UIPanel+UIScrollView", "MessageBox/ScrollBar", "MessageBox/ScrollView/Grid+UIGrid+LogMessageContainer+ScrollView=.."
+			+ "+ScrollBar=../../ScrollBar+MyMessage=@UI/Prefab/LogMyMessage+YourMessage=@UI/Prefab/LogYourMessage"
+			+ "+SystemMessage=@UI/Prefab/LogSystemMessage+SupportMessage=@UI/Prefab/LogSupportMessage",
+			"MessageBox+LogMessageBox", "MessageBox/NoGuild/JoinButton+LogGuildJoinButton+UITextureButton+BoxCollider",
+			"Setting+LogSettingButton", "Setting/SettingPanel/GuildButton+LogSettingOnOffSwitch",
+			"Setting/SettingPanel/ChatButton+LogSettingOnOffSwitch", "Setting/SettingPanel+LogSettingPanel+GuildButton=GuildButton+ChatButton=ChatButton+PopupEnableTween",
+			"+LogScene+LogCloseButton+PopupEnableTween+SubPopupClosedCheck" } },
+		{ "UI/Prefab/LogMyMessage", UserMessageRow },
+		{ "UI/Prefab/LogYourMessage", UserMessageRow },
+		{ "UI/Prefab/LogSystemMessage", new[] { "+LogMessageInfoAsync+WidgetEnableAnimation", "Date+UILabel+LogMessageInfo+InfoType=Date",
+			"Text+UILabel+LogMessageInfo+InfoType=Text" } },
+		{ "UI/Prefab/LogSupportMessage", new[] { "+LogMessageSupportInfo+LogMessageUserInfo+WidgetEnableAnimation", "Name+UILabel+LogMessageInfo+InfoType=Name",
+			"Text+UILabel+LogMessageInfo+InfoType=Text", "SupportButton+UITextureButton+BoxCollider" } },
+		{ "UI/Prefab/PlayerProfilePlayerListItem", new[] { "Container/Illustration+UI2DSprite+PlayerProfilePlayerListItemInfo+InfoType=Illustration",
+			"Container/Name+UILabel+PlayerProfilePlayerListItemInfo+InfoType=Name", "Container/Level+UILabel+PlayerProfilePlayerListItemInfo+InfoType=Level",
+			"Container/LastLogin+UILabel+PlayerProfilePlayerListItemInfo+InfoType=LastLogin", "+PlayerProfilePlayerListItem+WidgetEnableAnimation" } },
+		{ "UI/Prefab/PlayerProfileMessage", new[] { "MyMessage/Name+UILabel+PlayerProfileMessageInfo+InfoType=Name",
+			"MyMessage/Date+UILabel+PlayerProfileMessageInfo+InfoType=Date", "MyMessage/Text+UILabel+PlayerProfileMessageInfo+InfoType=Text",
+			"OtherMessage/Illustration+UI2DSprite+PlayerProfileMessageInfo+InfoType=Illustration", "OtherMessage/Name+UILabel+PlayerProfileMessageInfo+InfoType=Name",
+			"OtherMessage/Date+UILabel+PlayerProfileMessageInfo+InfoType=Date", "OtherMessage/Text+UILabel+PlayerProfileMessageInfo+InfoType=Text",
+			"+PlayerProfileMessage+WidgetEnableAnimation" } },
+		{ "UI/Prefab/GuildDetailInformation", new[] { "+GuildDetailInformationPopup+UIPanel+PopupEnableTween" } },
+		{ "UI/Prefab/GuildSignConfirmPopup", new[] { "+GuildSignConfirmPopup+UIPanel+PopupEnableTween" } },
+		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
+			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
+			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
+			"GuildSearchResultPanel/*7+GuildTagPrefab", "GuildSearchResultPanel+GuildSearchResult+inactive", "+GuildSearchDataReceiver" } },
+		{ "UI/Prefab/GuildMember", new[] { "Member*20+GuildMemberPrefab+AuthGuildMember+inactive", "executePopup+GuildMemberManagementPopup+PopupEnableTween+inactive",
+			"+GuildMemberDataReceiver+GuildMemberPanel+GuildMembers=Member*20" } },
+		{ "UI/Prefab/ApplicantsManagement", new[] { "Applicant*20+ApplicantPrefab+inactive", "+GuildApplicantDataReceiver+applicantPanel=+ApplicantsManagement+ApplicantCards=Applicant*20" } },
+		{ "UI/Prefab/GuildSetting", new[] { "settingPanel/guildStancePopup/Casual", "settingPanel/guildStancePopup/Battle",
+			"settingPanel/guildStancePopup+GuildStanceSelectPopup+stanceText=../guildStance+PopupEnableTween+inactive", "settingPanel/textPopup+GuildSettingTextPopup+PopupEnableTween+inactive",
+			"settingPanel/BattleDaySettingPopup+GuildBattleDaySetPopup+checkIcon=*7+inactive", "settingPanel/LeaveExecutePopup+GuildLeaveExecutePopup+PopupEnableTween+inactive",
+			"settingPanel+GuildSettingPanel+AuthGuildSettingPopup+inactive", "+GuildSettingDataReceiver" } },
+		{ "Story/Prefab/Prologue1", new[] { "+Prologue1Manager" } },
+		{ "Stages/1_Greenfield/1_Meadow/4010101_1m", new[] { "Near", "Ground", "Far", "Sky" } },
+		{ "Stages/1_Greenfield/1_Meadow/4010101_2m", new[] { "Near", "Ground", "Far", "Sky" } },
+		{ "UI/Prefab/ClearPopup", new[] { "+ClearDataReceiver+inactive", "ClearPopup/Item1-5/Count+UILabel", "ClearPopup/ExpPercent1-2+UILabel",
+			"ClearPopup+NormalStageClearPopup+itemIcon=Item1-5+itemAura=Item1-5+itemImage=Item1-5+itemCount=Item1-5/Count+expPercentage=ExpPercent1-2"
+				+ "+TweenScale+onFinished=>Complete+inactive",
+			"ClearPopup/NextButton+UIEventTrigger+onClick=..>LoadAnotherScene" } },
+		{ "UI/Prefab/TutorialDialogue", new[] { "SpeechBox+UILabel", "CenterAnchor", "leftName+UILabel", "centerName+UILabel", "rightName+UILabel", "RenderCamera0-2",
+			"TutorialDataReceiver+TutorialDataReceiver", "TouchCollider", "+UIPanel+Character+DialogueManager+Typewriter+ScreenChanger+TutorialManager+TutorialColliders=Colliders/0-54",
+			"DefaultCollider+UIEventTrigger+onClick=..>NextFunction", "SkipButton+UIEventTrigger+onClick=..>ClickSkip",
+			"Colliders/0-54+UIEventTrigger+onClick=../..>ClickCollider>+inactive" } },
+		{ "UI/Prefab/pageContainer", new[] { "+HeroAlbumPageContainer+PageObj=null" } },
+		{ "UI/Prefab/page", new[] { "1-12/BlankTexture+UITexture+BoxCollider+WidgetEnableAnimation", "1-12+HeroAlbumCardContainer", "+HeroAlbumPage+Cards=1-12" } },
+		{ "UI/Prefab/albumCard", new[] { "gradeStar1-5+inactive", "+HeroAlbumCardPrefab+gradeStar=gradeStar1-5" } },
+		{ "UI/Prefab/petPageContainer", new[] { "+PetAlbumPageContainer+PageObj=null" } },
+		{ "UI/Prefab/petPage", new[] { "1-12/BlankTexture+UITexture+BoxCollider+WidgetEnableAnimation", "1-12+PetAlbumCardContainer", "+PetAlbumPage+Cards=1-12" } },
+		{ "UI/Prefab/petAlbumCard", new[] { "gradeStar1-5+inactive", "+PetAlbumCardPrefab+gradeStar=gradeStar1-5" } },
+		{ "UI/Prefab/StoryListItem", new[] { "+StoryListItem+BoxCollider" } },
 	};
 
 	public static void Register()
@@ -141,7 +239,7 @@ public static class Scenes
 			string[] objects = scene.Value;
 			Host.Scenes[scene.Key] = () =>
 			{
-				List<GameObject> roots = new List<GameObject>();
+				Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
 				foreach (string spec in objects)
 					Build(null, spec.Replace("{StageType}", StageInfoManager.Instance.CurrentStageType.ToString()), roots);
 			};
@@ -157,128 +255,159 @@ public static class Scenes
 		}
 	}
 
-	// Builds "Path+Script+Script" under parent (or at the root): a prefab's own scripts have an empty path;
-	// "Folder/A|B/Child+Script" builds it under Folder/A and Folder/B ("{}" in the rest of the spec standing for each).
-	// "Path:Script.member=Value,Value" sets a member the inspector held (or calls GameObject.SetActive and
-	// the like): a path (from the scene's roots or the prefab) for an object or a component,
-	// "~Path" for a prefab from Resources, "Path@Method" or "Path@Method(Path)" for an EventDelegate, "x y z" for a Vector3, a Resources path for art, "null" for a member left unset, or a plain value;
-	// an array or a list takes them all. "{StageType}" in a scene spec is the stage type being loaded.
-	static void Build(GameObject parent, string spec, List<GameObject> roots)
+	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
+	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB, in any segment of the path; a part "member=value" sets a value, an object or an array of
+	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the prefab at that Resources path) on the
+	// script just added, as the inspector did, dropping the placeholder the reference rule made for the member;
+	// a part "inactive" leaves the object inactive, as it was saved. An EventDelegate is "Path>Method" or "Path>Method>Path" (with that
+	// object as its argument), a Vector3 "x y z", "null" a member left unset; "{StageType}" in a scene spec is the stage type being loaded.
+	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
-		int end = spec.IndexOfAny(new[] { ':', '+' });
-		string path = end < 0 ? spec : spec.Substring(0, end);
-		if (path.Contains('|'))
-		{
-			string[] names = path.Split('/');
-			int at = Array.FindIndex(names, name => name.Contains('|'));
-			foreach (string one in names[at].Split('|'))
-			{
-				names[at] = one;
-				Build(parent, string.Join("/", names) + spec.Substring(path.Length).Replace("{}", one), roots);
-			}
-			return;
-		}
-		int colon = spec.IndexOf(':');
-		if (colon >= 0)
-		{
-			int equals = spec.IndexOf('=');
-			string[] member = spec.Substring(colon + 1, equals - colon - 1).Split('.');
-			GameObject target = Object(parent, spec.Substring(0, colon), roots);
-			object script = member[0] == "GameObject" ? target : target.GetComponent(member[0]);
-			string[] values = spec.Substring(equals + 1).Split(',');
-			FieldInfo field = script.GetType().GetField(member[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			PropertyInfo property = field == null ? script.GetType().GetProperty(member[1]) : null;
-			if (field == null && property == null)
-			{
-				MethodInfo method = script.GetType().GetMethod(member[1]);
-				method.Invoke(script, new[] { Value(parent, method.GetParameters()[0].ParameterType, values[0], roots) });
-				return;
-			}
-			Type type = field != null ? field.FieldType : property.PropertyType;
-			object value;
-			if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-			{
-				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-				IList list = type.IsArray ? Array.CreateInstance(element, values.Length) : (IList)Activator.CreateInstance(type);
-				for (int i = 0; i < values.Length; i++)
-				{
-					if (type.IsArray)
-						list[i] = Value(parent, element, values[i], roots);
-					else
-						list.Add(Value(parent, element, values[i], roots));
-				}
-				value = list;
-			}
-			else
-				value = Value(parent, type, values[0], roots);
-			object made = field != null ? field.GetValue(script) : null;
-			if (field != null)
-				field.SetValue(script, value);
-			else
-				property.SetValue(script, value);
-			// The placeholder the serialized-reference rule made for the member goes.
-			GameObject old = made is Component ? ((Component)made).gameObject : made as GameObject;
-			if (old != null && old.name == member[1] && old.transform.parent == target.transform && old.transform.childCount == 0 && !ReferenceEquals(old, value) && !(value is Component && ((Component)value).gameObject == old))
-				UnityEngine.Object.DestroyImmediate(old);
-			return;
-		}
 		string[] parts = spec.Split('+');
-		GameObject go = Object(parent, parts[0], roots);
-		for (int i = 1; i < parts.Length; i++)
-			go.AddComponent(parts[i]);
+		foreach (string path in Expand(parts[0]))
+		{
+			GameObject go = Walk(parent, path, roots);
+			Component last = null;
+			for (int i = 1; i < parts.Length; i++)
+			{
+				if (parts[i] == "inactive")
+					go.SetActive(false);
+				else if (parts[i].Contains("="))
+					Assign(last, go, parts[i]);
+				else
+					last = go.AddComponent(parts[i]);
+			}
+		}
 	}
 
-	// The object at path under parent (or from the roots), made where missing.
-	static GameObject Object(GameObject parent, string path, List<GameObject> roots)
+	static IEnumerable<string> Expand(string path)
 	{
-		GameObject go = parent;
-		if (path.Length > 0)
+		IEnumerable<string> all = Name(path.Split('/')[0]);
+		foreach (string name in path.Split('/').Skip(1))
+			all = all.SelectMany(head => Name(name).Select(one => head + "/" + one));
+		return all;
+	}
+
+	static IEnumerable<string> Name(string path)
+	{
+		int star = path.LastIndexOf('*');
+		if (star >= 0)
 		{
-			foreach (string name in path.Split('/'))
+			string prefix = path.Substring(0, star);
+			return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
+		}
+		Match range = Regex.Match(path, @"(\d+)-(\d+)$");
+		if (!range.Success)
+			return new[] { path };
+		int first = int.Parse(range.Groups[1].Value);
+		string head = path.Substring(0, range.Index);
+		return Enumerable.Range(first, int.Parse(range.Groups[2].Value) - first + 1).Select(i => head + i);
+	}
+
+	static GameObject Walk(GameObject go, string path, Dictionary<string, GameObject> roots = null)
+	{
+		if (path.Length == 0)
+			return go;
+		foreach (string name in path.Split('/'))
+		{
+			GameObject child = null;
+			if (go == null)
+				roots.TryGetValue(name, out child);
+			else if (name == "..")
+				child = go.transform.parent.gameObject;
+			else if (go.transform.FindChild(name) != null)
+				child = go.transform.FindChild(name).gameObject;
+			if (child == null)
 			{
-				Transform child = go != null ? go.transform.FindChild(name) : roots.Find(root => root.name == name)?.transform;
-				if (child == null)
-				{
-					GameObject created = new GameObject(name);
-					if (go != null)
-						created.transform.parent = go.transform;
-					else
-						roots.Add(created);
-					child = created.transform;
-				}
-				go = child.gameObject;
+				child = new GameObject(name);
+				if (go == null)
+					roots[name] = child;
+				else
+					child.transform.parent = go.transform;
 			}
+			go = child;
 		}
 		return go;
 	}
 
-	static object Value(GameObject parent, Type type, string text, List<GameObject> roots)
+	static object Reference(GameObject go, Type type)
 	{
-		if (text == "null")
-			return null;
-		if (type == typeof(EventDelegate))
+		return type == typeof(GameObject) || type == typeof(UnityEngine.Object) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
+	}
+
+	static void Assign(Component script, GameObject go, string part)
+	{
+		string name = part.Substring(0, part.IndexOf('='));
+		string value = part.Substring(name.Length + 1);
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		FieldInfo field = null;
+		PropertyInfo property = null;
+		for (Type t = script.GetType(); t != null && field == null && property == null; t = t.BaseType)
 		{
-			string[] target = text.TrimEnd(')').Split('@', '(');
-			GameObject go = Object(parent, target[0], roots);
-			MonoBehaviour script = Array.Find(go.GetComponentsInChildren<MonoBehaviour>(true), mb => mb.gameObject == go && mb.GetType().GetMethod(target[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
-			return target.Length > 2 ? new EventDelegate(script, target[1], Object(parent, target[2], roots)) : new EventDelegate(script, target[1]);
+			field = t.GetField(name, flags | BindingFlags.DeclaredOnly);
+			property = field == null ? t.GetProperty(name, flags | BindingFlags.DeclaredOnly) : null;
 		}
-		if ((type == typeof(GameObject) || type == typeof(UnityEngine.Object)) && text.StartsWith("~"))
-			return Resources.Load<GameObject>(text.Substring(1));
-		if (type == typeof(GameObject) || type == typeof(UnityEngine.Object))
-			return Object(parent, text, roots);
-		if (typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type))
-			return Resources.Load(text, type);
-		if (typeof(Component).IsAssignableFrom(type))
+		Type type = field != null ? field.FieldType : property.PropertyType;
+		object converted;
+		if (value == "null")
 		{
-			GameObject go = Object(parent, text, roots);
-			return go.GetComponent(type) ?? go.AddComponent(type);
+			// Unity's unassigned reference: an object that compares equal to null, which the reference rule leaves alone.
+			GameObject gone = new GameObject(name);
+			converted = Reference(gone, type);
+			UnityEngine.Object.DestroyImmediate(gone);
 		}
-		if (type == typeof(Vector3))
+		else if (type == typeof(List<EventDelegate>))
+			converted = value.Split(',').Select(one => Delegate(go, one)).ToList();
+		else if (type == typeof(Vector3))
 		{
-			float[] xyz = Array.ConvertAll(text.Split(' '), v => float.Parse(v, CultureInfo.InvariantCulture));
-			return new Vector3(xyz[0], xyz[1], xyz[2]);
+			float[] xyz = Array.ConvertAll(value.Split(' '), v => float.Parse(v, CultureInfo.InvariantCulture));
+			converted = new Vector3(xyz[0], xyz[1], xyz[2]);
 		}
-		return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+		else if (value.StartsWith("@"))
+		{
+			// A prefab, not the placeholder child the serialized-reference rule made for the member.
+			converted = Reference(Resources.Load<GameObject>(value.Substring(1)), type);
+			if (go.transform.FindChild(name) != null)
+				UnityEngine.Object.DestroyImmediate(go.transform.FindChild(name).gameObject);
+		}
+		else if (type.IsArray || typeof(IList).IsAssignableFrom(type))
+		{
+			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+			// Objects by their paths from the object; art (textures and the like) blank, named after the path.
+			bool art = element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element);
+			List<object> rows = value.Split(',').SelectMany(Expand).Select(path => art ? Resources.Load(path, element) : Reference(Walk(go, path), element)).ToList();
+			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
+			for (int i = 0; i < rows.Count; i++)
+			{
+				if (type.IsArray)
+					list[i] = rows[i];
+				else
+					list.Add(rows[i]);
+			}
+			converted = list;
+		}
+		else if (type == typeof(GameObject) || type == typeof(UnityEngine.Object) || typeof(Component).IsAssignableFrom(type))
+			converted = Reference(Walk(go, value), type);
+		else
+			converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+		object old = field != null ? field.GetValue(script) : null;
+		if (field != null)
+			field.SetValue(script, converted);
+		else
+			property.SetValue(script, converted);
+		GameObject made = old is Component ? ((Component)old).gameObject : old as GameObject;
+		GameObject now = converted is Component ? ((Component)converted).gameObject : converted as GameObject;
+		if (made != null && made != now && made.name == name && made.transform.parent == go.transform)
+			UnityEngine.Object.DestroyImmediate(made);
+	}
+
+	// "Path>Method": the script on that object (from go) with the method; "Path>Method>Path" passes the second object.
+	static EventDelegate Delegate(GameObject go, string value)
+	{
+		string[] parts = value.Split('>');
+		GameObject target = Walk(go, parts[0]);
+		MonoBehaviour script = Array.Find(target.GetComponentsInChildren<MonoBehaviour>(true), mb => mb.gameObject == target
+			&& mb.GetType().GetMethod(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
+		return parts.Length > 2 ? new EventDelegate(script, parts[1], Walk(go, parts[2])) : new EventDelegate(script, parts[1]);
 	}
 }

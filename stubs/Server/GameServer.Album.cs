@@ -10,8 +10,7 @@ namespace StandIn.Server
 	{
 		// Storing or restoring a card costs this much gold per class of the card.
 		public const int AlbumGoldPerClass = 100;
-		const int MaxCards = 100;
-		const int MaxUltimate = 10;
+		const int MaxStoredUltimate = 10;
 
 		// 1220 {LastCardBookIndex} -> a page of the card indexes found so far, after the last one.
 		object GetCardBookIndexList(Account account, JObject body)
@@ -78,7 +77,7 @@ namespace StandIn.Server
 			int[] stored = account.CardBook[index];
 			int cardClass = (int)_data.Row("Card", "index", index)["class"];
 			int ultimate = stored[0] > 0 ? stored[1] + card.UltimateCount + 1 : card.UltimateCount;
-			stored[1] = Math.Min(Math.Min(MaxUltimate, ultimate), (int)_data.Row("CardMaxUltimatePerClass", "class", cardClass)["max_ultimate"]);
+			stored[1] = Math.Min(Math.Min(MaxStoredUltimate, ultimate), MaxUltimate(cardClass));
 			stored[0] = Math.Min(Math.Max(stored[0], card.Level), (int)_data.Row("CardMaxLevelPerClass", "class", cardClass)["max_level"]);
 			return new { Result = Result.Succeed, UserGold = account.Gold };
 		}
@@ -95,7 +94,7 @@ namespace StandIn.Server
 			}
 			OwnedCard card;
 			bool held = account.Cards.TryGetValue(index, out card);
-			if (!held && account.Cards.Count >= MaxCards)
+			if (!held && account.Cards.Count >= MaxCarryCard)
 			{
 				return new { Result = Result.MaxCarryCard };
 			}

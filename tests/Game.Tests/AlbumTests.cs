@@ -9,15 +9,6 @@ public class AlbumTests : GameSession
 	const string HeroDetail = "SceneRoot/HeroAlbum/HeroAlbumDetailView";
 	const string PetPage = "SceneRoot/PetAlbum/albumPanel/scrollViewObj/Grid/petPageContainer(Clone)/petPage(Clone)";
 
-	void UntilText(string path, string text, float seconds)
-	{
-		for (float waited = 0; !Run("dump " + path).Contains(text); waited += 0.2f)
-		{
-			Assert.True(waited < seconds, "no \"" + text + "\" at " + path + " after " + seconds + " s");
-			Run("wait 0.2");
-		}
-	}
-
 	// The bottom menu's album buttons load these scenes.
 	void Open(string scene)
 	{
@@ -42,8 +33,8 @@ public class AlbumTests : GameSession
 		}
 		long gold = account.Gold;
 		Open("HeroAlbum");
-		UntilText("SceneRoot/HeroAlbum/albumPanel/CardCount", "5/11", 10);
-		UntilText(HeroPage + "/5", "cardName", 5);
+		UntilShown("SceneRoot/HeroAlbum/albumPanel/CardCount", "5/12", 10);
+		UntilShown(HeroPage + "/5", "cardName", 5);
 		string page = Run("dump " + HeroPage);
 		foreach (string name in new[] { "Alden", "Brina", "Corin", "Dara", "Eron" })
 			Assert.Contains("cardName \"" + name + "\"", page);
@@ -58,7 +49,7 @@ public class AlbumTests : GameSession
 		}
 
 		Run("click SceneRoot/HeroAlbum/albumPanel/SortButton", "click SceneRoot/HeroAlbum/albumPanel/SortPopup/Number");
-		UntilText(HeroPage + "/2", "cardName \"Brina\"", 5);
+		UntilShown(HeroPage + "/2", "cardName \"Brina\"", 5);
 		Run("click " + HeroPage + "/2/albumCard(Clone)");
 		Until(HeroDetail, 5);
 		string detail = Run("dump " + HeroDetail);
@@ -67,7 +58,7 @@ public class AlbumTests : GameSession
 		Assert.Contains("storedLevel \"-\"", detail);
 
 		Run("click " + HeroDetail + "/reserveButton");
-		UntilText("PopupManager", "The hero is kept in the album.", 5);
+		UntilShown("PopupManager", "The hero is kept in the album.", 5);
 		Assert.Contains("storedLevel \"1\"", Run("dump " + HeroDetail));
 		lock (Server.Sync)
 		{
@@ -77,7 +68,7 @@ public class AlbumTests : GameSession
 		}
 
 		Run("click " + HeroDetail + "/activeButton");
-		UntilText("PopupManager", "The hero is active again.", 5);
+		UntilShown("PopupManager", "The hero is active again.", 5);
 		Assert.Contains("Level \"1\"", Run("dump " + HeroDetail));
 		lock (Server.Sync)
 		{
@@ -91,50 +82,46 @@ public class AlbumTests : GameSession
 	[Fact]
 	public void StoringAsksBeforeCappingTheAwakeningsAndNeedsTheGold()
 	{
-		// An account holding Seraph (class 5) at 5 awakenings with a copy stored at 5, before it logs in.
-		Account account = CreateAccount("Tester");
-		lock (Server.Sync)
+		// An account holding Seraph (class 5) at 5 awakenings with a copy stored at 5.
+		Account account = BootToLobby(setup: a =>
 		{
-			account.Cards[11000006] = new OwnedCard { Index = 11000006, Level = 10, UltimateCount = 5 };
-			account.CardBook[11000006] = new[] { 10, 5 };
-		}
-		foreach (TutorialManager.Index index in System.Enum.GetValues(typeof(TutorialManager.Index)))
-			PlayerPrefs.SetInt(index.ToString(), 1);
-		Until("SceneRoot/Lobby", 40);
+			a.Cards[11000007] = new OwnedCard { Index = 11000007, Level = 10, UltimateCount = 5 };
+			a.CardBook[11000007] = new[] { 10, 5 };
+		});
 		Open("HeroAlbum");
-		UntilText("SceneRoot/HeroAlbum/albumPanel/CardCount", "4/11", 10);
+		UntilShown("SceneRoot/HeroAlbum/albumPanel/CardCount", "4/12", 10);
 		Run("click SceneRoot/HeroAlbum/albumPanel/SortButton", "click SceneRoot/HeroAlbum/albumPanel/SortPopup/Grade");
-		UntilText(HeroPage + "/1", "cardName \"Seraph\"", 5);
+		UntilShown(HeroPage + "/1", "cardName \"Seraph\"", 5);
 		Run("click " + HeroPage + "/1/albumCard(Clone)");
 		Until(HeroDetail, 5);
 
 		// 5 held + 5 stored + 1 is over 10: the code asks first, and No stores nothing.
 		Run("click " + HeroDetail + "/reserveButton");
-		UntilText("PopupManager", "If this awakening of the Hero exceed 10 Active awakening is forced to adjust to 10.", 5);
+		UntilShown("PopupManager", "If this awakening of the Hero exceed 10 Active awakening is forced to adjust to 10.", 5);
 		Run("send PopupManager/CommonPopup(Clone) ClickNo", "wait 0.5");
 		Assert.Equal(0, Sent(1304));
 
 		lock (Server.Sync)
 			account.Gold = 5 * GameServer.AlbumGoldPerClass - 1;
 		Run("click " + HeroDetail + "/reserveButton");
-		UntilText("PopupManager", "If this awakening", 5);
+		UntilShown("PopupManager", "If this awakening", 5);
 		Run("send PopupManager/CommonPopup(Clone) ClickYes", "wait 0.5");
-		UntilText("PopupManager", "Error_NotEnough_Gold", 5);
+		UntilShown("PopupManager", "Error_NotEnough_Gold", 5);
 		Run("send PopupManager/CommonPopup(Clone) ClickYes", "wait 0.5");
 		lock (Server.Sync)
 		{
-			Assert.True(account.Cards.ContainsKey(11000006));
+			Assert.True(account.Cards.ContainsKey(11000007));
 			account.Gold = 5 * GameServer.AlbumGoldPerClass;
 		}
 
 		Run("click " + HeroDetail + "/reserveButton");
-		UntilText("PopupManager", "If this awakening", 5);
+		UntilShown("PopupManager", "If this awakening", 5);
 		Run("send PopupManager/CommonPopup(Clone) ClickYes");
-		UntilText("PopupManager", "The hero is kept in the album.", 5);
+		UntilShown("PopupManager", "The hero is kept in the album.", 5);
 		lock (Server.Sync)
 		{
-			Assert.False(account.Cards.ContainsKey(11000006));
-			Assert.Equal(new[] { 10, 5 }, account.CardBook[11000006]);
+			Assert.False(account.Cards.ContainsKey(11000007));
+			Assert.Equal(new[] { 10, 5 }, account.CardBook[11000007]);
 			Assert.Equal(0, account.Gold);
 		}
 	}
@@ -146,8 +133,8 @@ public class AlbumTests : GameSession
 		lock (Server.Sync)
 			account.MonsterBook.Add(12000003);
 		Open("PetAlbum");
-		UntilText("SceneRoot/PetAlbum/albumPanel/countText", "2/3", 10);
-		UntilText(PetPage + "/3", "cardName", 5);
+		UntilShown("SceneRoot/PetAlbum/albumPanel/countText", "2/3", 10);
+		UntilShown(PetPage + "/3", "cardName", 5);
 		string page = Run("dump " + PetPage);
 		Assert.Contains("cardName \"Slime\"", page);
 		Assert.Contains("cardName \"Golem\"", page);
@@ -174,13 +161,13 @@ public class AlbumTests : GameSession
 		// The second story was seen before a stage, as the stage loading marks it.
 		PlayerPrefs.SetInt(StringConst.CurrentQuest + 2, 1);
 		Open("ReplayStory");
-		UntilText("SceneRoot/ReplayStory", "title \"The Road North\"", 5);
+		UntilShown("SceneRoot/ReplayStory", "title \"The Road North\"", 5);
 		Assert.Contains("title \"Prologue\"", Run("dump SceneRoot/ReplayStory"));
 
 		Run("click SceneRoot/ReplayStory/scrollView/StoryListItem(Clone)");
 		Until("SceneRoot/Dialogue", 10);
 		Assert.Null(GameObject.Find("SceneRoot/ReplayStory"));
-		UntilText("SceneRoot/Dialogue/SpeechBox", "Wake up.", 5);
+		UntilShown("SceneRoot/Dialogue/SpeechBox", "Wake up.", 5);
 		for (float waited = 0; GameObject.Find("SceneRoot/ReplayStory") == null; waited += 0.5f)
 		{
 			Assert.True(waited < 20, "the replay did not come back");

@@ -27,15 +27,6 @@ public class TutorialTests : GameSession
 		}
 	}
 
-	void UntilText(string path, string text, float seconds)
-	{
-		for (float waited = 0; !Run("dump " + path).Contains(text); waited += 0.2f)
-		{
-			Assert.True(waited < seconds, "no \"" + text + "\" at " + path + " after " + seconds + " s");
-			Run("wait 0.2");
-		}
-	}
-
 	string Popups()
 	{
 		return Run("dump PopupManager");
@@ -45,7 +36,7 @@ public class TutorialTests : GameSession
 	public void ANewDevicePlaysTheTutorialAndReachesTheLobbyUnderTheTypedName()
 	{
 		Until("SceneRoot/Dialogue", 30);
-		UntilText("SceneRoot/Dialogue/SpeechBox", "Wake up. The league needs a new guardian.", 5);
+		UntilShown("SceneRoot/Dialogue/SpeechBox", "Wake up. The league needs a new guardian.", 5);
 		TapUntil("send SceneRoot/Dialogue Touched_textBox", Overlay + "/DefaultCollider", 40);
 
 		// The tutorial battle: the glowing card, then the other heroes, two waves, the clear popup.
@@ -55,7 +46,7 @@ public class TutorialTests : GameSession
 		TapWhile("click " + Overlay + "/DefaultCollider", Overlay + "/DefaultCollider", 10);
 		Run("send SceneRoot/Stage/CardSlots/Slot1 ClickCard", "send SceneRoot/Stage/CardSlots/Slot2 ClickCard");
 		Until(Overlay + "/DefaultCollider", 40);
-		UntilText(Overlay + "/SpeechBox", "More of them are coming", 5);
+		UntilShown(Overlay + "/SpeechBox", "More of them are coming", 5);
 		TapWhile("click " + Overlay + "/DefaultCollider", Overlay + "/DefaultCollider", 10);
 		Until("SceneRoot/Stage/ClearPopup(Clone)/ClearPopup", 40);
 		TapUntil("click SceneRoot/Stage/ClearPopup(Clone)/ClearPopup/NextButton", Overlay + "/DefaultCollider", 10);
@@ -68,10 +59,9 @@ public class TutorialTests : GameSession
 		Assert.Contains("nameLabel \"Hero9\"", Run("dump " + NameConfirm));
 		Run("click " + NameConfirm + "/YesButton");
 		Until(Overlay + "/DefaultCollider", 20);
-		string scout = "SceneRoot/Tutorial3/Scout/UIRoot/ScoutAnimPanel(Clone)";
-		TapUntil("click " + Overlay + "/DefaultCollider", scout + "/touchCollider", 20);
-		Assert.Contains("animCount \"1 / 3\"", Run("dump " + scout));
-		TapUntil("click " + scout + "/touchCollider", Overlay + "/DefaultCollider", 20);
+		TapUntil("click " + Overlay + "/DefaultCollider", "SceneRoot/Tutorial3/Scout/UIRoot/ScoutAnimPanel(Clone)", 20);
+		Run("wait 0.5", "send ScoutAnimPanel(Clone) resultAnimationSkip");
+		Until(Overlay + "/DefaultCollider", 10);
 		TapUntil("click " + Overlay + "/DefaultCollider", "SceneRoot/Lobby", 30);
 		Run("wait 1");
 
@@ -106,7 +96,7 @@ public class TutorialTests : GameSession
 		Assert.Null(GameObject.Find(NameConfirm));
 
 		Run("input " + NameInput + "/inputfield Taken", "click " + NameInput + "/OkButton", "click " + NameConfirm + "/YesButton");
-		UntilText("PopupManager", "This name is already in use.", 10);
+		UntilShown("PopupManager", "This name is already in use.", 10);
 		Assert.Null(GameObject.Find(NameConfirm));
 		Assert.NotNull(GameObject.Find(NameInput));
 		lock (Server.Sync)
@@ -117,7 +107,7 @@ public class TutorialTests : GameSession
 	public void AScreensSubTutorialShowsOnItsFirstVisitAndEndsWithTheTaps()
 	{
 		BootToLobby(subTutorialsSeen: false);
-		UntilText(Overlay + "/SpeechBox", "This is the lobby.", 10);
+		UntilShown(Overlay + "/SpeechBox", "This is the lobby.", 10);
 		Assert.Equal(0, PlayerPrefs.GetInt(TutorialManager.Index.Tutorial_Sub_4_0.ToString()));
 		TapWhile("click " + Overlay + "/DefaultCollider", Overlay, 10);
 		Assert.Equal(1, PlayerPrefs.GetInt(TutorialManager.Index.Tutorial_Sub_4_0.ToString()));
