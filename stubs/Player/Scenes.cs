@@ -15,7 +15,7 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
-		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "SceneRoot/menus+BottomMenuScript" } },
+		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "SceneRoot/menus+BottomMenuScript", "DebugPanel+DebugPanel" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
 		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
@@ -27,6 +27,9 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
 		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
+		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
+		{ "UI/Prefab/SettingPanel", new[] { "Sound+SettingOnOffSwitch", "SoundEffect+SettingOnOffSwitch", "Orientation+SettingOnOffSwitch", "TouchEffect+SettingOnOffSwitch",
+			"Notification_FullAp+SettingOnOffSwitch", "+SettingPanel+Sound=Sound+SoundEffect=SoundEffect+Orientation=Orientation+TouchEffect=TouchEffect+Notification_FullAp=Notification_FullAp+PopupEnableTween" } },
 		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
 			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
 			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",

@@ -222,6 +222,12 @@ namespace StandIn.Server
 			// DebugManager's bug report (POST) and login-step tracker (GET /?game_id=...&step=N): recorded in Requests.
 			case "bugcollect.php":
 				return new { Result = Result.Succeed };
+			// The operating tool's gift (DebugPanel): a card (item type 4) or pet (5) of the data, one gift in the account's present box.
+			case "send_gift.php":
+				lock (_game.Sync)
+				{
+					return SendGift(query);
+				}
 			case "":
 				return query.ContainsKey("step") ? new { Result = Result.Succeed } : null;
 			}
@@ -243,6 +249,24 @@ namespace StandIn.Server
 			}
 			account.AuthToken = Guid.NewGuid().ToString("N");
 			return new { Result = Result.Succeed, account.UserId, account.AuthToken, GS_IP = "127.0.0.1", GS_Port = _game.Port, GS_Name = "game", Baned = (string)null };
+		}
+
+		object SendGift(Dictionary<string, string> query)
+		{
+			Account account = _game.Accounts.GetValueOrDefault(query.GetValueOrDefault("iggid") ?? string.Empty);
+			int[] values = new[] { "gifttype", "itemtype", "itemcode", "itemvalue", "itemcount" }.Select(key => { int value; int.TryParse(query.GetValueOrDefault(key), out value); return value; }).ToArray();
+			string table = values[1] == 4 ? "Card" : values[1] == 5 ? "Pet" : null;
+			if (account == null)
+			{
+				return new { Result = Result.NoUser };
+			}
+			if (table == null || _data.Row(table, "index", values[2]) == null || values[4] < 1)
+			{
+				return new { Result = Result.InputData };
+			}
+			Gift gift = new Gift { GiftId = account.Gifts.Count == 0 ? 1 : account.Gifts.Max(g => g.GiftId) + 1, GiftType = values[0], ItemType = values[1], ItemCode = values[2], ItemValue = values[3], ItemCount = values[4], Created = DateTime.UtcNow };
+			account.Gifts.Add(gift);
+			return new { Result = Result.Succeed, gift.GiftId };
 		}
 
 		// signup_user.php?UUID=&Name=: a new account with the data's PlayerInitData; names are 1-18 characters and unique.

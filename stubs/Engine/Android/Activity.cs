@@ -41,11 +41,12 @@ namespace StandIn
 				case "JALVEDORGuestLogin":
 					Reply("ResponseGuestLogin", GuestLogin());
 					break;
+				// No Google account on this device: linking ends not linked, and switching can only choose the guest.
 				case "LinkGoogleAccount":
 					Reply("ResponseLinkGoogleAccount", "NONE&");
 					break;
 				case "SwitchGoogleAccount":
-					Reply("ResponseSwitchGoogleAccount", "NONE&");
+					Reply("ResponseSwitchGoogleAccount", "GUEST&");
 					break;
 				case "GetPurchaseItemList":
 					List<string> items = Catalogue();

@@ -1,0 +1,124 @@
+using System;
+using System.IO;
+using System.Linq;
+using StandIn.Server;
+using Xunit;
+
+public class SettingsTests : GameSession
+{
+	const string Panel = "PopupManager/SettingPanel(Clone)";
+
+	void OpenSettings()
+	{
+		Run("send SceneRoot/menus Touched_Menu", "send SceneRoot/menus/BottomMenuPanel(Clone) Setting");
+		Until(Panel, 5);
+		Run("wait 0.2");
+	}
+
+	// What the game writes to the log (OpenURL, the Android calls) while the commands run.
+	string Logged(params string[] commands)
+	{
+		return Logged(() => Run(commands));
+	}
+
+	string Logged(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(TextWriter.Synchronized(log));
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
+	int Logins()
+	{
+		lock (Server.Sync)
+			return Server.Received.Count(p => p.Id == 1000);
+	}
+
+	[Fact]
+	public void TheSettingsShowTheAccountSwitchSoundLinkNowhereOpenTheLinksAndSwitchToTheGuest()
+	{
+		BootToLobby();
+		OpenSettings();
+		string screen = Run("dump " + Panel);
+		Assert.Contains("IGGID \"JALVEDOR ID : " + DeviceUuid + "\"", screen);
+		Assert.Contains("Version \"Version : " + File.ReadAllText(Path.Combine(Player.Root, "Resources", "version.txt")).Trim() + "\"", screen);
+		Assert.Contains("LinkButton", screen);
+		Assert.DoesNotContain("SwitchButton", screen);
+		Assert.Contains("OffLabel", Run("dump " + Panel + "/Sound"));
+
+		Run("send " + Panel + " ClickSound", "send " + Panel + " ClickNotification_FullAp", "wait 0.5");
+		Assert.Contains("OnLabel", Run("dump " + Panel + "/Sound"));
+		Assert.Contains("OnLabel", Run("dump " + Panel + "/Notification_FullAp"));
+		Assert.False(Singleton<SoundManager>.Instance.IsEnableBGM);
+		Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("PlayerSetting_Notification_FullAp", 1));
+
+		Assert.Contains("Android: LinkGoogleAccount", Logged("send " + Panel + " ClickGoogleLink", "wait 1"));
+		Assert.Contains("LinkButton", Run("dump " + Panel));
+
+		string links = Logged("send " + Panel + " ClickTermsOfService", "send " + Panel + " ClickPrivacyPolicy", "send " + Panel + " ClickSendATicket");
+		Assert.Contains("OpenURL: " + PlayerSettingManager.Instance.TermsOfService, links);
+		Assert.Contains("OpenURL: " + PlayerSettingManager.Instance.PrivacyPolicy, links);
+		Assert.Contains("OpenURL: http://service.publisher.example/?gid=YOUR_GAME_ID&signed_key=00000000000000000000000000000000", links);
+
+		Assert.Equal(1, Logins());
+		string switched = Logged(() =>
+		{
+			Run("send " + Panel + " ClickGoogleSwitch");
+			Until("SceneRoot/Login", 10);
+			Until("SceneRoot/Lobby", 20);
+		});
+		Assert.Contains("Android: SwitchGoogleAccount", switched);
+		Assert.Contains("Reconnect:Game", switched);
+		Assert.Contains("Android: JALVEDORGuestLogin", switched);
+		Assert.Equal(2, Logins());
+	}
+
+	[Fact]
+	public void ASwitchSurvivesARestart()
+	{
+		BootToLobby();
+		OpenSettings();
+		Run("send " + Panel + " ClickSoundEffect", "wait 0.5");
+		Assert.Contains("OnLabel", Run("dump " + Panel + "/SoundEffect"));
+
+		Player.Stop();
+		Player.Boot(UnityEngine.Application.persistentDataPath);
+		BootToLobby();
+		OpenSettings();
+		Assert.Contains("OnLabel", Run("dump " + Panel + "/SoundEffect"));
+		Assert.Contains("OffLabel", Run("dump " + Panel + "/Sound"));
+		Assert.False(Singleton<SoundManager>.Instance.IsEnableEffect);
+	}
+}
+
+public class DebugPanelTests : GameSession
+{
+	[Fact]
+	public void ThreeTapsOpenTheDebugPanelAndGetAllCardsSendsAGiftOfEveryMissingCardAndPet()
+	{
+		Account me = BootToLobby();
+		Run("send DebugPanel ClickDebug", "send DebugPanel ClickDebug");
+		Assert.DoesNotContain("ListPanel", Run("dump DebugPanel"));
+		Run("send DebugPanel ClickDebug");
+		Assert.Contains("ListPanel", Run("dump DebugPanel"));
+
+		Run("send DebugPanel RequestGetAllCard", "wait 3");
+		lock (Server.Sync)
+		{
+			Assert.Equal(new[] { 11000004, 11000005 }, me.Gifts.Where(g => g.ItemType == 4).Select(g => g.ItemCode).OrderBy(c => c));
+			Assert.Equal(new[] { 12000002, 12000003 }, me.Gifts.Where(g => g.ItemType == 5).Select(g => g.ItemCode).OrderBy(c => c));
+			Assert.All(me.Gifts, g => Assert.Equal(1, g.ItemCount));
+		}
+		Run("send DebugPanel ClickClosePanel");
+		Assert.Contains("ButtonPanel", Run("dump DebugPanel"));
+	}
+}
