@@ -233,7 +233,8 @@ public class PetData : BaseData
     {
         var result = new Dictionary<string, object>();
 
-        return result;
+        // No row is written back, so the table is not exported (an empty row could not be read again).
+        return null;
     }
 
     /// <summary>

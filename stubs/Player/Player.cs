@@ -16,8 +16,8 @@ public static class Player
 
 	public static Servers Servers { get; private set; }
 
-	// Starts the stand-in servers, points the stand-in settings at them and loads the first scene.
-	public static void Boot(string persistentDataPath)
+	// Starts the stand-in servers, points the stand-in settings at them and loads the first scene (or the one named).
+	public static void Boot(string persistentDataPath, string scene = null)
 	{
 		Root = FindRoot();
 		Host.Reset();
@@ -30,7 +30,10 @@ public static class Player
 		Application.temporaryCachePath = Path.Combine(Application.persistentDataPath, "cache");
 		System.Reflection.Assembly.Load("Assembly-CSharp");
 		Scenes.Register();
-		Application.LoadLevel(SceneIndex.Logo);
+		if (scene == null)
+			Application.LoadLevel(SceneIndex.Logo);
+		else
+			Application.LoadLevel(scene);
 	}
 
 	public static void Stop()
@@ -66,7 +69,14 @@ public static class Player
 					go.SendMessage(call[0], SendMessageOptions.DontRequireReceiver);
 			});
 		case "input":
-			return Target(arg, go => go.GetComponent<UIInput>().value = rest ?? "");
+			return Target(arg, go =>
+			{
+				UnityEngine.UI.InputField field = Array.Find(go.GetComponentsInChildren<UnityEngine.UI.InputField>(true), f => f.gameObject == go);
+				if (field != null)
+					field.text = rest ?? "";
+				else
+					go.GetComponent<UIInput>().value = rest ?? "";
+			});
 		case "dump":
 			StringBuilder screen = new StringBuilder();
 			if (arg == null)
@@ -125,8 +135,9 @@ public static class Player
 			return;
 		screen.Append(' ', depth * 2).Append(t.name);
 		UILabel label = Array.Find(t.GetComponentsInChildren<UILabel>(true), l => l.transform == t);
-		if (label != null)
-			screen.Append(" \"").Append(label.text).Append('"');
+		UnityEngine.UI.Text text = Array.Find(t.GetComponentsInChildren<UnityEngine.UI.Text>(true), l => l.transform == t);
+		if (label != null || text != null)
+			screen.Append(" \"").Append(label != null ? label.text : text.text).Append('"');
 		screen.Append('\n');
 		for (int i = 0; i < t.childCount; i++)
 			Dump(t.GetChild(i), depth + 1, screen);

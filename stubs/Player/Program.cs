@@ -9,7 +9,10 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		Player.Boot(args.Length > 0 ? args[0] : null);
+		// [persistentDataPath] [--scene NAME]: NAME starts another scene of the table, e.g. the developer tool's "Tool".
+		int scene = Array.IndexOf(args, "--scene");
+		string[] paths = Array.FindAll(args, a => scene < 0 || (a != "--scene" && a != args[scene + 1]));
+		Player.Boot(paths.Length > 0 ? paths[0] : null, scene < 0 ? null : args[scene + 1]);
 		BlockingCollection<string> lines = new BlockingCollection<string>();
 		Thread reader = new Thread(() =>
 		{

@@ -22,6 +22,8 @@ public static class Scenes
 			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
 			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
 			"Guild+GuildPrefabManager" } },
+		{ "Tool", new[] { "ToolRoot/SettingPanel/InputField/Text+Text", "ToolRoot/SettingPanel/InputField+InputField+textComponent=Text",
+			"ToolRoot/SettingPanel+ToolSettingPanel+ResultText=InputField/Text+InputField=InputField", "ToolRoot/MainPanel", "ToolRoot/BattlePanel", "ToolRoot+ToolMainScene" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>

@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+// The developer battle tool, started as the Player's "--scene Tool" in a working folder of its own.
+public class ToolTests : GameSession, IDisposable
+{
+	readonly string _work = Path.Combine(Path.GetTempPath(), "tool-test-" + Guid.NewGuid().ToString("N"));
+
+	void StartTool(string savePath)
+	{
+		Directory.CreateDirectory(_work);
+		if (savePath != null)
+			File.WriteAllText(Path.Combine(_work, "tool.txt"), new JObject { ["SavePath"] = savePath }.ToString());
+		Player.Stop();
+		string cwd = Directory.GetCurrentDirectory();
+		Directory.SetCurrentDirectory(_work);
+		try
+		{
+			Player.Boot(UnityEngine.Application.persistentDataPath, "Tool");
+			Run("wait 0.5");
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(cwd);
+		}
+	}
+
+	[Fact]
+	public void WithoutToolTxtTheToolAsksForTheFolder()
+	{
+		StartTool(null);
+		string screen = Run("dump ToolRoot");
+		Assert.Contains("SettingPanel", screen);
+		Assert.DoesNotContain("MainPanel", screen);
+	}
+
+	[Fact]
+	public void TheSettingExportsEveryTableToTheChosenFolderAndTheToolReloadsFromIt()
+	{
+		string data = Path.Combine(Player.Root, "data");
+		string export = Path.Combine(_work, "export");
+		Directory.CreateDirectory(export);
+		StartTool(data);
+		Assert.Contains("MainPanel", Run("dump ToolRoot"));
+		Assert.NotNull(LocalDataManager.Instance.TryGetDic(LocalDataManager.Type.Pet));
+
+		Run("send ToolRoot ClickSetting", "wait 0.2", "input ToolRoot/SettingPanel/InputField " + export);
+		Assert.Contains("Text \"" + export + "\"", Run("dump ToolRoot/SettingPanel"));
+		string cwd = Directory.GetCurrentDirectory();
+		Directory.SetCurrentDirectory(_work);
+		try
+		{
+			Run("send ToolRoot ClickSettingOk", "wait 0.5");
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(cwd);
+		}
+		Assert.Contains("MainPanel", Run("dump ToolRoot"));
+		Assert.Equal(export, (string)JObject.Parse(File.ReadAllText(Path.Combine(_work, "tool.txt")))["SavePath"]);
+
+		// Every table of data/ is written with its rows, but Pet, whose rows have no JSON writer.
+		string[] tables = Directory.GetFiles(data, "*.json").Select(Path.GetFileName).Where(f => f != "Pet.json").OrderBy(f => f).ToArray();
+		Assert.Equal(tables, Directory.GetFiles(export).Select(Path.GetFileName).OrderBy(f => f).ToArray());
+		foreach (string table in tables)
+		{
+			JArray source = (JArray)JObject.Parse(File.ReadAllText(Path.Combine(data, table)))["data"];
+			JArray written = (JArray)JObject.Parse(File.ReadAllText(Path.Combine(export, table)))["data"];
+			Assert.Equal(source.Count, written.Count);
+		}
+		JObject card = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(export, "Card.json")))["data"][0];
+		Assert.Equal(11000001, (int)card["index"]);
+
+		// The reload reads the exported folder: Card is back, Pet (not exported) is gone.
+		Assert.Equal(JObject.Parse(File.ReadAllText(Path.Combine(data, "Card.json")))["data"].Count(), LocalDataManager.Instance.TryGetDic(LocalDataManager.Type.Card).Count);
+		Assert.Null(LocalDataManager.Instance.TryGetDic(LocalDataManager.Type.Pet));
+	}
+
+	void IDisposable.Dispose()
+	{
+		Dispose();
+		if (Directory.Exists(_work))
+			Directory.Delete(_work, true);
+	}
+}
