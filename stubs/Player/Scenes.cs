@@ -15,7 +15,7 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
-		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "SceneRoot/menus+BottomMenuScript", "DebugPanel+DebugPanel" } },
+		{ "Start", new[] { "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "UI Root/SceneRoot/menus+BottomMenuScript", "DebugPanel+DebugPanel" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
 		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
@@ -24,6 +24,29 @@ public static class Scenes
 			"Guild+GuildPrefabManager" } },
 		{ "Tool", new[] { "ToolRoot/SettingPanel/InputField/Text+Text", "ToolRoot/SettingPanel/InputField+InputField+textComponent=Text",
 			"ToolRoot/SettingPanel+ToolSettingPanel+ResultText=InputField/Text+InputField=InputField", "ToolRoot/MainPanel", "ToolRoot/BattlePanel", "ToolRoot+ToolMainScene" } },
+		{ "HeroListManagement", new[] { "HeroListManagement+HeroListManagement+CardManagermentScene+PartyManagementScene+HeroDataReceiver+DetailViewDataReceiver+UI_PopupListManager",
+			"HeroListManagement+HeroListPartyDataReceiver+PartyPage=PartyGrid/0-2+partyBonusMpLabel=PartyMp0-2",
+			"HeroListManagement+UpgradePopupDataReceiver+EvolvePopupDataReceiver+ScoutResultPopupReceiver+ChangeMonsterCardReceiver+RunePageDataReceiver",
+			"HeroListManagement+SellPopupDataReceiver+SellPopup=SellButton/sellPopup",
+			"HeroListManagement/HeroCardPanel/0-9/Rune1-6+UITexture", "HeroListManagement/HeroCardPanel/0-9+HeroCard+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+Rune=Rune1-6"
+				+ "+CardTextureContainer+HeroCardColorSelector+Labels=CardName+WidgetEnableAnimation",
+			"HeroListManagement/HeroCardPanel/scrollbar+UIScrollBar+ScrollBarPositionReset", "HeroListManagement/HeroCardPanel+HeroCandidateManager+Cards=0-9",
+			"HeroListManagement/PartyGrid/0-2/Slot1-5/HeroListCardThumbnail+UITexture+HeroListCardThumbnail+ThumbnailList=Grade1-5+AttributeList=Attribute1-5+JobList=Job2-8"
+				+ "+isPartyThumbnail=True+alphaTweenTime=0.3+inactive",
+			"HeroListManagement/PartyGrid/0-2/Slot1-5+BoxCollider+HeroListPartySlot+HeroListPartyRemoveScript", "HeroListManagement/PartyGrid/0-2+HeroListParty+PartySlotList=Slot1-5",
+			"HeroListManagement/PartyGrid+UICenterOnChild+PartyPageChanger+PartyPage=0-2", "HeroListManagement/HeroListManagementDetail",
+			"HeroListManagement/ResultPanel/popup1+ScoutResultSinglePanel+gradeStars=Star1-5", "HeroListManagement/ResultPanel+ScoutResultPopup+EvolveResultPopupCloseReceiver+PopupEnableTween+inactive",
+			"HeroListManagement/SellButton/sellPopup+HeroSellPopup+inactive", "HeroListManagement/SellButton+UITexture+BoxCollider+SellFunction_heroList" } },
+		{ "HeroDetailView", new[] { "HeroDetailView+DetailViewManagement+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+RuneSlot=RuneSlot1-6+Rune=Rune1-6", "HeroDetailView/Rune1-6+UITexture",
+			"HeroDetailView/SetLeaderPopup+LeaderPopup+inactive", "HeroDetailView/LeaderConfirmPopup+inactive", "HeroDetailView/CardDetailRoot",
+			"HeroDetailView/StatusGraph+DetailViewGraphPrefab", "HeroDetailView/StatusGraph/Graph+MeshFilter+DrawStatusGraph+Positioner=Spoke1-6",
+			"HeroDetailView/StatusGraph/Indicator+IndicatorController+indicators=Page0-1" } },
+		{ "HeroList_monsterCardEquip", new[] { "HeroList_monsterCardEquip+MonsterCandidate+Cards=0-9",
+			"HeroList_monsterCardEquip/0-9+MonsterCardTextureContainer+CommonLabelColorChanger_grade+labels=monsterCardName+WidgetEnableAnimation"
+				+ "+MonsterCardPrefab_cardListscene+Grade=Grade1-5+EqdByCardsGrade=EqdByCardsGrade1-5" } },
+		{ "Hero_runeEquip", new[] { "Hero_runeEquip+RuneListManagement+runeSlotIndex=Sockets/0-5+runeIconIndex=Sockets/0-5/runeTexture",
+			"Hero_runeEquip/Sockets/0-5/runeTexture+UITexture", "Hero_runeEquip/Sockets/0-5+BoxCollider+RuneSlot", "Hero_runeEquip/Sockets+RuneSockets+slots=0-5",
+			"Hero_runeEquip/RunePrefab+RuneContainer", "Hero_runeEquip/SortButton+RuneSortOrderButton" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
@@ -32,6 +55,8 @@ public static class Scenes
 		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
 		{ "UI/Prefab/SettingPanel", new[] { "Sound+SettingOnOffSwitch", "SoundEffect+SettingOnOffSwitch", "Orientation+SettingOnOffSwitch", "TouchEffect+SettingOnOffSwitch",
 			"Notification_FullAp+SettingOnOffSwitch", "+SettingPanel+Sound=Sound+SoundEffect=SoundEffect+Orientation=Orientation+TouchEffect=TouchEffect+Notification_FullAp=Notification_FullAp+PopupEnableTween" } },
+		{ "UI/Prefab/UpgradePopupRoot_hero", new[] { "+UpgradeManager+PopupEnableTween", "AnimPanel+UpgradeAnim" } },
+		{ "UI/Prefab/EvolutionPopup_hero", new[] { "+EvolutionManager+gradeStars=Star1-5+PopupEnableTween" } },
 		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
 			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
 			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
@@ -69,7 +94,7 @@ public static class Scenes
 	}
 
 	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
-	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB; a part "member=value" sets a value, an object or an array of
+	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB, in any segment of the path; a part "member=value" sets a value, an object or an array of
 	// objects (paths from the object, ".." its parent, "Row*N" for N rows) on the script just added, as the inspector did;
 	// a part "inactive" leaves the object inactive, as it was saved.
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
@@ -92,6 +117,14 @@ public static class Scenes
 	}
 
 	static IEnumerable<string> Expand(string path)
+	{
+		IEnumerable<string> all = Name(path.Split('/')[0]);
+		foreach (string name in path.Split('/').Skip(1))
+			all = all.SelectMany(head => Name(name).Select(one => head + "/" + one));
+		return all;
+	}
+
+	static IEnumerable<string> Name(string path)
 	{
 		int star = path.LastIndexOf('*');
 		if (star >= 0)
@@ -155,14 +188,16 @@ public static class Scenes
 		if (type.IsArray || typeof(IList).IsAssignableFrom(type))
 		{
 			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-			List<GameObject> rows = value.Split(',').SelectMany(Expand).Select(path => Walk(go, path)).ToList();
+			// Objects by their paths from the object; art (textures and the like) blank, named after the path.
+			bool art = element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element);
+			List<object> rows = value.Split(',').SelectMany(Expand).Select(path => art ? Resources.Load(path, element) : Reference(Walk(go, path), element)).ToList();
 			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
 			for (int i = 0; i < rows.Count; i++)
 			{
 				if (type.IsArray)
-					list[i] = Reference(rows[i], element);
+					list[i] = rows[i];
 				else
-					list.Add(Reference(rows[i], element));
+					list.Add(rows[i]);
 			}
 			converted = list;
 		}

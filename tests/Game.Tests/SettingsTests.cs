@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using StandIn.Server;
 using Xunit;
 
@@ -102,6 +104,11 @@ public class SettingsTests : GameSession
 
 public class DebugPanelTests : GameSession
 {
+	static IEnumerable<int> Indexes(string table)
+	{
+		return JObject.Parse(File.ReadAllText(Path.Combine(Player.Root, "data", table + ".json")))["data"].Select(row => (int)row["index"]).OrderBy(i => i);
+	}
+
 	[Fact]
 	public void ThreeTapsOpenTheDebugPanelAndGetAllCardsSendsAGiftOfEveryMissingCardAndPet()
 	{
@@ -114,8 +121,8 @@ public class DebugPanelTests : GameSession
 		Run("send DebugPanel RequestGetAllCard", "wait 3");
 		lock (Server.Sync)
 		{
-			Assert.Equal(new[] { 11000004, 11000005 }, me.Gifts.Where(g => g.ItemType == 4).Select(g => g.ItemCode).OrderBy(c => c));
-			Assert.Equal(new[] { 12000002, 12000003 }, me.Gifts.Where(g => g.ItemType == 5).Select(g => g.ItemCode).OrderBy(c => c));
+			Assert.Equal(Indexes("Card").Where(card => !me.Cards.ContainsKey(card)), me.Gifts.Where(g => g.ItemType == 4).Select(g => g.ItemCode).OrderBy(c => c));
+			Assert.Equal(Indexes("Pet").Where(pet => me.Monsters.Values.All(m => m.Index != pet)), me.Gifts.Where(g => g.ItemType == 5).Select(g => g.ItemCode).OrderBy(c => c));
 			Assert.All(me.Gifts, g => Assert.Equal(1, g.ItemCount));
 		}
 		Run("send DebugPanel ClickClosePanel");
