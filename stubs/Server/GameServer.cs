@@ -51,6 +51,14 @@ namespace StandIn.Server
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);
+			On(1401, MonsterSell);
+			On(1403, MonsterUpgrade);
+			On(1501, RuneSell);
+			On(1503, RuneUpgrade);
+			On(1302, CardUltimate);
+			On(1610, GetMedalExchangeCardIndexList);
+			On(1611, MedalExchange);
+			On(1600, Scout);
 			On(2200, GuildCreate);
 			On(2202, GetGuildMemberList);
 			On(2204, SetGuildManager);
