@@ -30,12 +30,27 @@ public static class Player
 		Host.ResourcesFolder = Path.Combine(Root, "Resources");
 		Application.persistentDataPath = persistentDataPath ?? Path.Combine(Root, ".player", "persistent");
 		Application.temporaryCachePath = Path.Combine(Application.persistentDataPath, "cache");
-		System.Reflection.Assembly.Load("Assembly-CSharp");
+		ResetSingletons(System.Reflection.Assembly.Load("Assembly-CSharp"));
 		Scenes.Register();
 		if (scene == null)
 			Application.LoadLevel(SceneIndex.Logo);
 		else
 			Application.LoadLevel(scene);
+	}
+
+	// A start is a new process: the game's plain (not component) singletons begin anew.
+	static void ResetSingletons(Assembly game)
+	{
+		foreach (Type type in game.GetTypes())
+		{
+			FieldInfo instance = type.GetField("Instance", BindingFlags.Public | BindingFlags.Static);
+			if (instance == null || instance.FieldType != type || !instance.IsInitOnly || typeof(UnityEngine.Object).IsAssignableFrom(type))
+				continue;
+			object existing = instance.GetValue(null);
+			object fresh = Activator.CreateInstance(type, true);
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				field.SetValue(existing, field.GetValue(fresh));
+		}
 	}
 
 	public static void Stop()
@@ -146,6 +161,8 @@ public static class Player
 			Type type = m.GetParameters()[0].ParameterType;
 			if (type == typeof(GameObject))
 				return Find(text);
+			if (typeof(Component).IsAssignableFrom(type))
+				return Find(text).GetComponent(type);
 			if (type.IsEnum)
 				return Enum.Parse(type, text);
 			if (type.IsPrimitive)

@@ -48,6 +48,15 @@ namespace StandIn.Server
 		public List<Gift> Gifts = new List<Gift>();
 		public List<int> BlockList = new List<int>();
 		public List<UserMessage> Messages = new List<UserMessage>();
+		// The profile: its comment, the favourites, the public chat room last joined.
+		public string Comment = string.Empty;
+		public List<int> FavoriteList = new List<int>();
+		public int ChatId;
+
+		// The last stage this player asked support for, when, and who answered.
+		public int SupportStage;
+		public DateTime SupportRequested;
+		public List<int> Supporters = new List<int>();
 	}
 
 	public class OwnedCard
@@ -86,10 +95,12 @@ namespace StandIn.Server
 		public DateTime Created;
 	}
 
+	// A private message, held by both its sender and its addressee.
 	public class UserMessage
 	{
 		public int MessageId;
 		public int FromUserId;
+		public int ToUserId;
 		public string Text;
 		public DateTime Created;
 	}
@@ -111,6 +122,16 @@ namespace StandIn.Server
 		public int BattleWeek;
 		public List<int> Applicants = new List<int>();
 		public DateTime Created;
+		public List<GuildLog> Logs = new List<GuildLog>();
+	}
+
+	// A guild or guild battle log line, as the client's RecvMsg reads it.
+	public class GuildLog
+	{
+		public ulong LogId;
+		public int MsgId;
+		public object Data;
+		public DateTime Created;
 	}
 
 	// The server's result codes (the client's ResultID).
@@ -119,6 +140,7 @@ namespace StandIn.Server
 		public const int Succeed = 0;
 		public const int Unknown = 1;
 		public const int InputData = 3;
+		public const int NoData = 4;
 		public const int NoUser = 5;
 		public const int NoCard = 6;
 		public const int NoMonster = 9;
@@ -128,10 +150,12 @@ namespace StandIn.Server
 		public const int NotEnoughGold = 16;
 		public const int NotEnoughDiamond = 17;
 		public const int NotEnoughMedal = 18;
+		public const int NotEnoughBp = 19;
 		public const int NotEnoughUpgradeStone = 22;
 		public const int NotEnoughUltimateBook = 23;
 		public const int NotEnoughUserLevel = 24;
 		public const int NotEnoughCardLevel = 25;
+		public const int ExpiredTime = 27;
 		public const int NotGuildJoin = 28;
 		public const int NoAuthorityUser = 30;
 		public const int LeaderCard = 34;
@@ -149,6 +173,8 @@ namespace StandIn.Server
 		public const int ExistsMember = 47;
 		public const int BanedUser = 50;
 		public const int AuthCheck = 52;
+		public const int BlockedUser = 53;
 		public const int GuildMaster = 54;
+		public const int AlreadyReceived = 60;
 	}
 }

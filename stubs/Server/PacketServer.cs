@@ -147,6 +147,12 @@ namespace StandIn.Server
 		{
 		}
 
+		// Pushes a RecvMsg to every open session logged in as the account.
+		public void Push(Account account, object message)
+		{
+			Push(session => session.Account == account, message);
+		}
+
 		// Pushes body as RecvMsg to every open session that to picks.
 		protected void Push(Func<Session, bool> to, object body)
 		{
