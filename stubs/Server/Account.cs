@@ -112,8 +112,11 @@ namespace StandIn.Server
 		public const int Succeed = 0;
 		public const int Unknown = 1;
 		public const int InputData = 3;
+		public const int NoData = 4;
 		public const int NoUser = 5;
 		public const int NoGuild = 11;
+		public const int NotEnoughDiamond = 17;
+		public const int NotEnoughBp = 19;
 		public const int NotGuildJoin = 28;
 		public const int WrongLengthName = 40;
 		public const int DuplicateName = 41;
@@ -121,5 +124,6 @@ namespace StandIn.Server
 		public const int CanNotJoinChatRoom = 45;
 		public const int BanedUser = 50;
 		public const int AuthCheck = 52;
+		public const int NoCleardCurStage = 58;
 	}
 }

@@ -28,11 +28,13 @@ public abstract class GameSession : IDisposable
 			return Server.CreateAccount(DeviceUuid, name);
 	}
 
-	// Creates the account, marks the guided sub-tutorials seen unless asked not to, and runs frames
-	// until the lobby stands.
-	protected Account BootToLobby(string name = "Tester", bool subTutorialsSeen = true)
+	// Creates the account (prepare sets what it holds before the login), marks the guided
+	// sub-tutorials seen unless asked not to, and runs frames until the lobby stands.
+	protected Account BootToLobby(string name = "Tester", bool subTutorialsSeen = true, Action<Account> prepare = null)
 	{
 		Account account = CreateAccount(name);
+		if (prepare != null)
+			prepare(account);
 		if (subTutorialsSeen)
 		{
 			foreach (TutorialManager.Index index in Enum.GetValues(typeof(TutorialManager.Index)))
