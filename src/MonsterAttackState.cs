@@ -165,9 +165,9 @@ public class MonsterAttackState : AttackState
 
 	bool UpdateTargetMonster(bool wait)
 	{
-		// Cards are looked for from attack range behind the damage point to 1 unit ahead, because
-		// monsters move left.
-		List<BaseCharacter> list = CharacterManager.GetRange ((int)CharacterManager.CharacterType.Card, Character.DamagePoint.x - Character.GetAttackRange(), Character.DamagePoint.x + 1.0f, true);
+		// Cards and the user are looked for from attack range behind the damage point to 1 unit
+		// ahead, because monsters move left.
+		List<BaseCharacter> list = CharacterManager.GetRange ((int)CharacterManager.CharacterType.Card | (int)CharacterManager.CharacterType.User, Character.DamagePoint.x - Character.GetAttackRange(), Character.DamagePoint.x + 1.0f, true);
 		if (list.Count > 0 && wait == false)
 		{
 			targetCard = list [0];

@@ -30,8 +30,8 @@ public class MonsterRunState : RunState
 	void StopCheck()
 	{
 		// Range runs from attack range behind to 1 unit ahead of the damage point, matching the
-		// attack state search.
-		List<BaseCharacter> list = CharacterManager.GetRange ((int)CharacterManager.CharacterType.Card, Character.DamagePoint.x - Character.GetAttackRange(), Character.DamagePoint.x + 1.0f, false);
+		// attack state search; the user stops a monster as a card does.
+		List<BaseCharacter> list = CharacterManager.GetRange ((int)CharacterManager.CharacterType.Card | (int)CharacterManager.CharacterType.User, Character.DamagePoint.x - Character.GetAttackRange(), Character.DamagePoint.x + 1.0f, false);
 		if (0 < list.Count)
 		{
 			_stop = true;

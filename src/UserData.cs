@@ -135,6 +135,7 @@ public class UserData
 
 	public void SetClearedStageIndex(int local, int area, int stage, int difficulty)
 	{
+		AddClearedLocalIndex(local);
 		SortedDictionary<int, SortedDictionary<int, int>> areaDic;
 		if (!ClearedStageInfo.TryGetValue(local, out areaDic))
 		{

@@ -25,6 +25,75 @@ public class WaveManager_Normal : WaveManager
         transform.root.BroadcastMessage(MessageID.StageMsg.QuestFail.ToString(), GetFailedCompensationData());
 	}
 
+    /// <summary>
+    /// The clear is reported to the server; its reply gives the totals the compensation is worked
+    /// out from.
+    /// </summary>
+    private void QuestClear()
+    {
+        Singleton<NetworkManager>.Instance.SendPacket(new PacketStageClear(), NetRecvStageClear);
+    }
+
+    private void NetRecvStageClear(PacketBase packet)
+    {
+        PacketStageClear.RecvData recv = ((PacketStageClear)packet).Recv;
+        if (0 == recv.Result)
+        {
+            Singleton<UserManager>.Instance.ClearStage(StageInfoManager.Instance.StageNormal.SelectedIndex);
+            Compensate(recv.UserGold, recv.UserLevel, recv.UserExp, recv.UserBp, recv.UserMaxBp, recv.UserGuildStuff, recv.NewMonsterId, recv.NewRuneId);
+        }
+    }
+
+    /// <summary>
+    /// Gains are the server's new totals less the cached ones, so the cache is overwritten only
+    /// after them; the drops decided at the start are kept under the ids the server gave them.
+    /// </summary>
+    protected void Compensate(long gold, int level, int exp, int bp, int maxBp, int guildStuff, ulong newMonsterId, ulong newRuneId)
+    {
+        UserData user = Singleton<UserManager>.Instance.UserData;
+        StageInfoManager.StageDropInfo drop = StageInfoManager.Instance.DropInfo;
+        StageCompensationData data = new StageCompensationData();
+        int preMinExp, preNextMinExp, minExp, nextMinExp;
+        Util.User.GetExpData(level, out preMinExp, out preNextMinExp, out minExp, out nextMinExp);
+        data.PreMinExp = preMinExp;
+        data.PreNextMinExp = preNextMinExp;
+        data.MinExp = minExp;
+        data.NextMinExp = nextMinExp;
+        data.EarnedGold = (int)(gold - user.Gold);
+        data.EarnedExp = exp - user.Exp;
+        data.PreExp = user.Exp;
+        data.Exp = exp;
+        data.LevelUpCount = level - user.Level;
+        data.GuildStuff = guildStuff - user.GuildStuff;
+        data.MonsterIndex = 0 < newMonsterId ? drop.Monster : 0;
+        data.MonsterAttribute = drop.MonsterAttrubute;
+        data.RundIndex = 0 < newRuneId ? drop.Rune : 0;
+        data.UpgradeStoneIndex = new Dictionary<int, int>(drop.UpgradeStone);
+
+        user.Gold = gold;
+        user.Level = level;
+        user.Exp = exp;
+        user.Bp = bp;
+        user.MaxBp = maxBp;
+        user.GuildStuff = guildStuff;
+        if (0 < newMonsterId)
+            Singleton<UserManager>.Instance.AddPetData(newMonsterId, drop.Monster, drop.MonsterSize);
+        if (0 < newRuneId)
+            Singleton<UserManager>.Instance.AddRuneData(newRuneId, drop.Rune, drop.RunePower);
+        foreach (KeyValuePair<int, int> stone in drop.UpgradeStone)
+            Singleton<UserManager>.Instance.SetUpgradeStone(stone.Key, Singleton<UserManager>.Instance.GetUpgradeStoneCount(stone.Key) + stone.Value);
+
+        transform.root.BroadcastMessage(MessageID.StageMsg.QuestCompensation.ToString(), data);
+    }
+
+    /// <summary>
+    /// Leaving after a fail, or giving up, reports the stage as failed.
+    /// </summary>
+    private void NetSendStageFail()
+    {
+        Singleton<NetworkManager>.Instance.SendPacket(new PacketStageFail());
+    }
+
     protected override void StartImpl()
     {
         // Spawns one damage label from the pool at stage start; the "DamageLabel" pool must

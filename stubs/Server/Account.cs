@@ -1,6 +1,7 @@
 // Stand-in for the game server's database: one player account and what it owns, plus guilds, gifts and messages.
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace StandIn.Server
 {
@@ -43,6 +44,16 @@ namespace StandIn.Server
 		public List<Gift> Gifts = new List<Gift>();
 		public List<int> BlockList = new List<int>();
 		public List<UserMessage> Messages = new List<UserMessage>();
+		public StagePlay Playing;
+	}
+
+	// A stage started and not yet reported, with what it drops (decided at the start).
+	public class StagePlay
+	{
+		public JObject Stage;
+		public int Monster;
+		public int Rune;
+		public Dictionary<int, int> Stones = new Dictionary<int, int>();
 	}
 
 	public class OwnedCard
@@ -114,10 +125,12 @@ namespace StandIn.Server
 		public const int InputData = 3;
 		public const int NoData = 4;
 		public const int NoUser = 5;
+		public const int NoCard = 6;
 		public const int NoGuild = 11;
 		public const int NotEnoughDiamond = 17;
 		public const int NotEnoughBp = 19;
 		public const int NotGuildJoin = 28;
+		public const int NoStartStage = 33;
 		public const int WrongLengthName = 40;
 		public const int DuplicateName = 41;
 		public const int DuplicateUUID = 42;

@@ -43,6 +43,10 @@ namespace StandIn.Server
 			On(1281, GetWorldClearedLocalInfoList);
 			On(1630, BpCharge);
 			On(1640, GetSpringRemainSeconds);
+			On(1700, StageStart);
+			On(1701, StageClear);
+			On(1702, StageFail);
+			On(1703, StageContinue);
 			On(1704, StageSweep);
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
@@ -270,6 +274,7 @@ namespace StandIn.Server
 			{
 				account.Name,
 				account.Level,
+				Hp = (int)_data.Rows("PlayerInitData")[0]["user_hp"],
 				account.Exp,
 				account.Gold,
 				account.Diamond,

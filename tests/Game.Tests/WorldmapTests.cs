@@ -73,11 +73,11 @@ public class WorldmapTests : GameSession
 
 		string popup = Run("dump " + Map + "/WorldmapScene/ClearPopupParent/ClearPopup(Clone)");
 		Assert.Contains("expLabel \"20\"", popup);
-		Assert.Contains("count \"x100\"", popup);
+		Assert.Contains("count \"x110\"", popup);
 		Assert.Contains("BpLabel \"27/30\"", Run("dump " + Map + "/FeverPanel"));
 		lock (Server.Sync)
 		{
-			Assert.Equal(gold + 100, account.Gold);
+			Assert.Equal(gold + 110, account.Gold);
 			Assert.Equal(20, account.Exp);
 			Assert.Equal(27, account.Bp);
 			Assert.Equal(monsters + 1, account.Monsters.Count);
