@@ -31,6 +31,7 @@ namespace StandIn.Server
 		{
 			_data = data;
 			handlers[1000] = Login;
+			On(1100, SetLeaderCard);
 			On(1210, GetCardIndexList);
 			On(1211, GetCardInfoList);
 			On(1230, GetMonsterIdList);
@@ -42,6 +43,11 @@ namespace StandIn.Server
 			On(1280, GetWorldClearedLocalIndexList);
 			On(1281, GetWorldClearedLocalInfoList);
 			On(1630, BpCharge);
+			On(1300, CardEvolution);
+			On(1301, CardSell);
+			On(1303, CardUpgrade);
+			On(1400, MonsterEquip);
+			On(1500, RuneEquip);
 			On(1640, GetSpringRemainSeconds);
 			On(1700, StageStart);
 			On(1701, StageClear);
@@ -51,6 +57,31 @@ namespace StandIn.Server
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);
+			On(1401, MonsterSell);
+			On(1403, MonsterUpgrade);
+			On(1501, RuneSell);
+			On(1503, RuneUpgrade);
+			On(1302, CardUltimate);
+			On(1610, GetMedalExchangeCardIndexList);
+			On(1611, MedalExchange);
+			On(1600, Scout);
+			On(2200, GuildCreate);
+			On(2202, GetGuildMemberList);
+			On(2204, SetGuildManager);
+			On(2205, GuildMasterDelegate);
+			On(2206, GuildManagerDelegate);
+			On(2207, SetGuildPolicy);
+			On(2208, SetGuildComment);
+			On(2209, SetGuildMemo);
+			On(2210, SetGuildBattleWeek);
+			On(2211, GuildMemberBanish);
+			On(2212, GuildLeave);
+			On(2213, GuildDisband);
+			On(2217, GetRecommendGuildList);
+			On(2218, SearchGuildList);
+			On(2219, GetGuildJoinList);
+			On(2220, GuildJoinRequest);
+			On(2221, GuildJoinReply);
 		}
 
 		// A handler for a packet that needs a logged-in connection.
@@ -80,6 +111,7 @@ namespace StandIn.Server
 				LeaderCard = (int)init["leader_card"],
 				BpTime = now,
 				SpringReadyAt = now,
+				LastLogin = now,
 			};
 			account.Exp = (int)Growth(account.Level)["min_exp"];
 			account.Bp = MaxBp(account);
@@ -319,6 +351,7 @@ namespace StandIn.Server
 			session.Account = account;
 
 			DateTime now = DateTime.UtcNow;
+			account.LastLogin = now;
 			int attend = Attend(account, now);
 			UpdateBp(account, now);
 			return new
@@ -334,7 +367,7 @@ namespace StandIn.Server
 			};
 		}
 
-		// 1210 -> every owned card index; 1211 {CardIndexList} -> [index, level, ultimate count, pet serial, [rune serials]].
+		// 1210 -> every owned card index; 1211 {CardIndexList} -> [index, level, ultimate count, pet serial, [rune serial per slot]].
 		object GetCardIndexList(Account account, JObject body)
 		{
 			return new { Result = Result.Succeed, CardIndexList = account.Cards.Keys.ToList() };
@@ -348,7 +381,7 @@ namespace StandIn.Server
 				OwnedCard card;
 				if (account.Cards.TryGetValue(index, out card))
 				{
-					list.Add(new object[] { card.Index, card.Level, card.UltimateCount, card.Pet, card.Runes });
+					list.Add(new object[] { card.Index, card.Level, card.UltimateCount, card.Pet, RuneSlots(card) });
 				}
 			}
 			return new { Result = Result.Succeed, CardInfoList = list };
@@ -473,6 +506,7 @@ namespace StandIn.Server
 				guild.CanteenLevel,
 				guild.Comment,
 				guild.Memo,
+				guild.BattleWeek,
 				Created = new DateTimeOffset(guild.Created).ToUnixTimeSeconds(),
 			};
 		}

@@ -15,7 +15,7 @@ public class StageTests : GameSession
 	// it; stage 1-1-1 holds a weak goblin, 1-1-2 an ogre no hero outlives.
 	Account StartStage(int marker, Action<Account> prepare = null)
 	{
-		Account account = BootToLobby(prepare: a =>
+		Account account = BootToLobby(setup: a =>
 		{
 			a.Cards[11000004] = new OwnedCard { Index = 11000004 };
 			a.Cards[11000005] = new OwnedCard { Index = 11000005 };

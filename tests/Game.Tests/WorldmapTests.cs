@@ -13,7 +13,7 @@ public class WorldmapTests : GameSession
 	// Boots with stage 1-1-1 cleared on Easy and opens the select popup of the stage marker given.
 	Account OpenStage(int marker, System.Action<Account> prepare = null)
 	{
-		Account account = BootToLobby(prepare: a =>
+		Account account = BootToLobby(setup: a =>
 		{
 			a.ClearedStages[1] = new SortedDictionary<int, SortedDictionary<int, int>> { { 1, new SortedDictionary<int, int> { { 1, 2 } } } };
 			if (prepare != null)

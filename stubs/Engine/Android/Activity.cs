@@ -17,6 +17,12 @@ namespace StandIn
 		// The billing service answers every purchase unpaid; only a test sets this.
 		public static bool PurchasePays;
 
+		// Told of each paid purchase (server name, user id, product id), as the billing service tells the game's servers.
+		public static Action<string, string, string> Paid;
+
+		// The publisher's back end announcing an hour of maintenance with this notice (a test's setting).
+		public static string Maintenance;
+
 		Activity() : base("com.unity3d.player.UnityPlayerActivity")
 		{
 		}
@@ -57,6 +63,10 @@ namespace StandIn
 					break;
 				case "Purchase":
 					Reply("ResponsePruchase", PurchasePays ? "succeed" : "cancelled");
+					if (PurchasePays && Paid != null)
+					{
+						Paid((string)args[0], (string)args[1], (string)args[2]);
+					}
 					break;
 				default:
 					Debug.Log("Android: " + methodName + " has no answer");
@@ -74,6 +84,12 @@ namespace StandIn
 			foreach (string flag in new string[] { "isMaintain", "CashShowFlag", "RateShowFlag", "OfferShowFlag", "ShowNotice", "LoginTrackFlag", "BugCollectFlag" })
 			{
 				update[flag] = "0";
+			}
+			if (Maintenance != null)
+			{
+				update["isMaintain"] = "1";
+				update["MaintainContent"] = Maintenance;
+				update["EndTime"] = DateTime.UtcNow.AddHours(-4).ToString("yyyy-MM-dd HH:mm:ss");
 			}
 			Dictionary<string, object> server = new Dictionary<string, object>();
 			server["Url"] = Web.Host + "/gl";
