@@ -5,6 +5,24 @@ using UnityEngine;
 /// </summary>
 public class WaveManager_DailyDungeon : WaveManager_Normal {
 
+	/// <summary>
+	/// The clear, and leaving after a fail, are reported with the daily dungeon's packets.
+	/// </summary>
+	private void QuestClear() {
+		Singleton<NetworkManager>.Instance.SendPacket(new PacketDailyDungeonClear(), NetRecvDailyDungeonClear);
+	}
+
+	private void NetRecvDailyDungeonClear(PacketBase packet) {
+		PacketDailyDungeonClear.RecvData recv = ((PacketDailyDungeonClear)packet).Recv;
+		if (0 == recv.Result) {
+			Compensate(recv.UserGold, recv.UserLevel, recv.UserExp, recv.UserBp, recv.UserMaxBp, recv.UserGuildStuff, 0, 0);
+		}
+	}
+
+	private void NetSendStageFail() {
+		Singleton<NetworkManager>.Instance.SendPacket(new PacketDailyDungeonFail());
+	}
+
 	protected override void StartImpl() {
 		// Spawns one damage label before the stage starts.
 		PathologicalGames.PoolManager.Pools["DamageLabel"].Spawn("DamageLabel");

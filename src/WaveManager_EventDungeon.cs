@@ -4,6 +4,24 @@ using UnityEngine;
 /// Event dungeon: same flow as the daily dungeon, but it uses the event dungeon's resource number.
 /// </summary>
 public class WaveManager_EventDungeon : WaveManager_Normal {
+
+	/// <summary>
+	/// The clear, and leaving after a fail, are reported with the event dungeon's packets.
+	/// </summary>
+	private void QuestClear() {
+		Singleton<NetworkManager>.Instance.SendPacket(new PacketEventDungeonClear(), NetRecvEventDungeonClear);
+	}
+
+	private void NetRecvEventDungeonClear(PacketBase packet) {
+		PacketEventDungeonClear.RecvData recv = ((PacketEventDungeonClear)packet).Recv;
+		if (0 == recv.Result) {
+			Compensate(recv.UserGold, recv.UserLevel, recv.UserExp, recv.UserBp, recv.UserMaxBp, recv.UserGuildStuff, recv.NewMonsterId, recv.NewRuneId);
+		}
+	}
+
+	private void NetSendStageFail() {
+		Singleton<NetworkManager>.Instance.SendPacket(new PacketEventDungeonFail());
+	}
 	protected override void StartImpl() {
 		// Spawns one damage label before the stage starts.
 		PathologicalGames.PoolManager.Pools["DamageLabel"].Spawn("DamageLabel");

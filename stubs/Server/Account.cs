@@ -50,15 +50,19 @@ namespace StandIn.Server
 		public List<int> BlockList = new List<int>();
 		public List<UserMessage> Messages = new List<UserMessage>();
 		public StagePlay Playing;
+		// event id -> difficulty flags cleared (as a stage's: 2 Easy, 4 Normal, 8 Hard, 16 Very hard)
+		public Dictionary<int, int> EventCleared = new Dictionary<int, int>();
 	}
 
 	// A stage started and not yet reported, with what it drops (decided at the start).
 	public class StagePlay
 	{
+		public int Start;
 		public JObject Stage;
 		public int Monster;
 		public int Rune;
 		public Dictionary<int, int> Stones = new Dictionary<int, int>();
+		public int EventCard;
 	}
 
 	public class OwnedCard

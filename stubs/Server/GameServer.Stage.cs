@@ -1,5 +1,6 @@
-// Stand-in for the game server's stage packets: AP refill with gems, stage start, clear, fail, continue
-// and sweep, with the waves, drops and rewards worked out from data/Stage and data/StageWave.
+// Stand-in for the game server's stage packets: AP refill with gems; a stage's, a daily dungeon's and an event
+// dungeon's start, clear, fail and continue; a stage's sweep; with the waves, drops and rewards worked out
+// from data/Stage, DailyEventStage, EventStage and StageWave.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,51 +31,112 @@ namespace StandIn.Server
 		// 1700 {StageIndex, CardIndexList}: spends the stage's AP and gives its waves (StageWave rows) and the drops decided now.
 		object StageStart(Account account, JObject body)
 		{
-			JObject stage = _data.Row("Stage", "index", body.Value<int>("StageIndex"));
-			if (stage == null)
+			Dictionary<string, object> reply = Start(account, body, _data.Row("Stage", "index", body.Value<int>("StageIndex")), 1700);
+			if (account.Playing != null && account.Playing.Start == 1700)
 			{
-				return new { Result = Result.NoData };
+				reply["DropMonster"] = account.Playing.Monster == 0 ? new List<int>() : new List<int> { account.Playing.Monster, DropMonsterSize };
+				reply["DropRune"] = account.Playing.Rune == 0 ? new List<int>() : new List<int> { account.Playing.Rune, RunePower(account.Playing.Rune) };
+			}
+			return reply;
+		}
+
+		// 1800 {Difficulty, CardIndexList}: today's daily dungeon (the DailyEventStage row of the weekday and difficulty); it drops upgrade stones only.
+		object DailyDungeonStart(Account account, JObject body)
+		{
+			JObject row = _data.Rows("DailyEventStage").Cast<JObject>().FirstOrDefault(r => (int)r["week"] == (int)DateTime.UtcNow.DayOfWeek
+				&& (int)r["difficulty"] == body.Value<int>("Difficulty"));
+			Dictionary<string, object> reply = Start(account, body, row, 1800);
+			if (row != null && account.Playing != null)
+			{
+				reply["StageIndex"] = (int)row["index"];
+			}
+			return reply;
+		}
+
+		// 1904: the events running today (EventStage rows) and the difficulties the account has cleared in each.
+		object GetEventDungeonList(Account account, JObject body)
+		{
+			string today = Time(DateTime.UtcNow).Substring(0, 10);
+			List<int[]> events = _data.Rows("EventStage").Cast<JObject>()
+				.Where(r => string.CompareOrdinal((string)r["start_date"], today) <= 0 && string.CompareOrdinal(today, (string)r["end_date"]) <= 0)
+				.Select(r => (int)r["event_id"]).Distinct().Select(id => new[] { id, account.EventCleared.GetValueOrDefault(id) }).ToList();
+			return new { Result = Result.Succeed, EventDungeonList = events };
+		}
+
+		// 1900 {StageIndex, Difficulty, CardIndexList}: an event stage, with the helper card rolled from its card list.
+		object EventDungeonStart(Account account, JObject body)
+		{
+			JObject row = _data.Row("EventStage", "index", body.Value<int>("StageIndex"));
+			Dictionary<string, object> reply = Start(account, body, row, 1900);
+			if (row != null && account.Playing != null)
+			{
+				account.Playing.EventCard = Roll(row, "card_probability", "card_list");
+				reply["DropMonster"] = account.Playing.Monster == 0 ? new List<int>() : new List<int> { account.Playing.Monster, DropMonsterSize };
+				reply["DropRune"] = account.Playing.Rune == 0 ? new List<int>() : new List<int> { account.Playing.Rune, RunePower(account.Playing.Rune) };
+				reply["EventCardIndex"] = account.Playing.EventCard;
+			}
+			return reply;
+		}
+
+		// The start of a stage or dungeon (row), named by its start packet: the party's cards owned, the AP spent, the drops rolled.
+		Dictionary<string, object> Start(Account account, JObject body, JObject row, int start)
+		{
+			if (row == null)
+			{
+				return new Dictionary<string, object> { { "Result", Result.NoData } };
 			}
 			if (Ids<int>(body, "CardIndexList").Any(card => card != 0 && !account.Cards.ContainsKey(card)))
 			{
-				return new { Result = Result.NoCard };
+				return new Dictionary<string, object> { { "Result", Result.NoCard } };
 			}
 			DateTime now = DateTime.UtcNow;
-			object spent = SpendBp(account, stage, now);
-			if (spent != null)
+			if (!SpendBp(account, row, now))
 			{
-				return spent;
+				return new Dictionary<string, object> { { "Result", Result.NotEnoughBp } };
 			}
-			StagePlay play = Play(account, stage);
-			List<JObject> waves = Waves(stage);
-			return new
+			StagePlay play = Play(account, row, start);
+			List<JObject> waves = Waves(row);
+			return new Dictionary<string, object>
 			{
-				Result = Result.Succeed,
-				UserBp = account.Bp,
-				UserGp = account.Gp,
-				ChargeBp = ChargeBp(account, now),
-				Boss = 0,
-				StageGoldList = waves.Select(wave => (int)wave["gold"]).ToList(),
-				StageGuildStuffList = waves.Select(wave => (int)wave["stuff"]).ToList(),
-				StageMonsterList = waves.Select(wave => wave["monsters"]).ToList(),
-				StageFeverList = waves.Select(wave => (int)wave["time"]).ToList(),
-				DropMonster = play.Monster == 0 ? new List<int>() : new List<int> { play.Monster, DropMonsterSize },
-				DropRune = play.Rune == 0 ? new List<int>() : new List<int> { play.Rune, RunePower(play.Rune) },
-				DropUpgradeStoneList = play.Stones.Select(stone => new[] { stone.Key, stone.Value }).ToList(),
+				{ "Result", Result.Succeed },
+				{ "UserBp", account.Bp },
+				{ "UserGp", account.Gp },
+				{ "ChargeBp", ChargeBp(account, now) },
+				{ "Boss", 0 },
+				{ "StageGoldList", waves.Select(wave => (int)wave["gold"]).ToList() },
+				{ "StageGuildStuffList", waves.Select(wave => (int)wave["stuff"]).ToList() },
+				{ "StageMonsterList", waves.Select(wave => wave["monsters"]).ToList() },
+				{ "StageFeverList", waves.Select(wave => (int)wave["time"]).ToList() },
+				{ "DropUpgradeStoneList", play.Stones.Select(stone => new[] { stone.Key, stone.Value }).ToList() },
 			};
 		}
 
-		// 1701: the started stage is cleared: its rewards and drops granted and its difficulty marked cleared.
-		object StageClear(Account account, JObject body)
+		// 1701/1801/1901: the started stage or dungeon is cleared: its rewards and drops granted, a stage's difficulty
+		// marked cleared, an event's too, with its first-clear gold, medals and gems the first time.
+		object StageClear(Account account, int start)
 		{
 			StagePlay play = account.Playing;
-			if (play == null)
+			if (play == null || play.Start != start)
 			{
 				return new { Result = Result.NoStartStage };
 			}
 			account.Playing = null;
 			GainStage(account, play.Stage);
-			MarkCleared(account, play.Stage);
+			if (start == 1700)
+			{
+				MarkCleared(account, play.Stage);
+			}
+			if (start == 1900)
+			{
+				int eventId = (int)play.Stage["event_id"], flag = 1 << (int)play.Stage["difficulty"];
+				if ((account.EventCleared.GetValueOrDefault(eventId) & flag) == 0)
+				{
+					account.Gold += (int)play.Stage["first_gold"];
+					account.Medal += (int)play.Stage["first_medal"];
+					account.Diamond += (int)play.Stage["first_diamond"];
+				}
+				account.EventCleared[eventId] = account.EventCleared.GetValueOrDefault(eventId) | flag;
+			}
 			List<ulong> monster = GrantMonster(account, play.Monster);
 			List<ulong> rune = GrantRune(account, play.Rune);
 			GrantStones(account, play.Stones);
@@ -93,10 +155,10 @@ namespace StandIn.Server
 			};
 		}
 
-		// 1702: the started stage is given up; its AP stays spent.
-		object StageFail(Account account, JObject body)
+		// 1702/1802/1902: the started stage or dungeon is given up; its AP stays spent.
+		object StageFail(Account account, int start)
 		{
-			if (account.Playing == null)
+			if (account.Playing == null || account.Playing.Start != start)
 			{
 				return new { Result = Result.NoStartStage };
 			}
@@ -104,10 +166,10 @@ namespace StandIn.Server
 			return new { Result = Result.Succeed };
 		}
 
-		// 1703: the started stage goes on after a fail for the Consts' gems.
-		object StageContinue(Account account, JObject body)
+		// 1703/1803/1903: the started stage or dungeon goes on after a fail for the Consts' gems.
+		object StageContinue(Account account, int start)
 		{
-			if (account.Playing == null)
+			if (account.Playing == null || account.Playing.Start != start)
 			{
 				return new { Result = Result.NoStartStage };
 			}
@@ -132,12 +194,11 @@ namespace StandIn.Server
 				return new { Result = Result.NoCleardCurStage };
 			}
 			DateTime now = DateTime.UtcNow;
-			object spent = SpendBp(account, stage, now);
-			if (spent != null)
+			if (!SpendBp(account, stage, now))
 			{
-				return spent;
+				return new { Result = Result.NotEnoughBp };
 			}
-			StagePlay play = Play(account, stage);
+			StagePlay play = Play(account, stage, 1704);
 			account.Playing = null;
 			GainStage(account, stage);
 			return new
@@ -157,16 +218,16 @@ namespace StandIn.Server
 			};
 		}
 
-		// Null when the stage's AP is spent, else the error.
-		object SpendBp(Account account, JObject stage, DateTime now)
+		// False when the account has too little AP for the stage.
+		bool SpendBp(Account account, JObject stage, DateTime now)
 		{
 			UpdateBp(account, now);
 			if (account.Bp < (int)stage["use_bp"])
 			{
-				return new { Result = Result.NotEnoughBp };
+				return false;
 			}
 			account.Bp -= (int)stage["use_bp"];
-			return null;
+			return true;
 		}
 
 		List<JObject> Waves(JObject stage)
@@ -203,9 +264,9 @@ namespace StandIn.Server
 		}
 
 		// Starts the stage: each drop list rolled with its probability (percent), then one entry by the entries' weights.
-		StagePlay Play(Account account, JObject stage)
+		StagePlay Play(Account account, JObject stage, int start)
 		{
-			StagePlay play = new StagePlay { Stage = stage };
+			StagePlay play = new StagePlay { Start = start, Stage = stage };
 			play.Monster = Roll(stage, "drop_monster_probability", "drop_monster_list");
 			play.Rune = Roll(stage, "drop_rune_probability", "drop_rune_list");
 			int stone = Roll(stage, "drop_upgrade_probability", "drop_upgrade_list");
@@ -220,7 +281,7 @@ namespace StandIn.Server
 		int Roll(JObject stage, string probability, string list)
 		{
 			JArray entries = stage[list] as JArray;
-			if (entries == null || entries.Count == 0 || _random.Next(100) >= (int)stage[probability])
+			if (entries == null || stage[probability] == null || entries.Count == 0 || _random.Next(100) >= (int)stage[probability])
 			{
 				return 0;
 			}
