@@ -17,6 +17,10 @@ public static class Scenes
 
 	// A stage background's layers that StageCamera scrolls.
 	static readonly string[] Background = { "Near", "Ground", "Far", "Sky" };
+	// A chat row: the leader's illustration and frame, the name, date and text.
+	static readonly string[] UserMessageRow = { "+LogMessageUserInfo+WidgetEnableAnimation", "Illustration+UI2DSprite+LogMessageInfo+InfoType=Illustration",
+		"Frame+UITexture+LogMessageInfo+InfoType=CardFrame", "Name+UILabel+LogMessageInfo+InfoType=Name", "Date+UILabel+LogMessageInfo+InfoType=Date",
+		"Text+UILabel+LogMessageInfo+InfoType=Text" };
 
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
@@ -112,6 +116,27 @@ public static class Scenes
 			"ScoutScene/ScoutResultPanel/popup2+ScoutResultScrollViewManager+ScoutCandidateCardPrefab=@Scout/ScoutResultCard+inactive" } },
 		{ "GemStore", new[] { "GemStore+GemStoreScene+GemStoreDataReceiver", "GemStore/storePanel+GemStoreManager+ItemPrefab=@GemStore/GemStoreItemPrefab",
 			"GemStore/storePanel/FirstBonusPopup+PopupEnableTween+inactive" } },
+		{ "ChatRoom", new[] { "ChatRoom/scrollViewObj+UIPanel", "ChatRoom/scrollViewObj/grid+CommonPageScrollScript",
+			"ChatRoom+ChatRoomScene+ChatRoomManager+grid=scrollViewObj/grid+chatRoomPagePrefab=@UI/Prefab/ChatRoomPage" } },
+		{ "PlayerProfile", new[] { "PlayerProfile/PlayerList/ListBox/ScrollView+UIPanel+UIScrollView", "PlayerProfile/PlayerList/ListBox/ScrollBar",
+			"PlayerProfile/PlayerList/ListBox/ScrollView/Grid+UIGrid+PlayerProfilePlayerListContainer+ScrollView=..+ScrollBar=../../ScrollBar"
+			+ "+PlayerListItem=@UI/Prefab/PlayerProfilePlayerListItem", "PlayerProfile/PlayerList/ListBox+PlayerProfilePlayerListBox",
+			"PlayerProfile/PlayerList/PlayerCount+UILabel", "PlayerProfile/PlayerList+PlayerProfilePlayerList",
+			"PlayerProfile/Chat/MessageBox/ScrollView+UIPanel+UIScrollView", "PlayerProfile/Chat/MessageBox/ScrollBar",
+			"PlayerProfile/Chat/MessageBox/ScrollView/Grid+UIGrid+PlayerProfileMessageContainer+ScrollView=..+ScrollBar=../../ScrollBar"
+			+ "+ChatMessage=@UI/Prefab/PlayerProfileMessage", "PlayerProfile/Chat/MessageBox+PlayerProfileMessageBox", "PlayerProfile/Chat/ChatInput+UIInput",
+			"PlayerProfile/Chat+PlayerProfileChatPanel+PopupEnableTween", "PlayerProfile/MyPage/SearchPanel/InputText+UIInput",
+			"PlayerProfile/MyPage/SearchPanel+PlayerProfileSearchPanel+PopupEnableTween", "PlayerProfile/MyPage/CommentEdit/Input+UIInput",
+			"PlayerProfile/MyPage/CommentEdit+PlayerProfileCommentEditPanel", "PlayerProfile/MyPage/Illustration+PlayerProfileInfo+InfoType=Illustration",
+			"PlayerProfile/MyPage/Name+UILabel+PlayerProfileInfo+InfoType=Name", "PlayerProfile/MyPage/Level+UILabel+PlayerProfileInfo+InfoType=Level",
+			"PlayerProfile/MyPage/ChatName+UILabel+PlayerProfileInfo+InfoType=ChatName", "PlayerProfile/MyPage/GuildName+UILabel+PlayerProfileInfo+InfoType=GuildName",
+			"PlayerProfile/MyPage/Comment+UILabel+PlayerProfileInfo+InfoType=Comment", "PlayerProfile/MyPage/LastLogin+UILabel+PlayerProfileInfo+InfoType=LastLogin",
+			"PlayerProfile/MyPage+PlayerProfileMyPage", "PlayerProfile/OtherPage/Illustration+PlayerProfileInfo+InfoType=Illustration",
+			"PlayerProfile/OtherPage/Name+UILabel+PlayerProfileInfo+InfoType=Name", "PlayerProfile/OtherPage/Level+UILabel+PlayerProfileInfo+InfoType=Level",
+			"PlayerProfile/OtherPage/ChatName+UILabel+PlayerProfileInfo+InfoType=ChatName", "PlayerProfile/OtherPage/GuildName+UILabel+PlayerProfileInfo+InfoType=GuildName",
+			"PlayerProfile/OtherPage/Comment+UILabel+PlayerProfileInfo+InfoType=Comment", "PlayerProfile/OtherPage/LastLogin+UILabel+PlayerProfileInfo+InfoType=LastLogin",
+			"PlayerProfile/OtherPage+PlayerProfileOtherPage", "PlayerProfile+PlayerProfileScene+PlayerProfileController+PlayerProfileChatPanelController"
+			+ "+PlayerProfileGuildDetailPanel+PlayerProfileGuildSignUpPanel" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
@@ -152,6 +177,34 @@ public static class Scenes
 		{ "Scout/ScoutResultCard", new[] { "+ScoutResultCard+stars=Star1-5", "newMark+inactive", "upMark+inactive", "arrow+inactive" } },
 		{ "UI/Prefab/ScoutCardListPanel", new[] { "0-2+ScoutCandidateCard+gradeStar=Star1-5+WidgetEnableAnimation", "+ScoutScrollViewManager+RoasterCards=0-2+PopupEnableTween" } },
 		{ "GemStore/GemStoreItemPrefab", new[] { "+GemStoreItemPrefab", "hotTag+inactive", "newTag+inactive" } },
+		{ "UI/Prefab/ChatRoomPage", new[] { "Icon1-12+ChatRoomIcon+BoxCollider+inactive", "Icon1-12/activeTag+inactive", "Icon1-12/vacancyGreen+inactive",
+			"Icon1-12/vacancyBlue+inactive", "Icon1-12/vacancyRed+inactive", "+ChatRoomIconPage+Icons=Icon1-12" } },
+		{ "UI/Prefab/Log", new[] { "Tabs/GuildLog+LogTabButton+Tab=GuildLog", "Tabs/GuildSupport+LogTabButton+Tab=GuildSupport",
+			"Tabs/GuildBattle+LogTabButton+Tab=GuildBattle", "Tabs/ChatLog+LogTabButton+Tab=ChatLog", "Tabs/Support+LogTabButton+Tab=Support",
+			"Tabs/Log+LogTabButton+Tab=Log", "Chat+LogChat", "Chat/On/Input+UIInput", "Chat/On/ChatRoomButton+LogChatRoomButton+UITextureButton+BoxCollider",
+			"MessageBox/ScrollView+UIPanel+UIScrollView", "MessageBox/ScrollBar", "MessageBox/ScrollView/Grid+UIGrid+LogMessageContainer+ScrollView=.."
+			+ "+ScrollBar=../../ScrollBar+MyMessage=@UI/Prefab/LogMyMessage+YourMessage=@UI/Prefab/LogYourMessage"
+			+ "+SystemMessage=@UI/Prefab/LogSystemMessage+SupportMessage=@UI/Prefab/LogSupportMessage",
+			"MessageBox+LogMessageBox", "MessageBox/NoGuild/JoinButton+LogGuildJoinButton+UITextureButton+BoxCollider",
+			"Setting+LogSettingButton", "Setting/SettingPanel/GuildButton+LogSettingOnOffSwitch",
+			"Setting/SettingPanel/ChatButton+LogSettingOnOffSwitch", "Setting/SettingPanel+LogSettingPanel+GuildButton=GuildButton+ChatButton=ChatButton+PopupEnableTween",
+			"+LogScene+LogCloseButton+PopupEnableTween+SubPopupClosedCheck" } },
+		{ "UI/Prefab/LogMyMessage", UserMessageRow },
+		{ "UI/Prefab/LogYourMessage", UserMessageRow },
+		{ "UI/Prefab/LogSystemMessage", new[] { "+LogMessageInfoAsync+WidgetEnableAnimation", "Date+UILabel+LogMessageInfo+InfoType=Date",
+			"Text+UILabel+LogMessageInfo+InfoType=Text" } },
+		{ "UI/Prefab/LogSupportMessage", new[] { "+LogMessageSupportInfo+LogMessageUserInfo+WidgetEnableAnimation", "Name+UILabel+LogMessageInfo+InfoType=Name",
+			"Text+UILabel+LogMessageInfo+InfoType=Text", "SupportButton+UITextureButton+BoxCollider" } },
+		{ "UI/Prefab/PlayerProfilePlayerListItem", new[] { "Container/Illustration+UI2DSprite+PlayerProfilePlayerListItemInfo+InfoType=Illustration",
+			"Container/Name+UILabel+PlayerProfilePlayerListItemInfo+InfoType=Name", "Container/Level+UILabel+PlayerProfilePlayerListItemInfo+InfoType=Level",
+			"Container/LastLogin+UILabel+PlayerProfilePlayerListItemInfo+InfoType=LastLogin", "+PlayerProfilePlayerListItem+WidgetEnableAnimation" } },
+		{ "UI/Prefab/PlayerProfileMessage", new[] { "MyMessage/Name+UILabel+PlayerProfileMessageInfo+InfoType=Name",
+			"MyMessage/Date+UILabel+PlayerProfileMessageInfo+InfoType=Date", "MyMessage/Text+UILabel+PlayerProfileMessageInfo+InfoType=Text",
+			"OtherMessage/Illustration+UI2DSprite+PlayerProfileMessageInfo+InfoType=Illustration", "OtherMessage/Name+UILabel+PlayerProfileMessageInfo+InfoType=Name",
+			"OtherMessage/Date+UILabel+PlayerProfileMessageInfo+InfoType=Date", "OtherMessage/Text+UILabel+PlayerProfileMessageInfo+InfoType=Text",
+			"+PlayerProfileMessage+WidgetEnableAnimation" } },
+		{ "UI/Prefab/GuildDetailInformation", new[] { "+GuildDetailInformationPopup+UIPanel+PopupEnableTween" } },
+		{ "UI/Prefab/GuildSignConfirmPopup", new[] { "+GuildSignConfirmPopup+UIPanel+PopupEnableTween" } },
 		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
 			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
 			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
@@ -191,7 +244,7 @@ public static class Scenes
 	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
 	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB, in any segment of the path; a part "member=value" sets a value, an object or an array of
 	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the prefab at that Resources path) on the
-	// script just added, as the inspector did;
+	// script just added, as the inspector did, dropping the placeholder the reference rule made for the member;
 	// a part "inactive" leaves the object inactive, as it was saved; a script the object has already is not added again.
 	// A scene's "{StageType}" is the stage type being loaded (the Stage scene holds that type's managers).
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
@@ -324,9 +377,14 @@ public static class Scenes
 			converted = Reference(Walk(go, value), type);
 		else
 			converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+		object old = field != null ? field.GetValue(script) : null;
 		if (field != null)
 			field.SetValue(script, converted);
 		else
 			property.SetValue(script, converted);
+		GameObject made = old is Component ? ((Component)old).gameObject : old as GameObject;
+		GameObject now = converted is Component ? ((Component)converted).gameObject : converted as GameObject;
+		if (made != null && made != now && made.name == name && made.transform.parent == go.transform)
+			UnityEngine.Object.DestroyImmediate(made);
 	}
 }

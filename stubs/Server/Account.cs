@@ -49,6 +49,15 @@ namespace StandIn.Server
 		public List<Gift> Gifts = new List<Gift>();
 		public List<int> BlockList = new List<int>();
 		public List<UserMessage> Messages = new List<UserMessage>();
+		// The profile: its comment, the favourites, the public chat room last joined.
+		public string Comment = string.Empty;
+		public List<int> FavoriteList = new List<int>();
+		public int ChatId;
+
+		// The last stage this player asked support for, when, and who answered.
+		public int SupportStage;
+		public DateTime SupportRequested;
+		public List<int> Supporters = new List<int>();
 		public StagePlay Playing;
 		// event id -> difficulty flags cleared (as a stage's: 2 Easy, 4 Normal, 8 Hard, 16 Very hard)
 		public Dictionary<int, int> EventCleared = new Dictionary<int, int>();
@@ -101,10 +110,12 @@ namespace StandIn.Server
 		public DateTime Created;
 	}
 
+	// A private message, held by both its sender and its addressee.
 	public class UserMessage
 	{
 		public int MessageId;
 		public int FromUserId;
+		public int ToUserId;
 		public string Text;
 		public DateTime Created;
 	}
@@ -125,6 +136,16 @@ namespace StandIn.Server
 		public string Memo = string.Empty;
 		public int BattleWeek;
 		public List<int> Applicants = new List<int>();
+		public DateTime Created;
+		public List<GuildLog> Logs = new List<GuildLog>();
+	}
+
+	// A guild or guild battle log line, as the client's RecvMsg reads it.
+	public class GuildLog
+	{
+		public ulong LogId;
+		public int MsgId;
+		public object Data;
 		public DateTime Created;
 	}
 
@@ -149,6 +170,7 @@ namespace StandIn.Server
 		public const int NotEnoughUltimateBook = 23;
 		public const int NotEnoughUserLevel = 24;
 		public const int NotEnoughCardLevel = 25;
+		public const int ExpiredTime = 27;
 		public const int NotGuildJoin = 28;
 		public const int NoAuthorityUser = 30;
 		public const int NoStartStage = 33;
@@ -167,7 +189,9 @@ namespace StandIn.Server
 		public const int ExistsMember = 47;
 		public const int BanedUser = 50;
 		public const int AuthCheck = 52;
+		public const int BlockedUser = 53;
 		public const int GuildMaster = 54;
 		public const int NoCleardCurStage = 58;
+		public const int AlreadyReceived = 60;
 	}
 }
