@@ -12,6 +12,11 @@ using UnityEngine;
 
 public static class Scenes
 {
+	// A card or pet slot's frame, border, attribute and job art.
+	const string SlotArt = "+FrameList=f1-5+FrameBorderList=b1-5+AttributeList=a1-5+JobList=j2-8";
+
+	// A stage background's layers that StageCamera scrolls.
+	static readonly string[] Background = { "Near", "Ground", "Far", "Sky" };
 	// A chat row: the leader's illustration and frame, the name, date and text.
 	static readonly string[] UserMessageRow = { "+LogMessageUserInfo+WidgetEnableAnimation", "Illustration+UI2DSprite+LogMessageInfo+InfoType=Illustration",
 		"Frame+UITexture+LogMessageInfo+InfoType=CardFrame", "Name+UILabel+LogMessageInfo+InfoType=Name", "Date+UILabel+LogMessageInfo+InfoType=Date",
@@ -24,6 +29,34 @@ public static class Scenes
 			"GrayscaleAtlasContainer+GrayScaleAtlasContainer", "DebugPanel+DebugPanel" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
+		{ "Worldmap", new[] { "Worldmap/WorldmapScene+WorldmapScene", "Worldmap/FeverPanel+FeverPanel",
+			"Worldmap/WorldMapFrame/WorldMap/1_Local+UIButtonMessage+target=../..+functionName=touched_Local",
+			"Worldmap/WorldMapFrame+WorldMapManagement+Locker=WorldMap/Locker1+bulletinBoard=WorldMap/Board1+SpriteAnim=WorldMap/Anim1",
+			"Worldmap/WorldMapFrame/WorldMap/DailyDungeon+DailyDungeonStage", "Worldmap/worldMapCenter+WorldMapDataReceiver" } },
+		{ "Loading", new[] { "Loading/Tip+LoadingTip", "Loading/Loader+LoadingScene" } },
+		{ "Stage", new[] { "Stage/MessageRoot/CardPostions/Pos0-4+Transform+localPosition=0 0 0", "Stage/MessageRoot/CardPostions/User+Transform+localPosition=-1 0 0",
+			"Stage/MessageRoot/CardPostions/Back+Transform+localPosition=-3 0 0", "Stage/MessageRoot/CardPostions/Front+Transform+localPosition=2 0 0",
+			"Stage/MessageRoot/CardPostions/Drop0-2+Transform+localPosition=1 1 0", "Stage/MessageRoot/CardPostions+CharacterPositon",
+			"Stage/MessageRoot/MonsterPostions/Pos0-5+Transform+localPosition=10 0 0", "Stage/MessageRoot/Characters", "Stage/MessageRoot/Main Camera+Camera+CameraFollow",
+			"Stage/MessageRoot/DamageLabelPool+SpawnPool", "Stage/MessageRoot/DropItemPool+SpawnPool", "Stage/MessageRoot/DropItemEffectPool+SpawnPool",
+			"Stage/MessageRoot/UserNameLabelPool+SpawnPool",
+			"Stage/MessageRoot/UI/Drops/Monster", "Stage/MessageRoot/UI/Drops/UpgradeStone", "Stage/MessageRoot/UI/Drops/Rune", "Stage/MessageRoot/UI/Drops/GuildStuff",
+			"Stage/MessageRoot/UI/Drops/Coin", "Stage/MessageRoot/UI/Drops/Mp", "Stage/MessageRoot/UI/Top/StageInfo+StageInfo+DifficultyLevel=Difficulty1-3",
+			"Stage/MessageRoot/UI/Top/Pause+PauseButton+UIRoot=../..", "Stage/MessageRoot/UI/Top/Dash+DashButton", "Stage/MessageRoot/UI/Top/Log+StageLogButton",
+			"Stage/MessageRoot/UI/StageUI+StageUI+TopUI=../Top", "Stage/MessageRoot/UI/CardSlots/Slot0-4+SlotButton" + SlotArt,
+			"Stage/MessageRoot/UI/MonsterSlots/Slot0-4+MonsterSlotButton" + SlotArt, "Stage/MessageRoot/UI/CardSlots+SlotButtons+SlotButtonList=Slot0-4",
+			"Stage/MessageRoot/UI/MonsterSlots+UITexture+MonsterSlots+MonsterSlotButtonList=Slot0-4", "Stage/MessageRoot/UI/Bottom/Mp+MpMonsterInfo",
+			"Stage/MessageRoot/UI/Bottom/Potential+PotentialButton", "Stage/MessageRoot/UI/Bottom/Support+SupportButton", "Stage/MessageRoot/UI/Bottom/CardAndSkill+CardAndSkillButton",
+			"Stage/MessageRoot/UI/WaveDirection/WaveStart+TweenScale+onFinished=:FinishAction+StageWaveStart+NumberList=n0-9",
+			"Stage/MessageRoot/UI/WaveDirection/WaveClear/ClearTween+StageWaveClearTween", "Stage/MessageRoot/UI/WaveDirection/WaveClear+StageWaveClear",
+			"Stage/MessageRoot/UI/WaveDirection+StageWaveDirection", "Stage/MessageRoot/UI/DecisionTime+DirectionDecisionTime", "Stage/MessageRoot/UI/MainHpBar+MainCharacterHpBar",
+			"Stage/MessageRoot/UI/Minimap+StageMinimap+UserObject=@MinimapUser+HeroObject=@MinimapHero+MonsterObject=@MinimapMonster+SupporterObject=@MinimapSupporter",
+			"Stage/MessageRoot/UI/Result+ResultUI",
+			"Stage/MessageRoot/StageManagers+CharacterManager_{StageType}+CharacterParent=../Characters+CardCharacterPositions=../CardPostions"
+				+ "+MonsterCharacterPositions=../MonsterPostions+DropAnimationController=../UI/Drops+StageMinimap=../UI/Minimap",
+			"Stage/MessageRoot/StageManagers+WaveManager_{StageType}+StageInfo=../UI/Top/StageInfo+DropAnimationController=../UI/Drops"
+				+ "+SlotButton=../UI/CardSlots/Slot0-4+MonsterSlotButton=../UI/MonsterSlots/Slot0-4",
+			"Stage/MessageRoot/UI/Drops+DropAnimationController+WaveManager=../../StageManagers" } },
 		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
 			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
 			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
@@ -111,6 +144,29 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
 		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
+		{ "UI/Prefab/LocalMap/ProvinceMap_1", new[] { "Stage0-1/marker+inactive", "Stage0-1/effect+inactive", "Stage0-1/Road+inactive",
+			"Stage0-1/starContainer/Star0-2+inactive", "Stage0-1/starContainer+inactive", "Stage0-1+StageWorldMap+stars=starContainer/Star0-2",
+			"EventDungeon/starContainer/Star0-2+inactive", "EventDungeon+EventDungeonStage+localIndex=1+stars=starContainer/Star0-2+smallStage=../Stage0-1",
+			"+TweenScale+TweenAlpha+TweenPosition+ProvinceDataReceiver+stages=Stage0-1" } },
+		{ "UI/Prefab/CharacterSelectPopup", new[] { "+UIPanel+PopupEnableTween+CharacterSelectPopupScript", "Indicator0-2",
+			"PartyPageFrame+UICenterOnChild+SelectPopupPartyFrameScript+CharacterSelectPopup=..+Parties=0-2+PartyPageIndicator=../Indicator0-2",
+			"PartyPageFrame/0-2+SelectPopupPartyScript+Members=MemberSlot0-4",
+			"PartyPageFrame/0-2/MemberSlot0-4+UITexture+SelectPopupMemberScript+worldMapPartyCharacterFontColorChanger+textArray=lv,hp,atk" } },
+		{ "UI/Prefab/CharacterSelectPopup_eventDungeon", new[] { "+UIPanel+PopupEnableTween+CharacterSelectPopupScript_EventDungeon", "Indicator0-2",
+			"PartyPageFrame+UICenterOnChild+SelectPopupPartyFrameScript+CharacterSelectPopup=..+Parties=0-2+PartyPageIndicator=../Indicator0-2",
+			"PartyPageFrame/0-2+SelectPopupPartyScript+Members=MemberSlot0-4",
+			"PartyPageFrame/0-2/MemberSlot0-4+UITexture+SelectPopupMemberScript+worldMapPartyCharacterFontColorChanger+textArray=lv,hp,atk" } },
+		{ "UI/Prefab/RewardPageFrame", new[] { "+UIPanel+PopupEnableTween+rewardPopup" } },
+		{ "UI/Prefab/rewardCardpage", new[] { "Slot0-9/illust+UI2DSprite+reportName_CardIllust" } },
+		{ "UI/Prefab/rewardRunePage", new[] { "Slot0-4/illust+UITexture+reportName_RuneIllust" } },
+		{ "UI/Prefab/rewardUpgradePage", new[] { "Slot0-4/illust+UITexture+reportName_UpgradeIllust" } },
+		{ "UI/Prefab/ClearPopup", new[] { "+UIPanel+PopupEnableTween+ClearDataReceiver", "ClearPopup/Percent0-1+UILabel", "ClearPopup/Item0-4/count+UILabel",
+			"ClearPopup+NormalStageClearPopup+LevelUpObj=LevelUp+expPercentage=Percent0-1+itemIcon=Item0-4/icon+itemAura=Item0-4/aura+itemImage=Item0-4/image"
+				+ "+itemCount=Item0-4/count+inactive",
+			"FailedPopup/Item0-4/count+UILabel", "FailedPopup+NormalStageFailedPopup+itemIcon=Item0-4/icon+itemImage=Item0-4/image+itemLabel=Item0-4/count+inactive" } },
+		{ "UI/Prefab/StagePopupPanel", new[] { "+PausePopup" } },
+		{ "Stages/1_Greenfield/1_Meadow/4010101_1m", Background },
+		{ "Stages/1_Greenfield/1_Meadow/4010102_1m", Background },
 		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
 		{ "UI/Prefab/SettingPanel", new[] { "Sound+SettingOnOffSwitch", "SoundEffect+SettingOnOffSwitch", "Orientation+SettingOnOffSwitch", "TouchEffect+SettingOnOffSwitch",
 			"Notification_FullAp+SettingOnOffSwitch", "+SettingPanel+Sound=Sound+SoundEffect=SoundEffect+Orientation=Orientation+TouchEffect=TouchEffect+Notification_FullAp=Notification_FullAp+PopupEnableTween" } },
@@ -175,7 +231,7 @@ public static class Scenes
 			{
 				Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
 				foreach (string spec in objects)
-					Build(null, spec, roots);
+					Build(null, spec.Replace("{StageType}", StageInfoManager.Instance.CurrentStageType.ToString()), roots);
 			};
 		}
 		foreach (KeyValuePair<string, string[]> prefab in prefabs)
@@ -193,7 +249,8 @@ public static class Scenes
 	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB, in any segment of the path; a part "member=value" sets a value, an object or an array of
 	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the prefab at that Resources path) on the
 	// script just added, as the inspector did, dropping the placeholder the reference rule made for the member;
-	// a part "inactive" leaves the object inactive, as it was saved.
+	// a part "inactive" leaves the object inactive, as it was saved; a script the object has already is not added again.
+	// A scene's "{StageType}" is the stage type being loaded (the Stage scene holds that type's managers).
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');
@@ -208,7 +265,7 @@ public static class Scenes
 				else if (parts[i].Contains("="))
 					Assign(last, go, parts[i]);
 				else
-					last = go.AddComponent(parts[i]);
+					last = go.GetComponent(parts[i]) ?? go.AddComponent(parts[i]);
 			}
 		}
 	}
@@ -268,6 +325,11 @@ public static class Scenes
 		return type == typeof(GameObject) || type == typeof(UnityEngine.Object) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
 	}
 
+	static EventDelegate Call(GameObject target, string method)
+	{
+		return new EventDelegate(() => target.SendMessage(method));
+	}
+
 	static void Assign(Component script, GameObject go, string part)
 	{
 		string name = part.Substring(0, part.IndexOf('='));
@@ -288,6 +350,16 @@ public static class Scenes
 			converted = Reference(Resources.Load<GameObject>(value.Substring(1)), type);
 			if (go.transform.FindChild(name) != null)
 				UnityEngine.Object.DestroyImmediate(go.transform.FindChild(name).gameObject);
+		}
+		else if (type == typeof(List<EventDelegate>))
+		{
+			// Callbacks ("Path:Method", the object itself when the path is empty), as a tween's On Finished was wired.
+			converted = value.Split(',').Select(call => Call(Walk(go, call.Substring(0, call.IndexOf(':'))), call.Substring(call.IndexOf(':') + 1))).ToList();
+		}
+		else if (type == typeof(Vector3))
+		{
+			float[] xyz = value.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+			converted = new Vector3(xyz[0], xyz[1], xyz[2]);
 		}
 		else if (type.IsArray || typeof(IList).IsAssignableFrom(type))
 		{

@@ -42,12 +42,27 @@ namespace StandIn.Server
 			On(1270, GetUltimateBookList);
 			On(1280, GetWorldClearedLocalIndexList);
 			On(1281, GetWorldClearedLocalInfoList);
+			On(1630, BpCharge);
 			On(1300, CardEvolution);
 			On(1301, CardSell);
 			On(1303, CardUpgrade);
 			On(1400, MonsterEquip);
 			On(1500, RuneEquip);
 			On(1640, GetSpringRemainSeconds);
+			On(1700, StageStart);
+			On(1701, (account, body) => StageClear(account, 1700));
+			On(1702, (account, body) => StageFail(account, 1700));
+			On(1703, (account, body) => StageContinue(account, 1700));
+			On(1704, StageSweep);
+			On(1800, DailyDungeonStart);
+			On(1801, (account, body) => StageClear(account, 1800));
+			On(1802, (account, body) => StageFail(account, 1800));
+			On(1803, (account, body) => StageContinue(account, 1800));
+			On(1900, EventDungeonStart);
+			On(1901, (account, body) => StageClear(account, 1900));
+			On(1902, (account, body) => StageFail(account, 1900));
+			On(1903, (account, body) => StageContinue(account, 1900));
+			On(1904, GetEventDungeonList);
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);
@@ -312,6 +327,7 @@ namespace StandIn.Server
 			{
 				account.Name,
 				account.Level,
+				Hp = (int)_data.Rows("PlayerInitData")[0]["user_hp"],
 				account.Exp,
 				account.Gold,
 				account.Diamond,
