@@ -12,25 +12,57 @@ using UnityEngine;
 
 public static class Scenes
 {
+	// A card or pet slot's frame, border, attribute and job art.
+	const string SlotArt = "+FrameList=f1-5+FrameBorderList=b1-5+AttributeList=a1-5+JobList=j2-8";
+
+	// A stage background's layers that StageCamera scrolls.
+	static readonly string[] Background = { "Near", "Ground", "Far", "Sky" };
 	// A chat row: the leader's illustration and frame, the name, date and text.
 	static readonly string[] UserMessageRow = { "+LogMessageUserInfo+WidgetEnableAnimation", "Illustration+UI2DSprite+LogMessageInfo+InfoType=Illustration",
 		"Frame+UITexture+LogMessageInfo+InfoType=CardFrame", "Name+UILabel+LogMessageInfo+InfoType=Name", "Date+UILabel+LogMessageInfo+InfoType=Date",
 		"Text+UILabel+LogMessageInfo+InfoType=Text" };
 
-	// A battle slot's art: frames by class, attributes, jobs (Slash to Healer).
-	const string SlotArt = "+FrameList=UI/Images/Frame1-5+FrameBorderList=UI/Images/Frame1-5+AttributeList=UI/Images/Attribute1-5+JobList=UI/Images/Job2-8";
-
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
 		{ "Start", new[] { "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "UI Root/SceneRoot/menus+BottomMenuScript",
-			"GrayscaleAtlasContainer+GrayScaleAtlasContainer" } },
+			"GrayscaleAtlasContainer+GrayScaleAtlasContainer", "DebugPanel+DebugPanel" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
+		{ "Worldmap", new[] { "Worldmap/WorldmapScene+WorldmapScene", "Worldmap/FeverPanel+FeverPanel",
+			"Worldmap/WorldMapFrame/WorldMap/1_Local+UIButtonMessage+target=../..+functionName=touched_Local",
+			"Worldmap/WorldMapFrame+WorldMapManagement+Locker=WorldMap/Locker1+bulletinBoard=WorldMap/Board1+SpriteAnim=WorldMap/Anim1",
+			"Worldmap/WorldMapFrame/WorldMap/DailyDungeon+DailyDungeonStage", "Worldmap/worldMapCenter+WorldMapDataReceiver" } },
+		{ "Loading", new[] { "Loading/Tip+LoadingTip", "Loading/Loader+LoadingScene" } },
+		{ "Stage", new[] { "Stage/MessageRoot/CardPostions/Pos0-4+Transform+localPosition=0 0 0", "Stage/MessageRoot/CardPostions/User+Transform+localPosition=-1 0 0",
+			"Stage/MessageRoot/CardPostions/Back+Transform+localPosition=-3 0 0", "Stage/MessageRoot/CardPostions/Front+Transform+localPosition=2 0 0",
+			"Stage/MessageRoot/CardPostions/Drop0-2+Transform+localPosition=1 1 0", "Stage/MessageRoot/CardPostions+CharacterPositon",
+			"Stage/MessageRoot/MonsterPostions/Pos0-5+Transform+localPosition=10 0 0", "Stage/MessageRoot/Characters", "Stage/MessageRoot/Main Camera+Camera+CameraFollow",
+			"Stage/MessageRoot/DamageLabelPool+SpawnPool", "Stage/MessageRoot/DropItemPool+SpawnPool", "Stage/MessageRoot/DropItemEffectPool+SpawnPool",
+			"Stage/MessageRoot/UserNameLabelPool+SpawnPool",
+			"Stage/MessageRoot/UI/Drops/Monster", "Stage/MessageRoot/UI/Drops/UpgradeStone", "Stage/MessageRoot/UI/Drops/Rune", "Stage/MessageRoot/UI/Drops/GuildStuff",
+			"Stage/MessageRoot/UI/Drops/Coin", "Stage/MessageRoot/UI/Drops/Mp", "Stage/MessageRoot/UI/Top/StageInfo+StageInfo+DifficultyLevel=Difficulty1-3",
+			"Stage/MessageRoot/UI/Top/Pause+PauseButton+UIRoot=../..", "Stage/MessageRoot/UI/Top/Dash+DashButton", "Stage/MessageRoot/UI/Top/Log+StageLogButton",
+			"Stage/MessageRoot/UI/StageUI+StageUI+TopUI=../Top", "Stage/MessageRoot/UI/CardSlots/Slot0-4+SlotButton" + SlotArt,
+			"Stage/MessageRoot/UI/MonsterSlots/Slot0-4+MonsterSlotButton" + SlotArt, "Stage/MessageRoot/UI/CardSlots+SlotButtons+SlotButtonList=Slot0-4",
+			"Stage/MessageRoot/UI/MonsterSlots+UITexture+MonsterSlots+MonsterSlotButtonList=Slot0-4", "Stage/MessageRoot/UI/Bottom/Mp+MpMonsterInfo",
+			"Stage/MessageRoot/UI/Bottom/Potential+PotentialButton", "Stage/MessageRoot/UI/Bottom/Support+SupportButton", "Stage/MessageRoot/UI/Bottom/CardSkillToggleButton+CardAndSkillButton",
+			"Stage/MessageRoot/UI/WaveDirection/WaveStart+TweenScale+onFinished=:FinishAction+StageWaveStart+NumberList=n0-9",
+			"Stage/MessageRoot/UI/WaveDirection/WaveClear/ClearTween+StageWaveClearTween", "Stage/MessageRoot/UI/WaveDirection/WaveClear+StageWaveClear",
+			"Stage/MessageRoot/UI/WaveDirection+StageWaveDirection", "Stage/MessageRoot/UI/DecisionTime+DirectionDecisionTime", "Stage/MessageRoot/UI/MainHpBar+MainCharacterHpBar",
+			"Stage/MessageRoot/UI/Minimap+StageMinimap+UserObject=@MinimapUser+HeroObject=@MinimapHero+MonsterObject=@MinimapMonster+SupporterObject=@MinimapSupporter",
+			"Stage/MessageRoot/UI/Result+ResultUI",
+			"Stage/MessageRoot/StageManagers+CharacterManager_{StageType}+CharacterParent=../Characters+CardCharacterPositions=../CardPostions"
+				+ "+MonsterCharacterPositions=../MonsterPostions+DropAnimationController=../UI/Drops+StageMinimap=../UI/Minimap",
+			"Stage/MessageRoot/StageManagers+WaveManager_{StageType}+StageInfo=../UI/Top/StageInfo+DropAnimationController=../UI/Drops"
+				+ "+SlotButton=../UI/CardSlots/Slot0-4+MonsterSlotButton=../UI/MonsterSlots/Slot0-4",
+			"Stage/MessageRoot/UI/Drops+DropAnimationController+WaveManager=../../StageManagers" } },
 		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
 			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
 			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
 			"Guild+GuildPrefabManager" } },
+		{ "Tool", new[] { "ToolRoot/SettingPanel/InputField/Text+Text", "ToolRoot/SettingPanel/InputField+InputField+textComponent=Text",
+			"ToolRoot/SettingPanel+ToolSettingPanel+ResultText=InputField/Text+InputField=InputField", "ToolRoot/MainPanel", "ToolRoot/BattlePanel", "ToolRoot+ToolMainScene" } },
 		{ "HeroListManagement", new[] { "HeroListManagement+HeroListManagement+CardManagermentScene+PartyManagementScene+HeroDataReceiver+DetailViewDataReceiver+UI_PopupListManager",
 			"HeroListManagement+HeroListPartyDataReceiver+PartyPage=PartyGrid/0-2+partyBonusMpLabel=PartyMp0-2",
 			"HeroListManagement+UpgradePopupDataReceiver+EvolvePopupDataReceiver+ScoutResultPopupReceiver+ChangeMonsterCardReceiver+RunePageDataReceiver",
@@ -109,59 +141,65 @@ public static class Scenes
 			+ "+PlayerProfileGuildDetailPanel+PlayerProfileGuildSignUpPanel" } },
 		{ "Dialogue", new[] { "Dialogue+Character+DialogueManager+Typewriter+ScreenChanger+DialogueDataReceiver", "Dialogue/SpeechBox+UILabel", "Dialogue/CenterAnchor",
 			"Dialogue/leftName+UILabel", "Dialogue/centerName+UILabel", "Dialogue/rightName+UILabel", "Dialogue/RenderCamera0-2", "Dialogue/SpineCloudCamera+FogMemory", "Dialogue/SpeechBG" } },
-		{ "Loading", new[] { "Loading+LoadingTip+LoadingScene" } },
-		{ "Stage", new[] { "Stage+StageUI+ResultUI+SkillManager", "Stage/Camera+Camera+CameraFollow+StageMainCamera", "Stage/Top+StageInfo+DifficultyLevel=Easy,Normal,Hard,VeryHard",
-			"Stage/WaveDirection/WaveStart+StageWaveStart+NumberList=UI/Images/Number0-3+TweenScale+onFinished=>FinishAction",
-			"Stage/WaveDirection/WaveClear/ClearTween+StageWaveClearTween", "Stage/WaveDirection/WaveClear+StageWaveClear", "Stage/WaveDirection+StageWaveDirection",
-			"Stage/DirectionDecisionTime+DirectionDecisionTime", "Stage/CardSlots/Slot1-5+SlotButton" + SlotArt, "Stage/MonsterSlots/Slot1-5+MonsterSlotButton" + SlotArt,
-			"Stage/CardSlots+SlotButtons+SlotButtonList=Slot1-5", "Stage/MonsterSlots+UIWidget+MonsterSlots+MonsterSlotButtonList=Slot1-5",
-			"Stage/CardSkillToggleButton+CardAndSkillButton", "Stage/DamageLabelPool+SpawnPool", "Stage/DropItemPool+SpawnPool", "Stage/DropItemEffectPool+SpawnPool",
-			"Stage/StageManagers/DropAnimationController/Monster", "Stage/StageManagers/DropAnimationController/UpgradeStone", "Stage/StageManagers/DropAnimationController/Rune",
-			"Stage/StageManagers/DropAnimationController/GuildStuff", "Stage/StageManagers/DropAnimationController/Coin", "Stage/StageManagers/DropAnimationController/Mp",
-			"Stage/StageManagers/CardCharacterPositions+CharacterPositon", "Stage/StageManagers/CardCharacterPositions/Pos1+Transform+localPosition=0 0 0",
-			"Stage/StageManagers/CardCharacterPositions/Pos2+Transform+localPosition=-0.3 -0.3 0", "Stage/StageManagers/CardCharacterPositions/Pos3+Transform+localPosition=-0.6 -0.6 0",
-			"Stage/StageManagers/CardCharacterPositions/Pos4+Transform+localPosition=-0.9 -0.9 0", "Stage/StageManagers/CardCharacterPositions/Pos5+Transform+localPosition=-1.2 -1.2 0",
-			"Stage/StageManagers/CardCharacterPositions/User+Transform+localPosition=-2 -0.6 0", "Stage/StageManagers/CardCharacterPositions/Back+Transform+localPosition=-4 -0.6 0",
-			"Stage/StageManagers/CardCharacterPositions/Front+Transform+localPosition=2 -0.6 0", "Stage/StageManagers/CardCharacterPositions/Drop1-3",
-			"Stage/StageManagers/MonsterCharacterPositions/M1+Transform+localPosition=8 0 0", "Stage/StageManagers/MonsterCharacterPositions/M2+Transform+localPosition=9 -0.3 0",
-			"Stage/StageManagers/MonsterCharacterPositions/M3+Transform+localPosition=10 -0.6 0", "Stage/StageManagers/MonsterCharacterPositions/M4+Transform+localPosition=11 -0.9 0",
-			"Stage/StageManagers/MonsterCharacterPositions/M5+Transform+localPosition=12 -1.2 0", "Stage/StageManagers/StageMinimap/Unit+UITexture",
-			"Stage/StageManagers/StageMinimap+StageMinimap+UserObject=Unit+HeroObject=Unit+MonsterObject=Unit+SupporterObject=Unit",
-			"Stage/StageManagers+CharacterManager_{StageType}+WaveManager_{StageType}+SlotButton=../CardSlots/Slot1-5+MonsterSlotButton=../MonsterSlots/Slot1-5" } },
 		{ "Tutorial3", new[] { "Tutorial3+Tutorial3+NamePopup=NamePopup+inputPanel=NamePopup/inputPanel+inputfield=NamePopup/inputPanel/inputfield"
 				+ "+AlertNameIsInvalid=NamePopup/inputPanel/AlertNameIsInvalid+confirmPanel=NamePopup/confirmPanel+nameLabel=NamePopup/confirmPanel/nameLabel",
 			"Tutorial3/NamePopup/inputPanel/inputfield+UILabel+UIInput", "Tutorial3/NamePopup/inputPanel/AlertNameIsInvalid+TweenScale",
-			"Tutorial3/NamePopup/inputPanel/OkButton+UIEventTrigger+onClick=../../..>CheckNameAvailability", "Tutorial3/NamePopup/confirmPanel/nameLabel+UILabel",
-			"Tutorial3/NamePopup/confirmPanel/YesButton+UIEventTrigger+onClick=../../..>namePanel_okButton",
-			"Tutorial3/NamePopup/confirmPanel/NoButton+UIEventTrigger+onClick=../../..>namePanel_noButton", "Tutorial3/NamePopup/confirmPanel+inactive", "Tutorial3/NamePopup+inactive",
+			"Tutorial3/NamePopup/inputPanel/OkButton+UIEventTrigger+onClick=../../..:CheckNameAvailability", "Tutorial3/NamePopup/confirmPanel/nameLabel+UILabel",
+			"Tutorial3/NamePopup/confirmPanel/YesButton+UIEventTrigger+onClick=../../..:namePanel_okButton",
+			"Tutorial3/NamePopup/confirmPanel/NoButton+UIEventTrigger+onClick=../../..:namePanel_noButton", "Tutorial3/NamePopup/confirmPanel+inactive", "Tutorial3/NamePopup+inactive",
 			"Tutorial3/Scout+ScoutAnimReceiver+AnimPanelPrefab=@Scout/ScoutAnimPanel" } },
 		{ "HeroAlbum", new[] { "HeroAlbum/HeroAlbumScene+HeroAlbumScene", "HeroAlbum/albumPanel+HeroAlbumManager+grid=scrollViewObj/Grid",
 			"HeroAlbum/albumPanel/scrollViewObj+UIPanel", "HeroAlbum/albumPanel/scrollViewObj/Grid+UICenterOnChild+CommonPageScrollScript",
-			"HeroAlbum/albumPanel/defaultButton+UITexture+UIEventTrigger+onClick=..>Touched_Default", "HeroAlbum/albumPanel/reserveButton+UITexture+UIEventTrigger+onClick=..>Touched_Active",
-			"HeroAlbum/albumPanel/activeButton+UITexture+UIEventTrigger+onClick=..>Touched_Reserve", "HeroAlbum/albumPanel/SortButton+UIEventTrigger+onClick=..>OpenSortPopup",
-			"HeroAlbum/albumPanel/SortPopup/Number+UIEventTrigger+onClick=../..>SortByCardNumber>", "HeroAlbum/albumPanel/SortPopup/Grade+UIEventTrigger+onClick=../..>SortByClass>",
-			"HeroAlbum/albumPanel/SortPopup/Element+UIEventTrigger+onClick=../..>SortByAttribute>", "HeroAlbum/albumPanel/SortPopup/Role+UIEventTrigger+onClick=../..>SortByJob>",
+			"HeroAlbum/albumPanel/defaultButton+UITexture+UIEventTrigger+onClick=..:Touched_Default", "HeroAlbum/albumPanel/reserveButton+UITexture+UIEventTrigger+onClick=..:Touched_Active",
+			"HeroAlbum/albumPanel/activeButton+UITexture+UIEventTrigger+onClick=..:Touched_Reserve", "HeroAlbum/albumPanel/SortButton+UIEventTrigger+onClick=..:OpenSortPopup",
+			"HeroAlbum/albumPanel/SortPopup/Number+UIEventTrigger+onClick=../..:SortByCardNumber:", "HeroAlbum/albumPanel/SortPopup/Grade+UIEventTrigger+onClick=../..:SortByClass:",
+			"HeroAlbum/albumPanel/SortPopup/Element+UIEventTrigger+onClick=../..:SortByAttribute:", "HeroAlbum/albumPanel/SortPopup/Role+UIEventTrigger+onClick=../..:SortByJob:",
 			"HeroAlbum/albumPanel/SortPopup+PopupEnableTween+inactive", "HeroAlbum/DataReceiver+HeroAlbumDataReceiver+albumPanel=../albumPanel" } },
 		{ "HeroAlbumDetailView", new[] { "HeroAlbumDetailView+HeroAlbumDetailView+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+RuneSlot=RuneSlot1-6+Rune=Rune1-6",
 			"HeroAlbumDetailView/Grade1-5+inactive", "HeroAlbumDetailView/MonsterGrade1-5+inactive", "HeroAlbumDetailView/RuneSlot1-6+UITexture+inactive",
-			"HeroAlbumDetailView/Rune1-6+UITexture+inactive", "HeroAlbumDetailView/reserveButton+UITexture+BoxCollider+UIEventTrigger+onClick=..>Touched_reserveButton",
-			"HeroAlbumDetailView/activeButton+UITexture+BoxCollider+UIEventTrigger+onClick=..>Touched_activeButton",
-			"HeroAlbumDetailView/CloseButton+UIEventTrigger+onClick=..>CloseDetailView" } },
+			"HeroAlbumDetailView/Rune1-6+UITexture+inactive", "HeroAlbumDetailView/reserveButton+UITexture+BoxCollider+UIEventTrigger+onClick=..:Touched_reserveButton",
+			"HeroAlbumDetailView/activeButton+UITexture+BoxCollider+UIEventTrigger+onClick=..:Touched_activeButton",
+			"HeroAlbumDetailView/CloseButton+UIEventTrigger+onClick=..:CloseDetailView" } },
 		{ "PetAlbum", new[] { "PetAlbum+PetAlbumScene", "PetAlbum/albumPanel+PetAlbumManager+grid=scrollViewObj/Grid", "PetAlbum/albumPanel/scrollViewObj+UIPanel",
 			"PetAlbum/albumPanel/scrollViewObj/Grid+UICenterOnChild+CommonPageScrollScript", "PetAlbum/albumPanel/defaultButton+UITexture", "PetAlbum/albumPanel/reserveButton+UITexture",
-			"PetAlbum/albumPanel/activeButton+UITexture", "PetAlbum/albumPanel/SortButton+UIEventTrigger+onClick=..>OpenSortPopup",
-			"PetAlbum/albumPanel/SortPopup/Number+UIEventTrigger+onClick=../..>SortByNumber", "PetAlbum/albumPanel/SortPopup/Grade+UIEventTrigger+onClick=../..>SortByClass",
-			"PetAlbum/albumPanel/SortPopup/Element+UIEventTrigger+onClick=../..>SortByAttribute", "PetAlbum/albumPanel/SortPopup+PopupEnableTween+inactive",
+			"PetAlbum/albumPanel/activeButton+UITexture", "PetAlbum/albumPanel/SortButton+UIEventTrigger+onClick=..:OpenSortPopup",
+			"PetAlbum/albumPanel/SortPopup/Number+UIEventTrigger+onClick=../..:SortByNumber", "PetAlbum/albumPanel/SortPopup/Grade+UIEventTrigger+onClick=../..:SortByClass",
+			"PetAlbum/albumPanel/SortPopup/Element+UIEventTrigger+onClick=../..:SortByAttribute", "PetAlbum/albumPanel/SortPopup+PopupEnableTween+inactive",
 			"PetAlbum/Receiver+PetAlbumReceiver+albumPanel=../albumPanel" } },
 		{ "PetAlbumDetailView", new[] { "PetAlbumDetailView+PetAlbumDetailView+Grade=Grade1-5", "PetAlbumDetailView/Grade1-5+inactive",
-			"PetAlbumDetailView/CloseButton+UIEventTrigger+onClick=..>CloseDetailView" } },
+			"PetAlbumDetailView/CloseButton+UIEventTrigger+onClick=..:CloseDetailView" } },
 		{ "ReplayStory", new[] { "ReplayStory+StoryReplayScene+StoryUIManager+cardPrefab=@UI/Prefab/StoryListItem" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
 		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
+		{ "UI/Prefab/LocalMap/ProvinceMap_1", new[] { "Stage0-1/marker+inactive", "Stage0-1/effect+inactive", "Stage0-1/Road+inactive",
+			"Stage0-1/starContainer/Star0-2+inactive", "Stage0-1/starContainer+inactive", "Stage0-1+StageWorldMap+stars=starContainer/Star0-2",
+			"EventDungeon/starContainer/Star0-2+inactive", "EventDungeon+EventDungeonStage+localIndex=1+stars=starContainer/Star0-2+smallStage=../Stage0-1",
+			"+TweenScale+TweenAlpha+TweenPosition+ProvinceDataReceiver+stages=Stage0-1" } },
+		{ "UI/Prefab/CharacterSelectPopup", new[] { "+UIPanel+PopupEnableTween+CharacterSelectPopupScript", "Indicator0-2",
+			"PartyPageFrame+UICenterOnChild+SelectPopupPartyFrameScript+CharacterSelectPopup=..+Parties=0-2+PartyPageIndicator=../Indicator0-2",
+			"PartyPageFrame/0-2+SelectPopupPartyScript+Members=MemberSlot0-4",
+			"PartyPageFrame/0-2/MemberSlot0-4+UITexture+SelectPopupMemberScript+worldMapPartyCharacterFontColorChanger+textArray=lv,hp,atk" } },
+		{ "UI/Prefab/CharacterSelectPopup_eventDungeon", new[] { "+UIPanel+PopupEnableTween+CharacterSelectPopupScript_EventDungeon", "Indicator0-2",
+			"PartyPageFrame+UICenterOnChild+SelectPopupPartyFrameScript+CharacterSelectPopup=..+Parties=0-2+PartyPageIndicator=../Indicator0-2",
+			"PartyPageFrame/0-2+SelectPopupPartyScript+Members=MemberSlot0-4",
+			"PartyPageFrame/0-2/MemberSlot0-4+UITexture+SelectPopupMemberScript+worldMapPartyCharacterFontColorChanger+textArray=lv,hp,atk" } },
+		{ "UI/Prefab/RewardPageFrame", new[] { "+UIPanel+PopupEnableTween+rewardPopup" } },
+		{ "UI/Prefab/rewardCardpage", new[] { "Slot0-9/illust+UI2DSprite+reportName_CardIllust" } },
+		{ "UI/Prefab/rewardRunePage", new[] { "Slot0-4/illust+UITexture+reportName_RuneIllust" } },
+		{ "UI/Prefab/rewardUpgradePage", new[] { "Slot0-4/illust+UITexture+reportName_UpgradeIllust" } },
+		{ "UI/Prefab/ClearPopup", new[] { "+UIPanel+PopupEnableTween+ClearDataReceiver", "ClearPopup/Percent0-1+UILabel", "ClearPopup/Item0-4/count+UILabel",
+			"ClearPopup+NormalStageClearPopup+LevelUpObj=LevelUp+expPercentage=Percent0-1+itemIcon=Item0-4/icon+itemAura=Item0-4/aura+itemImage=Item0-4/image"
+				+ "+itemCount=Item0-4/count+inactive",
+			"FailedPopup/Item0-4/count+UILabel", "FailedPopup+NormalStageFailedPopup+itemIcon=Item0-4/icon+itemImage=Item0-4/image+itemLabel=Item0-4/count+inactive" } },
+		{ "UI/Prefab/StagePopupPanel", new[] { "+PausePopup" } },
+		{ "Stages/1_Greenfield/1_Meadow/4010101_1m", Background },
+		{ "Stages/1_Greenfield/1_Meadow/4010102_1m", Background },
 		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
+		{ "UI/Prefab/SettingPanel", new[] { "Sound+SettingOnOffSwitch", "SoundEffect+SettingOnOffSwitch", "Orientation+SettingOnOffSwitch", "TouchEffect+SettingOnOffSwitch",
+			"Notification_FullAp+SettingOnOffSwitch", "+SettingPanel+Sound=Sound+SoundEffect=SoundEffect+Orientation=Orientation+TouchEffect=TouchEffect+Notification_FullAp=Notification_FullAp+PopupEnableTween" } },
 		{ "UI/Prefab/UpgradePopupRoot_hero", new[] { "+UpgradeManager+PopupEnableTween", "AnimPanel+UpgradeAnim" } },
 		{ "UI/Prefab/EvolutionPopup_hero", new[] { "+EvolutionManager+gradeStars=Star1-5+PopupEnableTween" } },
 		{ "MonsterManagement/UpgradePopup", new[] { "+PopupEnableTween+MonsterUpgradeManager+AnimPanel=@MonsterManagement/AnimPanel" } },
@@ -213,16 +251,11 @@ public static class Scenes
 			"settingPanel/BattleDaySettingPopup+GuildBattleDaySetPopup+checkIcon=*7+inactive", "settingPanel/LeaveExecutePopup+GuildLeaveExecutePopup+PopupEnableTween+inactive",
 			"settingPanel+GuildSettingPanel+AuthGuildSettingPopup+inactive", "+GuildSettingDataReceiver" } },
 		{ "Story/Prefab/Prologue1", new[] { "+Prologue1Manager" } },
-		{ "Stages/1_Greenfield/1_Meadow/4010101_1m", new[] { "Near", "Ground", "Far", "Sky" } },
-		{ "Stages/1_Greenfield/1_Meadow/4010101_2m", new[] { "Near", "Ground", "Far", "Sky" } },
-		{ "UI/Prefab/ClearPopup", new[] { "+ClearDataReceiver+inactive", "ClearPopup/Item1-5/Count+UILabel", "ClearPopup/ExpPercent1-2+UILabel",
-			"ClearPopup+NormalStageClearPopup+itemIcon=Item1-5+itemAura=Item1-5+itemImage=Item1-5+itemCount=Item1-5/Count+expPercentage=ExpPercent1-2"
-				+ "+TweenScale+onFinished=>Complete+inactive",
-			"ClearPopup/NextButton+UIEventTrigger+onClick=..>LoadAnotherScene" } },
+		{ "Stages/1_Greenfield/1_Meadow/4010101_2m", Background },
 		{ "UI/Prefab/TutorialDialogue", new[] { "SpeechBox+UILabel", "CenterAnchor", "leftName+UILabel", "centerName+UILabel", "rightName+UILabel", "RenderCamera0-2",
 			"TutorialDataReceiver+TutorialDataReceiver", "TouchCollider", "+UIPanel+Character+DialogueManager+Typewriter+ScreenChanger+TutorialManager+TutorialColliders=Colliders/0-54",
-			"DefaultCollider+UIEventTrigger+onClick=..>NextFunction", "SkipButton+UIEventTrigger+onClick=..>ClickSkip",
-			"Colliders/0-54+UIEventTrigger+onClick=../..>ClickCollider>+inactive" } },
+			"DefaultCollider+UIEventTrigger+onClick=..:NextFunction", "SkipButton+UIEventTrigger+onClick=..:ClickSkip",
+			"Colliders/0-54+UIEventTrigger+onClick=../..:ClickCollider:+inactive" } },
 		{ "UI/Prefab/pageContainer", new[] { "+HeroAlbumPageContainer+PageObj=null" } },
 		{ "UI/Prefab/page", new[] { "1-12/BlankTexture+UITexture+BoxCollider+WidgetEnableAnimation", "1-12+HeroAlbumCardContainer", "+HeroAlbumPage+Cards=1-12" } },
 		{ "UI/Prefab/albumCard", new[] { "gradeStar1-5+inactive", "+HeroAlbumCardPrefab+gradeStar=gradeStar1-5" } },
@@ -259,8 +292,8 @@ public static class Scenes
 	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB, in any segment of the path; a part "member=value" sets a value, an object or an array of
 	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the prefab at that Resources path) on the
 	// script just added, as the inspector did, dropping the placeholder the reference rule made for the member;
-	// a part "inactive" leaves the object inactive, as it was saved. An EventDelegate is "Path>Method" or "Path>Method>Path" (with that
-	// object as its argument), a Vector3 "x y z", "null" a member left unset; "{StageType}" in a scene spec is the stage type being loaded.
+	// a part "inactive" leaves the object inactive, as it was saved; a script the object has already is not added again.
+	// A scene's "{StageType}" is the stage type being loaded (the Stage scene holds that type's managers). "null" leaves a member unset.
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');
@@ -275,7 +308,7 @@ public static class Scenes
 				else if (parts[i].Contains("="))
 					Assign(last, go, parts[i]);
 				else
-					last = go.AddComponent(parts[i]);
+					last = go.GetComponent(parts[i]) ?? go.AddComponent(parts[i]);
 			}
 		}
 	}
@@ -335,6 +368,17 @@ public static class Scenes
 		return type == typeof(GameObject) || type == typeof(UnityEngine.Object) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
 	}
 
+	// The script on target with the method, as the inspector wires it (so Instantiate remaps it), or a message to target when
+	// none is there yet; "Path:Method:Path" passes the second object.
+	static EventDelegate Call(GameObject target, string method, GameObject argument = null)
+	{
+		MonoBehaviour script = Array.Find(target.GetComponentsInChildren<MonoBehaviour>(true), mb => mb.gameObject == target
+			&& mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
+		if (script != null)
+			return argument != null ? new EventDelegate(script, method, argument) : new EventDelegate(script, method);
+		return new EventDelegate(() => target.SendMessage(method));
+	}
+
 	static void Assign(Component script, GameObject go, string part)
 	{
 		string name = part.Substring(0, part.IndexOf('='));
@@ -356,19 +400,22 @@ public static class Scenes
 			converted = Reference(gone, type);
 			UnityEngine.Object.DestroyImmediate(gone);
 		}
-		else if (type == typeof(List<EventDelegate>))
-			converted = value.Split(',').Select(one => Delegate(go, one)).ToList();
-		else if (type == typeof(Vector3))
-		{
-			float[] xyz = Array.ConvertAll(value.Split(' '), v => float.Parse(v, CultureInfo.InvariantCulture));
-			converted = new Vector3(xyz[0], xyz[1], xyz[2]);
-		}
 		else if (value.StartsWith("@"))
 		{
 			// A prefab, not the placeholder child the serialized-reference rule made for the member.
 			converted = Reference(Resources.Load<GameObject>(value.Substring(1)), type);
 			if (go.transform.FindChild(name) != null)
 				UnityEngine.Object.DestroyImmediate(go.transform.FindChild(name).gameObject);
+		}
+		else if (type == typeof(List<EventDelegate>))
+		{
+			// Callbacks ("Path:Method", the object itself when the path is empty; "Path:Method:Path" with that object as the argument), as the inspector wired them.
+			converted = value.Split(',').Select(call => call.Split(':')).Select(call => Call(Walk(go, call[0]), call[1], call.Length > 2 ? Walk(go, call[2]) : null)).ToList();
+		}
+		else if (type == typeof(Vector3))
+		{
+			float[] xyz = value.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+			converted = new Vector3(xyz[0], xyz[1], xyz[2]);
 		}
 		else if (type.IsArray || typeof(IList).IsAssignableFrom(type))
 		{
@@ -386,7 +433,7 @@ public static class Scenes
 			}
 			converted = list;
 		}
-		else if (type == typeof(GameObject) || type == typeof(UnityEngine.Object) || typeof(Component).IsAssignableFrom(type))
+		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			converted = Reference(Walk(go, value), type);
 		else
 			converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
@@ -399,15 +446,5 @@ public static class Scenes
 		GameObject now = converted is Component ? ((Component)converted).gameObject : converted as GameObject;
 		if (made != null && made != now && made.name == name && made.transform.parent == go.transform)
 			UnityEngine.Object.DestroyImmediate(made);
-	}
-
-	// "Path>Method": the script on that object (from go) with the method; "Path>Method>Path" passes the second object.
-	static EventDelegate Delegate(GameObject go, string value)
-	{
-		string[] parts = value.Split('>');
-		GameObject target = Walk(go, parts[0]);
-		MonoBehaviour script = Array.Find(target.GetComponentsInChildren<MonoBehaviour>(true), mb => mb.gameObject == target
-			&& mb.GetType().GetMethod(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
-		return parts.Length > 2 ? new EventDelegate(script, parts[1], Walk(go, parts[2])) : new EventDelegate(script, parts[1]);
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the game server's database: one player account and what it owns, plus guilds, gifts and messages.
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace StandIn.Server
 {
@@ -60,6 +61,20 @@ namespace StandIn.Server
 		public int SupportStage;
 		public DateTime SupportRequested;
 		public List<int> Supporters = new List<int>();
+		public StagePlay Playing;
+		// event id -> difficulty flags cleared (as a stage's: 2 Easy, 4 Normal, 8 Hard, 16 Very hard)
+		public Dictionary<int, int> EventCleared = new Dictionary<int, int>();
+	}
+
+	// A stage started and not yet reported, with what it drops (decided at the start).
+	public class StagePlay
+	{
+		public int Start;
+		public JObject Stage;
+		public int Monster;
+		public int Rune;
+		public Dictionary<int, int> Stones = new Dictionary<int, int>();
+		public int EventCard;
 	}
 
 	public class OwnedCard
@@ -162,6 +177,7 @@ namespace StandIn.Server
 		public const int ExpiredTime = 27;
 		public const int NotGuildJoin = 28;
 		public const int NoAuthorityUser = 30;
+		public const int NoStartStage = 33;
 		public const int LeaderCard = 34;
 		public const int MaxUpgrade = 35;
 		public const int MaxUltimate = 36;
@@ -179,6 +195,7 @@ namespace StandIn.Server
 		public const int AuthCheck = 52;
 		public const int BlockedUser = 53;
 		public const int GuildMaster = 54;
+		public const int NoCleardCurStage = 58;
 		public const int AlreadyReceived = 60;
 	}
 }

@@ -44,12 +44,14 @@ public class TutorialTests : GameSession
 		Run("click " + Overlay + "/Colliders/10");
 		Until(Overlay + "/DefaultCollider", 20);
 		TapWhile("click " + Overlay + "/DefaultCollider", Overlay + "/DefaultCollider", 10);
-		Run("send SceneRoot/Stage/CardSlots/Slot1 ClickCard", "send SceneRoot/Stage/CardSlots/Slot2 ClickCard");
+		Run("send SceneRoot/Stage/MessageRoot/UI/CardSlots/Slot0 ClickCard", "send SceneRoot/Stage/MessageRoot/UI/CardSlots/Slot1 ClickCard");
 		Until(Overlay + "/DefaultCollider", 40);
 		UntilShown(Overlay + "/SpeechBox", "More of them are coming", 5);
 		TapWhile("click " + Overlay + "/DefaultCollider", Overlay + "/DefaultCollider", 10);
-		Until("SceneRoot/Stage/ClearPopup(Clone)/ClearPopup", 40);
-		TapUntil("click SceneRoot/Stage/ClearPopup(Clone)/ClearPopup/NextButton", Overlay + "/DefaultCollider", 10);
+		string clear = "SceneRoot/Stage/MessageRoot/UI/Result/ClearPopup(Clone)/ClearPopup";
+		Until(clear, 40);
+		Run("send " + clear + " Complete", "send " + clear + " LoadAnotherScene");
+		Until(Overlay + "/DefaultCollider", 10);
 		TapUntil("click " + Overlay + "/DefaultCollider", "SceneRoot/Tutorial3", 20);
 
 		// The name, then the free scout.
