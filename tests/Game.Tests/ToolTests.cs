@@ -62,8 +62,9 @@ public class ToolTests : GameSession, IDisposable
 		Assert.Contains("MainPanel", Run("dump ToolRoot"));
 		Assert.Equal(export, (string)JObject.Parse(File.ReadAllText(Path.Combine(_work, "tool.txt")))["SavePath"]);
 
-		// Every table of data/ is written with its rows, but Pet, whose rows have no JSON writer.
-		string[] tables = Directory.GetFiles(data, "*.json").Select(Path.GetFileName).Where(f => f != "Pet.json").OrderBy(f => f).ToArray();
+		// Every game table of data/ is written with its rows, but Pet, whose rows have no JSON writer.
+		string[] tables = Directory.GetFiles(data, "*.json").Select(Path.GetFileName)
+			.Where(f => f != "Pet.json" && Enum.IsDefined(typeof(LocalDataManager.Type), Path.GetFileNameWithoutExtension(f))).OrderBy(f => f).ToArray();
 		Assert.Equal(tables, Directory.GetFiles(export).Select(Path.GetFileName).OrderBy(f => f).ToArray());
 		foreach (string table in tables)
 		{
