@@ -28,7 +28,8 @@ namespace StandIn.Server
 			return new { Result = Result.Succeed, UserDiamond = account.Diamond, UserBp = account.Bp };
 		}
 
-		// 1700 {StageIndex, CardIndexList}: spends the stage's AP and gives its waves (StageWave rows) and the drops decided now.
+		// 1700 {StageIndex, CardIndexList}: spends the stage's AP and gives its waves (StageWave rows) and the drops decided now;
+		// the player's chat room and guild are asked for support.
 		object StageStart(Account account, JObject body)
 		{
 			Dictionary<string, object> reply = Start(account, body, _data.Row("Stage", "index", body.Value<int>("StageIndex")), 1700);
@@ -36,6 +37,7 @@ namespace StandIn.Server
 			{
 				reply["DropMonster"] = account.Playing.Monster == 0 ? new List<int>() : new List<int> { account.Playing.Monster, DropMonsterSize };
 				reply["DropRune"] = account.Playing.Rune == 0 ? new List<int>() : new List<int> { account.Playing.Rune, RunePower(account.Playing.Rune) };
+				RequestSupport(account, body.Value<int>("StageIndex"));
 			}
 			return reply;
 		}

@@ -46,6 +46,12 @@ public sealed class OtherPlayer : IDisposable
 		return Read(_game, PacketServer.RecvMsg);
 	}
 
+	// The next push (3300) the public chat room sent this player.
+	public JObject ChatPush()
+	{
+		return Read(_chat, PacketServer.RecvMsg);
+	}
+
 	static JObject Call(TcpClient client, int id, object body)
 	{
 		byte[] json = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(body));

@@ -134,6 +134,24 @@ public class StageTests : GameSession
 			Assert.Null(account.Playing);
 	}
 
+	// J15: the start asks the player's chat room for support; Brin answers (3400) and joins the battle under his name.
+	[Fact]
+	public void AStageStartAsksTheChatRoomForSupportAndTheSupporterJoinsTheBattle()
+	{
+		using (OtherPlayer other = new OtherPlayer("Brin", 11000001))
+		{
+			Account account = StartStage(0);
+			UntilTheWaveStarts("12000101");
+			Newtonsoft.Json.Linq.JObject request = other.ChatPush();
+			Assert.Equal(200, (int)request["MsgId"]);
+			Assert.Equal(101011, (int)request["Data"]["StageIndex"]);
+
+			Assert.Equal(0, (int)other.Game(3400, new { TargetUserId = account.UserId, StageIndex = 101011 })["Result"]);
+			Until(Stage + "/Characters/Brin", 5);
+			Assert.NotNull(UnityEngine.GameObject.Find(Stage + "/Characters/Brin").GetComponent<SupportCharacter>());
+		}
+	}
+
 	[Fact]
 	public void FewerThanFiveHeroesCannotEnterAStage()
 	{
