@@ -128,4 +128,32 @@ public class DebugPanelTests : GameSession
 		Run("send DebugPanel ClickClosePanel");
 		Assert.Contains("ButtonPanel", Run("dump DebugPanel"));
 	}
+
+	// J49: stages 1-1-1 and 1-1-2 (Easy, 3 AP each) are started and cleared in turn; with AP for only the first,
+	// the second start's Error_NotEnough_Bp buys the refill with gems and starts it again.
+	[Fact]
+	public void AllStageClearClearsEachStageInTurnAndRefillsApWithGems()
+	{
+		Account me = BootToLobby(setup: a =>
+		{
+			a.Bp = 4;
+			a.Diamond = 10;
+		});
+		Run("send DebugPanel ClickAllStageClear");
+		for (float waited = 0; !UserManager.Instance.UserData.ClearedStageInfo.ContainsKey(1) || !UserManager.Instance.UserData.ClearedStageInfo[1][1].ContainsKey(2); waited += 0.2f)
+		{
+			Assert.True(waited < 5, "stage 1-1-2 not cleared");
+			Run("wait 0.2");
+		}
+		Run("wait 0.5");
+
+		lock (Server.Sync)
+		{
+			Assert.Equal(new[] { 1700, 1701, 1700, 1630, 1700, 1701 }, Server.Received.Select(p => p.Id).Where(id => id == 1700 || id == 1701 || id == 1630));
+			Assert.Equal(2, me.ClearedStages[1][1][1]);
+			Assert.Equal(2, me.ClearedStages[1][1][2]);
+			Assert.Equal(0, me.Diamond);
+			Assert.Equal(me.Bp, UserManager.Instance.UserData.Bp);
+		}
+	}
 }
