@@ -29,9 +29,7 @@ public class StageWeaponRateData : BaseData {
     public override Dictionary<string, object> GetJsonData()
     {
         Dictionary<string, object> dic = new Dictionary<string, object>();
-        // The index is written under the key "Index" but read from "index", so this dictionary
-        // does not load back into SetJson.
-        dic.Add("Index", Index);
+        dic.Add("index", Index);
         dic.Add("slash", Slash);
         dic.Add("pierce", Pierce);
         dic.Add("impact", Impact);

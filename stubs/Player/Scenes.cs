@@ -56,13 +56,17 @@ public static class Scenes
 				+ "+MonsterCharacterPositions=../MonsterPostions+DropAnimationController=../UI/Drops+StageMinimap=../UI/Minimap",
 			"Stage/MessageRoot/StageManagers+WaveManager_{StageType}+StageInfo=../UI/Top/StageInfo+DropAnimationController=../UI/Drops"
 				+ "+SlotButton=../UI/CardSlots/Slot0-4+MonsterSlotButton=../UI/MonsterSlots/Slot0-4",
-			"Stage/MessageRoot/UI/Drops+DropAnimationController+WaveManager=../../StageManagers" } },
+			"Stage/MessageRoot/UI/Drops+DropAnimationController+WaveManager=../../StageManagers", "Stage/MessageRoot/UI Root" } },
 		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
 			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
 			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
 			"Guild+GuildPrefabManager" } },
 		{ "Tool", new[] { "ToolRoot/SettingPanel/InputField/Text+Text", "ToolRoot/SettingPanel/InputField+InputField+textComponent=Text",
-			"ToolRoot/SettingPanel+ToolSettingPanel+ResultText=InputField/Text+InputField=InputField", "ToolRoot/MainPanel", "ToolRoot/BattlePanel", "ToolRoot+ToolMainScene" } },
+			"ToolRoot/SettingPanel+ToolSettingPanel+ResultText=InputField/Text+InputField=InputField", "ToolRoot/MainPanel", "ToolRoot/BattlePanel", "ToolRoot+ToolMainScene",
+			"ToolRoot/BattlePanel+ToolBattleManager+ToolBattleBottomPanel=Bottom", "ToolRoot/BattlePanel/Bottom/Card0-4+ToolBattleSlot",
+			"ToolRoot/BattlePanel/Bottom+ToolBattleBottomPanel+CardSlotList=Card0-4+MonsterSlotList=Monster0-4",
+			"ToolRoot/BattlePanel/Top/Party/Slot0-4+ToolUI_Button", "ToolRoot/BattlePanel/Top+ToolBattleTopPanel+PartyPanel=Party",
+			"ToolRoot/BattlePanel/Top/Party+ToolPartyPanel+_slotButtonList=Slot0-4" } },
 		{ "HeroListManagement", new[] { "HeroListManagement+HeroListManagement+CardManagermentScene+PartyManagementScene+HeroDataReceiver+DetailViewDataReceiver+UI_PopupListManager",
 			"HeroListManagement+HeroListPartyDataReceiver+PartyPage=PartyGrid/0-2+partyBonusMpLabel=PartyMp0-2",
 			"HeroListManagement+UpgradePopupDataReceiver+EvolvePopupDataReceiver+ScoutResultPopupReceiver+ChangeMonsterCardReceiver+RunePageDataReceiver",
@@ -231,7 +235,7 @@ public static class Scenes
 			{
 				Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
 				foreach (string spec in objects)
-					Build(null, spec.Replace("{StageType}", StageInfoManager.Instance.CurrentStageType.ToString()), roots);
+					Build(null, StageType(spec), roots);
 			};
 		}
 		foreach (KeyValuePair<string, string[]> prefab in prefabs)
@@ -245,12 +249,19 @@ public static class Scenes
 		}
 	}
 
+	// A scene's "{StageType}" is the stage type being loaded (the Stage scene holds that type's managers); the tool's
+	// Editor type has no managers of its own and takes the base ones.
+	static string StageType(string spec)
+	{
+		StageInfoManager.StageType type = StageInfoManager.Instance.CurrentStageType;
+		return type == StageInfoManager.StageType.Editor ? spec.Replace("_{StageType}", "") : spec.Replace("{StageType}", type.ToString());
+	}
+
 	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
 	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB, in any segment of the path; a part "member=value" sets a value, an object or an array of
 	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the prefab at that Resources path) on the
 	// script just added, as the inspector did, dropping the placeholder the reference rule made for the member;
 	// a part "inactive" leaves the object inactive, as it was saved; a script the object has already is not added again.
-	// A scene's "{StageType}" is the stage type being loaded (the Stage scene holds that type's managers).
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');

@@ -62,8 +62,10 @@ public class ToolTests : GameSession, IDisposable
 		Assert.Contains("MainPanel", Run("dump ToolRoot"));
 		Assert.Equal(export, (string)JObject.Parse(File.ReadAllText(Path.Combine(_work, "tool.txt")))["SavePath"]);
 
-		// Every table of data/ is written with its rows, but Pet, whose rows have no JSON writer.
-		string[] tables = Directory.GetFiles(data, "*.json").Select(Path.GetFileName).Where(f => f != "Pet.json").OrderBy(f => f).ToArray();
+		// Every table of data/ the client reads is written with its rows, but Pet, whose rows have no JSON writer
+		// (StageWave is the server stand-in's own).
+		string[] tables = Directory.GetFiles(data, "*.json").Select(Path.GetFileName)
+			.Where(f => f != "Pet.json" && Enum.IsDefined(typeof(LocalDataManager.Type), Path.GetFileNameWithoutExtension(f))).OrderBy(f => f).ToArray();
 		Assert.Equal(tables, Directory.GetFiles(export).Select(Path.GetFileName).OrderBy(f => f).ToArray());
 		foreach (string table in tables)
 		{
@@ -77,6 +79,23 @@ public class ToolTests : GameSession, IDisposable
 		// The reload reads the exported folder: Card is back, Pet (not exported) is gone.
 		Assert.Equal(JObject.Parse(File.ReadAllText(Path.Combine(data, "Card.json")))["data"].Count(), LocalDataManager.Instance.TryGetDic(LocalDataManager.Type.Card).Count);
 		Assert.Null(LocalDataManager.Instance.TryGetDic(LocalDataManager.Type.Pet));
+	}
+
+	// J48: the battle panel loads the Stage scene under ToolRoot; a hero put in the party's first slot is summoned there.
+	[Fact]
+	public void ASandboxBattleSummonsAHeroOfTheParty()
+	{
+		StartTool(Path.Combine(Player.Root, "data"));
+		Run("send ToolRoot ClickBattle", "wait 0.5");
+		Assert.Contains("BattlePanel", Run("dump ToolRoot"));
+
+		Run("send ToolRoot/BattlePanel/Top ClickPartyButton", "send ToolRoot/BattlePanel/Top/Party ClickSlot 0",
+			"send ToolRoot/BattlePanel/Top/Party SelectCard 11000001", "send ToolRoot/BattlePanel/Top/Party ClickApply");
+		Run("send ToolRoot/BattlePanel/Bottom ClickCard 0", "wait 0.2");
+		Assert.Contains("11000001_sd(Clone)", Run("dump ToolRoot/MessageRoot/Characters"));
+		CardCharacter hero = UnityEngine.GameObject.Find("ToolRoot/MessageRoot/Characters/11000001_sd(Clone)").GetComponent<CardCharacter>();
+		Assert.Equal(11000001, hero.CardData.Index);
+		Assert.Same(hero, UnityEngine.GameObject.Find("ToolRoot/BattlePanel/Bottom/Card0").GetComponent<ToolBattleSlot>().Character);
 	}
 
 	void IDisposable.Dispose()
