@@ -18,10 +18,10 @@ public static class Scenes
 		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "SceneRoot/menus+BottomMenuScript" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
-		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
+		{ "Guild", new[] { "Guild+GuildScene+altarBonusMpPerLevel=10+hospitalBonusHpPerLevel=0.5+gymBonusPerAttackLevel=0.5+restaurantBonusHeroHealthPerLevel=100", "Guild/GuildMain+GuildMainDataReceiver+inactive",
 			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
 			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
-			"Guild+GuildPrefabManager" } },
+			"Guild/DataReceiver+GuildPrefabManager+UIRoot=../UIRoot+GuildMain=../GuildMain", "Guild/GuildMain/GuildMainPanel/Facility+FacilityButton_Guild", "Guild/GuildMain/GuildMainPanel/MonsterSetting+MonsterSettingButton_Guild" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
@@ -38,6 +38,20 @@ public static class Scenes
 			"settingPanel/guildStancePopup+GuildStanceSelectPopup+stanceText=../guildStance+PopupEnableTween+inactive", "settingPanel/textPopup+GuildSettingTextPopup+PopupEnableTween+inactive",
 			"settingPanel/BattleDaySettingPopup+GuildBattleDaySetPopup+checkIcon=*7+inactive", "settingPanel/LeaveExecutePopup+GuildLeaveExecutePopup+PopupEnableTween+inactive",
 			"settingPanel+GuildSettingPanel+AuthGuildSettingPopup+inactive", "+GuildSettingDataReceiver" } },
+		{ "UI/Prefab/GuildFacility", new[] { "donatePopup+GuildFacilityDonatePopup+donateButtons=100,500,1000,5000,10000,50000,100000+PopupEnableTween+inactive",
+			"resourceContainer+GuildResourcePanel", "+GuildFacilityDataReceiver+GuildFacilityPanel+alterTextures=Altar*4+clinicTextures=Clinic*4+gymTextures=Gym*4+canteenTextures=Canteen*4" } },
+		{ "UI/Prefab/GuildMonsterSettingContainer", new[] { "+GuildMonsterSettingReceiver", "GuildMonsterMainPanel/0-1+Guild_MyMonsterCard",
+			"GuildMonsterMainPanel/Defence*5+UITexture+Guild_DefenceMonsterCard+Stars=*5",
+			"GuildMonsterMainPanel+GuildDefenceMonsterPanel+leftMonsters=0,1+rightMonsters=Defence*5+AuthGuildDefenceMonster+inactive",
+			"GuildMyMonsterListPanel/*10+UITexture+GuildSharedMonsterCandidateCard+stars=*5+CommonLabelColorChanger_grade+labels=_name+WidgetEnableAnimation",
+			"GuildMyMonsterListPanel+GuildDefenceCandidateMonsterManager+targetObjs=*10+inactive",
+			"GuildMonsterChangePanel/*10+UITexture+GuildMonsterCard+stars=*5+DefenceMonsterCardDrag+CommonLabelColorChanger_grade+labels=_name+WidgetEnableAnimation",
+			"GuildMonsterChangePanel/party+DefenceMonsterParty",
+			"GuildMonsterChangePanel/party/*5/MonsterThumbnail+MonsterThumbnail+ThumbnailList=Grade*5+AttributeList=Attribute*5",
+			"GuildMonsterChangePanel/party/*5+DefenceMonsterPartySlot+MonsterThumbnail=MonsterThumbnail",
+			"GuildMonsterChangePanel/party+DefenceMonsterParty+PartySlotList=*5", "GuildMonsterChangePanel/sortPopup/1Class", "GuildMonsterChangePanel/sortPopup/2Attack",
+			"GuildMonsterChangePanel/sortPopup+GuildDefenceMonsterSettingSortPopup+inactive", "GuildMonsterChangePanel+GuildDefenceMonsterSettingPanel+targetObjs=*10+inactive" } },
+		{ "UI/Prefab/GuildStuffDonateEffect", new[] { "fx_Guild_01+RenderQueueModifier", "+GuildFacilityDonateEffectDestroyCS" } },
 	};
 
 	public static void Register()
@@ -64,9 +78,10 @@ public static class Scenes
 	}
 
 	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
-	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB; a part "member=value" sets a value, an object or an array of
-	// objects (paths from the object, ".." its parent, "Row*N" for N rows) on the script just added, as the inspector did;
-	// a part "inactive" leaves the object inactive, as it was saved.
+	// "Name*N" builds Name0..Name(N-1) ("Name*N/Child" a child of each), "NameA-B" NameA..NameB; a part "member=value" sets a value, an object or an array of
+	// objects (paths from the object, ".." its parent, "Row*N" for N rows) or of blank art on the script just added, as the inspector did;
+	// a part "inactive" leaves the object inactive, as it was saved. A script the object already carries is not added again:
+	// its part sets more of its members.
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');
@@ -81,18 +96,18 @@ public static class Scenes
 				else if (parts[i].Contains("="))
 					Assign(last, go, parts[i]);
 				else
-					last = go.AddComponent(parts[i]);
+					last = go.GetComponent(parts[i]) ?? go.AddComponent(parts[i]);
 			}
 		}
 	}
 
 	static IEnumerable<string> Expand(string path)
 	{
-		int star = path.LastIndexOf('*');
-		if (star >= 0)
+		Match star = Regex.Match(path, @"\*(\d+)(/.*)?$");
+		if (star.Success)
 		{
-			string prefix = path.Substring(0, star);
-			return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
+			string prefix = path.Substring(0, star.Index);
+			return Enumerable.Range(0, int.Parse(star.Groups[1].Value)).Select(i => prefix + i + star.Groups[2].Value);
 		}
 		Match range = Regex.Match(path, @"(\d+)-(\d+)$");
 		if (!range.Success)
@@ -150,14 +165,16 @@ public static class Scenes
 		if (type.IsArray || typeof(IList).IsAssignableFrom(type))
 		{
 			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-			List<GameObject> rows = value.Split(',').SelectMany(Expand).Select(path => Walk(go, path)).ToList();
+			List<string> rows = value.Split(',').SelectMany(Expand).ToList();
 			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
 			for (int i = 0; i < rows.Count; i++)
 			{
+				// Art (textures, sprites, ...) is a blank asset named after the row.
+				object row = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element) ? Reference(Walk(go, rows[i]), element) : Resources.Load(rows[i], element);
 				if (type.IsArray)
-					list[i] = Reference(rows[i], element);
+					list[i] = row;
 				else
-					list.Add(Reference(rows[i], element));
+					list.Add(row);
 			}
 			converted = list;
 		}

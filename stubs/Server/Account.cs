@@ -102,10 +102,10 @@ namespace StandIn.Server
 		public int MasterId;
 		public int ManagerId;
 		public List<int> Members = new List<int>();
-		public int AltarLevel;
-		public int ClinicLevel;
-		public int GymLevel;
-		public int CanteenLevel;
+		// Guild material donated to each facility (the client's Type_GuildFacility 1-4); the levels follow from GuildFacilitiesStuffPerLevel.
+		public int[] FacilityStuff = new int[5];
+		// The defence team: [owner, serial] of five members' shared pets, zeros for an empty slot.
+		public List<ulong[]> Defence = new List<ulong[]> { new ulong[2], new ulong[2], new ulong[2], new ulong[2], new ulong[2] };
 		public string Comment = string.Empty;
 		public string Memo = string.Empty;
 		public int BattleWeek;
@@ -122,6 +122,8 @@ namespace StandIn.Server
 		public const int NoUser = 5;
 		public const int NoGuild = 11;
 		public const int NoGuildMember = 12;
+		public const int NoGuildMonster = 13;
+		public const int NotEnoughGuildStuff = 21;
 		public const int NotEnoughUserLevel = 24;
 		public const int NotGuildJoin = 28;
 		public const int NoAuthorityUser = 30;

@@ -47,6 +47,7 @@ namespace StandIn.Server
 			On(2201, GetGuildInfo);
 			On(2200, GuildCreate);
 			On(2202, GetGuildMemberList);
+			On(2203, GetGuildMonsterList);
 			On(2204, SetGuildManager);
 			On(2205, GuildMasterDelegate);
 			On(2206, GuildManagerDelegate);
@@ -57,6 +58,9 @@ namespace StandIn.Server
 			On(2211, GuildMemberBanish);
 			On(2212, GuildLeave);
 			On(2213, GuildDisband);
+			On(2214, GuildFacilityUpgrade);
+			On(2215, SetGuildShareMonsterList);
+			On(2216, SetGuildDefenceMonsterList);
 			On(2217, GetRecommendGuildList);
 			On(2218, SearchGuildList);
 			On(2219, GetGuildJoinList);
@@ -259,7 +263,7 @@ namespace StandIn.Server
 			{
 				bonus += (int)baseValue[0]["base_value"];
 			}
-			JObject altar = guild == null ? null : _data.Row("GuildAltarEffectPerLevel", "Lv", guild.AltarLevel);
+			JObject altar = guild == null ? null : _data.Row("GuildAltarEffectPerLevel", "Lv", FacilityLevel(guild, Facility.Altar));
 			if (altar != null)
 			{
 				bonus += (int)altar["MpBonus"];
@@ -301,10 +305,10 @@ namespace StandIn.Server
 				CardGroupBonusMpList = account.PartyList.Select(party => PartyBonusMp(account, party, guild)).ToList(),
 				GuildId = guild == null ? 0u : guild.GuildId,
 				GuildName = guild == null ? string.Empty : guild.Name,
-				GuildAltarLevel = guild == null ? 0 : guild.AltarLevel,
-				GuildCanteenLevel = guild == null ? 0 : guild.CanteenLevel,
-				GuildClinicLevel = guild == null ? 0 : guild.ClinicLevel,
-				GuildGymLevel = guild == null ? 0 : guild.GymLevel,
+				GuildAltarLevel = FacilityLevel(guild, Facility.Altar),
+				GuildCanteenLevel = FacilityLevel(guild, Facility.Canteen),
+				GuildClinicLevel = FacilityLevel(guild, Facility.Clinic),
+				GuildGymLevel = FacilityLevel(guild, Facility.Gym),
 				account.BuyCount,
 				LastMc = Time(account.LastMc),
 				ExpireMc = Time(account.ExpireMc),
@@ -479,10 +483,10 @@ namespace StandIn.Server
 				guild.ManagerId,
 				MemberCount = guild.Members.Count,
 				LeaderCard = master == null ? 0 : master.LeaderCard,
-				guild.AltarLevel,
-				guild.ClinicLevel,
-				guild.GymLevel,
-				guild.CanteenLevel,
+				AltarStuff = guild.FacilityStuff[(int)Facility.Altar],
+				ClinicStuff = guild.FacilityStuff[(int)Facility.Clinic],
+				GymStuff = guild.FacilityStuff[(int)Facility.Gym],
+				CanteenStuff = guild.FacilityStuff[(int)Facility.Canteen],
 				guild.Comment,
 				guild.Memo,
 				guild.BattleWeek,

@@ -10,17 +10,23 @@ public class GuildTests : GameSession
 	const string Members = "SceneRoot/Guild/UIRoot/GuildMember(Clone)";
 	const string Applicants = "SceneRoot/Guild/UIRoot/ApplicantsManagement(Clone)";
 	const string Setting = "SceneRoot/Guild/UIRoot/GuildSetting(Clone)/settingPanel";
+	const string Facility = "SceneRoot/Guild/UIRoot/GuildFacility(Clone)";
+	const string Pets = "SceneRoot/Guild/UIRoot/GuildMonsterSettingContainer(Clone)";
 
 	Account _mate;
 	Account _newbie;
 
 	// Boots to the lobby with the player's guild set up on the server: "master" of Knights with Mate and an
 	// applicant Newbie, "member" of Boss's Knights, "alone" master of Knights, or none; then opens the guild.
-	Account OpenGuild(string role, int level = 1)
+	Account OpenGuild(string role, int level = 1, System.Action<Account> setup = null)
 	{
 		Account account = BootToLobby(setup: me =>
 		{
 			me.Level = level;
+			if (setup != null)
+			{
+				setup(me);
+			}
 			if (role == null)
 			{
 				return;
@@ -256,5 +262,140 @@ public class GuildTests : GameSession
 		Assert.Equal(0u, me.GuildId);
 		Answer("You have left the guild.");
 		Until(NoGuild + "/GuildMain_noGuildPanel", 10);
+	}
+
+	[Fact]
+	public void AMemberDonatesMaterialToTheAltarAndItsLevelRises()
+	{
+		Account me = OpenGuild("member", setup: account => account.GuildStuff = 1500);
+		Run("send " + Main + "/Facility Touched_FacilityButton");
+		Until(Facility, 5);
+		Run("wait 0.5");
+		string panel = Run("dump " + Facility);
+		Assert.Contains("alterLv \"Altar Lv.1\"", panel);
+		Assert.Contains("alterBonus \"MP +10\"", panel);
+		Assert.Contains("alterNextLv \"NextLevel : 999\"", panel);
+		Assert.Contains("clinicBonus \"HP +0.50%\"", panel);
+		Assert.Contains("GuildMaterialCount \"1500\"", panel);
+
+		Run("send " + Facility + " Touched_alterDonate", "send " + Facility + "/donatePopup Touched_materialButton " + Facility + "/donatePopup/1000", "wait 0.2");
+		Answer("Donate 1000 guild material to the Altar?");
+		Run("wait 1");
+		Assert.Contains("Altar 's level has\n increased to 2.", Run("dump PopupManager"));
+		panel = Run("dump " + Facility);
+		Assert.Contains("alterLv \"Altar Lv.2\"", panel);
+		Assert.Contains("alterBonus \"MP +20\"", panel);
+		Assert.Contains("alterNextLv \"NextLevel : 1999\"", panel);
+		Assert.Contains("materialCount \"(Material : 500)\"", panel);
+		Answer("increased to 2.");
+		Assert.Contains("GuildStuffDonateEffect(Clone)", Run("dump " + Facility + "/altarPos"));
+		Assert.Equal(500, me.GuildStuff);
+		Assert.Equal(new[] { 0, 1000, 0, 0, 0 }, GuildOf(me).FacilityStuff);
+
+		Run("send " + Facility + " Touched_BackButton");
+		Until(Main, 5);
+		Run("wait 0.5");
+		Assert.Contains("altarLv \"Altar : 2\"", Run("dump " + Main));
+	}
+
+	[Fact]
+	public void ADonationBelowTheNextLevelOnlyThanksAndMoreThanTheMaterialHeldIsRefused()
+	{
+		Account me = OpenGuild("member", setup: account => account.GuildStuff = 600);
+		Run("send " + Main + "/Facility Touched_FacilityButton");
+		Until(Facility, 5);
+		Run("send " + Facility + " Touched_gymDonate", "send " + Facility + "/donatePopup Touched_materialButton " + Facility + "/donatePopup/1000", "wait 0.2");
+		Assert.Contains("Not enough guild material.", Run("dump PopupManager"));
+		Assert.False(Sent(2214));
+
+		Run("send " + Facility + "/donatePopup Touched_materialButton " + Facility + "/donatePopup/500", "wait 0.2");
+		Answer("Donate 500 guild material to the Gym?");
+		Run("wait 1");
+		Assert.Contains("You have donated\n 500 to Gym.", Run("dump PopupManager"));
+		Assert.Contains("gymNextLv \"NextLevel : 499\"", Run("dump " + Facility));
+		Assert.Equal(100, me.GuildStuff);
+		Assert.Equal(500, GuildOf(me).FacilityStuff[3]);
+	}
+
+	// Opens the pet page of a guild where the player shares Wolf 901 and owns Golem 902, and Mate shares Golem 801.
+	Account OpenPets(string role, System.Action<Guild> setup = null)
+	{
+		Account me = OpenGuild(role, setup: account =>
+		{
+			account.Monsters[901] = new OwnedMonster { Serial = 901, Index = 12000002, Size = 3000 };
+			account.Monsters[902] = new OwnedMonster { Serial = 902, Index = 12000003, Size = 2000 };
+			account.GuildMonsters = new List<ulong> { 901, 0 };
+		});
+		lock (Server.Sync)
+		{
+			_mate.Monsters[801] = new OwnedMonster { Serial = 801, Index = 12000003, Size = 1000 };
+			_mate.GuildMonsters = new List<ulong> { 801, 0 };
+			if (setup != null)
+				setup(Server.Guilds[me.GuildId]);
+		}
+		Run("send " + Main + "/MonsterSetting Touched_MonsterSettingButton");
+		Until(Pets + "/GuildMonsterMainPanel", 5);
+		Run("wait 0.5");
+		return me;
+	}
+
+	[Fact]
+	public void TheMasterSharesAnotherPetAndSetsTheDefenceTeam()
+	{
+		Account me = OpenPets("master");
+		string page = Run("dump " + Pets + "/GuildMonsterMainPanel");
+		Assert.Contains("_name \"Wolf\"", page);
+		Assert.DoesNotContain("Golem", page);
+
+		Run("send " + Pets + "/GuildMonsterMainPanel/1 Touched_EditButton", "wait 0.5");
+		string mine = Run("dump " + Pets + "/GuildMyMonsterListPanel");
+		Assert.Contains("_name \"Golem\"", Run("dump " + Pets + "/GuildMyMonsterListPanel/0"));
+		Assert.Contains("_name \"Slime\"", Run("dump " + Pets + "/GuildMyMonsterListPanel/1"));
+		Assert.DoesNotContain("Wolf", mine);
+		Run("send " + Pets + "/GuildMyMonsterListPanel/0 Touched_Card", "wait 1");
+		Assert.Equal(new ulong[] { 901, 902 }, me.GuildMonsters);
+		Assert.Contains("size \"- Size : 2000 (Giant)\"", Run("dump " + Pets + "/GuildMonsterMainPanel/1"));
+
+		Run("send " + Pets + "/GuildMonsterMainPanel Touched_EditMonster", "wait 1");
+		string change = Pets + "/GuildMonsterChangePanel";
+		Assert.Contains("username \"Mate\"", Run("dump " + change + "/1"));
+		Run("send " + change + "/party/0 OnDrop " + change + "/1", "send " + change + "/party/1 OnDrop " + change + "/2", "wait 0.5");
+		Assert.Contains("TotalHp \"1200\"", Run("dump " + change + "/party"));
+		Run("send " + change + " Touched_BackButton", "wait 1");
+		Assert.Contains("hp \"300\"", Run("dump " + Pets + "/GuildMonsterMainPanel/Defence0"));
+		Assert.Contains("hp \"900\"", Run("dump " + Pets + "/GuildMonsterMainPanel/Defence1"));
+		Assert.Equal(new[] { new ulong[] { (ulong)_mate.UserId, 801 }, new ulong[] { (ulong)me.UserId, 901 }, new ulong[2], new ulong[2], new ulong[2] }, GuildOf(me).Defence);
+	}
+
+	[Fact]
+	public void TheCandidatesSortByAttackAndATeamHoldingAPetNoLongerSharedIsRefused()
+	{
+		Account me = OpenPets("master", guild => guild.Defence[0] = new ulong[] { (ulong)_mate.UserId, 801 });
+		Assert.Contains("hp \"300\"", Run("dump " + Pets + "/GuildMonsterMainPanel/Defence0"));
+		string change = Pets + "/GuildMonsterChangePanel";
+		Run("send " + Pets + "/GuildMonsterMainPanel Touched_EditMonster", "wait 1");
+		Assert.Contains("_name \"Golem\"", Run("dump " + change + "/0"));
+		Run("send " + change + " OpenSortPopup", "send " + change + "/sortPopup Touched_SortTag " + change + "/sortPopup/2Attack", "wait 0.5");
+		Assert.Contains("sortText \"Sort By Attack\"", Run("dump " + change));
+		Assert.Contains("attack \"90\"", Run("dump " + change + "/0"));
+		Assert.Contains("attack \"30\"", Run("dump " + change + "/1"));
+
+		lock (Server.Sync)
+			_mate.GuildMonsters = new List<ulong> { 0, 0 };
+		Run("send " + change + "/party/1 OnDrop " + change + "/0", "send " + change + " Touched_BackButton", "wait 1");
+		Answer("Defence monster changing is failed");
+		Run("wait 1");
+		Assert.DoesNotContain("Mate", Run("dump " + change));
+		Assert.Equal(new ulong[] { (ulong)_mate.UserId, 801 }, GuildOf(me).Defence[0]);
+		Assert.Equal(new ulong[2], GuildOf(me).Defence[1]);
+	}
+
+	[Fact]
+	public void ANormalMemberHasNoDefenceTeamEditButton()
+	{
+		OpenPets("member");
+		Run("wait 0.5");
+		Assert.Contains("ChangeButtonUp", Run("dump " + Pets + "/GuildMonsterMainPanel"));
+		Assert.DoesNotContain("editMonsterPartyButton", Run("dump " + Pets + "/GuildMonsterMainPanel"));
 	}
 }

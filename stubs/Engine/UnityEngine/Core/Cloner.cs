@@ -69,7 +69,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				Component made = (Component)Activator.CreateInstance(c.GetType(), true);
+				Component made = Components.Create(c.GetType());
 				made.Attach(copy);
 				copy.components.Add(made);
 				map[c] = made;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -104,7 +105,7 @@ namespace UnityEngine
 					Add(go, needed);
 				}
 			}
-			Component c = (Component)Activator.CreateInstance(type, true);
+			Component c = Create(type);
 			c.Attach(go);
 			go.components.Add(c);
 			if (IsGameScript(type))
@@ -116,6 +117,24 @@ namespace UnityEngine
 				Loop.Refresh((MonoBehaviour)c);
 			}
 			return c;
+		}
+
+		// A script whose constructors all take arguments is made without running them; the engine's part is still set up.
+		internal static Component Create(Type type)
+		{
+			const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			if (type.GetConstructor(any, null, Type.EmptyTypes, null) != null)
+			{
+				return (Component)Activator.CreateInstance(type, true);
+			}
+			object c = RuntimeHelpers.GetUninitializedObject(type);
+			Type engine = type.BaseType;
+			while (engine.GetConstructor(any, null, Type.EmptyTypes, null) == null)
+			{
+				engine = engine.BaseType;
+			}
+			engine.GetConstructor(any, null, Type.EmptyTypes, null).Invoke(c, null);
+			return (Component)c;
 		}
 
 		static void Fill(MonoBehaviour script)
