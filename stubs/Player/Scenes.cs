@@ -15,18 +15,45 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
-		{ "Start", new[] { "SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "SceneRoot/menus+BottomMenuScript" } },
+		{ "Start", new[] { "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "UI Root/SceneRoot/menus+BottomMenuScript" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
 		{ "Guild", new[] { "Guild+GuildScene+altarBonusMpPerLevel=10+hospitalBonusHpPerLevel=0.5+gymBonusPerAttackLevel=0.5+restaurantBonusHeroHealthPerLevel=100", "Guild/GuildMain+GuildMainDataReceiver+inactive",
 			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
 			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
-			"Guild/DataReceiver+GuildPrefabManager+UIRoot=../UIRoot+GuildMain=../GuildMain", "Guild/GuildMain/GuildMainPanel/Facility+FacilityButton_Guild", "Guild/GuildMain/GuildMainPanel/MonsterSetting+MonsterSettingButton_Guild" } },
+			"Guild/DataReceiver+GuildPrefabManager+UIRoot=../UIRoot+GuildMain=../GuildMain", "Guild/GuildMain/GuildMainPanel/Facility+FacilityButton_Guild",
+			"Guild/GuildMain/GuildMainPanel/MonsterSetting+MonsterSettingButton_Guild" } },
+		{ "HeroListManagement", new[] { "HeroListManagement+HeroListManagement+CardManagermentScene+PartyManagementScene+HeroDataReceiver+DetailViewDataReceiver+UI_PopupListManager",
+			"HeroListManagement+HeroListPartyDataReceiver+PartyPage=PartyGrid/0-2+partyBonusMpLabel=PartyMp0-2",
+			"HeroListManagement+UpgradePopupDataReceiver+EvolvePopupDataReceiver+ScoutResultPopupReceiver+ChangeMonsterCardReceiver+RunePageDataReceiver",
+			"HeroListManagement+SellPopupDataReceiver+SellPopup=SellButton/sellPopup",
+			"HeroListManagement/HeroCardPanel/0-9/Rune1-6+UITexture", "HeroListManagement/HeroCardPanel/0-9+HeroCard+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+Rune=Rune1-6"
+				+ "+CardTextureContainer+HeroCardColorSelector+Labels=CardName+WidgetEnableAnimation",
+			"HeroListManagement/HeroCardPanel/scrollbar+UIScrollBar+ScrollBarPositionReset", "HeroListManagement/HeroCardPanel+HeroCandidateManager+Cards=0-9",
+			"HeroListManagement/PartyGrid/0-2/Slot1-5/HeroListCardThumbnail+UITexture+HeroListCardThumbnail+ThumbnailList=Grade1-5+AttributeList=Attribute1-5+JobList=Job2-8"
+				+ "+isPartyThumbnail=True+alphaTweenTime=0.3+inactive",
+			"HeroListManagement/PartyGrid/0-2/Slot1-5+BoxCollider+HeroListPartySlot+HeroListPartyRemoveScript", "HeroListManagement/PartyGrid/0-2+HeroListParty+PartySlotList=Slot1-5",
+			"HeroListManagement/PartyGrid+UICenterOnChild+PartyPageChanger+PartyPage=0-2", "HeroListManagement/HeroListManagementDetail",
+			"HeroListManagement/ResultPanel/popup1+ScoutResultSinglePanel+gradeStars=Star1-5", "HeroListManagement/ResultPanel+ScoutResultPopup+EvolveResultPopupCloseReceiver+PopupEnableTween+inactive",
+			"HeroListManagement/SellButton/sellPopup+HeroSellPopup+inactive", "HeroListManagement/SellButton+UITexture+BoxCollider+SellFunction_heroList" } },
+		{ "HeroDetailView", new[] { "HeroDetailView+DetailViewManagement+Grade=Grade1-5+MonsterGrade=MonsterGrade1-5+RuneSlot=RuneSlot1-6+Rune=Rune1-6", "HeroDetailView/Rune1-6+UITexture",
+			"HeroDetailView/SetLeaderPopup+LeaderPopup+inactive", "HeroDetailView/LeaderConfirmPopup+inactive", "HeroDetailView/CardDetailRoot",
+			"HeroDetailView/StatusGraph+DetailViewGraphPrefab", "HeroDetailView/StatusGraph/Graph+MeshFilter+DrawStatusGraph+Positioner=Spoke1-6",
+			"HeroDetailView/StatusGraph/Indicator+IndicatorController+indicators=Page0-1" } },
+		{ "HeroList_monsterCardEquip", new[] { "HeroList_monsterCardEquip+MonsterCandidate+Cards=0-9",
+			"HeroList_monsterCardEquip/0-9+MonsterCardTextureContainer+CommonLabelColorChanger_grade+labels=monsterCardName+WidgetEnableAnimation"
+				+ "+MonsterCardPrefab_cardListscene+Grade=Grade1-5+EqdByCardsGrade=EqdByCardsGrade1-5" } },
+		{ "Hero_runeEquip", new[] { "Hero_runeEquip+RuneListManagement+runeSlotIndex=Sockets/0-5+runeIconIndex=Sockets/0-5/runeTexture",
+			"Hero_runeEquip/Sockets/0-5/runeTexture+UITexture", "Hero_runeEquip/Sockets/0-5+BoxCollider+RuneSlot", "Hero_runeEquip/Sockets+RuneSockets+slots=0-5",
+			"Hero_runeEquip/RunePrefab+RuneContainer", "Hero_runeEquip/SortButton+RuneSortOrderButton" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
 		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
+		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
+		{ "UI/Prefab/UpgradePopupRoot_hero", new[] { "+UpgradeManager+PopupEnableTween", "AnimPanel+UpgradeAnim" } },
+		{ "UI/Prefab/EvolutionPopup_hero", new[] { "+EvolutionManager+gradeStars=Star1-5+PopupEnableTween" } },
 		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
 			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
 			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
@@ -46,9 +73,7 @@ public static class Scenes
 			"GuildMyMonsterListPanel/*10+UITexture+GuildSharedMonsterCandidateCard+stars=*5+CommonLabelColorChanger_grade+labels=_name+WidgetEnableAnimation",
 			"GuildMyMonsterListPanel+GuildDefenceCandidateMonsterManager+targetObjs=*10+inactive",
 			"GuildMonsterChangePanel/*10+UITexture+GuildMonsterCard+stars=*5+DefenceMonsterCardDrag+CommonLabelColorChanger_grade+labels=_name+WidgetEnableAnimation",
-			"GuildMonsterChangePanel/party+DefenceMonsterParty",
 			"GuildMonsterChangePanel/party/*5/MonsterThumbnail+MonsterThumbnail+ThumbnailList=Grade*5+AttributeList=Attribute*5",
-			"GuildMonsterChangePanel/party/*5+DefenceMonsterPartySlot+MonsterThumbnail=MonsterThumbnail",
 			"GuildMonsterChangePanel/party+DefenceMonsterParty+PartySlotList=*5", "GuildMonsterChangePanel/sortPopup/1Class", "GuildMonsterChangePanel/sortPopup/2Attack",
 			"GuildMonsterChangePanel/sortPopup+GuildDefenceMonsterSettingSortPopup+inactive", "GuildMonsterChangePanel+GuildDefenceMonsterSettingPanel+targetObjs=*10+inactive" } },
 		{ "UI/Prefab/GuildStuffDonateEffect", new[] { "fx_Guild_01+RenderQueueModifier", "+GuildFacilityDonateEffectDestroyCS" } },
@@ -78,10 +103,9 @@ public static class Scenes
 	}
 
 	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
-	// "Name*N" builds Name0..Name(N-1) ("Name*N/Child" a child of each), "NameA-B" NameA..NameB; a part "member=value" sets a value, an object or an array of
-	// objects (paths from the object, ".." its parent, "Row*N" for N rows) or of blank art on the script just added, as the inspector did;
-	// a part "inactive" leaves the object inactive, as it was saved. A script the object already carries is not added again:
-	// its part sets more of its members.
+	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB, in any segment of the path; a part "member=value" sets a value, an object or an array of
+	// objects (paths from the object, ".." its parent, "Row*N" for N rows) on the script just added, as the inspector did;
+	// a part "inactive" leaves the object inactive, as it was saved.
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');
@@ -96,18 +120,26 @@ public static class Scenes
 				else if (parts[i].Contains("="))
 					Assign(last, go, parts[i]);
 				else
-					last = go.GetComponent(parts[i]) ?? go.AddComponent(parts[i]);
+					last = go.AddComponent(parts[i]);
 			}
 		}
 	}
 
 	static IEnumerable<string> Expand(string path)
 	{
-		Match star = Regex.Match(path, @"\*(\d+)(/.*)?$");
-		if (star.Success)
+		IEnumerable<string> all = Name(path.Split('/')[0]);
+		foreach (string name in path.Split('/').Skip(1))
+			all = all.SelectMany(head => Name(name).Select(one => head + "/" + one));
+		return all;
+	}
+
+	static IEnumerable<string> Name(string path)
+	{
+		int star = path.LastIndexOf('*');
+		if (star >= 0)
 		{
-			string prefix = path.Substring(0, star.Index);
-			return Enumerable.Range(0, int.Parse(star.Groups[1].Value)).Select(i => prefix + i + star.Groups[2].Value);
+			string prefix = path.Substring(0, star);
+			return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
 		}
 		Match range = Regex.Match(path, @"(\d+)-(\d+)$");
 		if (!range.Success)
@@ -165,16 +197,16 @@ public static class Scenes
 		if (type.IsArray || typeof(IList).IsAssignableFrom(type))
 		{
 			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-			List<string> rows = value.Split(',').SelectMany(Expand).ToList();
+			// Objects by their paths from the object; art (textures and the like) blank, named after the path.
+			bool art = element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element);
+			List<object> rows = value.Split(',').SelectMany(Expand).Select(path => art ? Resources.Load(path, element) : Reference(Walk(go, path), element)).ToList();
 			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
 			for (int i = 0; i < rows.Count; i++)
 			{
-				// Art (textures, sprites, ...) is a blank asset named after the row.
-				object row = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element) ? Reference(Walk(go, rows[i]), element) : Resources.Load(rows[i], element);
 				if (type.IsArray)
-					list[i] = row;
+					list[i] = rows[i];
 				else
-					list.Add(row);
+					list.Add(rows[i]);
 			}
 			converted = list;
 		}

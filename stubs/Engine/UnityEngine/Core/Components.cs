@@ -10,6 +10,28 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
 		static int fillDepth;
+		// Scripts added while a scene or a prefab is built: their references are filled when the build
+		// ends, as Unity resolves a scene's references together.
+		static List<MonoBehaviour> unfilled;
+
+		internal static void Build(Action build)
+		{
+			List<MonoBehaviour> outer = unfilled;
+			unfilled = new List<MonoBehaviour>();
+			try
+			{
+				build();
+			}
+			finally
+			{
+				List<MonoBehaviour> added = unfilled;
+				unfilled = outer;
+				foreach (MonoBehaviour script in added)
+				{
+					Fill(script);
+				}
+			}
+		}
 
 		internal static bool CanAdd(Type type)
 		{
@@ -110,7 +132,14 @@ namespace UnityEngine
 			go.components.Add(c);
 			if (IsGameScript(type))
 			{
-				Fill((MonoBehaviour)c);
+				if (unfilled != null)
+				{
+					unfilled.Add((MonoBehaviour)c);
+				}
+				else
+				{
+					Fill((MonoBehaviour)c);
+				}
 			}
 			if (c is MonoBehaviour)
 			{
@@ -119,22 +148,21 @@ namespace UnityEngine
 			return c;
 		}
 
-		// A script whose constructors all take arguments is made without running them; the engine's part is still set up.
+		// Unity makes a script that has no parameterless constructor all the same: the nearest base
+		// class's constructor runs.
 		internal static Component Create(Type type)
 		{
-			const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-			if (type.GetConstructor(any, null, Type.EmptyTypes, null) != null)
+			Component c = (Component)RuntimeHelpers.GetUninitializedObject(type);
+			for (Type t = type; t != null; t = t.BaseType)
 			{
-				return (Component)Activator.CreateInstance(type, true);
+				ConstructorInfo constructor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				if (constructor != null)
+				{
+					constructor.Invoke(c, null);
+					break;
+				}
 			}
-			object c = RuntimeHelpers.GetUninitializedObject(type);
-			Type engine = type.BaseType;
-			while (engine.GetConstructor(any, null, Type.EmptyTypes, null) == null)
-			{
-				engine = engine.BaseType;
-			}
-			engine.GetConstructor(any, null, Type.EmptyTypes, null).Invoke(c, null);
-			return (Component)c;
+			return c;
 		}
 
 		static void Fill(MonoBehaviour script)
@@ -175,7 +203,12 @@ namespace UnityEngine
 			if (IsGameScript(type))
 			{
 				GameObject own = script.transform.root.gameObject;
-				Component found = FirstInChildren(own, type, true);
+				Component found = null;
+				// The nearest one: under the script's own object first, then under each parent in turn.
+				for (Transform t = script.transform; t != null && found == null; t = t.parent)
+				{
+					found = FirstInChildren(t.gameObject, type, true);
+				}
 				foreach (GameObject root in own.isTemplate ? new GameObject[0] : Loop.roots.ToArray())
 				{
 					found = found ?? FirstInChildren(root, type, true);
