@@ -27,6 +27,9 @@ namespace StandIn.Server
 		public List<ulong> GuildMonsters = new List<ulong>();
 		public DateTime GuildJoined;
 		public int GuildCp;
+		// The guild attack started and not yet reported: the target guild (0 none) and the difficulty.
+		public uint AttackTarget;
+		public int AttackDifficulty;
 		public DateTime LastLogin;
 		public bool GoogleReviewed;
 		public int BuyCount;
@@ -106,6 +109,16 @@ namespace StandIn.Server
 		public int[] FacilityStuff = new int[5];
 		// The defence team: [owner, serial] of five members' shared pets, zeros for an empty slot.
 		public List<ulong[]> Defence = new List<ulong[]> { new ulong[2], new ulong[2], new ulong[2], new ulong[2], new ulong[2] };
+		// Guild battles: the league (0 none) and its level, the CP gathered, the combo, the prayers (lasting until PrayerExpire) and cheers.
+		public int LeagueId;
+		public int LeagueLevel;
+		public int Cp;
+		public int ComboCount;
+		public string LastComboUserName = string.Empty;
+		public int LastAttackGuildId;
+		public int PrayerCount;
+		public DateTime PrayerExpire;
+		public int CheerCount;
 		public string Comment = string.Empty;
 		public string Memo = string.Empty;
 		public int BattleWeek;
@@ -126,13 +139,18 @@ namespace StandIn.Server
 		public const int NoGuild = 11;
 		public const int NoGuildMember = 12;
 		public const int NoGuildMonster = 13;
+		public const int NoGuildLeague = 14;
+		public const int NoGuildBattle = 15;
 		public const int NotEnoughGold = 16;
+		public const int NotEnoughGp = 20;
 		public const int NotEnoughGuildStuff = 21;
 		public const int NotEnoughUpgradeStone = 22;
 		public const int NotEnoughUserLevel = 24;
 		public const int NotEnoughCardLevel = 25;
 		public const int NotGuildJoin = 28;
+		public const int NotGuildLeagueJoin = 29;
 		public const int NoAuthorityUser = 30;
+		public const int NoStartGuildBattle = 32;
 		public const int LeaderCard = 34;
 		public const int MaxUltimate = 36;
 		public const int AlreadyGuildJoined = 39;

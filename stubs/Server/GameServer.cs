@@ -72,6 +72,12 @@ namespace StandIn.Server
 			On(2219, GetGuildJoinList);
 			On(2220, GuildJoinRequest);
 			On(2221, GuildJoinReply);
+			On(2300, GuildAttackStart);
+			On(2301, GuildAttackSuccess);
+			On(2302, GuildAttackFail);
+			On(2304, GuildPrayer);
+			On(2305, GuildCheer);
+			On(2306, GetGuildBattleInfoList);
 		}
 
 		// A handler for a packet that needs a logged-in connection.
@@ -489,6 +495,9 @@ namespace StandIn.Server
 				guild.ManagerId,
 				MemberCount = guild.Members.Count,
 				LeaderCard = master == null ? 0 : master.LeaderCard,
+				guild.LeagueId,
+				guild.LeagueLevel,
+				Score = guild.Cp,
 				AltarStuff = guild.FacilityStuff[(int)Facility.Altar],
 				ClinicStuff = guild.FacilityStuff[(int)Facility.Clinic],
 				GymStuff = guild.FacilityStuff[(int)Facility.Gym],

@@ -12,38 +12,38 @@ public class GuildTests : GameSession
 	const string Setting = "SceneRoot/Guild/UIRoot/GuildSetting(Clone)/settingPanel";
 	const string Facility = "SceneRoot/Guild/UIRoot/GuildFacility(Clone)";
 	const string Pets = "SceneRoot/Guild/UIRoot/GuildMonsterSettingContainer(Clone)";
+	const string Battle = Main + "/BattlePage";
 
 	Account _mate;
 	Account _newbie;
 
 	// Boots to the lobby with the player's guild set up on the server: "master" of Knights with Mate and an
-	// applicant Newbie, "member" of Boss's Knights, "alone" master of Knights, or none; then opens the guild.
+	// applicant Newbie, "member" of Boss's Knights, "alone" master of Knights, or none; setup then changes
+	// the player's account; then opens the guild.
 	Account OpenGuild(string role, int level = 1, System.Action<Account> setup = null)
 	{
 		Account account = BootToLobby(setup: me =>
 		{
 			me.Level = level;
+			if (role != null)
+			{
+				Guild guild = Server.CreateGuild(role == "member" ? Server.CreateAccount("boss", "Boss") : me, "Knights", 1, "Hello");
+				if (role != "alone")
+				{
+					_mate = Server.CreateAccount("mate", "Mate");
+					Server.Join(guild, _mate);
+					if (role == "member")
+					{
+						Server.Join(guild, me);
+					}
+					_newbie = Server.CreateAccount("newbie", "Newbie");
+					guild.Applicants.Add(_newbie.UserId);
+				}
+			}
 			if (setup != null)
 			{
 				setup(me);
 			}
-			if (role == null)
-			{
-				return;
-			}
-			Guild guild = Server.CreateGuild(role == "member" ? Server.CreateAccount("boss", "Boss") : me, "Knights", 1, "Hello");
-			if (role == "alone")
-			{
-				return;
-			}
-			_mate = Server.CreateAccount("mate", "Mate");
-			Server.Join(guild, _mate);
-			if (role == "member")
-			{
-				Server.Join(guild, me);
-			}
-			_newbie = Server.CreateAccount("newbie", "Newbie");
-			guild.Applicants.Add(_newbie.UserId);
 		});
 		Run("send SceneRoot/menus Touched_Guild");
 		Until(role == null ? NoGuild + "/GuildMain_noGuildPanel" : Main, 10);
@@ -397,5 +397,85 @@ public class GuildTests : GameSession
 		Run("wait 0.5");
 		Assert.Contains("ChangeButtonUp", Run("dump " + Pets + "/GuildMonsterMainPanel"));
 		Assert.DoesNotContain("editMonsterPartyButton", Run("dump " + Pets + "/GuildMonsterMainPanel"));
+	}
+
+	// Opens the guild of a level 20 master whose Knights play in league 1 against Dragons.
+	Account OpenLeague(System.Action<Account> setup = null)
+	{
+		return OpenGuild("master", 20, me =>
+		{
+			Guild knights = Server.Guilds[me.GuildId];
+			Server.JoinLeague(knights, 1, 2);
+			knights.Cp = 20;
+			Guild dragons = Server.CreateGuild(Server.CreateAccount("rival", "Rival"), "Dragons", 2, "We fight");
+			Server.JoinLeague(dragons, 1, 2);
+			dragons.Cp = 50;
+			if (setup != null)
+				setup(me);
+		});
+	}
+
+	[Fact]
+	public void TheLeagueBoardShowsTheGuildFirstAndTheMasterPraysAndCheers()
+	{
+		Account me = OpenLeague();
+		Run("wait 0.5");
+		Assert.Contains("guildNameAndLeague \"Knights(A)\"", Run("dump " + Battle + "/0"));
+		Assert.Contains("rankAndCP \"Rank : 2\"", Run("dump " + Battle + "/0"));
+		Assert.Contains("cp \"50CP\"", Run("dump " + Battle + "/1"));
+		Assert.Contains("guildNameAndLeague \"Dragons(A)\"", Run("dump " + Battle + "/1"));
+
+		Run("send " + Battle + " Touched_myGuild", "wait 0.5");
+		Assert.Contains("prayConsumePoint \"-3GP\"", Run("dump " + Battle + "/popups/supportPopup"));
+		Run("send " + Battle + "/popups/supportPopup Touched_Pray", "wait 1.5");
+		Assert.Contains("ComboMessageLabel \"1 Combo, Pray x 1 (-10:00)\"", Run("dump " + Battle + "/combo"));
+		Assert.Contains("prayAnim(Clone)", Run("dump " + Battle + "/effect"));
+		Assert.Contains("cp \"25CP\"", Run("dump " + Battle + "/0"));
+		Assert.Contains("BpPoint \"7/300\"", Run("dump " + Main));
+
+		Run("send " + Battle + " Touched_myGuild", "wait 0.5", "send " + Battle + "/popups/supportPopup Touched_Support", "wait 1");
+		Assert.Contains("supportAnim(Clone)", Run("dump " + Battle + "/effect"));
+		Assert.Contains("cp \"28CP\"", Run("dump " + Battle + "/0"));
+		Guild knights = GuildOf(me);
+		Assert.Equal(5, me.Gp);
+		Assert.Equal(8, me.GuildCp);
+		Assert.Equal(28, knights.Cp);
+		Assert.Equal(1, knights.PrayerCount);
+		Assert.Equal(1, knights.CheerCount);
+		Assert.Equal("Tester", knights.LastComboUserName);
+	}
+
+	[Fact]
+	public void WithTooLittleGpPrayingIsOffAndTheServerRefusesIt()
+	{
+		Account me = OpenLeague(account => account.Gp = 2);
+		Run("send " + Battle + " Touched_myGuild", "wait 0.5");
+		Assert.False(UnityEngine.GameObject.Find(Battle + "/popups/supportPopup/buttons/pray").GetComponent<UnityEngine.BoxCollider>().enabled);
+		Assert.True(UnityEngine.GameObject.Find(Battle + "/popups/supportPopup/buttons/support").GetComponent<UnityEngine.BoxCollider>().enabled);
+
+		Run("send " + Battle + "/popups/supportPopup Touched_Pray", "wait 1");
+		Assert.Contains("Error_NotEnough_Gp(20_2304)", Run("dump PopupManager"));
+		Assert.Equal(2, me.Gp);
+		Assert.Equal(0, GuildOf(me).PrayerCount);
+	}
+
+	[Fact]
+	public void TheMasterAttacksAGuildOfTheLeague()
+	{
+		Account me = OpenLeague(account =>
+		{
+			for (int card = 11000004; card <= 11000005; card++)
+				account.Cards[card] = new OwnedCard { Index = card };
+		});
+		Until(Battle + "/1", 5);
+		Run("send " + Battle + " Touched_enemyGuild " + Battle + "/1", "wait 0.5");
+		Assert.Contains("attackConsumePoint \"-5GP\"", Run("dump " + Battle + "/popups/attackPopup"));
+		Run("send " + Battle + "/popups/attackPopup Touched_attack");
+		Until("SceneRoot/Guild/UIRoot/CharacterSelectPopup_guildBattle(Clone)", 5);
+		Run("wait 0.5", "send SceneRoot/Guild/UIRoot/CharacterSelectPopup_guildBattle(Clone) NormalButtonTouched",
+			"send SceneRoot/Guild/UIRoot/CharacterSelectPopup_guildBattle(Clone) goStage", "wait 0.5");
+		Assert.Equal(StageInfoManager.StageType.Guild, StageInfoManager.Instance.CurrentStageType);
+		Assert.Equal(Type_StageDifficultyLevelIndex.Normal, StageInfoManager.Instance.SelectedDifficultyLevelIndex);
+		Assert.Equal(2, StageInfoManager.Instance.StageGuild.SelectedTargetGuildId);
 	}
 }
