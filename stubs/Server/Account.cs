@@ -142,9 +142,12 @@ namespace StandIn.Server
 		public const int NoGuildLeague = 14;
 		public const int NoGuildBattle = 15;
 		public const int NotEnoughGold = 16;
+		public const int NotEnoughDiamond = 17;
+		public const int NotEnoughMedal = 18;
 		public const int NotEnoughGp = 20;
 		public const int NotEnoughGuildStuff = 21;
 		public const int NotEnoughUpgradeStone = 22;
+		public const int NotEnoughUltimateBook = 23;
 		public const int NotEnoughUserLevel = 24;
 		public const int NotEnoughCardLevel = 25;
 		public const int NotGuildJoin = 28;
@@ -152,7 +155,10 @@ namespace StandIn.Server
 		public const int NoAuthorityUser = 30;
 		public const int NoStartGuildBattle = 32;
 		public const int LeaderCard = 34;
+		public const int MaxUpgrade = 35;
 		public const int MaxUltimate = 36;
+		public const int MaxCarryCard = 37;
+		public const int AlreadyEquiped = 38;
 		public const int AlreadyGuildJoined = 39;
 		public const int WrongLengthName = 40;
 		public const int DuplicateName = 41;

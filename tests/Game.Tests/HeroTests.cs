@@ -261,7 +261,7 @@ public class HeroTests : GameSession
 		Run("send " + Sell + "/sellPopup Touched_OK", "wait 1");
 		Assert.False(account.Cards.ContainsKey(Eron));
 		Assert.Equal(gold + 200, account.Gold);
-		Assert.Contains("Lable \"Sold for 200 gold.\"", Run("dump PopupManager"));
+		Assert.Contains("Lable \"You earned 200 Gold.\"", Run("dump PopupManager"));
 		Assert.Null(Card("Eron"));
 		Assert.Contains("HeroCount \"5/100\"", Run("dump " + List));
 		Assert.Contains("label \"Sell\"", Run("dump " + Sell));

@@ -17,6 +17,9 @@ namespace StandIn
 		// The billing service answers every purchase unpaid; only a test sets this.
 		public static bool PurchasePays;
 
+		// Told of each paid purchase (server name, user id, product id), as the billing service tells the game's servers.
+		public static Action<string, string, string> Paid;
+
 		// The publisher's back end announcing an hour of maintenance with this notice (a test's setting).
 		public static string Maintenance;
 
@@ -60,6 +63,10 @@ namespace StandIn
 					break;
 				case "Purchase":
 					Reply("ResponsePruchase", PurchasePays ? "succeed" : "cancelled");
+					if (PurchasePays && Paid != null)
+					{
+						Paid((string)args[0], (string)args[1], (string)args[2]);
+					}
 					break;
 				default:
 					Debug.Log("Android: " + methodName + " has no answer");
