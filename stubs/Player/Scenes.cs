@@ -1,5 +1,6 @@
 // The start's scene and prefab tables: what the unwritten scenes and prefabs held that code finds by
-// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts.
+// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts;
+// a scene's "{StageType}" is the stage type being loaded (the Stage scene holds that type's managers).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,6 +13,12 @@ using UnityEngine;
 
 public static class Scenes
 {
+	// A card or pet slot's frame, border, attribute and job art.
+	const string Textures = "+FrameList=f1,f2,f3,f4,f5+FrameBorderList=b1,b2,b3,b4,b5+AttributeList=a1,a2,a3,a4,a5+JobList=j2,j3,j4,j5,j6,j7,j8";
+
+	// A stage background's layers that StageCamera scrolls.
+	static readonly string[] Background = { "Near", "Ground", "Far", "Sky" };
+
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
@@ -87,6 +94,38 @@ public static class Scenes
 			"ScoutScene/ScoutResultPanel/popup2+ScoutResultScrollViewManager+ScoutCandidateCardPrefab=@Scout/ScoutResultCard+inactive" } },
 		{ "GemStore", new[] { "GemStore+GemStoreScene+GemStoreDataReceiver", "GemStore/storePanel+GemStoreManager+ItemPrefab=@GemStore/GemStoreItemPrefab",
 			"GemStore/storePanel/FirstBonusPopup+PopupEnableTween+inactive" } },
+		{ "Worldmap", new[] { "Worldmap/WorldmapScene+WorldmapScene", "Worldmap/FeverPanel+FeverPanel",
+			"Worldmap/WorldMapFrame/WorldMap/Locker1", "Worldmap/WorldMapFrame/WorldMap/Board1", "Worldmap/WorldMapFrame/WorldMap/Anim1",
+			"Worldmap/WorldMapFrame/WorldMap/1_Local+UIButtonMessage+target=../..+functionName=touched_Local",
+			"Worldmap/WorldMapFrame+WorldMapManagement+Locker=WorldMap/Locker1+bulletinBoard=WorldMap/Board1+SpriteAnim=WorldMap/Anim1",
+			"Worldmap/worldMapCenter+WorldMapDataReceiver" } },
+		{ "Loading", new[] { "Loading/Tip+LoadingTip", "Loading/Loader+LoadingScene" } },
+		{ "Stage", Specs(Each(5, "Stage/MessageRoot/CardPostions/Pos{0}+Transform+localPosition={0} 0 0"),
+			"Stage/MessageRoot/CardPostions/User+Transform+localPosition=-1 0 0", "Stage/MessageRoot/CardPostions/Back+Transform+localPosition=-3 0 0",
+			"Stage/MessageRoot/CardPostions/Front+Transform+localPosition=2 0 0", Each(3, "Stage/MessageRoot/CardPostions/Drop{0}+Transform+localPosition={0} 1 0"),
+			Each(6, "Stage/MessageRoot/MonsterPostions/Pos{0}+Transform+localPosition=1{0} 0 0"),
+			"Stage/MessageRoot/CardPostions+CharacterPositon", "Stage/MessageRoot/Characters", "Stage/MessageRoot/Main Camera+Camera+CameraFollow",
+			"Stage/MessageRoot/DamageLabelPool+SpawnPool", "Stage/MessageRoot/DropItemPool+SpawnPool", "Stage/MessageRoot/DropItemEffectPool+SpawnPool", "Stage/MessageRoot/UI/Drops+DropAnimationController",
+			"Stage/MessageRoot/UI/Drops/Monster", "Stage/MessageRoot/UI/Drops/UpgradeStone", "Stage/MessageRoot/UI/Drops/Rune",
+			"Stage/MessageRoot/UI/Drops/GuildStuff", "Stage/MessageRoot/UI/Drops/Coin", "Stage/MessageRoot/UI/Drops/Mp",
+			Each(3, "Stage/MessageRoot/UI/Top/StageInfo/Difficulty{0}"),
+			"Stage/MessageRoot/UI/Top/StageInfo+StageInfo+DifficultyLevel=" + List(3, "Difficulty{0}"),
+			"Stage/MessageRoot/UI/Top/Pause+PauseButton+UIRoot=../..", "Stage/MessageRoot/UI/Top/Dash+DashButton",
+			"Stage/MessageRoot/UI/Top/Log+StageLogButton", "Stage/MessageRoot/UI/StageUI+StageUI+TopUI=../Top",
+			Each(5, "Stage/MessageRoot/UI/CardSlots/Slot{0}+SlotButton" + Textures, "Stage/MessageRoot/UI/MonsterSlots/Slot{0}+MonsterSlotButton" + Textures),
+			"Stage/MessageRoot/UI/CardSlots+SlotButtons+SlotButtonList=" + List(5, "Slot{0}"),
+			"Stage/MessageRoot/UI/MonsterSlots+UITexture+MonsterSlots+MonsterSlotButtonList=" + List(5, "Slot{0}"),
+			"Stage/MessageRoot/UI/Bottom/Mp+MpMonsterInfo", "Stage/MessageRoot/UI/Bottom/Potential+PotentialButton",
+			"Stage/MessageRoot/UI/Bottom/Support+SupportButton", "Stage/MessageRoot/UI/Bottom/CardAndSkill+CardAndSkillButton",
+			"Stage/MessageRoot/UI/WaveDirection/WaveStart+TweenScale+onFinished=:FinishAction+StageWaveStart+NumberList=" + List(10, "n{0}"),
+			"Stage/MessageRoot/UI/WaveDirection/WaveClear/ClearTween+StageWaveClearTween", "Stage/MessageRoot/UI/WaveDirection/WaveClear+StageWaveClear",
+			"Stage/MessageRoot/UI/WaveDirection+StageWaveDirection", "Stage/MessageRoot/UI/DecisionTime+DirectionDecisionTime",
+			"Stage/MessageRoot/UI/MainHpBar+MainCharacterHpBar", "Stage/MessageRoot/UI/Minimap+StageMinimap+UserObject=MinimapUser+HeroObject=MinimapHero+MonsterObject=MinimapMonster+SupporterObject=MinimapSupporter", "Stage/MessageRoot/UI/Result+ResultUI",
+			"Stage/MessageRoot/StageManagers+CharacterManager_{StageType}+CharacterParent=../Characters+CardCharacterPositions=../CardPostions"
+				+ "+MonsterCharacterPositions=../MonsterPostions+DropAnimationController=../UI/Drops+StageMinimap=../UI/Minimap",
+			"Stage/MessageRoot/StageManagers+WaveManager_{StageType}+StageInfo=../UI/Top/StageInfo+DropAnimationController=../UI/Drops"
+				+ "+SlotButton=" + List(5, "../UI/CardSlots/Slot{0}") + "+MonsterSlotButton=" + List(5, "../UI/MonsterSlots/Slot{0}"),
+			"Stage/MessageRoot/UI/Drops+DropAnimationController+WaveManager=../../StageManagers") },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
@@ -131,6 +170,29 @@ public static class Scenes
 			"PartyPageFrame/0-2+SelectPopupPartyScript+Members=MemberSlot0-4",
 			"PartyPageFrame/0-2/MemberSlot0-4+UITexture+SelectPopupMemberScript+worldMapPartyCharacterFontColorChanger+textArray=lv,hp,atk" } },
 		{ "UI/Prefab/GuildStuffDonateEffect", new[] { "fx_Guild_01+RenderQueueModifier", "+GuildFacilityDonateEffectDestroyCS" } },
+		{ "UI/Prefab/LocalMap/ProvinceMap_1", Specs(Each(2, "Stage{0}/marker+inactive", "Stage{0}/effect+inactive", "Stage{0}/Road+inactive", "Stage{0}/starContainer+inactive"),
+			Each(3, "Stage0/starContainer/Star{0}+inactive", "Stage1/starContainer/Star{0}+inactive"),
+			Each(2, "Stage{0}+StageWorldMap+stars=" + List(3, "starContainer/Star{0}")),
+			"+TweenScale+TweenAlpha+TweenPosition+ProvinceDataReceiver+stages=Stage0,Stage1") },
+		{ "UI/Prefab/CharacterSelectPopup", Specs("+UIPanel+PopupEnableTween+CharacterSelectPopupScript", Each(3, "Indicator{0}"),
+			Each(3, Each(5, "PartyPageFrame/{{0}}/MemberSlot{0}")),
+			"PartyPageFrame+UICenterOnChild+SelectPopupPartyFrameScript+CharacterSelectPopup=..+Parties=0,1,2+PartyPageIndicator=../Indicator0,../Indicator1,../Indicator2",
+			Each(3, "PartyPageFrame/{0}+SelectPopupPartyScript+Members=MemberSlot0,MemberSlot1,MemberSlot2,MemberSlot3,MemberSlot4"),
+			Each(3, Each(5, "PartyPageFrame/{{0}}/MemberSlot{0}+UITexture+SelectPopupMemberScript+worldMapPartyCharacterFontColorChanger+textArray=lv,hp,atk"))) },
+		{ "Stages/1_Greenfield/1_Meadow/4010101_1m", Background },
+		{ "Stages/1_Greenfield/1_Meadow/4010102_1m", Background },
+		{ "UI/Prefab/StagePopupPanel", new[] { "+PausePopup" } },
+		{ "UI/Prefab/ClearPopup", Specs("+UIPanel+PopupEnableTween+ClearDataReceiver", "ClearPopup/LevelUp", Each(2, "ClearPopup/Percent{0}+UILabel"),
+			Each(5, "ClearPopup/Item{0}/icon", "ClearPopup/Item{0}/aura", "ClearPopup/Item{0}/image", "ClearPopup/Item{0}/count+UILabel"),
+			Each(5, "FailedPopup/Item{0}/icon", "FailedPopup/Item{0}/image", "FailedPopup/Item{0}/count+UILabel"),
+			"ClearPopup+NormalStageClearPopup+LevelUpObj=LevelUp+expPercentage=Percent0,Percent1+itemIcon=" + List(5, "Item{0}/icon")
+				+ "+itemAura=" + List(5, "Item{0}/aura") + "+itemImage=" + List(5, "Item{0}/image") + "+itemCount=" + List(5, "Item{0}/count") + "+inactive",
+			"FailedPopup+NormalStageFailedPopup+itemIcon=" + List(5, "Item{0}/icon") + "+itemImage=" + List(5, "Item{0}/image")
+				+ "+itemLabel=" + List(5, "Item{0}/count") + "+inactive") },
+		{ "UI/Prefab/RewardPageFrame", new[] { "+UIPanel+PopupEnableTween+rewardPopup" } },
+		{ "UI/Prefab/rewardCardpage", Each(10, "Slot{0}/illust+UI2DSprite+reportName_CardIllust") },
+		{ "UI/Prefab/rewardRunePage", Each(5, "Slot{0}/illust+UITexture+reportName_RuneIllust") },
+		{ "UI/Prefab/rewardUpgradePage", Each(5, "Slot{0}/illust+UITexture+reportName_UpgradeIllust") },
 	};
 
 	public static void Register()
@@ -142,7 +204,7 @@ public static class Scenes
 			{
 				Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
 				foreach (string spec in objects)
-					Build(null, spec, roots);
+					Build(null, spec.Replace("{StageType}", StageInfoManager.Instance.CurrentStageType.ToString()), roots);
 			};
 		}
 		foreach (KeyValuePair<string, string[]> prefab in prefabs)
@@ -158,9 +220,10 @@ public static class Scenes
 
 	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
 	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB, in any segment of the path; a part "member=value" sets a value, an object or an array of
-	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the prefab at that Resources path) on the
-	// script just added, as the inspector did;
-	// a part "inactive" leaves the object inactive, as it was saved.
+	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the prefab at that Resources path), of art
+	// (a blank asset named after the path), a position "x y z" or callbacks "path:Method" on the script just added, as the inspector did;
+	// a part "inactive" leaves the object inactive, as it was saved. A script the object already carries is not added again:
+	// its part sets more of its members.
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');
@@ -175,7 +238,7 @@ public static class Scenes
 				else if (parts[i].Contains("="))
 					Assign(last, go, parts[i]);
 				else
-					last = go.AddComponent(parts[i]);
+					last = go.GetComponent(parts[i]) ?? go.AddComponent(parts[i]);
 			}
 		}
 	}
@@ -256,6 +319,18 @@ public static class Scenes
 			if (go.transform.FindChild(name) != null)
 				UnityEngine.Object.DestroyImmediate(go.transform.FindChild(name).gameObject);
 		}
+		else if (type == typeof(List<EventDelegate>))
+		{
+			// Callbacks (onFinished): "path:Method" messages, the path from the object.
+			List<EventDelegate> calls = new List<EventDelegate>();
+			foreach (string call in value.Split(','))
+			{
+				GameObject target = Walk(go, call.Substring(0, call.IndexOf(':')));
+				string method = call.Substring(call.IndexOf(':') + 1);
+				calls.Add(new EventDelegate(() => target.SendMessage(method)));
+			}
+			converted = calls;
+		}
 		else if (type.IsArray || typeof(IList).IsAssignableFrom(type))
 		{
 			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
@@ -274,11 +349,45 @@ public static class Scenes
 		}
 		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			converted = Reference(Walk(go, value), type);
+		else if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+			converted = Resources.Load(value, type);
+		else if (type == typeof(Vector3))
+		{
+			float[] xyz = value.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+			converted = new Vector3(xyz[0], xyz[1], xyz[2]);
+		}
 		else
 			converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		if (field != null)
 			field.SetValue(script, converted);
 		else
 			property.SetValue(script, converted);
+	}
+
+	static string[] Each(int count, params string[] specs)
+	{
+		List<string> list = new List<string>();
+		for (int i = 0; i < count; i++)
+			foreach (string spec in specs)
+				list.Add(string.Format(spec, i));
+		return list.ToArray();
+	}
+
+	static string List(int count, string path)
+	{
+		return string.Join(",", Each(count, path));
+	}
+
+	static string[] Specs(params object[] parts)
+	{
+		List<string> list = new List<string>();
+		foreach (object part in parts)
+		{
+			if (part is string)
+				list.Add((string)part);
+			else
+				list.AddRange((string[])part);
+		}
+		return list.ToArray();
 	}
 }

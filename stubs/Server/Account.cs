@@ -1,6 +1,7 @@
 // Stand-in for the game server's database: one player account and what it owns, plus guilds, gifts and messages.
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace StandIn.Server
 {
@@ -51,6 +52,16 @@ namespace StandIn.Server
 		public List<Gift> Gifts = new List<Gift>();
 		public List<int> BlockList = new List<int>();
 		public List<UserMessage> Messages = new List<UserMessage>();
+		public StagePlay Playing;
+	}
+
+	// A stage started and not yet reported, with what it drops (decided at the start).
+	public class StagePlay
+	{
+		public JObject Stage;
+		public int Monster;
+		public int Rune;
+		public Dictionary<int, int> Stones = new Dictionary<int, int>();
 	}
 
 	public class OwnedCard
@@ -132,6 +143,7 @@ namespace StandIn.Server
 		public const int Succeed = 0;
 		public const int Unknown = 1;
 		public const int InputData = 3;
+		public const int NoData = 4;
 		public const int NoUser = 5;
 		public const int NoCard = 6;
 		public const int NoMonster = 9;
@@ -144,6 +156,7 @@ namespace StandIn.Server
 		public const int NotEnoughGold = 16;
 		public const int NotEnoughDiamond = 17;
 		public const int NotEnoughMedal = 18;
+		public const int NotEnoughBp = 19;
 		public const int NotEnoughGp = 20;
 		public const int NotEnoughGuildStuff = 21;
 		public const int NotEnoughUpgradeStone = 22;
@@ -154,6 +167,7 @@ namespace StandIn.Server
 		public const int NotGuildLeagueJoin = 29;
 		public const int NoAuthorityUser = 30;
 		public const int NoStartGuildBattle = 32;
+		public const int NoStartStage = 33;
 		public const int LeaderCard = 34;
 		public const int MaxUpgrade = 35;
 		public const int MaxUltimate = 36;
@@ -170,5 +184,6 @@ namespace StandIn.Server
 		public const int BanedUser = 50;
 		public const int AuthCheck = 52;
 		public const int GuildMaster = 54;
+		public const int NoCleardCurStage = 58;
 	}
 }

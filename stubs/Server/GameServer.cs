@@ -47,7 +47,13 @@ namespace StandIn.Server
 			On(1303, CardUpgrade);
 			On(1400, MonsterEquip);
 			On(1500, RuneEquip);
+			On(1630, BpCharge);
 			On(1640, GetSpringRemainSeconds);
+			On(1700, StageStart);
+			On(1701, StageClear);
+			On(1702, StageFail);
+			On(1703, StageContinue);
+			On(1704, StageSweep);
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);
@@ -310,6 +316,7 @@ namespace StandIn.Server
 			{
 				account.Name,
 				account.Level,
+				Hp = (int)_data.Rows("PlayerInitData")[0]["user_hp"],
 				account.Exp,
 				account.Gold,
 				account.Diamond,
