@@ -13,6 +13,53 @@ public class WaveManager_Guild : WaveManager {
 		transform.root.BroadcastMessage(MessageID.StageMsg.QuestFail.ToString(), data);
 	}
 
+	/// <summary>
+	/// The win is reported to the server; its reply gives the totals the compensation is worked
+	/// out from.
+	/// </summary>
+	private void QuestClear() {
+		PacketGuildAttackSuccess packet = new PacketGuildAttackSuccess();
+		packet.Send.EnemyGuildName = StageInfoManager.Instance.StageGuild.EnemyGuildName;
+		Singleton<NetworkManager>.Instance.SendPacket(packet, NetRecvGuildAttackSuccess);
+	}
+
+	private void NetRecvGuildAttackSuccess(PacketBase packet) {
+		PacketGuildAttackSuccess.RecvData recv = ((PacketGuildAttackSuccess)packet).Recv;
+		if (0 == recv.Result) {
+			// Gains are the server's new totals less the cached ones.
+			UserData user = Singleton<UserManager>.Instance.UserData;
+			StageCompensationData data = new StageCompensationData();
+			int preMinExp, preNextMinExp, minExp, nextMinExp;
+			Util.User.GetExpData(recv.UserLevel, out preMinExp, out preNextMinExp, out minExp, out nextMinExp);
+			data.PreMinExp = preMinExp;
+			data.PreNextMinExp = preNextMinExp;
+			data.MinExp = minExp;
+			data.NextMinExp = nextMinExp;
+			data.EarnedGold = (int)(recv.UserGold - user.Gold);
+			data.EarnedExp = recv.UserExp - user.Exp;
+			data.PreExp = user.Exp;
+			data.Exp = recv.UserExp;
+			data.LevelUpCount = recv.UserLevel - user.Level;
+			data.GuildCp = recv.GuildCp - user.GuildCp;
+			data.UpgradeStoneIndex = new System.Collections.Generic.Dictionary<int, int>();
+
+			user.Gold = recv.UserGold;
+			user.Level = recv.UserLevel;
+			user.Exp = recv.UserExp;
+			user.Bp = recv.UserBp;
+			user.MaxBp = recv.UserMaxBp;
+			user.GuildCp = recv.GuildCp;
+			transform.root.BroadcastMessage(MessageID.StageMsg.GuildAttackCompensation.ToString(), data);
+		}
+	}
+
+	/// <summary>
+	/// Leaving after a loss, or giving up, reports the attack as lost.
+	/// </summary>
+	private void NetSendStageFail() {
+		Singleton<NetworkManager>.Instance.SendPacket(new PacketGuildAttackFail());
+	}
+
 	protected override void StartImpl() {
 		GuildBattleStageData data = LocalDataManager.Instance.TryGetData<GuildBattleStageData>(LocalDataManager.Type.GuildBattleStage, (int)StageInfoManager.Instance.SelectedDifficultyLevelIndex);
 

@@ -220,7 +220,7 @@ namespace StandIn.Server
 			};
 		}
 
-		// 2302: the attack started was lost; the GP stays spent.
+		// 2302: the attack started was lost: the GP stays spent, the stage's gold is still given (the fail popup shows it).
 		object GuildAttackFail(Account account, JObject body)
 		{
 			if (Guilds.GetValueOrDefault(account.AttackTarget) == null)
@@ -228,6 +228,7 @@ namespace StandIn.Server
 				return new { Result = Result.NoStartGuildBattle };
 			}
 			account.AttackTarget = 0;
+			account.Gold += (int)_data.Row("GuildBattleStage", "difficulty", account.AttackDifficulty)["gold"];
 			return new { Result = Result.Succeed };
 		}
 

@@ -246,11 +246,7 @@ namespace StandIn.Server
 				account.Gold += (int)wave["gold"] * wave["monsters"].Count();
 				account.GuildStuff += (int)wave["stuff"] * wave["monsters"].Count();
 			}
-			account.Exp += (int)stage["exp"];
-			while (Growth(account.Level + 1) != null && account.Exp >= (int)Growth(account.Level)["max_exp"])
-			{
-				account.Level++;
-			}
+			GainExp(account, (int)stage["exp"]);
 		}
 
 		// [serial, index, size] of the monster added, or empty.

@@ -459,23 +459,86 @@ public class GuildTests : GameSession
 		Assert.Equal(0, GuildOf(me).PrayerCount);
 	}
 
-	[Fact]
-	public void TheMasterAttacksAGuildOfTheLeague()
+	const string Select = "SceneRoot/Guild/UIRoot/CharacterSelectPopup_guildBattle(Clone)";
+	const string Stage = "SceneRoot/Stage/MessageRoot";
+	const string Result = Stage + "/UI/Result/ClearPopup_guildWar(Clone)";
+
+	// Opens the league with a party of five and Dragons defended by Rival's pet (a wolf, or an ogre no hero outlives), and
+	// attacks Dragons on Normal, with goblins.
+	Account Attack(int defence)
 	{
 		Account me = OpenLeague(account =>
 		{
+			account.Exp = 19000;
 			for (int card = 11000004; card <= 11000005; card++)
 				account.Cards[card] = new OwnedCard { Index = card };
+			account.PartyList[0] = new List<int> { 11000001, 11000002, 11000003, 11000004, 11000005 };
+			Guild dragons = Server.Guilds.Values.Single(g => g.Name == "Dragons");
+			Account rival = Server.AccountById(dragons.MasterId);
+			rival.Monsters[701] = new OwnedMonster { Serial = 701, Index = defence, Size = 1000 };
+			rival.GuildMonsters = new List<ulong> { 701, 0 };
+			dragons.Defence[0] = new ulong[] { (ulong)rival.UserId, 701 };
 		});
 		Until(Battle + "/1", 5);
 		Run("send " + Battle + " Touched_enemyGuild " + Battle + "/1", "wait 0.5");
 		Assert.Contains("attackConsumePoint \"-5GP\"", Run("dump " + Battle + "/popups/attackPopup"));
 		Run("send " + Battle + "/popups/attackPopup Touched_attack");
-		Until("SceneRoot/Guild/UIRoot/CharacterSelectPopup_guildBattle(Clone)", 5);
-		Run("wait 0.5", "send SceneRoot/Guild/UIRoot/CharacterSelectPopup_guildBattle(Clone) NormalButtonTouched",
-			"send SceneRoot/Guild/UIRoot/CharacterSelectPopup_guildBattle(Clone) goStage", "wait 0.5");
-		Assert.Equal(StageInfoManager.StageType.Guild, StageInfoManager.Instance.CurrentStageType);
-		Assert.Equal(Type_StageDifficultyLevelIndex.Normal, StageInfoManager.Instance.SelectedDifficultyLevelIndex);
-		Assert.Equal(2, StageInfoManager.Instance.StageGuild.SelectedTargetGuildId);
+		Until(Select, 5);
+		Run("wait 0.5", "send " + Select + " NormalButtonTouched", "send " + Select + " goStage");
+		return me;
+	}
+
+	[Fact]
+	public void TheMasterAttacksAGuildOfTheLeagueAndWins()
+	{
+		Account me = Attack(12000002);
+		long gold;
+		lock (Server.Sync)
+			gold = me.Gold;
+		Until(Stage + "/Characters/DefenceMonster_0", 20);
+		for (int slot = 0; slot < 5; slot++)
+			Run("send " + Stage + "/UI/CardSlots/Slot" + slot + " ClickCard");
+		Until(Result + "/ClearPopup", 30);
+		string popup = Run("dump " + Result);
+		Assert.Contains("count \"600\"", popup);
+		Assert.Contains("expLabel \"100\"", popup);
+		Assert.Contains("cp \"10\"", popup);
+		Guild knights = GuildOf(me);
+		lock (Server.Sync)
+		{
+			Assert.Equal(new[] { 2300, 2301 }, Server.Received.Select(p => p.Id).Where(id => id >= 2300 && id <= 2302));
+			Assert.Equal(gold + 600, me.Gold);
+			Assert.Equal(19100, me.Exp);
+			Assert.Equal(5, me.Gp);
+			Assert.Equal(30, knights.Cp);
+			Assert.Equal(2, knights.LastAttackGuildId);
+			Assert.Equal(0u, me.AttackTarget);
+		}
+
+		Run("send " + Result + "/ClearPopup Complete", "send " + Result + "/ClearPopup LoadAnotherScene");
+		Until(Battle + "/0", 10);
+		Assert.Contains("cp \"30CP\"", Run("dump " + Battle + "/0"));
+	}
+
+	[Fact]
+	public void ALostAttackIsReportedWhenTheFailPopupIsLeft()
+	{
+		Account me = Attack(12000102);
+		long gold;
+		lock (Server.Sync)
+			gold = me.Gold;
+		Until(Result + "/FailedPopup", 40);
+		Assert.Contains("count \"600\"", Run("dump " + Result + "/FailedPopup"));
+		Assert.False(Sent(2302));
+		Run("send " + Result + "/FailedPopup Complete", "send " + Result + "/FailedPopup LoadAnotherScene");
+		Until(Battle + "/0", 10);
+		lock (Server.Sync)
+		{
+			Assert.Contains(Server.Received, p => p.Id == 2302);
+			Assert.False(Server.Received.Any(p => p.Id == 2301));
+			Assert.Equal(gold + 600, me.Gold);
+			Assert.Equal(20, GuildOf(me).Cp);
+			Assert.Equal(0u, me.AttackTarget);
+		}
 	}
 }
