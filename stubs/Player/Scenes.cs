@@ -1,6 +1,5 @@
 // The start's scene and prefab tables: what the unwritten scenes and prefabs held that code finds by
-// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts;
-// a scene's "{StageType}" is the stage type being loaded (the Stage scene holds that type's managers).
+// name or that a job needs. "Name+Script+Script" is a root object (or "Root/Child" a child) with its scripts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,18 +13,50 @@ using UnityEngine;
 public static class Scenes
 {
 	// A card or pet slot's frame, border, attribute and job art.
-	const string Textures = "+FrameList=f1,f2,f3,f4,f5+FrameBorderList=b1,b2,b3,b4,b5+AttributeList=a1,a2,a3,a4,a5+JobList=j2,j3,j4,j5,j6,j7,j8";
+	const string SlotArt = "+FrameList=f1-5+FrameBorderList=b1-5+AttributeList=a1-5+JobList=j2-8";
 
 	// A stage background's layers that StageCamera scrolls.
 	static readonly string[] Background = { "Near", "Ground", "Far", "Sky" };
+	// A chat row: the leader's illustration and frame, the name, date and text.
+	static readonly string[] UserMessageRow = { "+LogMessageUserInfo+WidgetEnableAnimation", "Illustration+UI2DSprite+LogMessageInfo+InfoType=Illustration",
+		"Frame+UITexture+LogMessageInfo+InfoType=CardFrame", "Name+UILabel+LogMessageInfo+InfoType=Name", "Date+UILabel+LogMessageInfo+InfoType=Date",
+		"Text+UILabel+LogMessageInfo+InfoType=Text" };
 
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
 		{ "Start", new[] { "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "UI Root/SceneRoot/menus+BottomMenuScript",
-			"GrayscaleAtlasContainer+GrayScaleAtlasContainer" } },
+			"GrayscaleAtlasContainer+GrayScaleAtlasContainer", "DebugPanel+DebugPanel" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
+		{ "Worldmap", new[] { "Worldmap/WorldmapScene+WorldmapScene", "Worldmap/FeverPanel+FeverPanel",
+			"Worldmap/WorldMapFrame/WorldMap/1_Local+UIButtonMessage+target=../..+functionName=touched_Local",
+			"Worldmap/WorldMapFrame+WorldMapManagement+Locker=WorldMap/Locker1+bulletinBoard=WorldMap/Board1+SpriteAnim=WorldMap/Anim1",
+			"Worldmap/WorldMapFrame/WorldMap/DailyDungeon+DailyDungeonStage", "Worldmap/worldMapCenter+WorldMapDataReceiver" } },
+		{ "Loading", new[] { "Loading/Tip+LoadingTip", "Loading/Loader+LoadingScene" } },
+		{ "Stage", new[] { "Stage/MessageRoot/CardPostions/Pos0-4+Transform+localPosition=0 0 0", "Stage/MessageRoot/CardPostions/User+Transform+localPosition=-1 0 0",
+			"Stage/MessageRoot/CardPostions/Back+Transform+localPosition=-3 0 0", "Stage/MessageRoot/CardPostions/Front+Transform+localPosition=2 0 0",
+			"Stage/MessageRoot/CardPostions/Drop0-2+Transform+localPosition=1 1 0", "Stage/MessageRoot/CardPostions+CharacterPositon",
+			"Stage/MessageRoot/MonsterPostions/Pos0-5+Transform+localPosition=10 0 0", "Stage/MessageRoot/Characters", "Stage/MessageRoot/Main Camera+Camera+CameraFollow",
+			"Stage/MessageRoot/DamageLabelPool+SpawnPool", "Stage/MessageRoot/DropItemPool+SpawnPool", "Stage/MessageRoot/DropItemEffectPool+SpawnPool", "Stage/MessageRoot/MonsterHpBarPool+SpawnPool",
+			"Stage/MessageRoot/UserNameLabelPool+SpawnPool",
+			"Stage/MessageRoot/UI/Drops/Monster", "Stage/MessageRoot/UI/Drops/UpgradeStone", "Stage/MessageRoot/UI/Drops/Rune", "Stage/MessageRoot/UI/Drops/GuildStuff",
+			"Stage/MessageRoot/UI/Drops/Coin", "Stage/MessageRoot/UI/Drops/Mp", "Stage/MessageRoot/UI/Top/StageInfo+StageInfo+DifficultyLevel=Difficulty1-3",
+			"Stage/MessageRoot/UI/Top/Pause+PauseButton+UIRoot=../..", "Stage/MessageRoot/UI/Top/Dash+DashButton", "Stage/MessageRoot/UI/Top/Log+StageLogButton",
+			"Stage/MessageRoot/UI/StageUI+StageUI+TopUI=../Top", "Stage/MessageRoot/UI/CardSlots/Slot0-4+SlotButton" + SlotArt,
+			"Stage/MessageRoot/UI/MonsterSlots/Slot0-4+MonsterSlotButton" + SlotArt, "Stage/MessageRoot/UI/CardSlots+SlotButtons+SlotButtonList=Slot0-4",
+			"Stage/MessageRoot/UI/MonsterSlots+UITexture+MonsterSlots+MonsterSlotButtonList=Slot0-4", "Stage/MessageRoot/UI/Bottom/Mp+MpMonsterInfo",
+			"Stage/MessageRoot/UI/Bottom/Potential+PotentialButton", "Stage/MessageRoot/UI/Bottom/Support+SupportButton", "Stage/MessageRoot/UI/Bottom/CardAndSkill+CardAndSkillButton",
+			"Stage/MessageRoot/UI/WaveDirection/WaveStart+TweenScale+onFinished=:FinishAction+StageWaveStart+NumberList=n0-9",
+			"Stage/MessageRoot/UI/WaveDirection/WaveClear/ClearTween+StageWaveClearTween", "Stage/MessageRoot/UI/WaveDirection/WaveClear+StageWaveClear",
+			"Stage/MessageRoot/UI/WaveDirection+StageWaveDirection", "Stage/MessageRoot/UI/DecisionTime+DirectionDecisionTime", "Stage/MessageRoot/UI/MainHpBar+MainCharacterHpBar",
+			"Stage/MessageRoot/UI/Minimap+StageMinimap+UserObject=@MinimapUser+HeroObject=@MinimapHero+MonsterObject=@MinimapMonster+SupporterObject=@MinimapSupporter",
+			"Stage/MessageRoot/UI/Result+ResultUI",
+			"Stage/MessageRoot/StageManagers+CharacterManager_{StageType}+CharacterParent=../Characters+CardCharacterPositions=../CardPostions"
+				+ "+MonsterCharacterPositions=../MonsterPostions+DropAnimationController=../UI/Drops+StageMinimap=../UI/Minimap",
+			"Stage/MessageRoot/StageManagers+WaveManager_{StageType}+StageInfo=../UI/Top/StageInfo+DropAnimationController=../UI/Drops"
+				+ "+SlotButton=../UI/CardSlots/Slot0-4+MonsterSlotButton=../UI/MonsterSlots/Slot0-4",
+			"Stage/MessageRoot/UI/Drops+DropAnimationController+WaveManager=../../StageManagers" } },
 		{ "Guild", new[] { "Guild+GuildScene+altarBonusMpPerLevel=10+hospitalBonusHpPerLevel=0.5+gymBonusPerAttackLevel=0.5+restaurantBonusHeroHealthPerLevel=100", "Guild/GuildMain+GuildMainDataReceiver+inactive",
 			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
 			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
@@ -39,6 +70,8 @@ public static class Scenes
 			"Guild/GuildMain/GuildMainPanel/BattlePage/popups/attackPopup+GuildBattleAttackPopup+PopupEnableTween+inactive",
 			"Guild/GuildMain/GuildMainPanel/BattlePage/popups/attackPopup/buttons/attack+UITexture+BoxCollider+GuildBattleFunctionButtonDisabler+buttonType=Attack",
 			"Guild/GuildMain/GuildMainPanel/BattlePage+GuildMainBattlePage+TeamTag=0-4+supportPopup=popups/supportPopup+attackPopup=popups/attackPopup" } },
+		{ "Tool", new[] { "ToolRoot/SettingPanel/InputField/Text+Text", "ToolRoot/SettingPanel/InputField+InputField+textComponent=Text",
+			"ToolRoot/SettingPanel+ToolSettingPanel+ResultText=InputField/Text+InputField=InputField", "ToolRoot/MainPanel", "ToolRoot/BattlePanel", "ToolRoot+ToolMainScene" } },
 		{ "HeroListManagement", new[] { "HeroListManagement+HeroListManagement+CardManagermentScene+PartyManagementScene+HeroDataReceiver+DetailViewDataReceiver+UI_PopupListManager",
 			"HeroListManagement+HeroListPartyDataReceiver+PartyPage=PartyGrid/0-2+partyBonusMpLabel=PartyMp0-2",
 			"HeroListManagement+UpgradePopupDataReceiver+EvolvePopupDataReceiver+ScoutResultPopupReceiver+ChangeMonsterCardReceiver+RunePageDataReceiver",
@@ -94,44 +127,58 @@ public static class Scenes
 			"ScoutScene/ScoutResultPanel/popup2+ScoutResultScrollViewManager+ScoutCandidateCardPrefab=@Scout/ScoutResultCard+inactive" } },
 		{ "GemStore", new[] { "GemStore+GemStoreScene+GemStoreDataReceiver", "GemStore/storePanel+GemStoreManager+ItemPrefab=@GemStore/GemStoreItemPrefab",
 			"GemStore/storePanel/FirstBonusPopup+PopupEnableTween+inactive" } },
-		{ "Worldmap", new[] { "Worldmap/WorldmapScene+WorldmapScene", "Worldmap/FeverPanel+FeverPanel",
-			"Worldmap/WorldMapFrame/WorldMap/Locker1", "Worldmap/WorldMapFrame/WorldMap/Board1", "Worldmap/WorldMapFrame/WorldMap/Anim1",
-			"Worldmap/WorldMapFrame/WorldMap/1_Local+UIButtonMessage+target=../..+functionName=touched_Local",
-			"Worldmap/WorldMapFrame+WorldMapManagement+Locker=WorldMap/Locker1+bulletinBoard=WorldMap/Board1+SpriteAnim=WorldMap/Anim1",
-			"Worldmap/worldMapCenter+WorldMapDataReceiver" } },
-		{ "Loading", new[] { "Loading/Tip+LoadingTip", "Loading/Loader+LoadingScene" } },
-		{ "Stage", Specs(Each(5, "Stage/MessageRoot/CardPostions/Pos{0}+Transform+localPosition={0} 0 0"),
-			"Stage/MessageRoot/CardPostions/User+Transform+localPosition=-1 0 0", "Stage/MessageRoot/CardPostions/Back+Transform+localPosition=-3 0 0",
-			"Stage/MessageRoot/CardPostions/Front+Transform+localPosition=2 0 0", Each(3, "Stage/MessageRoot/CardPostions/Drop{0}+Transform+localPosition={0} 1 0"),
-			Each(6, "Stage/MessageRoot/MonsterPostions/Pos{0}+Transform+localPosition=1{0} 0 0"),
-			"Stage/MessageRoot/CardPostions+CharacterPositon", "Stage/MessageRoot/Characters", "Stage/MessageRoot/Main Camera+Camera+CameraFollow",
-			"Stage/MessageRoot/DamageLabelPool+SpawnPool", "Stage/MessageRoot/DropItemPool+SpawnPool", "Stage/MessageRoot/DropItemEffectPool+SpawnPool", "Stage/MessageRoot/MonsterHpBarPool+SpawnPool", "Stage/MessageRoot/UI/Drops+DropAnimationController",
-			"Stage/MessageRoot/UI/Drops/Monster", "Stage/MessageRoot/UI/Drops/UpgradeStone", "Stage/MessageRoot/UI/Drops/Rune",
-			"Stage/MessageRoot/UI/Drops/GuildStuff", "Stage/MessageRoot/UI/Drops/Coin", "Stage/MessageRoot/UI/Drops/Mp",
-			Each(3, "Stage/MessageRoot/UI/Top/StageInfo/Difficulty{0}"),
-			"Stage/MessageRoot/UI/Top/StageInfo+StageInfo+DifficultyLevel=" + List(3, "Difficulty{0}"),
-			"Stage/MessageRoot/UI/Top/Pause+PauseButton+UIRoot=../..", "Stage/MessageRoot/UI/Top/Dash+DashButton",
-			"Stage/MessageRoot/UI/Top/Log+StageLogButton", "Stage/MessageRoot/UI/StageUI+StageUI+TopUI=../Top",
-			Each(5, "Stage/MessageRoot/UI/CardSlots/Slot{0}+SlotButton" + Textures, "Stage/MessageRoot/UI/MonsterSlots/Slot{0}+MonsterSlotButton" + Textures),
-			"Stage/MessageRoot/UI/CardSlots+SlotButtons+SlotButtonList=" + List(5, "Slot{0}"),
-			"Stage/MessageRoot/UI/MonsterSlots+UITexture+MonsterSlots+MonsterSlotButtonList=" + List(5, "Slot{0}"),
-			"Stage/MessageRoot/UI/Bottom/Mp+MpMonsterInfo", "Stage/MessageRoot/UI/Bottom/Potential+PotentialButton",
-			"Stage/MessageRoot/UI/Bottom/Support+SupportButton", "Stage/MessageRoot/UI/Bottom/CardAndSkill+CardAndSkillButton",
-			"Stage/MessageRoot/UI/WaveDirection/WaveStart+TweenScale+onFinished=:FinishAction+StageWaveStart+NumberList=" + List(10, "n{0}"),
-			"Stage/MessageRoot/UI/WaveDirection/WaveClear/ClearTween+StageWaveClearTween", "Stage/MessageRoot/UI/WaveDirection/WaveClear+StageWaveClear",
-			"Stage/MessageRoot/UI/WaveDirection+StageWaveDirection", "Stage/MessageRoot/UI/DecisionTime+DirectionDecisionTime",
-			"Stage/MessageRoot/UI/MainHpBar+MainCharacterHpBar", "Stage/MessageRoot/UI/Minimap+StageMinimap+UserObject=MinimapUser+HeroObject=MinimapHero+MonsterObject=MinimapMonster+SupporterObject=MinimapSupporter", "Stage/MessageRoot/UI/Result+ResultUI",
-			"Stage/MessageRoot/StageManagers+CharacterManager_{StageType}+CharacterParent=../Characters+CardCharacterPositions=../CardPostions"
-				+ "+MonsterCharacterPositions=../MonsterPostions+DropAnimationController=../UI/Drops+StageMinimap=../UI/Minimap",
-			"Stage/MessageRoot/StageManagers+WaveManager_{StageType}+StageInfo=../UI/Top/StageInfo+DropAnimationController=../UI/Drops"
-				+ "+SlotButton=" + List(5, "../UI/CardSlots/Slot{0}") + "+MonsterSlotButton=" + List(5, "../UI/MonsterSlots/Slot{0}"),
-			"Stage/MessageRoot/UI/Drops+DropAnimationController+WaveManager=../../StageManagers") },
+		{ "ChatRoom", new[] { "ChatRoom/scrollViewObj+UIPanel", "ChatRoom/scrollViewObj/grid+CommonPageScrollScript",
+			"ChatRoom+ChatRoomScene+ChatRoomManager+grid=scrollViewObj/grid+chatRoomPagePrefab=@UI/Prefab/ChatRoomPage" } },
+		{ "PlayerProfile", new[] { "PlayerProfile/PlayerList/ListBox/ScrollView+UIPanel+UIScrollView", "PlayerProfile/PlayerList/ListBox/ScrollBar",
+			"PlayerProfile/PlayerList/ListBox/ScrollView/Grid+UIGrid+PlayerProfilePlayerListContainer+ScrollView=..+ScrollBar=../../ScrollBar"
+			+ "+PlayerListItem=@UI/Prefab/PlayerProfilePlayerListItem", "PlayerProfile/PlayerList/ListBox+PlayerProfilePlayerListBox",
+			"PlayerProfile/PlayerList/PlayerCount+UILabel", "PlayerProfile/PlayerList+PlayerProfilePlayerList",
+			"PlayerProfile/Chat/MessageBox/ScrollView+UIPanel+UIScrollView", "PlayerProfile/Chat/MessageBox/ScrollBar",
+			"PlayerProfile/Chat/MessageBox/ScrollView/Grid+UIGrid+PlayerProfileMessageContainer+ScrollView=..+ScrollBar=../../ScrollBar"
+			+ "+ChatMessage=@UI/Prefab/PlayerProfileMessage", "PlayerProfile/Chat/MessageBox+PlayerProfileMessageBox", "PlayerProfile/Chat/ChatInput+UIInput",
+			"PlayerProfile/Chat+PlayerProfileChatPanel+PopupEnableTween", "PlayerProfile/MyPage/SearchPanel/InputText+UIInput",
+			"PlayerProfile/MyPage/SearchPanel+PlayerProfileSearchPanel+PopupEnableTween", "PlayerProfile/MyPage/CommentEdit/Input+UIInput",
+			"PlayerProfile/MyPage/CommentEdit+PlayerProfileCommentEditPanel", "PlayerProfile/MyPage/Illustration+PlayerProfileInfo+InfoType=Illustration",
+			"PlayerProfile/MyPage/Name+UILabel+PlayerProfileInfo+InfoType=Name", "PlayerProfile/MyPage/Level+UILabel+PlayerProfileInfo+InfoType=Level",
+			"PlayerProfile/MyPage/ChatName+UILabel+PlayerProfileInfo+InfoType=ChatName", "PlayerProfile/MyPage/GuildName+UILabel+PlayerProfileInfo+InfoType=GuildName",
+			"PlayerProfile/MyPage/Comment+UILabel+PlayerProfileInfo+InfoType=Comment", "PlayerProfile/MyPage/LastLogin+UILabel+PlayerProfileInfo+InfoType=LastLogin",
+			"PlayerProfile/MyPage+PlayerProfileMyPage", "PlayerProfile/OtherPage/Illustration+PlayerProfileInfo+InfoType=Illustration",
+			"PlayerProfile/OtherPage/Name+UILabel+PlayerProfileInfo+InfoType=Name", "PlayerProfile/OtherPage/Level+UILabel+PlayerProfileInfo+InfoType=Level",
+			"PlayerProfile/OtherPage/ChatName+UILabel+PlayerProfileInfo+InfoType=ChatName", "PlayerProfile/OtherPage/GuildName+UILabel+PlayerProfileInfo+InfoType=GuildName",
+			"PlayerProfile/OtherPage/Comment+UILabel+PlayerProfileInfo+InfoType=Comment", "PlayerProfile/OtherPage/LastLogin+UILabel+PlayerProfileInfo+InfoType=LastLogin",
+			"PlayerProfile/OtherPage+PlayerProfileOtherPage", "PlayerProfile+PlayerProfileScene+PlayerProfileController+PlayerProfileChatPanelController"
+			+ "+PlayerProfileGuildDetailPanel+PlayerProfileGuildSignUpPanel" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
 		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
+		{ "UI/Prefab/LocalMap/ProvinceMap_1", new[] { "Stage0-1/marker+inactive", "Stage0-1/effect+inactive", "Stage0-1/Road+inactive",
+			"Stage0-1/starContainer/Star0-2+inactive", "Stage0-1/starContainer+inactive", "Stage0-1+StageWorldMap+stars=starContainer/Star0-2",
+			"EventDungeon/starContainer/Star0-2+inactive", "EventDungeon+EventDungeonStage+localIndex=1+stars=starContainer/Star0-2+smallStage=../Stage0-1",
+			"+TweenScale+TweenAlpha+TweenPosition+ProvinceDataReceiver+stages=Stage0-1" } },
+		{ "UI/Prefab/CharacterSelectPopup", new[] { "+UIPanel+PopupEnableTween+CharacterSelectPopupScript", "Indicator0-2",
+			"PartyPageFrame+UICenterOnChild+SelectPopupPartyFrameScript+CharacterSelectPopup=..+Parties=0-2+PartyPageIndicator=../Indicator0-2",
+			"PartyPageFrame/0-2+SelectPopupPartyScript+Members=MemberSlot0-4",
+			"PartyPageFrame/0-2/MemberSlot0-4+UITexture+SelectPopupMemberScript+worldMapPartyCharacterFontColorChanger+textArray=lv,hp,atk" } },
+		{ "UI/Prefab/CharacterSelectPopup_eventDungeon", new[] { "+UIPanel+PopupEnableTween+CharacterSelectPopupScript_EventDungeon", "Indicator0-2",
+			"PartyPageFrame+UICenterOnChild+SelectPopupPartyFrameScript+CharacterSelectPopup=..+Parties=0-2+PartyPageIndicator=../Indicator0-2",
+			"PartyPageFrame/0-2+SelectPopupPartyScript+Members=MemberSlot0-4",
+			"PartyPageFrame/0-2/MemberSlot0-4+UITexture+SelectPopupMemberScript+worldMapPartyCharacterFontColorChanger+textArray=lv,hp,atk" } },
+		{ "UI/Prefab/RewardPageFrame", new[] { "+UIPanel+PopupEnableTween+rewardPopup" } },
+		{ "UI/Prefab/rewardCardpage", new[] { "Slot0-9/illust+UI2DSprite+reportName_CardIllust" } },
+		{ "UI/Prefab/rewardRunePage", new[] { "Slot0-4/illust+UITexture+reportName_RuneIllust" } },
+		{ "UI/Prefab/rewardUpgradePage", new[] { "Slot0-4/illust+UITexture+reportName_UpgradeIllust" } },
+		{ "UI/Prefab/ClearPopup", new[] { "+UIPanel+PopupEnableTween+ClearDataReceiver", "ClearPopup/Percent0-1+UILabel", "ClearPopup/Item0-4/count+UILabel",
+			"ClearPopup+NormalStageClearPopup+LevelUpObj=LevelUp+expPercentage=Percent0-1+itemIcon=Item0-4/icon+itemAura=Item0-4/aura+itemImage=Item0-4/image"
+				+ "+itemCount=Item0-4/count+inactive",
+			"FailedPopup/Item0-4/count+UILabel", "FailedPopup+NormalStageFailedPopup+itemIcon=Item0-4/icon+itemImage=Item0-4/image+itemLabel=Item0-4/count+inactive" } },
+		{ "UI/Prefab/StagePopupPanel", new[] { "+PausePopup" } },
+		{ "Stages/1_Greenfield/1_Meadow/4010101_1m", Background },
+		{ "Stages/1_Greenfield/1_Meadow/4010102_1m", Background },
 		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
+		{ "UI/Prefab/SettingPanel", new[] { "Sound+SettingOnOffSwitch", "SoundEffect+SettingOnOffSwitch", "Orientation+SettingOnOffSwitch", "TouchEffect+SettingOnOffSwitch",
+			"Notification_FullAp+SettingOnOffSwitch", "+SettingPanel+Sound=Sound+SoundEffect=SoundEffect+Orientation=Orientation+TouchEffect=TouchEffect+Notification_FullAp=Notification_FullAp+PopupEnableTween" } },
 		{ "UI/Prefab/UpgradePopupRoot_hero", new[] { "+UpgradeManager+PopupEnableTween", "AnimPanel+UpgradeAnim" } },
 		{ "UI/Prefab/EvolutionPopup_hero", new[] { "+EvolutionManager+gradeStars=Star1-5+PopupEnableTween" } },
 		{ "MonsterManagement/UpgradePopup", new[] { "+PopupEnableTween+MonsterUpgradeManager+AnimPanel=@MonsterManagement/AnimPanel" } },
@@ -143,6 +190,34 @@ public static class Scenes
 		{ "Scout/ScoutResultCard", new[] { "+ScoutResultCard+stars=Star1-5", "newMark+inactive", "upMark+inactive", "arrow+inactive" } },
 		{ "UI/Prefab/ScoutCardListPanel", new[] { "0-2+ScoutCandidateCard+gradeStar=Star1-5+WidgetEnableAnimation", "+ScoutScrollViewManager+RoasterCards=0-2+PopupEnableTween" } },
 		{ "GemStore/GemStoreItemPrefab", new[] { "+GemStoreItemPrefab", "hotTag+inactive", "newTag+inactive" } },
+		{ "UI/Prefab/ChatRoomPage", new[] { "Icon1-12+ChatRoomIcon+BoxCollider+inactive", "Icon1-12/activeTag+inactive", "Icon1-12/vacancyGreen+inactive",
+			"Icon1-12/vacancyBlue+inactive", "Icon1-12/vacancyRed+inactive", "+ChatRoomIconPage+Icons=Icon1-12" } },
+		{ "UI/Prefab/Log", new[] { "Tabs/GuildLog+LogTabButton+Tab=GuildLog", "Tabs/GuildSupport+LogTabButton+Tab=GuildSupport",
+			"Tabs/GuildBattle+LogTabButton+Tab=GuildBattle", "Tabs/ChatLog+LogTabButton+Tab=ChatLog", "Tabs/Support+LogTabButton+Tab=Support",
+			"Tabs/Log+LogTabButton+Tab=Log", "Chat+LogChat", "Chat/On/Input+UIInput", "Chat/On/ChatRoomButton+LogChatRoomButton+UITextureButton+BoxCollider",
+			"MessageBox/ScrollView+UIPanel+UIScrollView", "MessageBox/ScrollBar", "MessageBox/ScrollView/Grid+UIGrid+LogMessageContainer+ScrollView=.."
+			+ "+ScrollBar=../../ScrollBar+MyMessage=@UI/Prefab/LogMyMessage+YourMessage=@UI/Prefab/LogYourMessage"
+			+ "+SystemMessage=@UI/Prefab/LogSystemMessage+SupportMessage=@UI/Prefab/LogSupportMessage",
+			"MessageBox+LogMessageBox", "MessageBox/NoGuild/JoinButton+LogGuildJoinButton+UITextureButton+BoxCollider",
+			"Setting+LogSettingButton", "Setting/SettingPanel/GuildButton+LogSettingOnOffSwitch",
+			"Setting/SettingPanel/ChatButton+LogSettingOnOffSwitch", "Setting/SettingPanel+LogSettingPanel+GuildButton=GuildButton+ChatButton=ChatButton+PopupEnableTween",
+			"+LogScene+LogCloseButton+PopupEnableTween+SubPopupClosedCheck" } },
+		{ "UI/Prefab/LogMyMessage", UserMessageRow },
+		{ "UI/Prefab/LogYourMessage", UserMessageRow },
+		{ "UI/Prefab/LogSystemMessage", new[] { "+LogMessageInfoAsync+WidgetEnableAnimation", "Date+UILabel+LogMessageInfo+InfoType=Date",
+			"Text+UILabel+LogMessageInfo+InfoType=Text" } },
+		{ "UI/Prefab/LogSupportMessage", new[] { "+LogMessageSupportInfo+LogMessageUserInfo+WidgetEnableAnimation", "Name+UILabel+LogMessageInfo+InfoType=Name",
+			"Text+UILabel+LogMessageInfo+InfoType=Text", "SupportButton+UITextureButton+BoxCollider" } },
+		{ "UI/Prefab/PlayerProfilePlayerListItem", new[] { "Container/Illustration+UI2DSprite+PlayerProfilePlayerListItemInfo+InfoType=Illustration",
+			"Container/Name+UILabel+PlayerProfilePlayerListItemInfo+InfoType=Name", "Container/Level+UILabel+PlayerProfilePlayerListItemInfo+InfoType=Level",
+			"Container/LastLogin+UILabel+PlayerProfilePlayerListItemInfo+InfoType=LastLogin", "+PlayerProfilePlayerListItem+WidgetEnableAnimation" } },
+		{ "UI/Prefab/PlayerProfileMessage", new[] { "MyMessage/Name+UILabel+PlayerProfileMessageInfo+InfoType=Name",
+			"MyMessage/Date+UILabel+PlayerProfileMessageInfo+InfoType=Date", "MyMessage/Text+UILabel+PlayerProfileMessageInfo+InfoType=Text",
+			"OtherMessage/Illustration+UI2DSprite+PlayerProfileMessageInfo+InfoType=Illustration", "OtherMessage/Name+UILabel+PlayerProfileMessageInfo+InfoType=Name",
+			"OtherMessage/Date+UILabel+PlayerProfileMessageInfo+InfoType=Date", "OtherMessage/Text+UILabel+PlayerProfileMessageInfo+InfoType=Text",
+			"+PlayerProfileMessage+WidgetEnableAnimation" } },
+		{ "UI/Prefab/GuildDetailInformation", new[] { "+GuildDetailInformationPopup+UIPanel+PopupEnableTween" } },
+		{ "UI/Prefab/GuildSignConfirmPopup", new[] { "+GuildSignConfirmPopup+UIPanel+PopupEnableTween" } },
 		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
 			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
 			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
@@ -170,37 +245,13 @@ public static class Scenes
 			"PartyPageFrame/0-2+SelectPopupPartyScript+Members=MemberSlot0-4",
 			"PartyPageFrame/0-2/MemberSlot0-4+UITexture+SelectPopupMemberScript+worldMapPartyCharacterFontColorChanger+textArray=lv,hp,atk" } },
 		{ "UI/Prefab/GuildStuffDonateEffect", new[] { "fx_Guild_01+RenderQueueModifier", "+GuildFacilityDonateEffectDestroyCS" } },
-		{ "UI/Prefab/LocalMap/ProvinceMap_1", Specs(Each(2, "Stage{0}/marker+inactive", "Stage{0}/effect+inactive", "Stage{0}/Road+inactive", "Stage{0}/starContainer+inactive"),
-			Each(3, "Stage0/starContainer/Star{0}+inactive", "Stage1/starContainer/Star{0}+inactive"),
-			Each(2, "Stage{0}+StageWorldMap+stars=" + List(3, "starContainer/Star{0}")),
-			"+TweenScale+TweenAlpha+TweenPosition+ProvinceDataReceiver+stages=Stage0,Stage1") },
-		{ "UI/Prefab/CharacterSelectPopup", Specs("+UIPanel+PopupEnableTween+CharacterSelectPopupScript", Each(3, "Indicator{0}"),
-			Each(3, Each(5, "PartyPageFrame/{{0}}/MemberSlot{0}")),
-			"PartyPageFrame+UICenterOnChild+SelectPopupPartyFrameScript+CharacterSelectPopup=..+Parties=0,1,2+PartyPageIndicator=../Indicator0,../Indicator1,../Indicator2",
-			Each(3, "PartyPageFrame/{0}+SelectPopupPartyScript+Members=MemberSlot0,MemberSlot1,MemberSlot2,MemberSlot3,MemberSlot4"),
-			Each(3, Each(5, "PartyPageFrame/{{0}}/MemberSlot{0}+UITexture+SelectPopupMemberScript+worldMapPartyCharacterFontColorChanger+textArray=lv,hp,atk"))) },
-		{ "Stages/1_Greenfield/1_Meadow/4010101_1m", Background },
-		{ "Stages/1_Greenfield/1_Meadow/4010102_1m", Background },
-		{ "Stages/Guild/GuildStageBackground", Background },
-		{ "MonsterHpBar", new[] { "+MonsterHpBar+AttributeList=a1,a2,a3,a4,a5" } },
-		{ "UI/Prefab/StagePopupPanel", new[] { "+PausePopup" } },
-		{ "UI/Prefab/ClearPopup", Specs("+UIPanel+PopupEnableTween+ClearDataReceiver", "ClearPopup/LevelUp", Each(2, "ClearPopup/Percent{0}+UILabel"),
-			Each(5, "ClearPopup/Item{0}/icon", "ClearPopup/Item{0}/aura", "ClearPopup/Item{0}/image", "ClearPopup/Item{0}/count+UILabel"),
-			Each(5, "FailedPopup/Item{0}/icon", "FailedPopup/Item{0}/image", "FailedPopup/Item{0}/count+UILabel"),
-			"ClearPopup+NormalStageClearPopup+LevelUpObj=LevelUp+expPercentage=Percent0,Percent1+itemIcon=" + List(5, "Item{0}/icon")
-				+ "+itemAura=" + List(5, "Item{0}/aura") + "+itemImage=" + List(5, "Item{0}/image") + "+itemCount=" + List(5, "Item{0}/count") + "+inactive",
-			"FailedPopup+NormalStageFailedPopup+itemIcon=" + List(5, "Item{0}/icon") + "+itemImage=" + List(5, "Item{0}/image")
-				+ "+itemLabel=" + List(5, "Item{0}/count") + "+inactive") },
-		{ "UI/Prefab/ClearPopup_guildWar", new[] { "+UIPanel+PopupEnableTween+GuildBattleClearDataReceiver", "ClearPopup/LevelUp", "ClearPopup/Percent0-1+UILabel",
-			"ClearPopup/Item0-4/icon", "ClearPopup/Item0-4/aura", "ClearPopup/Item0-4/image", "ClearPopup/Item0-4/count+UILabel",
-			"FailedPopup/Item0-4/icon", "FailedPopup/Item0-4/image", "FailedPopup/Item0-4/count+UILabel",
+		{ "UI/Prefab/ClearPopup_guildWar", new[] { "+UIPanel+PopupEnableTween+GuildBattleClearDataReceiver", "ClearPopup/Percent0-1+UILabel",
+			"ClearPopup/Item0-4/count+UILabel", "FailedPopup/Item0-4/count+UILabel",
 			"ClearPopup+GuildBattleClearPopup+LevelUpObj=LevelUp+expPercentage=Percent0-1+itemIcon=Item0-4/icon+itemAura=Item0-4/aura+itemImage=Item0-4/image"
 				+ "+itemCount=Item0-4/count+inactive",
 			"FailedPopup+GuildBattleFailedPopup+itemIcon=Item0-4/icon+itemImage=Item0-4/image+itemLabel=Item0-4/count+inactive" } },
-		{ "UI/Prefab/RewardPageFrame", new[] { "+UIPanel+PopupEnableTween+rewardPopup" } },
-		{ "UI/Prefab/rewardCardpage", Each(10, "Slot{0}/illust+UI2DSprite+reportName_CardIllust") },
-		{ "UI/Prefab/rewardRunePage", Each(5, "Slot{0}/illust+UITexture+reportName_RuneIllust") },
-		{ "UI/Prefab/rewardUpgradePage", Each(5, "Slot{0}/illust+UITexture+reportName_UpgradeIllust") },
+		{ "Stages/Guild/GuildStageBackground", Background },
+		{ "MonsterHpBar", new[] { "+MonsterHpBar+AttributeList=a1,a2,a3,a4,a5" } },
 	};
 
 	public static void Register()
@@ -228,10 +279,10 @@ public static class Scenes
 
 	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
 	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB, in any segment of the path; a part "member=value" sets a value, an object or an array of
-	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the prefab at that Resources path), of art
-	// (a blank asset named after the path), a position "x y z" or callbacks "path:Method" on the script just added, as the inspector did;
-	// a part "inactive" leaves the object inactive, as it was saved. A script the object already carries is not added again:
-	// its part sets more of its members.
+	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the prefab at that Resources path) on the
+	// script just added, as the inspector did, dropping the placeholder the reference rule made for the member;
+	// a part "inactive" leaves the object inactive, as it was saved; a script the object has already is not added again.
+	// A scene's "{StageType}" is the stage type being loaded (the Stage scene holds that type's managers).
 	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');
@@ -303,7 +354,12 @@ public static class Scenes
 
 	static object Reference(GameObject go, Type type)
 	{
-		return type == typeof(GameObject) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
+		return type == typeof(GameObject) || type == typeof(UnityEngine.Object) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
+	}
+
+	static EventDelegate Call(GameObject target, string method)
+	{
+		return new EventDelegate(() => target.SendMessage(method));
 	}
 
 	static void Assign(Component script, GameObject go, string part)
@@ -329,15 +385,13 @@ public static class Scenes
 		}
 		else if (type == typeof(List<EventDelegate>))
 		{
-			// Callbacks (onFinished): "path:Method" messages, the path from the object.
-			List<EventDelegate> calls = new List<EventDelegate>();
-			foreach (string call in value.Split(','))
-			{
-				GameObject target = Walk(go, call.Substring(0, call.IndexOf(':')));
-				string method = call.Substring(call.IndexOf(':') + 1);
-				calls.Add(new EventDelegate(() => target.SendMessage(method)));
-			}
-			converted = calls;
+			// Callbacks ("Path:Method", the object itself when the path is empty), as a tween's On Finished was wired.
+			converted = value.Split(',').Select(call => Call(Walk(go, call.Substring(0, call.IndexOf(':'))), call.Substring(call.IndexOf(':') + 1))).ToList();
+		}
+		else if (type == typeof(Vector3))
+		{
+			float[] xyz = value.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+			converted = new Vector3(xyz[0], xyz[1], xyz[2]);
 		}
 		else if (type.IsArray || typeof(IList).IsAssignableFrom(type))
 		{
@@ -357,45 +411,16 @@ public static class Scenes
 		}
 		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			converted = Reference(Walk(go, value), type);
-		else if (typeof(UnityEngine.Object).IsAssignableFrom(type))
-			converted = Resources.Load(value, type);
-		else if (type == typeof(Vector3))
-		{
-			float[] xyz = value.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
-			converted = new Vector3(xyz[0], xyz[1], xyz[2]);
-		}
 		else
 			converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+		object old = field != null ? field.GetValue(script) : null;
 		if (field != null)
 			field.SetValue(script, converted);
 		else
 			property.SetValue(script, converted);
-	}
-
-	static string[] Each(int count, params string[] specs)
-	{
-		List<string> list = new List<string>();
-		for (int i = 0; i < count; i++)
-			foreach (string spec in specs)
-				list.Add(string.Format(spec, i));
-		return list.ToArray();
-	}
-
-	static string List(int count, string path)
-	{
-		return string.Join(",", Each(count, path));
-	}
-
-	static string[] Specs(params object[] parts)
-	{
-		List<string> list = new List<string>();
-		foreach (object part in parts)
-		{
-			if (part is string)
-				list.Add((string)part);
-			else
-				list.AddRange((string[])part);
-		}
-		return list.ToArray();
+		GameObject made = old is Component ? ((Component)old).gameObject : old as GameObject;
+		GameObject now = converted is Component ? ((Component)converted).gameObject : converted as GameObject;
+		if (made != null && made != now && made.name == name && made.transform.parent == go.transform)
+			UnityEngine.Object.DestroyImmediate(made);
 	}
 }
