@@ -322,7 +322,7 @@ public class BannerManager : Singleton<BannerManager>
 					case Type_EventBanner.GoogleAppraisal: // Google Play にて、評価をしてもらう
 						// Shown only when no Appraisal flag is stored for this user and
 						// JALVEDOR_RateShowFlag has been pushed into DataStorageManager.
-						addBanner = (0 == PlayerPrefs.GetInt("Appraisal" + Singleton<UserManager>.Instance.UserId, 0) && null != DataStorageManager.Instance.GetData(DataStorageManager.DataType.JALVEDOR_RateShowFlag));
+						addBanner = (0 == PlayerPrefs.GetInt("Appraisal" + Singleton<UserManager>.Instance.UserId, 0) && !Singleton<UserManager>.Instance.UserData.GoogleAppraisal && null != DataStorageManager.Instance.GetData(DataStorageManager.DataType.JALVEDOR_RateShowFlag));
 						break;
 				}
 				

@@ -115,7 +115,7 @@ public class LobbyScene : MonoBehaviour
         {
             if (succeed)
                 Singleton<PopupManager>.Instance.ShowToast("Gem 200 has been paid to write reviews.");
-        });
+        }, true);
     }
     #region 선물함 체크
 

@@ -377,7 +377,7 @@ public class PopupManager : Singleton<PopupManager>
 
 	public void ShowAppraisalPopup(bool force = false)
 	{
-		if (PlayerPrefs.GetInt("Appraisal"+Singleton<UserManager>.Instance.UserId, 0) == 1)
+		if (PlayerPrefs.GetInt("Appraisal"+Singleton<UserManager>.Instance.UserId, 0) == 1 || Singleton<UserManager>.Instance.UserData.GoogleAppraisal)
 		{
 			AppraisalPopup.IsOpenedPopup = true;
 			return;

@@ -40,13 +40,23 @@ public static class Player
 	// Runs one typed command and returns what it prints.
 	public static string Execute(string line)
 	{
-		string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 		{
 			return "";
 		}
-		string arg = words.Length > 1 ? words[1] : null;
-		string rest = words.Length > 2 ? words[2] : null;
+		// A PATH may hold spaces ("UI Root"): it is the longest run of words that names an object.
+		int count = 1;
+		for (int k = words.Length - 1; k > 1; k--)
+		{
+			if (GameObject.Find(string.Join(" ", words, 1, k)) != null)
+			{
+				count = k;
+				break;
+			}
+		}
+		string arg = words.Length > 1 ? string.Join(" ", words, 1, count) : null;
+		string rest = words.Length > 1 + count ? string.Join(" ", words, 1 + count, words.Length - 1 - count) : null;
 		switch (words[0])
 		{
 		case "wait":

@@ -114,6 +114,7 @@ namespace StandIn.Server
 		public const int InputData = 3;
 		public const int NoUser = 5;
 		public const int NoGuild = 11;
+		public const int ExpiredTime = 27;
 		public const int NotGuildJoin = 28;
 		public const int WrongLengthName = 40;
 		public const int DuplicateName = 41;
@@ -121,5 +122,6 @@ namespace StandIn.Server
 		public const int CanNotJoinChatRoom = 45;
 		public const int BanedUser = 50;
 		public const int AuthCheck = 52;
+		public const int AlreadyReceived = 60;
 	}
 }

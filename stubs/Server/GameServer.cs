@@ -41,7 +41,9 @@ namespace StandIn.Server
 			On(1270, GetUltimateBookList);
 			On(1280, GetWorldClearedLocalIndexList);
 			On(1281, GetWorldClearedLocalInfoList);
+			On(1622, ReceiveMonthlyCard);
 			On(1640, GetSpringRemainSeconds);
+			On(1650, GetGoogleReviewReward);
 			On(2001, GetGiftCount);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);

@@ -143,6 +143,21 @@ namespace StandIn.Server
 			}
 		}
 
+		// Sends a packet the client did not ask for (RecvMsg) to every session of the account.
+		public void Push(Account account, object body)
+		{
+			lock (_sessions)
+			{
+				foreach (Session session in _sessions)
+				{
+					if (session.Account == account)
+					{
+						session.Send(RecvMsg, body);
+					}
+				}
+			}
+		}
+
 		protected virtual void Closed(Session session)
 		{
 		}

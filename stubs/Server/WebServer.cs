@@ -22,6 +22,17 @@ namespace StandIn.Server
 		readonly ChatServer _guildChat;
 		TcpListener _listener;
 
+		// BannerManager.BannerInfos, what the operator puts up: type is the client's Type_EventBanner (1 ImageOnly, 2 WebLink, 3 SceneChange, ...).
+		public object Banners = new
+		{
+			lobby_big = new { type = 1, image_url = "/img/lobby_big.png", value = string.Empty },
+			setting_big = new { type = 1, image_url = "/img/setting_big.png", value = string.Empty },
+			lobby_small = new[] { new { type = 1, image_url = "/img/lobby_small_1.png", value = string.Empty } },
+		};
+
+		// NoticeManager's notice list.
+		public object Notices = new[] { new { title = "Welcome", text = "Welcome to Guardian League.", date = "2015-01-01" } };
+
 		// "GET /path?query" of every request, in order.
 		public readonly List<string> Requests = new List<string>();
 		public int Port { get; private set; }
@@ -174,16 +185,10 @@ namespace StandIn.Server
 			// ServerCheck: an empty server_notice lets the client go on to the banner, notice and data entries.
 			case "connect.json":
 				return new { game = "gl", version = string.Empty, login_url = string.Empty, server_notice = string.Empty, banner = "/banner.json", notice = "/notice.json", data = "/data.json", resource = string.Empty };
-			// BannerManager.BannerInfos; type 1 is Type_EventBanner.ImageOnly.
 			case "banner.json":
-				return new
-				{
-					lobby_big = new { type = 1, image_url = "/img/lobby_big.png", value = string.Empty },
-					setting_big = new { type = 1, image_url = "/img/setting_big.png", value = string.Empty },
-					lobby_small = new[] { new { type = 1, image_url = "/img/lobby_small_1.png", value = string.Empty } },
-				};
+				return Banners;
 			case "notice.json":
-				return new[] { new { title = "Welcome", text = "Welcome to Guardian League.", date = "2015-01-01" } };
+				return Notices;
 			// LocalDataManager.LoadWebZipData: the zip's checksum names the cached file.
 			case "data.json":
 				return new Dictionary<string, string> { { "/data/data.z", _data.Checksum } };

@@ -16,6 +16,11 @@ public abstract class GameSession : IDisposable
 		Directory.CreateDirectory(_folder);
 		File.WriteAllText(Path.Combine(_folder, "device-account.json"),
 			"{\"DeviceId\":\"0123456789abcdef\",\"GuestId\":\"" + DeviceUuid + "\",\"SignedKey\":\"00000000000000000000000000000000\"}");
+		// A new process: the game's process-wide statics start empty, and the app config has its defaults.
+		StandIn.Activity.Config.Clear();
+		foreach (DataStorageManager.DataType type in Enum.GetValues(typeof(DataStorageManager.DataType)))
+			DataStorageManager.Instance.PopData(type);
+		AppraisalPopup.IsOpenedPopup = false;
 		Player.Boot(_folder);
 	}
 

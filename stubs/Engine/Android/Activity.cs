@@ -17,6 +17,9 @@ namespace StandIn
 		// The billing service answers every purchase unpaid; only a test sets this.
 		public static bool PurchasePays;
 
+		// App config values the operator set beyond the defaults (e.g. RateShowFlag and Url, ShowNotice and NoticeContent); a test sets them.
+		public static readonly Dictionary<string, string> Config = new Dictionary<string, string>();
+
 		Activity() : base("com.unity3d.player.UnityPlayerActivity")
 		{
 		}
@@ -74,6 +77,10 @@ namespace StandIn
 			foreach (string flag in new string[] { "isMaintain", "CashShowFlag", "RateShowFlag", "OfferShowFlag", "ShowNotice", "LoginTrackFlag", "BugCollectFlag" })
 			{
 				update[flag] = "0";
+			}
+			foreach (KeyValuePair<string, string> value in Config)
+			{
+				update[value.Key] = value.Value;
 			}
 			Dictionary<string, object> server = new Dictionary<string, object>();
 			server["Url"] = Web.Host + "/gl";

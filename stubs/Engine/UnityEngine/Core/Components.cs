@@ -142,6 +142,12 @@ namespace UnityEngine
 								field.SetValue(script, value);
 							}
 						}
+						// Unity's serializer never leaves a serialized array or list null.
+						bool list = ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>));
+						if (serialized && list && !field.IsNotSerialized && !field.IsInitOnly && field.GetValue(script) == null)
+						{
+							field.SetValue(script, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+						}
 					}
 				}
 			}
