@@ -244,7 +244,7 @@ public class PresentWindowScene : MonoBehaviour {
 				UpgradeStoneData stoneData = LocalDataManager.Instance.TryGetData<UpgradeStoneData>(LocalDataManager.Type.UpgradeStone, recvPacket.Recv.UpgradeStone.Index);
 				Singleton<PopupManager>.Instance.ShowMessage("Gift received : " + stoneData.Name, PopupTitle.None, PopupType.Toast);
 
-				Singleton<UserManager>.Instance.AddUpgradeStone(recvPacket.Recv.UpgradeStone.Index, recvPacket.Recv.UpgradeStone.Count);
+				Singleton<UserManager>.Instance.SetUpgradeStone(recvPacket.Recv.UpgradeStone.Index, recvPacket.Recv.UpgradeStone.Count);
 			}
 			
 			if(recvPacket.Recv.UltimateBook != null) {

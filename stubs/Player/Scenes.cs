@@ -18,6 +18,13 @@ public static class Scenes
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement+CheckBpCharge", "Lobby/NotifyButton/GiftButton+GiftboxNewMarkScript", "Lobby/NotifyButton/SpringButton+SpringNewMarkScript",
 			"Lobby/NotifyButton/MonthlyCardPanel+LobbyMonthlyCardPanel+PopupEnableTween+!", "Lobby/NotifyButton+NotifyButton" } },
+		{ "PresentWindow", new[] { "PresentWindow/PresentWindowScene+PresentWindowScene", "PresentWindow/PresentPanel/List/0+UIWidget+PresentPrefab+WidgetEnableAnimation+!",
+			"PresentWindow/PresentPanel/List/1+UIWidget+PresentPrefab+WidgetEnableAnimation+!", "PresentWindow/PresentPanel/List/2+UIWidget+PresentPrefab+WidgetEnableAnimation+!",
+			"PresentWindow/PresentPanel/List/3+UIWidget+PresentPrefab+WidgetEnableAnimation+!", "PresentWindow/PresentPanel/List/4+UIWidget+PresentPrefab+WidgetEnableAnimation+!",
+			"PresentWindow/PresentPanel+PresentManager+PresentList=List/0,List/1,List/2,List/3,List/4", "PresentWindow/EventPanel+PresentEventsPanel+!",
+			"PresentWindow/TakeAllPopup+PresentMoneyPopup+PopupEnableTween+ReceivedDataPrefab=@UI/Prefab/ReceivedPresentPrefab+!", "PresentWindow+PresentTapManager+PresentReceiver" } },
+		{ "MysterySpring", new[] { "MysterySpring/anim1+!", "MysterySpring/anim2+!", "MysterySpring+MysterySpringManager+RenderQueueModifierTargetChanger"
+			+ "+rewardPopupPrefab=@UI/Prefab/MysterySpringRewardPopup+animBeen=@UI/Prefab/MysterySpringBeenAnim" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
@@ -29,6 +36,11 @@ public static class Scenes
 		{ "UI/Prefab/NoticeMessage", new[] { "Item+NoticeMessage" } },
 		{ "UI/Prefab/NoticeView", new[] { "+LobbyNoticeViewer+PopupEnableTween" } },
 		{ "UI/Prefab/AppraisalPopup", new[] { "+AppraisalPopup+PopupEnableTween" } },
+		{ "UI/Prefab/ReceivedPresentPrefab", new[] { "+ReceivedPresentPrefab" } },
+		{ "UI/Prefab/PresentLoadingBarContainer", new[] { "+PresentLoadingBar+PopupEnableTween+giftTexture=@UI/Image/gift_01,@UI/Image/gift_02" } },
+		{ "UI/Prefab/MysterySpringRewardPopup", new[] { "+MysterySpringPopup+PopupEnableTween+ReceivedDataPrefab=@UI/Prefab/MysterySpringRewardPrefab" } },
+		{ "UI/Prefab/MysterySpringRewardPrefab", new[] { "+MysterySpringRewardPrefab" } },
+		{ "UI/Prefab/MysterySpringBeenAnim", new[] { "Anim+RenderQueueModifier" } },
 	};
 
 	public static void Register()
@@ -62,7 +74,7 @@ public static class Scenes
 
 	// Builds "Path+Script+Script" under parent (or at the root): a prefab's own scripts have an empty path.
 	// A part "field=Path,Path" sets that serialized field of the spec's scripts to the objects at those
-	// paths under the object (a list or array takes them all); "/Path" is under the root, "@Path" the Resources prefab at Path.
+	// paths under the object (a list or array takes them all); "/Path" is under the root, "@Path" the Resources asset at Path.
 	// A part "!" leaves the object inactive, as the scene or prefab saved it.
 	static GameObject Build(GameObject parent, string spec)
 	{
@@ -110,9 +122,14 @@ public static class Scenes
 			IList values = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
 			foreach (string path in paths)
 			{
-				GameObject target = path.StartsWith("@") ? (GameObject)Resources.Load(path.Substring(1), typeof(GameObject))
-					: path.StartsWith("/") ? Build(go.transform.root.gameObject, path.Substring(1)) : Build(go, path);
-				values.Add(element.IsAssignableFrom(typeof(GameObject)) ? target : (object)target.GetComponent(element));
+				bool asObject = element.IsAssignableFrom(typeof(GameObject));
+				if (path.StartsWith("@"))
+				{
+					values.Add(Resources.Load(path.Substring(1), asObject ? typeof(GameObject) : element));
+					continue;
+				}
+				GameObject target = path.StartsWith("/") ? Build(go.transform.root.gameObject, path.Substring(1)) : Build(go, path);
+				values.Add(asObject ? target : (object)target.GetComponent(element));
 			}
 			// The placeholder the serialized-reference rule made for the field gives way.
 			Component made = field.GetValue(script) as Component;

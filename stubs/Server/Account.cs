@@ -112,16 +112,22 @@ namespace StandIn.Server
 		public const int Succeed = 0;
 		public const int Unknown = 1;
 		public const int InputData = 3;
+		public const int NoData = 4;
 		public const int NoUser = 5;
 		public const int NoGuild = 11;
+		public const int NotEnoughTime = 26;
 		public const int ExpiredTime = 27;
 		public const int NotGuildJoin = 28;
+		public const int MaxUltimate = 36;
+		public const int MaxCarryCard = 37;
 		public const int WrongLengthName = 40;
 		public const int DuplicateName = 41;
 		public const int DuplicateUUID = 42;
 		public const int CanNotJoinChatRoom = 45;
 		public const int BanedUser = 50;
 		public const int AuthCheck = 52;
+		public const int MaxCarryMonster = 55;
+		public const int MaxCarryRune = 56;
 		public const int AlreadyReceived = 60;
 	}
 }

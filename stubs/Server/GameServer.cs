@@ -43,8 +43,12 @@ namespace StandIn.Server
 			On(1281, GetWorldClearedLocalInfoList);
 			On(1622, ReceiveMonthlyCard);
 			On(1640, GetSpringRemainSeconds);
+			On(1641, GetSpringReward);
 			On(1650, GetGoogleReviewReward);
 			On(2001, GetGiftCount);
+			On(2002, GetGiftIdList);
+			On(2004, GetGiftInfoList);
+			On(2005, ReceiveGift);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);
 		}
@@ -92,6 +96,10 @@ namespace StandIn.Server
 			foreach (JArray rune in init["rune_list"])
 			{
 				AddRune(account, (int)rune[0], (int)rune[1]);
+			}
+			foreach (JArray gift in init["gift_list"])
+			{
+				AddGift(account, (int)gift[0], (int)gift[1], (int)gift[2], (int)gift[3], (int)gift[4]);
 			}
 			Accounts[uuid] = account;
 			return account;
@@ -188,7 +196,7 @@ namespace StandIn.Server
 			return missing <= 0 ? 0 : missing * BpChargeSeconds - (int)(now - account.BpTime).TotalSeconds;
 		}
 
-		// The first login of a day counts one more attendance day this month and grants that day's AttendReward row.
+		// The first login of a day counts one more attendance day this month and sends that day's AttendReward row to the present box.
 		int Attend(Account account, DateTime now)
 		{
 			DateTime today = now.Date;
@@ -206,7 +214,7 @@ namespace StandIn.Server
 			{
 				if ((int)row["month"] == today.Month && (int)row["days"] == account.AttendCount)
 				{
-					Grant(account, (ItemType)(int)row["item_type"], (int)row["item_code"], (int)row["item_value"], (int)row["item_count"]);
+					AddGift(account, AttendGift, (int)row["item_type"], (int)row["item_code"], (int)row["item_value"], (int)row["item_count"]);
 				}
 			}
 			return account.AttendCount;

@@ -33,11 +33,16 @@ public abstract class GameSession : IDisposable
 			return Server.CreateAccount(DeviceUuid, name);
 	}
 
-	// Creates the account, marks the guided sub-tutorials seen unless asked not to, and runs frames
-	// until the lobby stands.
-	protected Account BootToLobby(string name = "Tester", bool subTutorialsSeen = true)
+	// Creates the account (changed by before, as the server held it before this login), marks the guided
+	// sub-tutorials seen unless asked not to, and runs frames until the lobby stands.
+	protected Account BootToLobby(string name = "Tester", bool subTutorialsSeen = true, Action<Account> before = null)
 	{
 		Account account = CreateAccount(name);
+		if (before != null)
+		{
+			lock (Player.Servers.Game.Sync)
+				before(account);
+		}
 		if (subTutorialsSeen)
 		{
 			foreach (TutorialManager.Index index in Enum.GetValues(typeof(TutorialManager.Index)))

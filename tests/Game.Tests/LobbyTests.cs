@@ -5,25 +5,13 @@ using StandIn.Server;
 using UnityEngine;
 using Xunit;
 
-public class LobbyTests : GameSession
+// A session in the lobby, with the steps the lobby's jobs share.
+public abstract class LobbySession : GameSession
 {
-	const string Lobby = "SceneRoot/Lobby";
-
-	// Boots to the lobby for an account the server held as changed before this login.
-	Account BootToLobby(Action<Account> before)
-	{
-		Account account = CreateAccount("Tester");
-		lock (Server.Sync)
-			before(account);
-		foreach (TutorialManager.Index index in Enum.GetValues(typeof(TutorialManager.Index)))
-			PlayerPrefs.SetInt(index.ToString(), 1);
-		Until(Lobby, 40);
-		Run("wait 1");
-		return account;
-	}
+	protected const string Lobby = "SceneRoot/Lobby";
 
 	// Runs the commands and returns what the game logged meanwhile (Debug.Log and Application.OpenURL write to standard output).
-	string Logged(params string[] commands)
+	protected string Logged(params string[] commands)
 	{
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
@@ -39,7 +27,7 @@ public class LobbyTests : GameSession
 		return log.ToString();
 	}
 
-	void Go(string scene, params string[] commands)
+	protected void Go(string scene, params string[] commands)
 	{
 		Run(commands);
 		Until("SceneRoot/" + scene, 10);
@@ -47,17 +35,21 @@ public class LobbyTests : GameSession
 		Assert.Equal(scene, SceneManager.Instance.CurrentSceneName);
 	}
 
-	void CloseDailyLogin()
+	protected void CloseDailyLogin()
 	{
 		Run("send " + Lobby + "/DailyLoginEventPopup(Clone) Touched_XButton", "wait 0.5");
 	}
+}
 
+public class LobbyTests : LobbySession
+{
 	[Fact]
 	public void TheLobbyShowsItsBadgesClockAndApCountdownAndTheServerPushRefreshesIt()
 	{
 		Account account = BootToLobby();
 		CloseDailyLogin();
 		Assert.Contains("newMark", Run("dump " + Lobby + "/NotifyButton/SpringButton"));
+		Assert.Contains("GiftboxNewMark \"" + account.Gifts.Count + "\"", Run("dump " + Lobby + "/NotifyButton/GiftButton"));
 		string clock = Run("dump " + Lobby + "/ServerTimeLabel");
 		Assert.NotEqual(clock, Run("wait 1.1", "dump " + Lobby + "/ServerTimeLabel"));
 
@@ -77,11 +69,11 @@ public class LobbyTests : GameSession
 		lock (Server.Sync)
 		{
 			for (int i = 0; i < 3; i++)
-				account.Gifts.Add(new Gift { GiftId = 100 + i, ItemType = 1, ItemCount = 10 });
+				Server.AddGift(account, 1, 1, 0, 0, 10);
 		}
 		Go("Worldmap", "send SceneRoot/menus Touched_Quest");
 		Go("Lobby", "send SceneRoot/menus Touched_Home");
-		Assert.Contains("GiftboxNewMark \"3\"", Run("dump " + Lobby + "/NotifyButton/GiftButton"));
+		Assert.Contains("GiftboxNewMark \"" + account.Gifts.Count + "\"", Run("dump " + Lobby + "/NotifyButton/GiftButton"));
 	}
 
 	[Fact]
@@ -116,6 +108,7 @@ public class LobbyTests : GameSession
 		Assert.Equal(7, popup.Split('\n').Count(line => line.Trim().StartsWith("itemCount")));
 		Assert.DoesNotContain("checkbox", popup);
 		Assert.Equal(1, account.AttendCount);
+		Assert.Contains(account.Gifts, gift => gift.GiftType == 5);
 
 		CloseDailyLogin();
 		Go("Worldmap", "send SceneRoot/menus Touched_Quest");
@@ -127,7 +120,7 @@ public class LobbyTests : GameSession
 	public void ALaterDayOfTheMonthTicksTheDaysBefore()
 	{
 		DateTime now = DateTime.UtcNow;
-		BootToLobby(account =>
+		BootToLobby(before: account =>
 		{
 			// Two days attended this month, the last not today (on the 1st, a day of this month after it).
 			account.AttendCount = 2;
@@ -197,7 +190,7 @@ public class LobbyTests : GameSession
 	public void TheRewardsCardCollectsTheDaysGems()
 	{
 		DateTime now = DateTime.UtcNow;
-		Account account = BootToLobby(a =>
+		Account account = BootToLobby(before: a =>
 		{
 			a.LastMc = now.AddDays(-1);
 			a.ExpireMc = now.AddDays(29);
@@ -219,7 +212,7 @@ public class LobbyTests : GameSession
 	public void TheRewardsCardAnswersAlreadyReceivedAndExpired()
 	{
 		DateTime now = DateTime.UtcNow;
-		Account account = BootToLobby(a =>
+		Account account = BootToLobby(before: a =>
 		{
 			a.LastMc = now.AddDays(-1);
 			a.ExpireMc = now.AddDays(29);
@@ -262,7 +255,7 @@ public class LobbyTests : GameSession
 	{
 		StandIn.Activity.Config["RateShowFlag"] = "1";
 		StandIn.Activity.Config["Url"] = "market://details?id=gl";
-		BootToLobby(account => account.GoogleReviewed = true);
+		BootToLobby(before: account => account.GoogleReviewed = true);
 		CloseDailyLogin();
 		PlayerPrefs.SetString("GamePlayTime", DateTime.Now.AddMinutes(-11).ToString());
 		Go("Worldmap", "send SceneRoot/menus Touched_Quest");

@@ -178,7 +178,8 @@ namespace UnityEngine
 			}
 			Transform named = script.transform.FindChild(fieldName);
 			GameObject child = named != null ? named.gameObject : new GameObject(fieldName, script.transform);
-			child.isPlaceholder = true;
+			// A child the scene or prefab table wrote is not a placeholder.
+			child.isPlaceholder = child.isPlaceholder || named == null;
 			if (type == typeof(GameObject))
 			{
 				return child;
