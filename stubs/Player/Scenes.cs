@@ -3,8 +3,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
 
@@ -13,34 +15,47 @@ public static class Scenes
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "JalvedorLogo", new[] { "Logo+LogoScene" } },
-		{ "Start", new[] { "UI Root", "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel",
-			"UI Root/SceneRoot/menus+BottomMenuScript" } },
+		{ "Start", new[] { "UI Root", "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root/SceneRoot/menus+BottomMenuScript" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
 		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement+CheckBpCharge", "Lobby/NotifyButton/GiftButton+GiftboxNewMarkScript", "Lobby/NotifyButton/SpringButton+SpringNewMarkScript",
-			"Lobby/NotifyButton/MonthlyCardPanel+LobbyMonthlyCardPanel+PopupEnableTween+!", "Lobby/NotifyButton+NotifyButton" } },
-		{ "PresentWindow", new[] { "PresentWindow/PresentWindowScene+PresentWindowScene", "PresentWindow/PresentPanel/List/0+UIWidget+PresentPrefab+WidgetEnableAnimation+!",
-			"PresentWindow/PresentPanel/List/1+UIWidget+PresentPrefab+WidgetEnableAnimation+!", "PresentWindow/PresentPanel/List/2+UIWidget+PresentPrefab+WidgetEnableAnimation+!",
-			"PresentWindow/PresentPanel/List/3+UIWidget+PresentPrefab+WidgetEnableAnimation+!", "PresentWindow/PresentPanel/List/4+UIWidget+PresentPrefab+WidgetEnableAnimation+!",
-			"PresentWindow/PresentPanel+PresentManager+PresentList=List/0,List/1,List/2,List/3,List/4", "PresentWindow/EventPanel+PresentEventsPanel+!",
-			"PresentWindow/TakeAllPopup+PresentMoneyPopup+PopupEnableTween+ReceivedDataPrefab=@UI/Prefab/ReceivedPresentPrefab+!", "PresentWindow+PresentTapManager+PresentReceiver" } },
-		{ "MysterySpring", new[] { "MysterySpring/anim1+!", "MysterySpring/anim2+!", "MysterySpring+MysterySpringManager+RenderQueueModifierTargetChanger"
-			+ "+rewardPopupPrefab=@UI/Prefab/MysterySpringRewardPopup+animBeen=@UI/Prefab/MysterySpringBeenAnim" } },
+			"Lobby/NotifyButton/MonthlyCardPanel+LobbyMonthlyCardPanel+PopupEnableTween+inactive", "Lobby/NotifyButton+NotifyButton" } },
+		{ "PresentWindow", new[] { "PresentWindow/PresentWindowScene+PresentWindowScene", "PresentWindow/PresentPanel/List/0-4+UIWidget+PresentPrefab+WidgetEnableAnimation+inactive",
+			"PresentWindow/PresentPanel+PresentManager+PresentList=List/0-4", "PresentWindow/EventPanel+PresentEventsPanel+inactive",
+			"PresentWindow/TakeAllPopup+PresentMoneyPopup+ReceivedDataPrefab=@UI/Prefab/ReceivedPresentPrefab+PopupEnableTween+inactive", "PresentWindow+PresentTapManager+PresentReceiver" } },
+		{ "MysterySpring", new[] { "MysterySpring/anim1+inactive", "MysterySpring/anim2+inactive",
+			"MysterySpring+MysterySpringManager+rewardPopupPrefab=@UI/Prefab/MysterySpringRewardPopup+animBeen=@UI/Prefab/MysterySpringBeenAnim+RenderQueueModifierTargetChanger" } },
+		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
+			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
+			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
+			"Guild+GuildPrefabManager" } },
 	};
 
 	static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>
 	{
-		{ "UI/Prefab/DailyLoginEventPopup", new[] { "+DailyLoginPopupManager+PopupEnableTween+ItemPrefab=@UI/Prefab/DailyItemPrefab+itemBox=Days/1,Days/2,Days/3,Days/4,Days/5,Days/6,Days/7" } },
-		{ "UI/Prefab/DailyItemPrefab", new[] { "+DailyItemPrefab+Animator", "checkbox+!" } },
-		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween+SubPopupClosedCheck", "Banner+UITexture+BottomMenuBannerScript+menuPanelRoot=/" } },
-		{ "UI/Prefab/NoticePanel", new[] { "+NoticePanel+PopupEnableTween+SubPopupClosedCheck", "List+NoticeScrollView+Message=@UI/Prefab/NoticeMessage", "Banner+UITexture+NoticeBanner+NoticePanelRoot=/" } },
+		{ "UI/Prefab/CommonPopup", new[] { "+CommonPopup+PopupEnableTween" } },
+		{ "UI/Prefab/DailyLoginEventPopup", new[] { "+DailyLoginPopupManager+ItemPrefab=@UI/Prefab/DailyItemPrefab+itemBox=Days/1-7+PopupEnableTween" } },
+		{ "UI/Prefab/DailyItemPrefab", new[] { "+DailyItemPrefab+Animator", "checkbox+inactive" } },
+		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween+SubPopupClosedCheck", "Banner+UITexture+BottomMenuBannerScript+menuPanelRoot=.." } },
+		{ "UI/Prefab/NoticePanel", new[] { "+NoticePanel+PopupEnableTween+SubPopupClosedCheck", "List+NoticeScrollView+Message=@UI/Prefab/NoticeMessage", "Banner+UITexture+NoticeBanner+NoticePanelRoot=.." } },
 		{ "UI/Prefab/NoticeMessage", new[] { "Item+NoticeMessage" } },
 		{ "UI/Prefab/NoticeView", new[] { "+LobbyNoticeViewer+PopupEnableTween" } },
 		{ "UI/Prefab/AppraisalPopup", new[] { "+AppraisalPopup+PopupEnableTween" } },
 		{ "UI/Prefab/ReceivedPresentPrefab", new[] { "+ReceivedPresentPrefab" } },
-		{ "UI/Prefab/PresentLoadingBarContainer", new[] { "+PresentLoadingBar+PopupEnableTween+giftTexture=@UI/Image/gift_01,@UI/Image/gift_02" } },
-		{ "UI/Prefab/MysterySpringRewardPopup", new[] { "+MysterySpringPopup+PopupEnableTween+ReceivedDataPrefab=@UI/Prefab/MysterySpringRewardPrefab" } },
+		{ "UI/Prefab/PresentLoadingBarContainer", new[] { "+PresentLoadingBar+giftTexture=@UI/Image/gift_01,@UI/Image/gift_02+PopupEnableTween" } },
+		{ "UI/Prefab/MysterySpringRewardPopup", new[] { "+MysterySpringPopup+ReceivedDataPrefab=@UI/Prefab/MysterySpringRewardPrefab+PopupEnableTween" } },
 		{ "UI/Prefab/MysterySpringRewardPrefab", new[] { "+MysterySpringRewardPrefab" } },
 		{ "UI/Prefab/MysterySpringBeenAnim", new[] { "Anim+RenderQueueModifier" } },
+		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
+			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
+			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
+			"GuildSearchResultPanel/*7+GuildTagPrefab", "GuildSearchResultPanel+GuildSearchResult+inactive", "+GuildSearchDataReceiver" } },
+		{ "UI/Prefab/GuildMember", new[] { "Member*20+GuildMemberPrefab+AuthGuildMember+inactive", "executePopup+GuildMemberManagementPopup+PopupEnableTween+inactive",
+			"+GuildMemberDataReceiver+GuildMemberPanel+GuildMembers=Member*20" } },
+		{ "UI/Prefab/ApplicantsManagement", new[] { "Applicant*20+ApplicantPrefab+inactive", "+GuildApplicantDataReceiver+applicantPanel=+ApplicantsManagement+ApplicantCards=Applicant*20" } },
+		{ "UI/Prefab/GuildSetting", new[] { "settingPanel/guildStancePopup/Casual", "settingPanel/guildStancePopup/Battle",
+			"settingPanel/guildStancePopup+GuildStanceSelectPopup+stanceText=../guildStance+PopupEnableTween+inactive", "settingPanel/textPopup+GuildSettingTextPopup+PopupEnableTween+inactive",
+			"settingPanel/BattleDaySettingPopup+GuildBattleDaySetPopup+checkIcon=*7+inactive", "settingPanel/LeaveExecutePopup+GuildLeaveExecutePopup+PopupEnableTween+inactive",
+			"settingPanel+GuildSettingPanel+AuthGuildSettingPopup+inactive", "+GuildSettingDataReceiver" } },
 	};
 
 	public static void Register()
@@ -50,8 +65,9 @@ public static class Scenes
 			string[] objects = scene.Value;
 			Host.Scenes[scene.Key] = () =>
 			{
+				Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
 				foreach (string spec in objects)
-					Build(null, spec);
+					Build(null, spec, roots);
 			};
 		}
 		// Every other scene of SceneIndex has at least its root, named after it, which SceneManager finds.
@@ -67,83 +83,124 @@ public static class Scenes
 			Host.Prefabs[prefab.Key] = go =>
 			{
 				foreach (string spec in objects)
-					Build(go, spec);
+					Build(go, spec, null);
 			};
 		}
 	}
 
-	// Builds "Path+Script+Script" under parent (or at the root): a prefab's own scripts have an empty path.
-	// A part "field=Path,Path" sets that serialized field of the spec's scripts to the objects at those
-	// paths under the object (a list or array takes them all); "/Path" is under the root, "@Path" the Resources asset at Path.
-	// A part "!" leaves the object inactive, as the scene or prefab saved it.
-	static GameObject Build(GameObject parent, string spec)
+	// Builds "Path+Script+Script" under parent, or from a scene's roots: a prefab's own scripts have an empty path.
+	// "Name*N" builds Name0..Name(N-1), "NameA-B" NameA..NameB; a part "member=value" sets a value, an object or an array of
+	// objects (paths from the object, ".." its parent, "Row*N" for N rows, "@Path" the Resources asset at Path) on the script
+	// just added, as the inspector did;
+	// a part "inactive" leaves the object inactive, as it was saved.
+	static void Build(GameObject parent, string spec, Dictionary<string, GameObject> roots)
 	{
 		string[] parts = spec.Split('+');
-		GameObject go = parent;
-		if (parts[0].Length > 0)
+		foreach (string path in Expand(parts[0]))
 		{
-			foreach (string name in parts[0].Split('/'))
+			GameObject go = Walk(parent, path, roots);
+			Component last = null;
+			for (int i = 1; i < parts.Length; i++)
 			{
-				GameObject root = go == null ? Array.FindLast(Host.Roots, r => r.name == name) : null;
-				Transform child = go == null ? (root == null ? null : root.transform) : go.transform.FindChild(name);
-				if (child == null)
-				{
-					GameObject created = new GameObject(name);
-					if (go != null)
-						created.transform.parent = go.transform;
-					child = created.transform;
-				}
-				go = child.gameObject;
+				if (parts[i] == "inactive")
+					go.SetActive(false);
+				else if (parts[i].Contains("="))
+					Assign(last, go, parts[i]);
+				else
+					last = go.AddComponent(parts[i]);
 			}
 		}
-		List<Component> scripts = new List<Component>();
-		for (int i = 1; i < parts.Length; i++)
+	}
+
+	static IEnumerable<string> Expand(string path)
+	{
+		int star = path.LastIndexOf('*');
+		if (star >= 0)
 		{
-			int mark = parts[i].IndexOf('=');
-			if (parts[i] == "!")
-				go.SetActive(false);
-			else if (mark < 0)
-				scripts.Add(go.AddComponent(parts[i]));
-			else
-				Set(go, scripts, parts[i].Substring(0, mark), parts[i].Substring(mark + 1).Split(','));
+			string prefix = path.Substring(0, star);
+			return Enumerable.Range(0, int.Parse(path.Substring(star + 1))).Select(i => prefix + i);
+		}
+		Match range = Regex.Match(path, @"(\d+)-(\d+)$");
+		if (!range.Success)
+			return new[] { path };
+		int first = int.Parse(range.Groups[1].Value);
+		string head = path.Substring(0, range.Index);
+		return Enumerable.Range(first, int.Parse(range.Groups[2].Value) - first + 1).Select(i => head + i);
+	}
+
+	static GameObject Walk(GameObject go, string path, Dictionary<string, GameObject> roots = null)
+	{
+		if (path.Length == 0)
+			return go;
+		foreach (string name in path.Split('/'))
+		{
+			GameObject child = null;
+			if (go == null)
+				roots.TryGetValue(name, out child);
+			else if (name == "..")
+				child = go.transform.parent.gameObject;
+			else if (go.transform.FindChild(name) != null)
+				child = go.transform.FindChild(name).gameObject;
+			if (child == null)
+			{
+				child = new GameObject(name);
+				if (go == null)
+					roots[name] = child;
+				else
+					child.transform.parent = go.transform;
+			}
+			go = child;
 		}
 		return go;
 	}
 
-	static void Set(GameObject go, List<Component> scripts, string name, string[] paths)
+	static object Reference(GameObject go, Type type)
 	{
-		foreach (Component script in scripts)
+		return type == typeof(GameObject) ? go : (object)(go.GetComponent(type) ?? go.AddComponent(type));
+	}
+
+	static object Asset(string path, Type type)
+	{
+		return Resources.Load(path.Substring(1), type == typeof(UnityEngine.Object) ? typeof(GameObject) : type);
+	}
+
+	static void Assign(Component script, GameObject go, string part)
+	{
+		string name = part.Substring(0, part.IndexOf('='));
+		string value = part.Substring(name.Length + 1);
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		FieldInfo field = null;
+		PropertyInfo property = null;
+		for (Type t = script.GetType(); t != null && field == null && property == null; t = t.BaseType)
 		{
-			FieldInfo field = script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (field == null)
-				continue;
-			Type type = field.FieldType;
-			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : type;
-			IList values = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-			foreach (string path in paths)
-			{
-				bool asObject = element.IsAssignableFrom(typeof(GameObject));
-				if (path.StartsWith("@"))
-				{
-					values.Add(Resources.Load(path.Substring(1), asObject ? typeof(GameObject) : element));
-					continue;
-				}
-				GameObject target = path.StartsWith("/") ? Build(go.transform.root.gameObject, path.Substring(1)) : Build(go, path);
-				values.Add(asObject ? target : (object)target.GetComponent(element));
-			}
-			// The placeholder the serialized-reference rule made for the field gives way.
-			Component made = field.GetValue(script) as Component;
-			GameObject placeholder = made != null ? made.gameObject : field.GetValue(script) as GameObject;
-			if (placeholder != null && placeholder.name == name && placeholder.transform.parent == go.transform && !paths.Contains(name))
-				UnityEngine.Object.DestroyImmediate(placeholder);
-			if (type.IsArray)
-			{
-				Array array = Array.CreateInstance(element, values.Count);
-				values.CopyTo(array, 0);
-				field.SetValue(script, array);
-			}
-			else
-				field.SetValue(script, type == element ? values[0] : values);
+			field = t.GetField(name, flags | BindingFlags.DeclaredOnly);
+			property = field == null ? t.GetProperty(name, flags | BindingFlags.DeclaredOnly) : null;
 		}
+		Type type = field != null ? field.FieldType : property.PropertyType;
+		object converted;
+		if (type.IsArray || typeof(IList).IsAssignableFrom(type))
+		{
+			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+			List<object> rows = value.Split(',').SelectMany(Expand).Select(path => path.StartsWith("@") ? Asset(path, element) : Reference(Walk(go, path), element)).ToList();
+			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
+			for (int i = 0; i < rows.Count; i++)
+			{
+				if (type.IsArray)
+					list[i] = rows[i];
+				else
+					list.Add(rows[i]);
+			}
+			converted = list;
+		}
+		else if (value.StartsWith("@"))
+			converted = Asset(value, type);
+		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			converted = Reference(Walk(go, value), type);
+		else
+			converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+		if (field != null)
+			field.SetValue(script, converted);
+		else
+			property.SetValue(script, converted);
 	}
 }

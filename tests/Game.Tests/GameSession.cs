@@ -33,15 +33,15 @@ public abstract class GameSession : IDisposable
 			return Server.CreateAccount(DeviceUuid, name);
 	}
 
-	// Creates the account (changed by before, as the server held it before this login), marks the guided
-	// sub-tutorials seen unless asked not to, and runs frames until the lobby stands.
-	protected Account BootToLobby(string name = "Tester", bool subTutorialsSeen = true, Action<Account> before = null)
+	// Creates the account (setup may change it before the login), marks the guided sub-tutorials seen
+	// unless asked not to, and runs frames until the lobby stands.
+	protected Account BootToLobby(string name = "Tester", bool subTutorialsSeen = true, Action<Account> setup = null)
 	{
 		Account account = CreateAccount(name);
-		if (before != null)
+		if (setup != null)
 		{
 			lock (Player.Servers.Game.Sync)
-				before(account);
+				setup(account);
 		}
 		if (subTutorialsSeen)
 		{

@@ -120,7 +120,7 @@ public class LobbyTests : LobbySession
 	public void ALaterDayOfTheMonthTicksTheDaysBefore()
 	{
 		DateTime now = DateTime.UtcNow;
-		BootToLobby(before: account =>
+		BootToLobby(setup: account =>
 		{
 			// Two days attended this month, the last not today (on the 1st, a day of this month after it).
 			account.AttendCount = 2;
@@ -190,7 +190,7 @@ public class LobbyTests : LobbySession
 	public void TheRewardsCardCollectsTheDaysGems()
 	{
 		DateTime now = DateTime.UtcNow;
-		Account account = BootToLobby(before: a =>
+		Account account = BootToLobby(setup: a =>
 		{
 			a.LastMc = now.AddDays(-1);
 			a.ExpireMc = now.AddDays(29);
@@ -212,7 +212,7 @@ public class LobbyTests : LobbySession
 	public void TheRewardsCardAnswersAlreadyReceivedAndExpired()
 	{
 		DateTime now = DateTime.UtcNow;
-		Account account = BootToLobby(before: a =>
+		Account account = BootToLobby(setup: a =>
 		{
 			a.LastMc = now.AddDays(-1);
 			a.ExpireMc = now.AddDays(29);
@@ -255,7 +255,7 @@ public class LobbyTests : LobbySession
 	{
 		StandIn.Activity.Config["RateShowFlag"] = "1";
 		StandIn.Activity.Config["Url"] = "market://details?id=gl";
-		BootToLobby(before: account => account.GoogleReviewed = true);
+		BootToLobby(setup: account => account.GoogleReviewed = true);
 		CloseDailyLogin();
 		PlayerPrefs.SetString("GamePlayTime", DateTime.Now.AddMinutes(-11).ToString());
 		Go("Worldmap", "send SceneRoot/menus Touched_Quest");

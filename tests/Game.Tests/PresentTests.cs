@@ -45,7 +45,7 @@ public class PresentTests : LobbySession
 	[Fact]
 	public void ReceiveAllTakesEveryPageOfGiftsWithAProgressBarAndASummary()
 	{
-		Account account = BootToLobby(before: a =>
+		Account account = BootToLobby(setup: a =>
 		{
 			for (int i = 0; i < 15; i++)
 				Server.AddGift(a, 2, 2, 0, 0, 10);
@@ -71,7 +71,7 @@ public class PresentTests : LobbySession
 	[Fact]
 	public void AFullPetListRefusesThePetGiftAndAFullyAwakenedCardIsRefused()
 	{
-		Account account = BootToLobby(before: a =>
+		Account account = BootToLobby(setup: a =>
 		{
 			for (int i = 0; i < 99; i++)
 				a.Monsters[1000UL + (ulong)i] = new OwnedMonster { Serial = 1000UL + (ulong)i, Index = 12000001, Size = 1000 };
@@ -99,7 +99,7 @@ public class PresentTests : LobbySession
 	[Fact]
 	public void AStoneGiftLeavesTheClientWithTheServersStoneCount()
 	{
-		Account account = BootToLobby(before: a =>
+		Account account = BootToLobby(setup: a =>
 		{
 			a.Gifts.Clear();
 			Server.AddGift(a, 1, 7, 14000001, 0, 3);
@@ -152,7 +152,7 @@ public class PresentTests : LobbySession
 	[Fact]
 	public void ASpringStillChargingHasNoBadgeAndShowsTheTimeLeft()
 	{
-		BootToLobby(before: a => a.SpringReadyAt = DateTime.UtcNow.AddSeconds(80000));
+		BootToLobby(setup: a => a.SpringReadyAt = DateTime.UtcNow.AddSeconds(80000));
 		CloseDailyLogin();
 		Assert.DoesNotContain("newMark", Run("dump " + Lobby + "/NotifyButton/SpringButton"));
 		Go("MysterySpring", "send " + Lobby + "/NotifyButton Touched_Spring");

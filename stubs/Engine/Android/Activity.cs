@@ -17,6 +17,9 @@ namespace StandIn
 		// The billing service answers every purchase unpaid; only a test sets this.
 		public static bool PurchasePays;
 
+		// The publisher's back end announcing an hour of maintenance with this notice (a test's setting).
+		public static string Maintenance;
+
 		// App config values the operator set beyond the defaults (e.g. RateShowFlag and Url, ShowNotice and NoticeContent); a test sets them.
 		public static readonly Dictionary<string, string> Config = new Dictionary<string, string>();
 
@@ -77,6 +80,12 @@ namespace StandIn
 			foreach (string flag in new string[] { "isMaintain", "CashShowFlag", "RateShowFlag", "OfferShowFlag", "ShowNotice", "LoginTrackFlag", "BugCollectFlag" })
 			{
 				update[flag] = "0";
+			}
+			if (Maintenance != null)
+			{
+				update["isMaintain"] = "1";
+				update["MaintainContent"] = Maintenance;
+				update["EndTime"] = DateTime.UtcNow.AddHours(-4).ToString("yyyy-MM-dd HH:mm:ss");
 			}
 			foreach (KeyValuePair<string, string> value in Config)
 			{
