@@ -31,6 +31,7 @@ namespace StandIn.Server
 		{
 			_data = data;
 			handlers[1000] = Login;
+			On(1100, SetLeaderCard);
 			On(1210, GetCardIndexList);
 			On(1211, GetCardInfoList);
 			On(1230, GetMonsterIdList);
@@ -42,6 +43,11 @@ namespace StandIn.Server
 			On(1280, GetWorldClearedLocalIndexList);
 			On(1281, GetWorldClearedLocalInfoList);
 			On(1622, ReceiveMonthlyCard);
+			On(1300, CardEvolution);
+			On(1301, CardSell);
+			On(1303, CardUpgrade);
+			On(1400, MonsterEquip);
+			On(1500, RuneEquip);
 			On(1640, GetSpringRemainSeconds);
 			On(1641, GetSpringReward);
 			On(1650, GetGoogleReviewReward);
@@ -356,7 +362,7 @@ namespace StandIn.Server
 			};
 		}
 
-		// 1210 -> every owned card index; 1211 {CardIndexList} -> [index, level, ultimate count, pet serial, [rune serials]].
+		// 1210 -> every owned card index; 1211 {CardIndexList} -> [index, level, ultimate count, pet serial, [rune serial per slot]].
 		object GetCardIndexList(Account account, JObject body)
 		{
 			return new { Result = Result.Succeed, CardIndexList = account.Cards.Keys.ToList() };
@@ -370,7 +376,7 @@ namespace StandIn.Server
 				OwnedCard card;
 				if (account.Cards.TryGetValue(index, out card))
 				{
-					list.Add(new object[] { card.Index, card.Level, card.UltimateCount, card.Pet, card.Runes });
+					list.Add(new object[] { card.Index, card.Level, card.UltimateCount, card.Pet, RuneSlots(card) });
 				}
 			}
 			return new { Result = Result.Succeed, CardInfoList = list };

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using StandIn.Server;
 using Xunit;
 
@@ -16,12 +17,26 @@ public abstract class GameSession : IDisposable
 		Directory.CreateDirectory(_folder);
 		File.WriteAllText(Path.Combine(_folder, "device-account.json"),
 			"{\"DeviceId\":\"0123456789abcdef\",\"GuestId\":\"" + DeviceUuid + "\",\"SignedKey\":\"00000000000000000000000000000000\"}");
-		// A new process: the game's process-wide statics start empty, and the app config has its defaults.
+		// A new process: the game's process-wide statics start afresh, and the app config has its defaults.
 		StandIn.Activity.Config.Clear();
-		foreach (DataStorageManager.DataType type in Enum.GetValues(typeof(DataStorageManager.DataType)))
-			DataStorageManager.Instance.PopData(type);
 		AppraisalPopup.IsOpenedPopup = false;
+		ResetSingletons();
 		Player.Boot(_folder);
+	}
+
+	// The game's plain singletons ("static readonly T Instance = new T()") outlive a session in this
+	// process: each session starts them afresh, as a new start of the app does.
+	static void ResetSingletons()
+	{
+		foreach (Type type in typeof(LogManager).Assembly.GetTypes())
+		{
+			FieldInfo instance = type.GetField("Instance", BindingFlags.Public | BindingFlags.Static);
+			if (instance == null || instance.FieldType != type || !instance.IsInitOnly)
+				continue;
+			object fresh = Activator.CreateInstance(type, true);
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				field.SetValue(instance.GetValue(null), field.GetValue(fresh));
+		}
 	}
 
 	protected GameServer Server { get { return Player.Servers.Game; } }
