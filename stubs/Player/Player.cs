@@ -16,8 +16,8 @@ public static class Player
 
 	public static Servers Servers { get; private set; }
 
-	// Starts the stand-in servers, points the stand-in settings at them and loads the first scene.
-	public static void Boot(string persistentDataPath)
+	// Starts the stand-in servers, points the stand-in settings at them and loads the first scene (or the one named).
+	public static void Boot(string persistentDataPath, string scene = null)
 	{
 		Root = FindRoot();
 		Host.Reset();
@@ -25,12 +25,32 @@ public static class Player
 		Servers.Start(Path.Combine(Root, "data"));
 		Web.Host = Servers.WebUrl;
 		Activity.DataFolder = Path.Combine(Root, "data");
+		Activity.PurchasePays = false;
+		Activity.Paid = (server, user, product) => Servers.Game.Charge(user, product);
 		Host.ResourcesFolder = Path.Combine(Root, "Resources");
 		Application.persistentDataPath = persistentDataPath ?? Path.Combine(Root, ".player", "persistent");
 		Application.temporaryCachePath = Path.Combine(Application.persistentDataPath, "cache");
-		System.Reflection.Assembly.Load("Assembly-CSharp");
+		ResetSingletons(System.Reflection.Assembly.Load("Assembly-CSharp"));
 		Scenes.Register();
-		Application.LoadLevel(SceneIndex.Logo);
+		if (scene == null)
+			Application.LoadLevel(SceneIndex.Logo);
+		else
+			Application.LoadLevel(scene);
+	}
+
+	// A start is a new process: the game's plain (not component) singletons begin anew.
+	static void ResetSingletons(Assembly game)
+	{
+		foreach (Type type in game.GetTypes())
+		{
+			FieldInfo instance = type.GetField("Instance", BindingFlags.Public | BindingFlags.Static);
+			if (instance == null || instance.FieldType != type || !instance.IsInitOnly || typeof(UnityEngine.Object).IsAssignableFrom(type))
+				continue;
+			object existing = instance.GetValue(null);
+			object fresh = Activator.CreateInstance(type, true);
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				field.SetValue(existing, field.GetValue(fresh));
+		}
 	}
 
 	public static void Stop()
@@ -76,7 +96,14 @@ public static class Player
 					go.SendMessage(call[0], SendMessageOptions.DontRequireReceiver);
 			});
 		case "input":
-			return Target(arg, go => go.GetComponent<UIInput>().value = rest ?? "");
+			return Target(arg, go =>
+			{
+				UnityEngine.UI.InputField field = Array.Find(go.GetComponentsInChildren<UnityEngine.UI.InputField>(true), f => f.gameObject == go);
+				if (field != null)
+					field.text = rest ?? "";
+				else
+					go.GetComponent<UIInput>().value = rest ?? "";
+			});
 		case "dump":
 			StringBuilder screen = new StringBuilder();
 			if (arg == null)
@@ -86,7 +113,7 @@ public static class Player
 			}
 			else
 			{
-				GameObject go = GameObject.Find(arg);
+				GameObject go = Find(arg);
 				if (go == null)
 					return "no object at " + arg + "\n";
 				Dump(go.transform, 0, screen);
@@ -101,11 +128,35 @@ public static class Player
 
 	static string Target(string path, Action<GameObject> action)
 	{
-		GameObject go = path == null ? null : GameObject.Find(path);
+		GameObject go = path == null ? null : Find(path);
 		if (go == null)
 			return "no object at " + path + "\n";
 		action(go);
 		return "";
+	}
+
+	// GameObject.Find, where a segment "Name#N" after the first picks the Nth active child of that name.
+	static GameObject Find(string path)
+	{
+		string[] segments = path.Split('/');
+		int first = Array.FindIndex(segments, s => s.Contains('#'));
+		if (first < 1)
+			return GameObject.Find(path);
+		GameObject go = GameObject.Find(string.Join("/", segments, 0, first));
+		for (int i = first; i < segments.Length && go != null; i++)
+		{
+			string[] pick = segments[i].Split('#');
+			int n = pick.Length > 1 ? int.Parse(pick[1], CultureInfo.InvariantCulture) : 1;
+			Transform parent = go.transform;
+			go = null;
+			for (int c = 0; c < parent.childCount && n > 0; c++)
+			{
+				Transform child = parent.GetChild(c);
+				if (child.name == pick[0] && child.gameObject.activeInHierarchy && --n == 0)
+					go = child.gameObject;
+			}
+		}
+		return go;
 	}
 
 	// The inspector's typed argument: an object by its path, a number or an enum name, else the text.
@@ -119,7 +170,9 @@ public static class Player
 				continue;
 			Type type = m.GetParameters()[0].ParameterType;
 			if (type == typeof(GameObject))
-				return GameObject.Find(text);
+				return Find(text);
+			if (typeof(Component).IsAssignableFrom(type))
+				return Find(text).GetComponent(type);
 			if (type.IsEnum)
 				return Enum.Parse(type, text);
 			if (type.IsPrimitive)
@@ -135,8 +188,9 @@ public static class Player
 			return;
 		screen.Append(' ', depth * 2).Append(t.name);
 		UILabel label = Array.Find(t.GetComponentsInChildren<UILabel>(true), l => l.transform == t);
-		if (label != null)
-			screen.Append(" \"").Append(label.text).Append('"');
+		UnityEngine.UI.Text text = Array.Find(t.GetComponentsInChildren<UnityEngine.UI.Text>(true), l => l.transform == t);
+		if (label != null || text != null)
+			screen.Append(" \"").Append(label != null ? label.text : text.text).Append('"');
 		screen.Append('\n');
 		for (int i = 0; i < t.childCount; i++)
 			Dump(t.GetChild(i), depth + 1, screen);

@@ -1,6 +1,7 @@
 // Stand-in for the game server's database: one player account and what it owns, plus guilds, gifts and messages.
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace StandIn.Server
 {
@@ -48,6 +49,29 @@ namespace StandIn.Server
 		public List<Gift> Gifts = new List<Gift>();
 		public List<int> BlockList = new List<int>();
 		public List<UserMessage> Messages = new List<UserMessage>();
+		// The profile: its comment, the favourites, the public chat room last joined.
+		public string Comment = string.Empty;
+		public List<int> FavoriteList = new List<int>();
+		public int ChatId;
+
+		// The last stage this player asked support for, when, and who answered.
+		public int SupportStage;
+		public DateTime SupportRequested;
+		public List<int> Supporters = new List<int>();
+		public StagePlay Playing;
+		// event id -> difficulty flags cleared (as a stage's: 2 Easy, 4 Normal, 8 Hard, 16 Very hard)
+		public Dictionary<int, int> EventCleared = new Dictionary<int, int>();
+	}
+
+	// A stage started and not yet reported, with what it drops (decided at the start).
+	public class StagePlay
+	{
+		public int Start;
+		public JObject Stage;
+		public int Monster;
+		public int Rune;
+		public Dictionary<int, int> Stones = new Dictionary<int, int>();
+		public int EventCard;
 	}
 
 	public class OwnedCard
@@ -86,10 +110,12 @@ namespace StandIn.Server
 		public DateTime Created;
 	}
 
+	// A private message, held by both its sender and its addressee.
 	public class UserMessage
 	{
 		public int MessageId;
 		public int FromUserId;
+		public int ToUserId;
 		public string Text;
 		public DateTime Created;
 	}
@@ -111,6 +137,16 @@ namespace StandIn.Server
 		public int BattleWeek;
 		public List<int> Applicants = new List<int>();
 		public DateTime Created;
+		public List<GuildLog> Logs = new List<GuildLog>();
+	}
+
+	// A guild or guild battle log line, as the client's RecvMsg reads it.
+	public class GuildLog
+	{
+		public ulong LogId;
+		public int MsgId;
+		public object Data;
+		public DateTime Created;
 	}
 
 	// The server's result codes (the client's ResultID).
@@ -127,16 +163,23 @@ namespace StandIn.Server
 		public const int NoGuild = 11;
 		public const int NoGuildMember = 12;
 		public const int NotEnoughGold = 16;
+		public const int NotEnoughDiamond = 17;
+		public const int NotEnoughMedal = 18;
+		public const int NotEnoughBp = 19;
 		public const int NotEnoughUpgradeStone = 22;
+		public const int NotEnoughUltimateBook = 23;
 		public const int NotEnoughUserLevel = 24;
 		public const int NotEnoughCardLevel = 25;
 		public const int NotEnoughTime = 26;
 		public const int ExpiredTime = 27;
 		public const int NotGuildJoin = 28;
 		public const int NoAuthorityUser = 30;
+		public const int NoStartStage = 33;
 		public const int LeaderCard = 34;
+		public const int MaxUpgrade = 35;
 		public const int MaxUltimate = 36;
 		public const int MaxCarryCard = 37;
+		public const int AlreadyEquiped = 38;
 		public const int AlreadyGuildJoined = 39;
 		public const int WrongLengthName = 40;
 		public const int DuplicateName = 41;
@@ -147,9 +190,11 @@ namespace StandIn.Server
 		public const int ExistsMember = 47;
 		public const int BanedUser = 50;
 		public const int AuthCheck = 52;
+		public const int BlockedUser = 53;
 		public const int GuildMaster = 54;
 		public const int MaxCarryMonster = 55;
 		public const int MaxCarryRune = 56;
+		public const int NoCleardCurStage = 58;
 		public const int AlreadyReceived = 60;
 	}
 }

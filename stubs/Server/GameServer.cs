@@ -43,6 +43,7 @@ namespace StandIn.Server
 			On(1280, GetWorldClearedLocalIndexList);
 			On(1281, GetWorldClearedLocalInfoList);
 			On(1622, ReceiveMonthlyCard);
+			On(1630, BpCharge);
 			On(1300, CardEvolution);
 			On(1301, CardSell);
 			On(1303, CardUpgrade);
@@ -51,12 +52,46 @@ namespace StandIn.Server
 			On(1640, GetSpringRemainSeconds);
 			On(1641, GetSpringReward);
 			On(1650, GetGoogleReviewReward);
+			On(1700, StageStart);
+			On(1701, (account, body) => StageClear(account, 1700));
+			On(1702, (account, body) => StageFail(account, 1700));
+			On(1703, (account, body) => StageContinue(account, 1700));
+			On(1704, StageSweep);
+			On(1800, DailyDungeonStart);
+			On(1801, (account, body) => StageClear(account, 1800));
+			On(1802, (account, body) => StageFail(account, 1800));
+			On(1803, (account, body) => StageContinue(account, 1800));
+			On(1900, EventDungeonStart);
+			On(1901, (account, body) => StageClear(account, 1900));
+			On(1902, (account, body) => StageFail(account, 1900));
+			On(1903, (account, body) => StageContinue(account, 1900));
+			On(1904, GetEventDungeonList);
 			On(2001, GetGiftCount);
 			On(2002, GetGiftIdList);
 			On(2004, GetGiftInfoList);
 			On(2005, ReceiveGift);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);
+			On(3000, GetGuildLogIdList);
+			On(3001, GetGuildLogInfo);
+			On(3400, ResponseBattleSupport);
+			On(1101, SetUserComment);
+			On(2100, UserSearch);
+			On(2101, GetPersonalInfo);
+			On(2102, GetFavoriteUserList);
+			On(2104, GetUserMessageList);
+			On(2105, GetUserMessageInfo);
+			On(2106, SetFavoriteUser);
+			On(2107, SetBlockUser);
+			On(2108, SendUserMessage);
+			On(1401, MonsterSell);
+			On(1403, MonsterUpgrade);
+			On(1501, RuneSell);
+			On(1503, RuneUpgrade);
+			On(1302, CardUltimate);
+			On(1610, GetMedalExchangeCardIndexList);
+			On(1611, MedalExchange);
+			On(1600, Scout);
 			On(2200, GuildCreate);
 			On(2202, GetGuildMemberList);
 			On(2204, SetGuildManager);
@@ -302,6 +337,7 @@ namespace StandIn.Server
 			{
 				account.Name,
 				account.Level,
+				Hp = (int)_data.Rows("PlayerInitData")[0]["user_hp"],
 				account.Exp,
 				account.Gold,
 				account.Diamond,

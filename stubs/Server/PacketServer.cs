@@ -143,23 +143,29 @@ namespace StandIn.Server
 			}
 		}
 
-		// Sends a packet the client did not ask for (RecvMsg) to every session of the account.
-		public void Push(Account account, object body)
+		protected virtual void Closed(Session session)
+		{
+		}
+
+		// Pushes a RecvMsg to every open session logged in as the account.
+		public void Push(Account account, object message)
+		{
+			Push(session => session.Account == account, message);
+		}
+
+		// Pushes body as RecvMsg to every open session that to picks.
+		protected void Push(Func<Session, bool> to, object body)
 		{
 			lock (_sessions)
 			{
 				foreach (Session session in _sessions)
 				{
-					if (session.Account == account)
+					if (to(session))
 					{
 						session.Send(RecvMsg, body);
 					}
 				}
 			}
-		}
-
-		protected virtual void Closed(Session session)
-		{
 		}
 
 		// The client reads the push as its RecvMsg packet: Result, MsgId, Created (unix seconds), LogId, Data.

@@ -17,6 +17,9 @@ namespace StandIn
 		// The billing service answers every purchase unpaid; only a test sets this.
 		public static bool PurchasePays;
 
+		// Told of each paid purchase (server name, user id, product id), as the billing service tells the game's servers.
+		public static Action<string, string, string> Paid;
+
 		// The publisher's back end announcing an hour of maintenance with this notice (a test's setting).
 		public static string Maintenance;
 
@@ -44,11 +47,12 @@ namespace StandIn
 				case "JALVEDORGuestLogin":
 					Reply("ResponseGuestLogin", GuestLogin());
 					break;
+				// No Google account on this device: linking ends not linked, and switching can only choose the guest.
 				case "LinkGoogleAccount":
 					Reply("ResponseLinkGoogleAccount", "NONE&");
 					break;
 				case "SwitchGoogleAccount":
-					Reply("ResponseSwitchGoogleAccount", "NONE&");
+					Reply("ResponseSwitchGoogleAccount", "GUEST&");
 					break;
 				case "GetPurchaseItemList":
 					List<string> items = Catalogue();
@@ -63,6 +67,10 @@ namespace StandIn
 					break;
 				case "Purchase":
 					Reply("ResponsePruchase", PurchasePays ? "succeed" : "cancelled");
+					if (PurchasePays && Paid != null)
+					{
+						Paid((string)args[0], (string)args[1], (string)args[2]);
+					}
 					break;
 				default:
 					Debug.Log("Android: " + methodName + " has no answer");
