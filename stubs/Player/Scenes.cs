@@ -28,7 +28,13 @@ public static class Scenes
 		{ "Start", new[] { "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "UI Root/SceneRoot/menus+BottomMenuScript",
 			"GrayscaleAtlasContainer+GrayScaleAtlasContainer", "DebugPanel+DebugPanel" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
-		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
+		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement+CheckBpCharge", "Lobby/NotifyButton/GiftButton+GiftboxNewMarkScript", "Lobby/NotifyButton/SpringButton+SpringNewMarkScript",
+			"Lobby/NotifyButton/MonthlyCardPanel+LobbyMonthlyCardPanel+PopupEnableTween+inactive", "Lobby/NotifyButton+NotifyButton" } },
+		{ "PresentWindow", new[] { "PresentWindow/PresentWindowScene+PresentWindowScene", "PresentWindow/PresentPanel/List/0-4+UIWidget+PresentPrefab+WidgetEnableAnimation+inactive",
+			"PresentWindow/PresentPanel+PresentManager+PresentList=List/0-4", "PresentWindow/EventPanel+PresentEventsPanel+inactive",
+			"PresentWindow/TakeAllPopup+PresentMoneyPopup+ReceivedDataPrefab=@UI/Prefab/ReceivedPresentPrefab+PopupEnableTween+inactive", "PresentWindow+PresentTapManager+PresentPanel=PresentPanel+EventPanel=EventPanel+PresentReceiver" } },
+		{ "MysterySpring", new[] { "MysterySpring/anim1+inactive", "MysterySpring/anim2+inactive",
+			"MysterySpring+MysterySpringManager+rewardPopupPrefab=@UI/Prefab/MysterySpringRewardPopup+animBeen=@UI/Prefab/MysterySpringBeenAnim+RenderQueueModifierTargetChanger" } },
 		{ "Worldmap", new[] { "Worldmap/WorldmapScene+WorldmapScene", "Worldmap/FeverPanel+FeverPanel",
 			"Worldmap/WorldMapFrame/WorldMap/1_Local+UIButtonMessage+target=../..+functionName=touched_Local",
 			"Worldmap/WorldMapFrame+WorldMapManagement+Locker=WorldMap/Locker1+bulletinBoard=WorldMap/Board1+SpriteAnim=WorldMap/Anim1",
@@ -180,7 +186,7 @@ public static class Scenes
 		{ "UI/Prefab/StagePopupPanel", new[] { "+PausePopup" } },
 		{ "Stages/1_Greenfield/1_Meadow/4010101_1m", Background },
 		{ "Stages/1_Greenfield/1_Meadow/4010102_1m", Background },
-		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
+		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween+SubPopupClosedCheck", "Banner+UITexture+BottomMenuBannerScript+menuPanelRoot=.." } },
 		{ "UI/Prefab/SettingPanel", new[] { "Sound+SettingOnOffSwitch", "SoundEffect+SettingOnOffSwitch", "Orientation+SettingOnOffSwitch", "TouchEffect+SettingOnOffSwitch",
 			"Notification_FullAp+SettingOnOffSwitch", "+SettingPanel+Sound=Sound+SoundEffect=SoundEffect+Orientation=Orientation+TouchEffect=TouchEffect+Notification_FullAp=Notification_FullAp+PopupEnableTween" } },
 		{ "UI/Prefab/UpgradePopupRoot_hero", new[] { "+UpgradeManager+PopupEnableTween", "AnimPanel+UpgradeAnim" } },
@@ -222,6 +228,17 @@ public static class Scenes
 			"+PlayerProfileMessage+WidgetEnableAnimation" } },
 		{ "UI/Prefab/GuildDetailInformation", new[] { "+GuildDetailInformationPopup+UIPanel+PopupEnableTween" } },
 		{ "UI/Prefab/GuildSignConfirmPopup", new[] { "+GuildSignConfirmPopup+UIPanel+PopupEnableTween" } },
+		{ "UI/Prefab/DailyLoginEventPopup", new[] { "+DailyLoginPopupManager+ItemPrefab=@UI/Prefab/DailyItemPrefab+itemBox=Days/1-7+PopupEnableTween" } },
+		{ "UI/Prefab/DailyItemPrefab", new[] { "+DailyItemPrefab+Animator", "checkbox+inactive" } },
+		{ "UI/Prefab/NoticePanel", new[] { "+NoticePanel+PopupEnableTween+SubPopupClosedCheck", "List+NoticeScrollView+Message=@UI/Prefab/NoticeMessage", "Banner+UITexture+NoticeBanner+NoticePanelRoot=.." } },
+		{ "UI/Prefab/NoticeMessage", new[] { "Item+NoticeMessage" } },
+		{ "UI/Prefab/NoticeView", new[] { "+LobbyNoticeViewer+PopupEnableTween" } },
+		{ "UI/Prefab/AppraisalPopup", new[] { "+AppraisalPopup+PopupEnableTween" } },
+		{ "UI/Prefab/ReceivedPresentPrefab", new[] { "+ReceivedPresentPrefab" } },
+		{ "UI/Prefab/PresentLoadingBarContainer", new[] { "+PresentLoadingBar+giftTexture=gift_01,gift_02+PopupEnableTween" } },
+		{ "UI/Prefab/MysterySpringRewardPopup", new[] { "+MysterySpringPopup+ReceivedDataPrefab=@UI/Prefab/MysterySpringRewardPrefab+PopupEnableTween" } },
+		{ "UI/Prefab/MysterySpringRewardPrefab", new[] { "+MysterySpringRewardPrefab" } },
+		{ "UI/Prefab/MysterySpringBeenAnim", new[] { "Anim+RenderQueueModifier" } },
 		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
 			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
 			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
@@ -269,6 +286,13 @@ public static class Scenes
 				foreach (string spec in objects)
 					Build(null, StageType(spec), roots);
 			};
+		}
+		// Every other scene of SceneIndex has at least its root, named after it, which SceneManager finds.
+		foreach (FieldInfo field in typeof(SceneIndex).GetFields())
+		{
+			string name = (string)field.GetValue(null);
+			if (!Host.Scenes.ContainsKey(name))
+				Host.Scenes[name] = () => new GameObject(name);
 		}
 		foreach (KeyValuePair<string, string[]> prefab in prefabs)
 		{
@@ -373,6 +397,11 @@ public static class Scenes
 		return new EventDelegate(() => target.SendMessage(method));
 	}
 
+	static object Asset(string path, Type type)
+	{
+		return Resources.Load(path.Substring(1), type == typeof(UnityEngine.Object) ? typeof(GameObject) : type);
+	}
+
 	static void Assign(Component script, GameObject go, string part)
 	{
 		string name = part.Substring(0, part.IndexOf('='));
@@ -409,7 +438,7 @@ public static class Scenes
 			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 			// Objects by their paths from the object; art (textures and the like) blank, named after the path.
 			bool art = element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element);
-			List<object> rows = value.Split(',').SelectMany(Expand).Select(path => art ? Resources.Load(path, element) : Reference(Walk(go, path), element)).ToList();
+			List<object> rows = value.Split(',').SelectMany(Expand).Select(path => path.StartsWith("@") ? Asset(path, element) : art ? Resources.Load(path, element) : Reference(Walk(go, path), element)).ToList();
 			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
 			for (int i = 0; i < rows.Count; i++)
 			{
@@ -420,6 +449,8 @@ public static class Scenes
 			}
 			converted = list;
 		}
+		else if (value.StartsWith("@"))
+			converted = Asset(value, type);
 		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			converted = Reference(Walk(go, value), type);
 		else

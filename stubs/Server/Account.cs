@@ -188,6 +188,7 @@ namespace StandIn.Server
 		public const int NotEnoughUltimateBook = 23;
 		public const int NotEnoughUserLevel = 24;
 		public const int NotEnoughCardLevel = 25;
+		public const int NotEnoughTime = 26;
 		public const int ExpiredTime = 27;
 		public const int NotGuildJoin = 28;
 		public const int NotGuildLeagueJoin = 29;
@@ -211,6 +212,8 @@ namespace StandIn.Server
 		public const int AuthCheck = 52;
 		public const int BlockedUser = 53;
 		public const int GuildMaster = 54;
+		public const int MaxCarryMonster = 55;
+		public const int MaxCarryRune = 56;
 		public const int NoCleardCurStage = 58;
 		public const int AlreadyReceived = 60;
 	}

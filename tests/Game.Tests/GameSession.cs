@@ -17,6 +17,9 @@ public abstract class GameSession : IDisposable
 		Directory.CreateDirectory(_folder);
 		File.WriteAllText(Path.Combine(_folder, "device-account.json"),
 			"{\"DeviceId\":\"0123456789abcdef\",\"GuestId\":\"" + DeviceUuid + "\",\"SignedKey\":\"00000000000000000000000000000000\"}");
+		// A new process: the game's process-wide statics start afresh, and the app config has its defaults.
+		StandIn.Activity.Config.Clear();
+		AppraisalPopup.IsOpenedPopup = false;
 		ResetSingletons();
 		Player.Boot(_folder);
 	}
