@@ -28,7 +28,13 @@ public static class Scenes
 		{ "Start", new[] { "UI Root/SceneRoot+SceneRoot", "LoadingPanel+SceneLoading", "NetLoadingPanel+NetLoadingPanel", "UI Root", "UI Root/SceneRoot/menus+BottomMenuScript",
 			"GrayscaleAtlasContainer+GrayScaleAtlasContainer", "DebugPanel+DebugPanel" } },
 		{ "Login", new[] { "Login+LoginScene+LoginUIController", "Login/GameTip+UILabel+LoginTip" } },
-		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement" } },
+		{ "Lobby", new[] { "Lobby+LobbyScene+LobbyManagement+CheckBpCharge", "Lobby/NotifyButton/GiftButton+GiftboxNewMarkScript", "Lobby/NotifyButton/SpringButton+SpringNewMarkScript",
+			"Lobby/NotifyButton/MonthlyCardPanel+LobbyMonthlyCardPanel+PopupEnableTween+inactive", "Lobby/NotifyButton+NotifyButton" } },
+		{ "PresentWindow", new[] { "PresentWindow/PresentWindowScene+PresentWindowScene", "PresentWindow/PresentPanel/List/0-4+UIWidget+PresentPrefab+WidgetEnableAnimation+inactive",
+			"PresentWindow/PresentPanel+PresentManager+PresentList=List/0-4", "PresentWindow/EventPanel+PresentEventsPanel+inactive",
+			"PresentWindow/TakeAllPopup+PresentMoneyPopup+ReceivedDataPrefab=@UI/Prefab/ReceivedPresentPrefab+PopupEnableTween+inactive", "PresentWindow+PresentTapManager+PresentPanel=PresentPanel+EventPanel=EventPanel+PresentReceiver" } },
+		{ "MysterySpring", new[] { "MysterySpring/anim1+inactive", "MysterySpring/anim2+inactive",
+			"MysterySpring+MysterySpringManager+rewardPopupPrefab=@UI/Prefab/MysterySpringRewardPopup+animBeen=@UI/Prefab/MysterySpringBeenAnim+RenderQueueModifierTargetChanger" } },
 		{ "Worldmap", new[] { "Worldmap/WorldmapScene+WorldmapScene", "Worldmap/FeverPanel+FeverPanel",
 			"Worldmap/WorldMapFrame/WorldMap/1_Local+UIButtonMessage+target=../..+functionName=touched_Local",
 			"Worldmap/WorldMapFrame+WorldMapManagement+Locker=WorldMap/Locker1+bulletinBoard=WorldMap/Board1+SpriteAnim=WorldMap/Anim1",
@@ -38,7 +44,7 @@ public static class Scenes
 			"Stage/MessageRoot/CardPostions/Back+Transform+localPosition=-3 0 0", "Stage/MessageRoot/CardPostions/Front+Transform+localPosition=2 0 0",
 			"Stage/MessageRoot/CardPostions/Drop0-2+Transform+localPosition=1 1 0", "Stage/MessageRoot/CardPostions+CharacterPositon",
 			"Stage/MessageRoot/MonsterPostions/Pos0-5+Transform+localPosition=10 0 0", "Stage/MessageRoot/Characters", "Stage/MessageRoot/Main Camera+Camera+CameraFollow",
-			"Stage/MessageRoot/DamageLabelPool+SpawnPool", "Stage/MessageRoot/DropItemPool+SpawnPool", "Stage/MessageRoot/DropItemEffectPool+SpawnPool",
+			"Stage/MessageRoot/DamageLabelPool+SpawnPool", "Stage/MessageRoot/DropItemPool+SpawnPool", "Stage/MessageRoot/DropItemEffectPool+SpawnPool", "Stage/MessageRoot/MonsterHpBarPool+SpawnPool",
 			"Stage/MessageRoot/UserNameLabelPool+SpawnPool",
 			"Stage/MessageRoot/UI/Drops/Monster", "Stage/MessageRoot/UI/Drops/UpgradeStone", "Stage/MessageRoot/UI/Drops/Rune", "Stage/MessageRoot/UI/Drops/GuildStuff",
 			"Stage/MessageRoot/UI/Drops/Coin", "Stage/MessageRoot/UI/Drops/Mp", "Stage/MessageRoot/UI/Top/StageInfo+StageInfo+DifficultyLevel=Difficulty1-3",
@@ -57,10 +63,19 @@ public static class Scenes
 			"Stage/MessageRoot/StageManagers+WaveManager_{StageType}+StageInfo=../UI/Top/StageInfo+DropAnimationController=../UI/Drops"
 				+ "+SlotButton=../UI/CardSlots/Slot0-4+MonsterSlotButton=../UI/MonsterSlots/Slot0-4",
 			"Stage/MessageRoot/UI/Drops+DropAnimationController+WaveManager=../../StageManagers", "Stage/MessageRoot/UI Root" } },
-		{ "Guild", new[] { "Guild+GuildScene", "Guild/GuildMain+GuildMainDataReceiver+inactive",
+		{ "Guild", new[] { "Guild+GuildScene+altarBonusMpPerLevel=10+hospitalBonusHpPerLevel=0.5+gymBonusPerAttackLevel=0.5+restaurantBonusHeroHealthPerLevel=100", "Guild/GuildMain+GuildMainDataReceiver+inactive",
 			"Guild/GuildMain/GuildMainPanel+GuildInformationPanel+GuildResourcePanel", "Guild/GuildMain/GuildMainPanel/Members+MembersButton_Guild",
 			"Guild/GuildMain/GuildMainPanel/Applicants+ApplicantButton_Guild", "Guild/GuildMain/GuildMainPanel/Setting+GuildSetting_Guild",
-			"Guild+GuildPrefabManager" } },
+			"Guild/DataReceiver+GuildPrefabManager+UIRoot=../UIRoot+GuildMain=../GuildMain", "Guild/GuildMain/GuildMainPanel/Facility+FacilityButton_Guild",
+			"Guild/GuildMain/GuildMainPanel/MonsterSetting+MonsterSettingButton_Guild", "Guild/GuildMain+GuildBattleDataReceiver+root=../UIRoot+ReceiverObject=../DataReceiver",
+			"Guild/GuildMain/GuildMainPanel/BattlePage/0-4+GuildBattleTeamTag+inactive", "Guild/GuildMain/GuildMainPanel/BattlePage/combo+GuildBattleComboMessage",
+			"Guild/GuildMain/GuildMainPanel/BattlePage/effect+GuildSupportTrigger",
+			"Guild/GuildMain/GuildMainPanel/BattlePage/popups/supportPopup+GuildBattleUtilityPopup+PopupEnableTween+inactive",
+			"Guild/GuildMain/GuildMainPanel/BattlePage/popups/supportPopup/buttons/pray+UITexture+BoxCollider+GuildBattleFunctionButtonDisabler+buttonType=Pray",
+			"Guild/GuildMain/GuildMainPanel/BattlePage/popups/supportPopup/buttons/support+UITexture+BoxCollider+GuildBattleFunctionButtonDisabler+buttonType=Support",
+			"Guild/GuildMain/GuildMainPanel/BattlePage/popups/attackPopup+GuildBattleAttackPopup+PopupEnableTween+inactive",
+			"Guild/GuildMain/GuildMainPanel/BattlePage/popups/attackPopup/buttons/attack+UITexture+BoxCollider+GuildBattleFunctionButtonDisabler+buttonType=Attack",
+			"Guild/GuildMain/GuildMainPanel/BattlePage+GuildMainBattlePage+TeamTag=0-4+supportPopup=popups/supportPopup+attackPopup=popups/attackPopup" } },
 		{ "Tool", new[] { "ToolRoot/SettingPanel/InputField/Text+Text", "ToolRoot/SettingPanel/InputField+InputField+textComponent=Text",
 			"ToolRoot/SettingPanel+ToolSettingPanel+ResultText=InputField/Text+InputField=InputField", "ToolRoot/MainPanel", "ToolRoot/BattlePanel", "ToolRoot+ToolMainScene",
 			"ToolRoot/BattlePanel+ToolBattleManager+ToolBattleBottomPanel=Bottom", "ToolRoot/BattlePanel/Bottom/Card0-4+ToolBattleSlot",
@@ -201,7 +216,7 @@ public static class Scenes
 		{ "UI/Prefab/StagePopupPanel", new[] { "+PausePopup" } },
 		{ "Stages/1_Greenfield/1_Meadow/4010101_1m", Background },
 		{ "Stages/1_Greenfield/1_Meadow/4010102_1m", Background },
-		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween" } },
+		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween+SubPopupClosedCheck", "Banner+UITexture+BottomMenuBannerScript+menuPanelRoot=.." } },
 		{ "UI/Prefab/SettingPanel", new[] { "Sound+SettingOnOffSwitch", "SoundEffect+SettingOnOffSwitch", "Orientation+SettingOnOffSwitch", "TouchEffect+SettingOnOffSwitch",
 			"Notification_FullAp+SettingOnOffSwitch", "+SettingPanel+Sound=Sound+SoundEffect=SoundEffect+Orientation=Orientation+TouchEffect=TouchEffect+Notification_FullAp=Notification_FullAp+PopupEnableTween" } },
 		{ "UI/Prefab/UpgradePopupRoot_hero", new[] { "+UpgradeManager+PopupEnableTween", "AnimPanel+UpgradeAnim" } },
@@ -243,6 +258,17 @@ public static class Scenes
 			"+PlayerProfileMessage+WidgetEnableAnimation" } },
 		{ "UI/Prefab/GuildDetailInformation", new[] { "+GuildDetailInformationPopup+UIPanel+PopupEnableTween" } },
 		{ "UI/Prefab/GuildSignConfirmPopup", new[] { "+GuildSignConfirmPopup+UIPanel+PopupEnableTween" } },
+		{ "UI/Prefab/DailyLoginEventPopup", new[] { "+DailyLoginPopupManager+ItemPrefab=@UI/Prefab/DailyItemPrefab+itemBox=Days/1-7+PopupEnableTween" } },
+		{ "UI/Prefab/DailyItemPrefab", new[] { "+DailyItemPrefab+Animator", "checkbox+inactive" } },
+		{ "UI/Prefab/NoticePanel", new[] { "+NoticePanel+PopupEnableTween+SubPopupClosedCheck", "List+NoticeScrollView+Message=@UI/Prefab/NoticeMessage", "Banner+UITexture+NoticeBanner+NoticePanelRoot=.." } },
+		{ "UI/Prefab/NoticeMessage", new[] { "Item+NoticeMessage" } },
+		{ "UI/Prefab/NoticeView", new[] { "+LobbyNoticeViewer+PopupEnableTween" } },
+		{ "UI/Prefab/AppraisalPopup", new[] { "+AppraisalPopup+PopupEnableTween" } },
+		{ "UI/Prefab/ReceivedPresentPrefab", new[] { "+ReceivedPresentPrefab" } },
+		{ "UI/Prefab/PresentLoadingBarContainer", new[] { "+PresentLoadingBar+giftTexture=gift_01,gift_02+PopupEnableTween" } },
+		{ "UI/Prefab/MysterySpringRewardPopup", new[] { "+MysterySpringPopup+ReceivedDataPrefab=@UI/Prefab/MysterySpringRewardPrefab+PopupEnableTween" } },
+		{ "UI/Prefab/MysterySpringRewardPrefab", new[] { "+MysterySpringRewardPrefab" } },
+		{ "UI/Prefab/MysterySpringBeenAnim", new[] { "Anim+RenderQueueModifier" } },
 		{ "UI/Prefab/NewbieGuildContainer", new[] { "GuildMain_noGuildPanel/guildCreateButton+BoxCollider+enabled=False", "GuildMain_noGuildPanel+GuildMain_noGuild+inactive",
 			"GuildCreatePanel/guildPolicy+UILabel+text=Casual", "GuildCreatePanel+GuildCreatePanel+noGuildMain=../GuildMain_noGuildPanel+createPanel=+inactive",
 			"GuildSearchPanel+GuildSearchPanel+noGuildMain=../GuildMain_noGuildPanel+SearchPanel=+inactive",
@@ -267,6 +293,29 @@ public static class Scenes
 		{ "UI/Prefab/petPage", new[] { "1-12/BlankTexture+UITexture+BoxCollider+WidgetEnableAnimation", "1-12+PetAlbumCardContainer", "+PetAlbumPage+Cards=1-12" } },
 		{ "UI/Prefab/petAlbumCard", new[] { "gradeStar1-5+inactive", "+PetAlbumCardPrefab+gradeStar=gradeStar1-5" } },
 		{ "UI/Prefab/StoryListItem", new[] { "+StoryListItem+BoxCollider" } },
+		{ "UI/Prefab/GuildFacility", new[] { "donatePopup+GuildFacilityDonatePopup+donateButtons=100,500,1000,5000,10000,50000,100000+PopupEnableTween+inactive",
+			"resourceContainer+GuildResourcePanel", "+GuildFacilityDataReceiver+GuildFacilityPanel+alterTextures=Altar*4+clinicTextures=Clinic*4+gymTextures=Gym*4+canteenTextures=Canteen*4" } },
+		{ "UI/Prefab/GuildMonsterSettingContainer", new[] { "+GuildMonsterSettingReceiver", "GuildMonsterMainPanel/0-1+Guild_MyMonsterCard",
+			"GuildMonsterMainPanel/Defence*5+UITexture+Guild_DefenceMonsterCard+Stars=*5",
+			"GuildMonsterMainPanel+GuildDefenceMonsterPanel+leftMonsters=0,1+rightMonsters=Defence*5+AuthGuildDefenceMonster+inactive",
+			"GuildMyMonsterListPanel/*10+UITexture+GuildSharedMonsterCandidateCard+stars=*5+CommonLabelColorChanger_grade+labels=_name+WidgetEnableAnimation",
+			"GuildMyMonsterListPanel+GuildDefenceCandidateMonsterManager+targetObjs=*10+inactive",
+			"GuildMonsterChangePanel/*10+UITexture+GuildMonsterCard+stars=*5+DefenceMonsterCardDrag+CommonLabelColorChanger_grade+labels=_name+WidgetEnableAnimation",
+			"GuildMonsterChangePanel/party/*5/MonsterThumbnail+MonsterThumbnail+ThumbnailList=Grade*5+AttributeList=Attribute*5",
+			"GuildMonsterChangePanel/party+DefenceMonsterParty+PartySlotList=*5", "GuildMonsterChangePanel/sortPopup/1Class", "GuildMonsterChangePanel/sortPopup/2Attack",
+			"GuildMonsterChangePanel/sortPopup+GuildDefenceMonsterSettingSortPopup+inactive", "GuildMonsterChangePanel+GuildDefenceMonsterSettingPanel+targetObjs=*10+inactive" } },
+		{ "UI/Prefab/CharacterSelectPopup_guildBattle", new[] { "+UIPanel+PopupEnableTween+CharacterSelectPopupScript_guildBattle", "Indicator0-2", "PartyPageFrame/0-2/MemberSlot0-4",
+			"PartyPageFrame+UICenterOnChild+SelectPopupPartyFrameScript+CharacterSelectPopup=..+Parties=0-2+PartyPageIndicator=../Indicator0-2",
+			"PartyPageFrame/0-2+SelectPopupPartyScript+Members=MemberSlot0-4",
+			"PartyPageFrame/0-2/MemberSlot0-4+UITexture+SelectPopupMemberScript+worldMapPartyCharacterFontColorChanger+textArray=lv,hp,atk" } },
+		{ "UI/Prefab/GuildStuffDonateEffect", new[] { "fx_Guild_01+RenderQueueModifier", "+GuildFacilityDonateEffectDestroyCS" } },
+		{ "UI/Prefab/ClearPopup_guildWar", new[] { "+UIPanel+PopupEnableTween+GuildBattleClearDataReceiver", "ClearPopup/Percent0-1+UILabel",
+			"ClearPopup/Item0-4/count+UILabel", "FailedPopup/Item0-4/count+UILabel",
+			"ClearPopup+GuildBattleClearPopup+LevelUpObj=LevelUp+expPercentage=Percent0-1+itemIcon=Item0-4/icon+itemAura=Item0-4/aura+itemImage=Item0-4/image"
+				+ "+itemCount=Item0-4/count+inactive",
+			"FailedPopup+GuildBattleFailedPopup+itemIcon=Item0-4/icon+itemImage=Item0-4/image+itemLabel=Item0-4/count+inactive" } },
+		{ "Stages/Guild/GuildStageBackground", Background },
+		{ "MonsterHpBar", new[] { "+MonsterHpBar+AttributeList=a1,a2,a3,a4,a5" } },
 	};
 
 	public static void Register()
@@ -280,6 +329,13 @@ public static class Scenes
 				foreach (string spec in objects)
 					Build(null, StageType(spec), roots);
 			};
+		}
+		// Every other scene of SceneIndex has at least its root, named after it, which SceneManager finds.
+		foreach (FieldInfo field in typeof(SceneIndex).GetFields())
+		{
+			string name = (string)field.GetValue(null);
+			if (!Host.Scenes.ContainsKey(name))
+				Host.Scenes[name] = () => new GameObject(name);
 		}
 		foreach (KeyValuePair<string, string[]> prefab in prefabs)
 		{
@@ -391,6 +447,11 @@ public static class Scenes
 		return new EventDelegate(() => target.SendMessage(method));
 	}
 
+	static object Asset(string path, Type type)
+	{
+		return Resources.Load(path.Substring(1), type == typeof(UnityEngine.Object) ? typeof(GameObject) : type);
+	}
+
 	static void Assign(Component script, GameObject go, string part)
 	{
 		string name = part.Substring(0, part.IndexOf('='));
@@ -434,7 +495,7 @@ public static class Scenes
 			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 			// Objects by their paths from the object; art (textures and the like) blank, named after the path.
 			bool art = element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element);
-			List<object> rows = value.Split(',').SelectMany(Expand).Select(path => art ? Resources.Load(path, element) : Reference(Walk(go, path), element)).ToList();
+			List<object> rows = value.Split(',').SelectMany(Expand).Select(path => path.StartsWith("@") ? Asset(path, element) : art ? Resources.Load(path, element) : Reference(Walk(go, path), element)).ToList();
 			IList list = type.IsArray ? Array.CreateInstance(element, rows.Count) : (IList)Activator.CreateInstance(type);
 			for (int i = 0; i < rows.Count; i++)
 			{
@@ -445,6 +506,8 @@ public static class Scenes
 			}
 			converted = list;
 		}
+		else if (value.StartsWith("@"))
+			converted = Asset(value, type);
 		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			converted = Reference(Walk(go, value), type);
 		else

@@ -28,6 +28,9 @@ namespace StandIn.Server
 		public List<ulong> GuildMonsters = new List<ulong>();
 		public DateTime GuildJoined;
 		public int GuildCp;
+		// The guild attack started and not yet reported: the target guild (0 none) and the difficulty.
+		public uint AttackTarget;
+		public int AttackDifficulty;
 		public DateTime LastLogin;
 		public bool GoogleReviewed;
 		public int BuyCount;
@@ -131,10 +134,20 @@ namespace StandIn.Server
 		public int MasterId;
 		public int ManagerId;
 		public List<int> Members = new List<int>();
-		public int AltarLevel;
-		public int ClinicLevel;
-		public int GymLevel;
-		public int CanteenLevel;
+		// Guild material donated to each facility (the client's Type_GuildFacility 1-4); the levels follow from GuildFacilitiesStuffPerLevel.
+		public int[] FacilityStuff = new int[5];
+		// The defence team: [owner, serial] of five members' shared pets, zeros for an empty slot.
+		public List<ulong[]> Defence = new List<ulong[]> { new ulong[2], new ulong[2], new ulong[2], new ulong[2], new ulong[2] };
+		// Guild battles: the league (0 none) and its level, the CP gathered, the combo, the prayers (lasting until PrayerExpire) and cheers.
+		public int LeagueId;
+		public int LeagueLevel;
+		public int Cp;
+		public int ComboCount;
+		public string LastComboUserName = string.Empty;
+		public int LastAttackGuildId;
+		public int PrayerCount;
+		public DateTime PrayerExpire;
+		public int CheerCount;
 		public string Comment = string.Empty;
 		public string Memo = string.Empty;
 		public int BattleWeek;
@@ -166,17 +179,25 @@ namespace StandIn.Server
 		public const int NoRune = 10;
 		public const int NoGuild = 11;
 		public const int NoGuildMember = 12;
+		public const int NoGuildMonster = 13;
+		public const int NoGuildLeague = 14;
+		public const int NoGuildBattle = 15;
 		public const int NotEnoughGold = 16;
 		public const int NotEnoughDiamond = 17;
 		public const int NotEnoughMedal = 18;
 		public const int NotEnoughBp = 19;
+		public const int NotEnoughGp = 20;
+		public const int NotEnoughGuildStuff = 21;
 		public const int NotEnoughUpgradeStone = 22;
 		public const int NotEnoughUltimateBook = 23;
 		public const int NotEnoughUserLevel = 24;
 		public const int NotEnoughCardLevel = 25;
+		public const int NotEnoughTime = 26;
 		public const int ExpiredTime = 27;
 		public const int NotGuildJoin = 28;
+		public const int NotGuildLeagueJoin = 29;
 		public const int NoAuthorityUser = 30;
+		public const int NoStartGuildBattle = 32;
 		public const int NoStartStage = 33;
 		public const int LeaderCard = 34;
 		public const int MaxUpgrade = 35;
@@ -195,6 +216,8 @@ namespace StandIn.Server
 		public const int AuthCheck = 52;
 		public const int BlockedUser = 53;
 		public const int GuildMaster = 54;
+		public const int MaxCarryMonster = 55;
+		public const int MaxCarryRune = 56;
 		public const int NoCleardCurStage = 58;
 		public const int AlreadyReceived = 60;
 	}

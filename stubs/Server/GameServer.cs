@@ -42,6 +42,7 @@ namespace StandIn.Server
 			On(1270, GetUltimateBookList);
 			On(1280, GetWorldClearedLocalIndexList);
 			On(1281, GetWorldClearedLocalInfoList);
+			On(1622, ReceiveMonthlyCard);
 			On(1630, BpCharge);
 			On(1300, CardEvolution);
 			On(1301, CardSell);
@@ -49,6 +50,8 @@ namespace StandIn.Server
 			On(1400, MonsterEquip);
 			On(1500, RuneEquip);
 			On(1640, GetSpringRemainSeconds);
+			On(1641, GetSpringReward);
+			On(1650, GetGoogleReviewReward);
 			On(1700, StageStart);
 			On(1701, (account, body) => StageClear(account, 1700));
 			On(1702, (account, body) => StageFail(account, 1700));
@@ -64,6 +67,9 @@ namespace StandIn.Server
 			On(1903, (account, body) => StageContinue(account, 1900));
 			On(1904, GetEventDungeonList);
 			On(2001, GetGiftCount);
+			On(2002, GetGiftIdList);
+			On(2004, GetGiftInfoList);
+			On(2005, ReceiveGift);
 			On(2103, GetBlockUserList);
 			On(2201, GetGuildInfo);
 			On(1220, GetCardBookIndexList);
@@ -93,6 +99,7 @@ namespace StandIn.Server
 			On(1600, Scout);
 			On(2200, GuildCreate);
 			On(2202, GetGuildMemberList);
+			On(2203, GetGuildMonsterList);
 			On(2204, SetGuildManager);
 			On(2205, GuildMasterDelegate);
 			On(2206, GuildManagerDelegate);
@@ -103,11 +110,20 @@ namespace StandIn.Server
 			On(2211, GuildMemberBanish);
 			On(2212, GuildLeave);
 			On(2213, GuildDisband);
+			On(2214, GuildFacilityUpgrade);
+			On(2215, SetGuildShareMonsterList);
+			On(2216, SetGuildDefenceMonsterList);
 			On(2217, GetRecommendGuildList);
 			On(2218, SearchGuildList);
 			On(2219, GetGuildJoinList);
 			On(2220, GuildJoinRequest);
 			On(2221, GuildJoinReply);
+			On(2300, GuildAttackStart);
+			On(2301, GuildAttackSuccess);
+			On(2302, GuildAttackFail);
+			On(2304, GuildPrayer);
+			On(2305, GuildCheer);
+			On(2306, GetGuildBattleInfoList);
 		}
 
 		// A handler for a packet that needs a logged-in connection.
@@ -154,6 +170,10 @@ namespace StandIn.Server
 			foreach (JArray rune in init["rune_list"])
 			{
 				AddRune(account, (int)rune[0], (int)rune[1]);
+			}
+			foreach (JArray gift in init["gift_list"])
+			{
+				AddGift(account, (int)gift[0], (int)gift[1], (int)gift[2], (int)gift[3], (int)gift[4]);
 			}
 			Accounts[uuid] = account;
 			return account;
@@ -255,7 +275,7 @@ namespace StandIn.Server
 			return missing <= 0 ? 0 : missing * BpChargeSeconds - (int)(now - account.BpTime).TotalSeconds;
 		}
 
-		// The first login of a day counts one more attendance day this month and grants that day's AttendReward row.
+		// The first login of a day counts one more attendance day this month and sends that day's AttendReward row to the present box.
 		int Attend(Account account, DateTime now)
 		{
 			DateTime today = now.Date;
@@ -273,7 +293,7 @@ namespace StandIn.Server
 			{
 				if ((int)row["month"] == today.Month && (int)row["days"] == account.AttendCount)
 				{
-					Grant(account, (ItemType)(int)row["item_type"], (int)row["item_code"], (int)row["item_value"], (int)row["item_count"]);
+					AddGift(account, AttendGift, (int)row["item_type"], (int)row["item_code"], (int)row["item_value"], (int)row["item_count"]);
 				}
 			}
 			return account.AttendCount;
@@ -310,7 +330,7 @@ namespace StandIn.Server
 			{
 				bonus += (int)baseValue[0]["base_value"];
 			}
-			JObject altar = guild == null ? null : _data.Row("GuildAltarEffectPerLevel", "Lv", guild.AltarLevel);
+			JObject altar = guild == null ? null : _data.Row("GuildAltarEffectPerLevel", "Lv", FacilityLevel(guild, Facility.Altar));
 			if (altar != null)
 			{
 				bonus += (int)altar["MpBonus"];
@@ -353,10 +373,10 @@ namespace StandIn.Server
 				CardGroupBonusMpList = account.PartyList.Select(party => PartyBonusMp(account, party, guild)).ToList(),
 				GuildId = guild == null ? 0u : guild.GuildId,
 				GuildName = guild == null ? string.Empty : guild.Name,
-				GuildAltarLevel = guild == null ? 0 : guild.AltarLevel,
-				GuildCanteenLevel = guild == null ? 0 : guild.CanteenLevel,
-				GuildClinicLevel = guild == null ? 0 : guild.ClinicLevel,
-				GuildGymLevel = guild == null ? 0 : guild.GymLevel,
+				GuildAltarLevel = FacilityLevel(guild, Facility.Altar),
+				GuildCanteenLevel = FacilityLevel(guild, Facility.Canteen),
+				GuildClinicLevel = FacilityLevel(guild, Facility.Clinic),
+				GuildGymLevel = FacilityLevel(guild, Facility.Gym),
 				account.BuyCount,
 				LastMc = Time(account.LastMc),
 				ExpireMc = Time(account.ExpireMc),
@@ -531,10 +551,13 @@ namespace StandIn.Server
 				guild.ManagerId,
 				MemberCount = guild.Members.Count,
 				LeaderCard = master == null ? 0 : master.LeaderCard,
-				guild.AltarLevel,
-				guild.ClinicLevel,
-				guild.GymLevel,
-				guild.CanteenLevel,
+				guild.LeagueId,
+				guild.LeagueLevel,
+				Score = guild.Cp,
+				AltarStuff = guild.FacilityStuff[(int)Facility.Altar],
+				ClinicStuff = guild.FacilityStuff[(int)Facility.Clinic],
+				GymStuff = guild.FacilityStuff[(int)Facility.Gym],
+				CanteenStuff = guild.FacilityStuff[(int)Facility.Canteen],
 				guild.Comment,
 				guild.Memo,
 				guild.BattleWeek,

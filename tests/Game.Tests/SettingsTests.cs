@@ -113,6 +113,7 @@ public class DebugPanelTests : GameSession
 	public void ThreeTapsOpenTheDebugPanelAndGetAllCardsSendsAGiftOfEveryMissingCardAndPet()
 	{
 		Account me = BootToLobby();
+		List<Gift> before = me.Gifts.ToList();
 		Run("send DebugPanel ClickDebug", "send DebugPanel ClickDebug");
 		Assert.DoesNotContain("ListPanel", Run("dump DebugPanel"));
 		Run("send DebugPanel ClickDebug");
@@ -121,9 +122,10 @@ public class DebugPanelTests : GameSession
 		Run("send DebugPanel RequestGetAllCard", "wait 3");
 		lock (Server.Sync)
 		{
-			Assert.Equal(Indexes("Card").Where(card => !me.Cards.ContainsKey(card)), me.Gifts.Where(g => g.ItemType == 4).Select(g => g.ItemCode).OrderBy(c => c));
-			Assert.Equal(Indexes("Pet").Where(pet => me.Monsters.Values.All(m => m.Index != pet)), me.Gifts.Where(g => g.ItemType == 5).Select(g => g.ItemCode).OrderBy(c => c));
-			Assert.All(me.Gifts, g => Assert.Equal(1, g.ItemCount));
+			List<Gift> sent = me.Gifts.Except(before).ToList();
+			Assert.Equal(Indexes("Card").Where(card => !me.Cards.ContainsKey(card)), sent.Where(g => g.ItemType == 4).Select(g => g.ItemCode).OrderBy(c => c));
+			Assert.Equal(Indexes("Pet").Where(pet => me.Monsters.Values.All(m => m.Index != pet)), sent.Where(g => g.ItemType == 5).Select(g => g.ItemCode).OrderBy(c => c));
+			Assert.All(sent, g => Assert.Equal(1, g.ItemCount));
 		}
 		Run("send DebugPanel ClickClosePanel");
 		Assert.Contains("ButtonPanel", Run("dump DebugPanel"));

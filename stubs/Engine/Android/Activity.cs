@@ -23,6 +23,9 @@ namespace StandIn
 		// The publisher's back end announcing an hour of maintenance with this notice (a test's setting).
 		public static string Maintenance;
 
+		// App config values the operator set beyond the defaults (e.g. RateShowFlag and Url, ShowNotice and NoticeContent); a test sets them.
+		public static readonly Dictionary<string, string> Config = new Dictionary<string, string>();
+
 		Activity() : base("com.unity3d.player.UnityPlayerActivity")
 		{
 		}
@@ -91,6 +94,10 @@ namespace StandIn
 				update["isMaintain"] = "1";
 				update["MaintainContent"] = Maintenance;
 				update["EndTime"] = DateTime.UtcNow.AddHours(-4).ToString("yyyy-MM-dd HH:mm:ss");
+			}
+			foreach (KeyValuePair<string, string> value in Config)
+			{
+				update[value.Key] = value.Value;
 			}
 			Dictionary<string, object> server = new Dictionary<string, object>();
 			server["Url"] = Web.Host + "/gl";

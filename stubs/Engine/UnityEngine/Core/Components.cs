@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -126,18 +127,7 @@ namespace UnityEngine
 					Add(go, needed);
 				}
 			}
-			// Unity makes a script that has no parameterless constructor all the same: the nearest base
-			// class's constructor runs.
-			Component c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-			for (Type t = type; t != null; t = t.BaseType)
-			{
-				ConstructorInfo constructor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-				if (constructor != null)
-				{
-					constructor.Invoke(c, null);
-					break;
-				}
-			}
+			Component c = Create(type);
 			c.Attach(go);
 			go.components.Add(c);
 			if (IsGameScript(type))
@@ -158,8 +148,29 @@ namespace UnityEngine
 			return c;
 		}
 
+		// Unity makes a script that has no parameterless constructor all the same: the nearest base
+		// class's constructor runs.
+		internal static Component Create(Type type)
+		{
+			Component c = (Component)RuntimeHelpers.GetUninitializedObject(type);
+			for (Type t = type; t != null; t = t.BaseType)
+			{
+				ConstructorInfo constructor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				if (constructor != null)
+				{
+					constructor.Invoke(c, null);
+					break;
+				}
+			}
+			return c;
+		}
+
 		static void Fill(MonoBehaviour script)
 		{
+			if (fillDepth >= 3)
+			{
+				return;
+			}
 			fillDepth++;
 			try
 			{
@@ -170,7 +181,7 @@ namespace UnityEngine
 						Type ft = field.FieldType;
 						bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
 						bool reference = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft);
-						if (serialized && reference && fillDepth <= 3 && !field.IsNotSerialized && !field.IsInitOnly && field.GetValue(script) == null)
+						if (serialized && reference && !field.IsNotSerialized && !field.IsInitOnly && field.GetValue(script) == null)
 						{
 							object value = Reference(script, field.Name, ft);
 							if (value != null)
@@ -178,9 +189,10 @@ namespace UnityEngine
 								field.SetValue(script, value);
 							}
 						}
-						else if (serialized && !reference && !field.IsNotSerialized && !field.IsInitOnly && field.GetValue(script) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+						// Unity's serializer never leaves a serialized array or list null.
+						bool list = ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>));
+						if (serialized && list && !field.IsNotSerialized && !field.IsInitOnly && field.GetValue(script) == null)
 						{
-							// Unity deserializes an array or list it holds no entries for as an empty one.
 							field.SetValue(script, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
 						}
 					}
