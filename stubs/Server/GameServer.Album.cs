@@ -54,25 +54,7 @@ namespace StandIn.Server
 				return new { Result = Result.NotEnoughGold };
 			}
 			account.Gold -= gold;
-			account.Cards.Remove(index);
-			foreach (List<int> party in account.PartyList)
-			{
-				for (int i = 0; i < party.Count; i++)
-				{
-					if (party[i] == index)
-					{
-						party[i] = 0;
-					}
-				}
-			}
-			foreach (OwnedMonster monster in account.Monsters.Values.Where(monster => monster.Card == index))
-			{
-				monster.Card = 0;
-			}
-			foreach (OwnedRune rune in account.Runes.Values.Where(rune => rune.Card == index))
-			{
-				rune.Card = 0;
-			}
+			RemoveCard(account, index);
 			// As the client shows it: at most 10 awakenings, then the class's own limits.
 			int[] stored = account.CardBook[index];
 			int cardClass = (int)_data.Row("Card", "index", index)["class"];
