@@ -316,7 +316,7 @@ public class MonsterUpgradeManager : MonoBehaviour
 		Singleton<SoundManager>.Instance.PlayUIFX (SoundManager.FX.FX_Button_Button_01);
 		
 		// tempObj exists only after a successful upgrade; it is destroyed only while still active.
-		if (tempObj.activeInHierarchy)
+		if (tempObj != null && tempObj.activeInHierarchy)
 		{ Destroy (tempObj); }
 		
 		if (_DataIsManipulated)

@@ -1,3 +1,4 @@
+using System.Linq;
 using StandIn.Server;
 using Xunit;
 
@@ -13,6 +14,8 @@ public class ItemTests : GameSession
 			a.UltimateBooks[Book] = 2;
 			a.UpgradeStones[14000001] = 3;
 			a.Cards[11000001].UltimateCount = 3;
+			a.Monsters.Values.First().Card = 11000002;
+			a.Cards[11000002].Pet = a.Monsters.Keys.First();
 		});
 		Run("send SceneRoot/menus Touched_Menu", "wait 0.5", "send SceneRoot/menus/BottomMenuPanel(Clone) ItemListSceneLoad");
 		Until("SceneRoot/ItemList/ItemListPanel/itemListScrollView/ItemCard(Clone)", 10);
@@ -21,7 +24,7 @@ public class ItemTests : GameSession
 		Assert.Contains("itemName \"Upgrade Stone\"\n    itemDetail \"Used to upgrade monsters and runes.\"\n    itemCount \"x 3\"\n  ItemCard(Clone)", items);
 		Assert.Contains("useButton\n    itemIllust\n    itemName \"Book of Awakening I\"\n    itemDetail \"Awakens a class 1 hero.\"\n    itemCount \"x 2\"", items);
 
-		// Alden is at his class's maximum awakening, so only Brina and Corin are offered.
+		// Alden is at his class's maximum awakening, so only Brina (with her pet's stars) and Corin are offered.
 		Run("send SceneRoot/ItemList/ItemListPanel/itemListScrollView/ItemCard(Clone)#2 TouchedUseButton", "wait 0.5");
 		string targets = Run("dump SceneRoot/ItemList/targetCardPanel");
 		Assert.DoesNotContain("Alden", targets);

@@ -60,6 +60,9 @@ public class MonsterTests : GameSession
 		Assert.Contains("HP \"300\"", Run("dump SceneRoot/MonsterManagement/MonsterDetailView"));
 		lock (Server.Sync)
 			Assert.Equal(1000, account.Monsters.Values.Single().Size);
+		// With no success animation to remove, the popup still closes.
+		Run("send UpgradePopup(Clone) CloseUpgradePopup", "wait 1");
+		Assert.StartsWith("no object", Run("dump UpgradePopup(Clone)"));
 	}
 
 	[Fact]
