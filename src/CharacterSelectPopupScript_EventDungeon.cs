@@ -594,7 +594,7 @@ public class CharacterSelectPopupScript_EventDungeon : MonoBehaviour
 			}
 			else
 			{
-				Singleton<PopupManager>.Instance.ShowMessage(PopupNumber.StageEnter_NotEnoughAp, BpCharge);
+				Singleton<PopupManager>.Instance.ShowMessage(PopupNumber.StageEnter_NotEnoughAp, BpCharge, Singleton<UserManager>.Instance.GetConsts(UserManager.ConstType.BPChargeGemValue));
 			}
 			return false;
 		}

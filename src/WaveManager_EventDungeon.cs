@@ -15,6 +15,9 @@ public class WaveManager_EventDungeon : WaveManager_Normal {
 	private void NetRecvEventDungeonClear(PacketBase packet) {
 		PacketEventDungeonClear.RecvData recv = ((PacketEventDungeonClear)packet).Recv;
 		if (0 == recv.Result) {
+			// The reply carries no gem or medal totals: the first clear's, staged at the start, are added here.
+			Singleton<UserManager>.Instance.UserData.Diamond += StageInfoManager.Instance.StageEventDungeon.FirstClearDiamond;
+			Singleton<UserManager>.Instance.UserData.Medal += StageInfoManager.Instance.StageEventDungeon.FirstClearMedal;
 			Compensate(recv.UserGold, recv.UserLevel, recv.UserExp, recv.UserBp, recv.UserMaxBp, recv.UserGuildStuff, recv.NewMonsterId, recv.NewRuneId);
 		}
 	}

@@ -5,9 +5,10 @@ using UnityEngine;
 using PathologicalGames;
 
 /// <summary>
-/// Second tutorial stage; besides the tutorial steps it scales starting mana by a continue bonus.
+/// Second tutorial stage (the first play of 1-1-1), reported like a normal stage; besides the tutorial
+/// steps it scales starting mana by a continue bonus.
 /// </summary>
-public class WaveManager_Tutorial_2 : WaveManager
+public class WaveManager_Tutorial_2 : WaveManager_Normal
 {
     /// <summary>
     /// Turned on in StartImpl; while it is false the wave-based tutorial steps are skipped.

@@ -16,14 +16,19 @@ public static class Player
 
 	public static Servers Servers { get; private set; }
 
-	// Starts the stand-in servers, points the stand-in settings at them and loads the first scene (or the one named).
-	public static void Boot(string persistentDataPath, string scene = null)
+	// Starts the stand-in servers (or joins another Player's, a second player), points the stand-in settings at them
+	// and loads the first scene (or the one named).
+	public static void Boot(string persistentDataPath, string scene = null, string join = null)
 	{
 		Root = FindRoot();
 		Host.Reset();
-		Servers = new Servers();
-		Servers.Start(Path.Combine(Root, "data"));
-		Web.Host = Servers.WebUrl;
+		Servers = join == null ? new Servers() : null;
+		if (Servers != null)
+		{
+			Servers.Start(Path.Combine(Root, "data"));
+			Console.WriteLine("Stand-in servers at " + Servers.WebUrl);
+		}
+		Web.Host = join ?? Servers.WebUrl;
 		Activity.DataFolder = Path.Combine(Root, "data");
 		Activity.PurchasePays = false;
 		Activity.Paid = (server, user, product) => Servers.Game.Charge(user, product);
@@ -56,7 +61,8 @@ public static class Player
 	public static void Stop()
 	{
 		Host.Reset();
-		Servers.Stop();
+		if (Servers != null)
+			Servers.Stop();
 	}
 
 	// Runs one typed command and returns what it prints.

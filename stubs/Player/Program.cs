@@ -9,10 +9,11 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		// [persistentDataPath] [--scene NAME]: NAME starts another scene of the table, e.g. the developer tool's "Tool".
-		int scene = Array.IndexOf(args, "--scene");
-		string[] paths = Array.FindAll(args, a => scene < 0 || (a != "--scene" && a != args[scene + 1]));
-		Player.Boot(paths.Length > 0 ? paths[0] : null, scene < 0 ? null : args[scene + 1]);
+		// [persistentDataPath] [--scene NAME] [--join URL]: NAME starts another scene of the table, e.g. the developer
+		// tool's "Tool"; URL is the address another Player printed at its start, whose stand-in servers this one shares.
+		string scene = Option(args, "--scene"), join = Option(args, "--join");
+		string[] paths = Array.FindAll(args, a => !a.StartsWith("--") && a != scene && a != join);
+		Player.Boot(paths.Length > 0 ? paths[0] : null, scene, join);
 		BlockingCollection<string> lines = new BlockingCollection<string>();
 		Thread reader = new Thread(() =>
 		{
@@ -43,5 +44,11 @@ public static class Program
 		}
 		Player.Stop();
 		return 0;
+	}
+
+	static string Option(string[] args, string name)
+	{
+		int at = Array.IndexOf(args, name);
+		return at < 0 || at + 1 >= args.Length ? null : args[at + 1];
 	}
 }

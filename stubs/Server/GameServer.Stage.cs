@@ -131,7 +131,8 @@ namespace StandIn.Server
 			if (start == 1900)
 			{
 				int eventId = (int)play.Stage["event_id"], flag = 1 << (int)play.Stage["difficulty"];
-				if ((account.EventCleared.GetValueOrDefault(eventId) & flag) == 0)
+				// As the client stages them: the first-clear rewards come with the event's first cleared difficulty.
+				if (account.EventCleared.GetValueOrDefault(eventId) == 0)
 				{
 					account.Gold += (int)play.Stage["first_gold"];
 					account.Medal += (int)play.Stage["first_medal"];

@@ -25,9 +25,15 @@ namespace StandIn.Server
 		// BannerManager.BannerInfos, what the operator puts up: type is the client's Type_EventBanner (1 ImageOnly, 2 WebLink, 3 SceneChange, ...).
 		public object Banners = new
 		{
-			lobby_big = new { type = 1, image_url = "/img/lobby_big.png", value = string.Empty },
-			setting_big = new { type = 1, image_url = "/img/setting_big.png", value = string.Empty },
-			lobby_small = new[] { new { type = 1, image_url = "/img/lobby_small_1.png", value = string.Empty } },
+			lobby_big = new { type = 2, image_url = "/img/big.png", value = "http://events.example/big" },
+			setting_big = new { type = 3, image_url = "/img/setting.png", value = "MedalShop" },
+			lobby_small = new[]
+			{
+				new { type = 1, image_url = "/img/small1.png", value = string.Empty },
+				new { type = 2, image_url = "/img/small2.png", value = "http://events.example/small" },
+				new { type = 4, image_url = "/img/small3.png", value = "1" },
+				new { type = 3, image_url = "/img/small4.png", value = "ScoutScene" },
+			},
 		};
 
 		// NoticeManager's notice list.

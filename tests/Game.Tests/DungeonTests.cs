@@ -107,6 +107,8 @@ public class DungeonTests : GameSession
 			Assert.Equal(gold + 630, account.Gold);
 			Assert.Equal(medal + 10, account.Medal);
 			Assert.Equal(diamond + 5, account.Diamond);
+			Assert.Equal(account.Diamond, UserManager.Instance.UserData.Diamond);
+			Assert.Equal(account.Medal, UserManager.Instance.UserData.Medal);
 			Assert.Equal(4, account.EventCleared[1]);
 			Assert.Null(account.Playing);
 		}

@@ -134,18 +134,6 @@ public class LobbyTests : LobbySession
 	[Fact]
 	public void NoticesOpenAndEachBannerTypeDoesItsAction()
 	{
-		Player.Servers.Web.Banners = new
-		{
-			lobby_big = new { type = 2, image_url = "/img/big.png", value = "http://events.example/big" },
-			setting_big = new { type = 3, image_url = "/img/setting.png", value = "MedalShop" },
-			lobby_small = new[]
-			{
-				new { type = 1, image_url = "/img/small1.png", value = "" },
-				new { type = 2, image_url = "/img/small2.png", value = "http://events.example/small" },
-				new { type = 4, image_url = "/img/small3.png", value = "1" },
-				new { type = 3, image_url = "/img/small4.png", value = "ScoutScene" },
-			},
-		};
 		Player.Servers.Web.Notices = new[] { new { title = "Welcome", text = "Welcome to Guardian League.", date = "2015-01-01" }, new { title = "Update", text = "New heroes arrived.", date = "2015-02-01" } };
 		BootToLobby();
 		CloseDailyLogin();

@@ -13,7 +13,7 @@ public class StageTests : GameSession
 
 	// Boots with a party of five heroes, opens the select popup of the stage marker given and starts
 	// it; stage 1-1-1 holds a weak goblin, 1-1-2 an ogre no hero outlives.
-	Account StartStage(int marker, Action<Account> prepare = null)
+	Account StartStage(int marker, Action<Account> prepare = null, bool stageTutorialSeen = true)
 	{
 		Account account = BootToLobby(setup: a =>
 		{
@@ -25,6 +25,8 @@ public class StageTests : GameSession
 			if (prepare != null)
 				prepare(a);
 		});
+		if (!stageTutorialSeen)
+			UnityEngine.PlayerPrefs.SetInt(TutorialManager.Index.Tutorial_Sub_4_2.ToString(), 0);
 		Run("send SceneRoot/menus Touched_Quest");
 		Until("SceneRoot/Worldmap/WorldMapFrame/WorldMap/1_Local", 10);
 		Run("click SceneRoot/Worldmap/WorldMapFrame/WorldMap/1_Local");
@@ -86,6 +88,27 @@ public class StageTests : GameSession
 
 		Run("send " + Result + "/ClearPopup Complete", "send " + Result + "/ClearPopup LoadAnotherScene");
 		Until("SceneRoot/Worldmap/WorldMapFrame/ProvinceMap_1(Clone)/Stage0/starContainer/Star0", 10);
+	}
+
+	// The first play of 1-1-1 runs under its sub-tutorial's wave manager; its clear is reported all the same.
+	[Fact]
+	public void TheFirstStageUnderItsSubTutorialIsReportedWhenCleared()
+	{
+		Account account = StartStage(0, stageTutorialSeen: false);
+		UntilTheWaveStarts("12000101");
+		string overlay = "SceneRoot/TutorialDialogue(Clone)";
+		Until(overlay, 10);
+		for (float waited = 0; UnityEngine.GameObject.Find(overlay) != null; waited += 0.5f)
+		{
+			Assert.True(waited < 20, "the sub-tutorial does not end");
+			Run("click " + overlay + "/DefaultCollider", "wait 0.5");
+		}
+		for (int slot = 0; slot < 5; slot++)
+			Run("send " + Stage + "/UI/CardSlots/Slot" + slot + " ClickCard");
+		Until(Result + "/ClearPopup", 30);
+		UntilSent(1701, 1);
+		lock (Server.Sync)
+			Assert.Equal(2, account.ClearedStages[1][1][1]);
 	}
 
 	[Fact]
