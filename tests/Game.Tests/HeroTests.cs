@@ -137,8 +137,8 @@ public class HeroTests : GameSession
 		return GameObject.Find(path).GetComponent<BoxCollider>().enabled;
 	}
 
-	[Fact]
-	public void TheUpgradePopupReachesTheLevelsTheGoldPaysForAndLevelsTheHeroUp()
+	// Alden's upgrade popup, for an account holding 1,000 gold.
+	Account OpenAldensUpgrade()
 	{
 		Account account = OpenHeroList(a =>
 		{
@@ -148,6 +148,13 @@ public class HeroTests : GameSession
 		Run("send " + Card("Alden") + " Touched_Enhance");
 		Until(Upgrade + "/NeedsGold", 5);
 		Run("wait 0.5");
+		return account;
+	}
+
+	[Fact]
+	public void TheUpgradePopupReachesTheLevelsTheGoldPaysForAndLevelsTheHeroUp()
+	{
+		Account account = OpenAldensUpgrade();
 		string popup = Run("dump " + Upgrade);
 		Assert.Contains("CurrentLevel \"Lv. 1\"", popup);
 		Assert.Contains("NextLevel \"Lv. 2\"", popup);
@@ -229,14 +236,7 @@ public class HeroTests : GameSession
 	[Fact]
 	public void TheServerRefusesAnUpgradeTheGoldDoesNotPayFor()
 	{
-		Account account = OpenHeroList(a =>
-		{
-			a.Gold = 1000;
-			a.LastAttend = System.DateTime.UtcNow.Date;
-		});
-		Run("send " + Card("Alden") + " Touched_Enhance");
-		Until(Upgrade + "/NeedsGold", 5);
-		Run("wait 0.5");
+		Account account = OpenAldensUpgrade();
 		Press("Increment", 4);
 		Run("send " + Upgrade + " _Touched_LevelUpButton", "wait 1");
 		Assert.Contains("Lable \"An error occurred. Error_NotEnough_Gold(16_1303)\"", Run("dump PopupManager"));
