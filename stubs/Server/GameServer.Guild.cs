@@ -297,10 +297,18 @@ namespace StandIn.Server
 			return Setting(account, memo.Length <= 1000, guild => guild.Memo = memo);
 		}
 
+		// A guild that sets days to attend battles and plays in no league yet joins league 1 at its lowest level (B).
 		object SetGuildBattleWeek(Account account, JObject body)
 		{
 			int week = body.Value<int>("BattleWeek");
-			return Setting(account, week >= 0 && week < 128, guild => guild.BattleWeek = week);
+			return Setting(account, week >= 0 && week < 128, guild =>
+			{
+				guild.BattleWeek = week;
+				if (week != 0 && guild.LeagueId == 0)
+				{
+					JoinLeague(guild, 1, 1);
+				}
+			});
 		}
 
 		object Setting(Account account, bool valid, Action<Guild> change)

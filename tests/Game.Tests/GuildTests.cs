@@ -243,6 +243,7 @@ public class GuildTests : GameSession
 		Assert.Equal("Strong together", guild.Comment);
 		Assert.Equal("Meet at nine", guild.Memo);
 		Assert.Equal(65, guild.BattleWeek);
+		Assert.Equal(1, guild.LeagueId);
 
 		Run("send " + Setting + " Touched_guildLeaveButton", "send " + Setting + "/LeaveExecutePopup Touched_leaveConfirm", "wait 1");
 		Assert.Contains("The master cannot leave while the guild has other members.", Run("dump PopupManager"));
@@ -469,7 +470,7 @@ public class GuildTests : GameSession
 	{
 		Account me = OpenLeague(account =>
 		{
-			account.Exp = 19000;
+			account.Exp = 190;
 			for (int card = 11000004; card <= 11000005; card++)
 				account.Cards[card] = new OwnedCard { Index = card };
 			account.PartyList[0] = new List<int> { 11000001, 11000002, 11000003, 11000004, 11000005 };
@@ -508,7 +509,7 @@ public class GuildTests : GameSession
 		{
 			Assert.Equal(new[] { 2300, 2301 }, Server.Received.Select(p => p.Id).Where(id => id >= 2300 && id <= 2302));
 			Assert.Equal(gold + 600, me.Gold);
-			Assert.Equal(19100, me.Exp);
+			Assert.Equal(290, me.Exp);
 			Assert.Equal(5, me.Gp);
 			Assert.Equal(30, knights.Cp);
 			Assert.Equal(2, knights.LastAttackGuildId);

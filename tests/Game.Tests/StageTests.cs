@@ -73,12 +73,13 @@ public class StageTests : GameSession
 		string popup = Run("dump " + Result);
 		Assert.Contains("count \"x110\"", popup);
 		Assert.Contains("expLabel \"20\"", popup);
-		Assert.Contains("Percent0 \"20%\"", popup);
+		Assert.Contains("Percent0 \"0%\"", popup);
 		lock (Server.Sync)
 		{
 			Assert.Equal(1, Server.Received.Count(p => p.Id == 1701));
 			Assert.Equal(gold + 110, account.Gold);
 			Assert.Equal(20, account.Exp);
+			Assert.Equal(3, account.Level);
 			Assert.Equal(27, account.Bp);
 			Assert.Equal(2, account.ClearedStages[1][1][1]);
 			Assert.Equal(monsters + 1, account.Monsters.Count);

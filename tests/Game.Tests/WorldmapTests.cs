@@ -74,7 +74,7 @@ public class WorldmapTests : GameSession
 		string popup = Run("dump " + Map + "/WorldmapScene/ClearPopupParent/ClearPopup(Clone)");
 		Assert.Contains("expLabel \"20\"", popup);
 		Assert.Contains("count \"x110\"", popup);
-		Assert.Contains("BpLabel \"27/30\"", Run("dump " + Map + "/FeverPanel"));
+		Assert.Contains("BpLabel \"27/32\"", Run("dump " + Map + "/FeverPanel"));
 		lock (Server.Sync)
 		{
 			Assert.Equal(gold + 110, account.Gold);
