@@ -11,6 +11,8 @@ namespace StandIn.Server
 		public const int GuildCreateLevel = 20;
 		public const int MaxGuildMembers = 20;
 		const int RecommendCount = 10;
+		// The client's Type_MsgId of the member logs, and of the push that tells an applicant it was accepted.
+		const int MsgMemberJoin = 302, MsgMemberLeave = 303, MsgManagerChange = 304, MsgMasterChange = 305, MsgGuildJoined = 500;
 		uint _nextGuildId = 1;
 
 		static long Unix(DateTime time)
@@ -51,6 +53,7 @@ namespace StandIn.Server
 			account.GuildId = 0;
 			account.GuildMonsters.Clear();
 			account.GuildCp = 0;
+			AddGuildLog(guild, MsgMemberLeave, new { UserName = account.Name });
 		}
 
 		// 2200 {Name, Policy, Comment, MonsterIdList}: a player of level 20 or more without a guild founds one and is its master.
@@ -182,6 +185,8 @@ namespace StandIn.Server
 				return new { Result = Result.MaxGuildMember };
 			}
 			Join(guild, applicant);
+			AddGuildLog(guild, MsgMemberJoin, new { UserName = applicant.Name });
+			Push(applicant, Message(MsgGuildJoined, 0, new { guild.GuildId }));
 			return new { Result = Result.Succeed };
 		}
 
@@ -230,6 +235,7 @@ namespace StandIn.Server
 			{
 				guild.ManagerId = 0;
 			}
+			AddGuildLog(guild, MsgMasterChange, new { UserName = target.Name });
 			return new { Result = Result.Succeed };
 		}
 
@@ -254,6 +260,7 @@ namespace StandIn.Server
 				return new { Result = Result.NoGuildMember };
 			}
 			guild.ManagerId = target.UserId;
+			AddGuildLog(guild, MsgManagerChange, new { UserName = target.Name });
 			return new { Result = Result.Succeed };
 		}
 

@@ -117,14 +117,11 @@ public class ChatTests : GameSession
 		Assert.Contains("NoGuild", Run("dump Log(Clone)/MessageBox"));
 
 		// The guild master accepts the player: the server tells the client, which joins the guild chat.
-		lock (Server.Sync)
+		using (OtherPlayer boss = new OtherPlayer("Boss"))
 		{
-			Guild guild = new Guild { GuildId = 7, Name = "Knights", MasterId = me.UserId, Created = System.DateTime.UtcNow };
-			guild.Members.Add(me.UserId);
-			Server.Guilds[7] = guild;
-			me.GuildId = 7;
-			Server.AddGuildLog(guild, 302, new { UserName = "Tester" });
-			Server.Push(me, PacketServer.Message(500, 0, new { GuildId = 7 }));
+			lock (Server.Sync)
+				Server.CreateGuild(boss.Account, "Knights", 1, "Hello").Applicants.Add(me.UserId);
+			Assert.Equal(0, (int)boss.Game(2221, new { MemberId = me.UserId, Agree = true })["Result"]);
 		}
 		Run("wait 1", "send Log(Clone) ClickClose", "wait 1");
 		OpenLog("GuildLog");
@@ -135,7 +132,7 @@ public class ChatTests : GameSession
 		lock (Server.Sync)
 		{
 			Assert.Contains(Server.Received, p => p.Id == 3001);
-			Assert.Contains(Player.Servers.GuildChat.Received, p => p.Id == 3201 && p.Body.Contains("\"GuildId\":7"));
+			Assert.Contains(Player.Servers.GuildChat.Received, p => p.Id == 3201 && p.Body.Contains("\"GuildId\":" + me.GuildId));
 		}
 	}
 
