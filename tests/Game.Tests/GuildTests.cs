@@ -188,6 +188,7 @@ public class GuildTests : GameSession
 		Until(Members + "/Member1", 5);
 		Run("wait 0.5", "send " + Members + "/Member1 Touched_GiveManagerAuthority", "send " + Members + "/executePopup Touched_OkButton", "wait 1");
 		Assert.Equal(_mate.UserId, GuildOf(me).ManagerId);
+		Assert.Contains("Guild manager changed.", Run("dump PopupManager"));
 
 		Run("send " + Members + "/Member1 Touched_GiveMasterAuthority");
 		Assert.Contains("'Mate' as the master?", Run("dump " + Members + "/executePopup"));
