@@ -52,15 +52,30 @@ namespace StandIn.Server
 			return result == Result.Succeed ? guild : null;
 		}
 
-		// Spends the action's GP and adds its CP to the player and the guild; false when GP is short.
-		bool Act(Account account, Guild guild, BattleAction action)
+		JObject ActionPoint(BattleAction action)
 		{
-			JObject row = _data.Row("GuildBattleActionPoint", "action", (int)action);
+			return _data.Row("GuildBattleActionPoint", "action", (int)action);
+		}
+
+		// Spends the GP of the action's row; false when GP is short.
+		static bool SpendGp(Account account, JObject row)
+		{
 			if (account.Gp < (int)row["cost_gp"])
 			{
 				return false;
 			}
 			account.Gp -= (int)row["cost_gp"];
+			return true;
+		}
+
+		// Spends the action's GP and adds its CP to the player and the guild; false when GP is short.
+		bool Act(Account account, Guild guild, BattleAction action)
+		{
+			JObject row = ActionPoint(action);
+			if (!SpendGp(account, row))
+			{
+				return false;
+			}
 			account.GuildCp += (int)row["earned_cp"];
 			guild.Cp += (int)row["earned_cp"];
 			return true;
@@ -169,12 +184,10 @@ namespace StandIn.Server
 			{
 				return new { Result = Result.InputData };
 			}
-			JObject row = _data.Row("GuildBattleActionPoint", "action", (int)BattleAction.Attack);
-			if (account.Gp < (int)row["cost_gp"])
+			if (!SpendGp(account, ActionPoint(BattleAction.Attack)))
 			{
 				return new { Result = Result.NotEnoughGp };
 			}
-			account.Gp -= (int)row["cost_gp"];
 			account.AttackTarget = target.GuildId;
 			account.AttackDifficulty = difficulty;
 			UpdatePrayers(target, DateTime.UtcNow);
@@ -199,7 +212,7 @@ namespace StandIn.Server
 				return new { Result = Result.NoStartGuildBattle };
 			}
 			JObject stage = _data.Row("GuildBattleStage", "difficulty", account.AttackDifficulty);
-			int earned = (int)_data.Row("GuildBattleActionPoint", "action", (int)BattleAction.Attack)["earned_cp"];
+			int earned = (int)ActionPoint(BattleAction.Attack)["earned_cp"];
 			account.AttackTarget = 0;
 			account.Gold += (int)stage["gold"];
 			GainExp(account, (int)stage["exp"]);
