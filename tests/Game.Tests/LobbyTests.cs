@@ -174,16 +174,23 @@ public class LobbyTests : LobbySession
 		Assert.Contains("Reward of 1st day", Run("dump " + Lobby + "/DailyLoginEventPopup(Clone)"));
 	}
 
-	[Fact]
-	public void TheRewardsCardCollectsTheDaysGems()
+	// Boots with a rewards card collected yesterday and running 29 more days, the daily login popup closed.
+	Account BootWithRewardsCard(DateTime now)
 	{
-		DateTime now = DateTime.UtcNow;
 		Account account = BootToLobby(setup: a =>
 		{
 			a.LastMc = now.AddDays(-1);
 			a.ExpireMc = now.AddDays(29);
 		});
 		CloseDailyLogin();
+		return account;
+	}
+
+	[Fact]
+	public void TheRewardsCardCollectsTheDaysGems()
+	{
+		DateTime now = DateTime.UtcNow;
+		Account account = BootWithRewardsCard(now);
 		int gems = account.Diamond;
 		Assert.Contains("PointCardButton", Run("dump " + Lobby + "/NotifyButton"));
 		Run("send " + Lobby + "/NotifyButton Touched_PointCard", "wait 0.5");
@@ -200,12 +207,7 @@ public class LobbyTests : LobbySession
 	public void TheRewardsCardAnswersAlreadyReceivedAndExpired()
 	{
 		DateTime now = DateTime.UtcNow;
-		Account account = BootToLobby(setup: a =>
-		{
-			a.LastMc = now.AddDays(-1);
-			a.ExpireMc = now.AddDays(29);
-		});
-		CloseDailyLogin();
+		Account account = BootWithRewardsCard(now);
 		lock (Server.Sync)
 			account.LastMc = now;
 		Run("send " + Lobby + "/NotifyButton Touched_PointCard", "wait 0.5", "send " + Lobby + "/NotifyButton/MonthlyCardPanel Touched_Collect", "wait 1");
