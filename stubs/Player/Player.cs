@@ -25,11 +25,11 @@ public static class Player
 		Servers = join == null ? new Servers() : null;
 		if (Servers != null)
 		{
-			Servers.Start(Path.Combine(Root, "data"));
+			Servers.Start(Path.Combine(Root, "Resources", "Data"));
 			Console.WriteLine("Stand-in servers at " + Servers.WebUrl);
 		}
 		Web.Host = join ?? Servers.WebUrl;
-		Activity.DataFolder = Path.Combine(Root, "data");
+		Activity.DataFolder = Path.Combine(Root, "Resources", "Data");
 		Activity.PurchasePays = false;
 		Activity.Paid = (server, user, product) => Servers.Game.Charge(user, product);
 		Host.ResourcesFolder = Path.Combine(Root, "Resources");

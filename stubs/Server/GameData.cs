@@ -1,4 +1,4 @@
-// Stand-in for the game's data tables on the CDN: data/<Type>.json read for the servers, and zipped as /data/data.z for the client.
+// Stand-in for the game's data tables on the CDN: Resources/Data/<Type>.json read for the servers, and zipped as /data/data.z for the client.
 using System;
 using System.Collections.Generic;
 using System.IO;

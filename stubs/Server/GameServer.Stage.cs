@@ -1,6 +1,6 @@
 // Stand-in for the game server's stage packets: AP refill with gems; a stage's, a daily dungeon's and an event
 // dungeon's start, clear, fail and continue; a stage's sweep; with the waves, drops and rewards worked out
-// from data/Stage, DailyEventStage, EventStage and StageWave.
+// from Resources/Data/Stage, DailyEventStage, EventStage and StageWave.
 using System;
 using System.Collections.Generic;
 using System.Linq;

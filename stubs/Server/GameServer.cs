@@ -1,4 +1,4 @@
-// Stand-in for the game server: accounts in memory, one handler per packet id, replies computed from the request, the account and data/.
+// Stand-in for the game server: accounts in memory, one handler per packet id, replies computed from the request, the account and Resources/Data/.
 using System;
 using System.Collections.Generic;
 using System.Linq;

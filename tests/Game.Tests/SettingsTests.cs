@@ -106,7 +106,7 @@ public class DebugPanelTests : GameSession
 {
 	static IEnumerable<int> Indexes(string table)
 	{
-		return JObject.Parse(File.ReadAllText(Path.Combine(Player.Root, "data", table + ".json")))["data"].Select(row => (int)row["index"]).OrderBy(i => i);
+		return JObject.Parse(File.ReadAllText(Path.Combine(Player.Root, "Resources", "Data", table + ".json")))["data"].Select(row => (int)row["index"]).OrderBy(i => i);
 	}
 
 	[Fact]

@@ -40,7 +40,7 @@ public class ToolTests : GameSession, IDisposable
 	[Fact]
 	public void TheSettingExportsEveryTableToTheChosenFolderAndTheToolReloadsFromIt()
 	{
-		string data = Path.Combine(Player.Root, "data");
+		string data = Path.Combine(Player.Root, "Resources", "Data");
 		string export = Path.Combine(_work, "export");
 		Directory.CreateDirectory(export);
 		StartTool(data);
@@ -85,7 +85,7 @@ public class ToolTests : GameSession, IDisposable
 	[Fact]
 	public void ASandboxBattleSummonsAHeroOfTheParty()
 	{
-		StartTool(Path.Combine(Player.Root, "data"));
+		StartTool(Path.Combine(Player.Root, "Resources", "Data"));
 		Run("send ToolRoot ClickBattle", "wait 0.5");
 		Assert.Contains("BattlePanel", Run("dump ToolRoot"));
 

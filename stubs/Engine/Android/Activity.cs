@@ -12,7 +12,7 @@ namespace StandIn
 		public static readonly Activity Current = new Activity();
 
 		// The folder holding the game data tables; the store catalogue is its CashShopItem.json.
-		public static string DataFolder = "data";
+		public static string DataFolder = "Resources/Data";
 
 		// The billing service answers every purchase unpaid; only a test sets this.
 		public static bool PurchasePays;
