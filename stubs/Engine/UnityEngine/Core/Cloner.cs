@@ -55,6 +55,10 @@ namespace UnityEngine
 		static GameObject Copy(GameObject source, Transform parent, Dictionary<object, object> map, List<Component> sources)
 		{
 			GameObject copy = new GameObject(source.name, parent);
+			if (source.transform is RectTransform)
+			{
+				copy.UseRectTransform().rect = ((RectTransform)source.transform).rect;
+			}
 			copy.activeSelfFlag = source.activeSelfFlag;
 			copy.layer = source.layer;
 			copy.isPlaceholder = source.isPlaceholder;

@@ -35,7 +35,7 @@ namespace UnityEngine
 
 		internal static bool CanAdd(Type type)
 		{
-			return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.ContainsGenericParameters && !typeof(Transform).IsAssignableFrom(type)
+			return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.ContainsGenericParameters && (!typeof(Transform).IsAssignableFrom(type) || type == typeof(RectTransform))
 				&& type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour);
 		}
 
@@ -113,6 +113,10 @@ namespace UnityEngine
 			if (type == typeof(Transform))
 			{
 				return go.transform;
+			}
+			if (type == typeof(RectTransform))
+			{
+				return go.UseRectTransform();
 			}
 			if (!CanAdd(type))
 			{

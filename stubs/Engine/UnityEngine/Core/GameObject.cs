@@ -151,6 +151,20 @@ namespace UnityEngine
 			return Components.Add(this, type);
 		}
 
+		// Unity's AddComponent<RectTransform>() (or a uGUI script that requires one): the Transform gives its place to a RectTransform.
+		internal RectTransform UseRectTransform()
+		{
+			if (!(ownTransform is RectTransform))
+			{
+				RectTransform rect = new RectTransform();
+				rect.Attach(this);
+				ownTransform.MoveTo(rect);
+				components[components.IndexOf(ownTransform)] = rect;
+				ownTransform = rect;
+			}
+			return (RectTransform)ownTransform;
+		}
+
 		public Component AddComponent(string className)
 		{
 			Type type = Components.FindType(className);

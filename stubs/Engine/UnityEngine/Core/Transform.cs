@@ -101,6 +101,26 @@ namespace UnityEngine
 			}
 		}
 
+		// Hands this object's place, values and children to the transform that replaces it (a RectTransform).
+		internal void MoveTo(Transform to)
+		{
+			to.localPos = localPos;
+			to.localRot = localRot;
+			to.localScl = localScl;
+			to.parentTransform = parentTransform;
+			if (parentTransform != null)
+			{
+				parentTransform.children[parentTransform.children.IndexOf(this)] = to;
+			}
+			foreach (Transform child in children)
+			{
+				child.parentTransform = to;
+				to.children.Add(child);
+			}
+			children.Clear();
+			parentTransform = null;
+		}
+
 		internal void SetParentRaw(Transform parent)
 		{
 			if (parentTransform == parent)

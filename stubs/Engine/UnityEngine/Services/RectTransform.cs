@@ -11,7 +11,7 @@ namespace UnityEngine
 			Bottom = 3
 		}
 
-		public Rect rect { get; private set; }
+		public Rect rect { get; internal set; }
 
 		public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
 		{
