@@ -15,6 +15,10 @@ public static class Scenes
 	// A card or pet slot's frame, border, attribute and job art.
 	const string SlotArt = "+FrameList=f1-5+FrameBorderList=b1-5+AttributeList=a1-5+JobList=j2-8";
 
+	// The tool's list: a scroll over its content, which stacks a button a row; a drop-down's box holds the list of its text rows.
+	const string ToolList = "+ToolUI_Scroll+content=ListContent";
+	const string ToolCombo = "+ToolUI_Scroll+content=Box/ListContent+ToolUI_ComboBox+ButtonObject=@Tool/ListItem_Text+ListContent=Box/ListContent";
+
 	// A stage background's layers that StageCamera scrolls.
 	static readonly string[] Background = { "Near", "Ground", "Far", "Sky" };
 	// A chat row: the leader's illustration and frame, the name, date and text.
@@ -78,10 +82,18 @@ public static class Scenes
 			"Guild/GuildMain/GuildMainPanel/BattlePage+GuildMainBattlePage+TeamTag=0-4+supportPopup=popups/supportPopup+attackPopup=popups/attackPopup" } },
 		{ "Tool", new[] { "ToolRoot/SettingPanel/InputField/Text+Text", "ToolRoot/SettingPanel/InputField+InputField+textComponent=Text",
 			"ToolRoot/SettingPanel+ToolSettingPanel+ResultText=InputField/Text+InputField=InputField", "ToolRoot/MainPanel", "ToolRoot/BattlePanel", "ToolRoot+ToolMainScene",
-			"ToolRoot/BattlePanel+ToolBattleManager+ToolBattleBottomPanel=Bottom", "ToolRoot/BattlePanel/Bottom/Card0-4+ToolBattleSlot",
-			"ToolRoot/BattlePanel/Bottom+ToolBattleBottomPanel+CardSlotList=Card0-4+MonsterSlotList=Monster0-4",
-			"ToolRoot/BattlePanel/Top/Party/Slot0-4+ToolUI_Button", "ToolRoot/BattlePanel/Top+ToolBattleTopPanel+PartyPanel=Party",
-			"ToolRoot/BattlePanel/Top/Party+ToolPartyPanel+_slotButtonList=Slot0-4" } },
+			"ToolRoot/BattlePanel+ToolBattleManager+ToolBattleBottomPanel=Bottom", "ToolRoot/BattlePanel/Bottom/Card0-4+ToolBattleSlot+ToolUI_CardInfo+FieldType=Name",
+			"ToolRoot/BattlePanel/Bottom/Monster0-4+ToolUI_MonsterInfo+FieldType=Name", "ToolRoot/BattlePanel/Bottom+ToolBattleBottomPanel+CardSlotList=Card0-4+MonsterSlotList=Monster0-4",
+			"ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/Name+ToolUI_CardInfo+FieldType=Name", "ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/GutsUpHp+ToolUI_CardInfo+FieldType=GutsUpHp",
+			"ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/Hp+ToolUI_CardInfoEdit+FieldType=Hp", "ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/Hp/InputField+InputField+textComponent=Text",
+			"ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/Att+ToolUI_CardInfoEdit+FieldType=Att", "ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/Att/InputField+InputField+textComponent=Text",
+			"ToolRoot/BattlePanel/Top/Party/Slot0-4+ToolUI_Button+ToolUI_CardInfo+FieldType=Name", "ToolRoot/BattlePanel/Top+ToolBattleTopPanel+PartyPanel=Party",
+			"ToolRoot/BattlePanel/Top/Party+ToolPartyPanel+_slotButtonList=Slot0-4", "ToolRoot/BattlePanel/Top/Party/CardList" + ToolList + "+ToolUI_CardList+ButtonObject=@Tool/ListItem_Card+ListContent=ListContent",
+			"ToolRoot/BattlePanel/Top/MonsterPanel/Slot0-4+ToolUI_Button+ToolUI_MonsterInfo+FieldType=Name", "ToolRoot/BattlePanel/Top/MonsterPanel+ToolMonsterPanel+_slotButtonList=Slot0-4",
+			"ToolRoot/BattlePanel/Top/MonsterPanel/MonsterList" + ToolList + "+ToolUI_MonsterList+ButtonObject=@Tool/ListItem_Monster+ListContent=ListContent",
+			"ToolRoot/BattlePanel/Top/BackgroundPanel/Local" + ToolCombo, "ToolRoot/BattlePanel/Top/BackgroundPanel/Area" + ToolCombo, "ToolRoot/BattlePanel/Top/BackgroundPanel/Stage" + ToolCombo,
+			"ToolRoot/BattlePanel/Top/BackgroundPanel/Difficulty" + ToolCombo, "ToolRoot/BattlePanel/Top/BackgroundPanel/Wave" + ToolCombo, "ToolRoot/BattlePanel/Top/BackgroundPanel/Time" + ToolCombo,
+			"ToolRoot/BattlePanel/Top/BackgroundPanel+ToolBackgroundPanel+Local=Local+Area=Area+Stage=Stage+Difficulty=Difficulty+Wave=Wave+Time=Time" } },
 		{ "HeroListManagement", new[] { "HeroListManagement+HeroListManagement+CardManagermentScene+PartyManagementScene+HeroDataReceiver+DetailViewDataReceiver+UI_PopupListManager",
 			"HeroListManagement+HeroListPartyDataReceiver+PartyPage=PartyGrid/0-2+partyBonusMpLabel=PartyMp0-2",
 			"HeroListManagement+UpgradePopupDataReceiver+EvolvePopupDataReceiver+ScoutResultPopupReceiver+ChangeMonsterCardReceiver+RunePageDataReceiver",
@@ -315,6 +327,9 @@ public static class Scenes
 				+ "+itemCount=Item0-4/count+inactive",
 			"FailedPopup+GuildBattleFailedPopup+itemIcon=Item0-4/icon+itemImage=Item0-4/image+itemLabel=Item0-4/count+inactive" } },
 		{ "Stages/Guild/GuildStageBackground", Background },
+		{ "Tool/ListItem_Card", new[] { "+Image+ToolUI_Button+ToolUI_ListItem_Card+ToolUI_CardInfo+FieldType=Name" } },
+		{ "Tool/ListItem_Monster", new[] { "+Image+ToolUI_Button+ToolUI_ListItem_Monster+ToolUI_MonsterInfo+FieldType=Name" } },
+		{ "Tool/ListItem_Text", new[] { "+Image+ToolUI_Button+ToolUI_ListItem_Text" } },
 		{ "MonsterHpBar", new[] { "+MonsterHpBar+AttributeList=a1,a2,a3,a4,a5" } },
 	};
 
