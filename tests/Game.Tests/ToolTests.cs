@@ -28,13 +28,29 @@ public class ToolTests : GameSession, IDisposable
 		}
 	}
 
+	// The first start asks for the folder; confirming it exports the bundled Data tables (Resources/Data) there and writes tool.txt.
 	[Fact]
-	public void WithoutToolTxtTheToolAsksForTheFolder()
+	public void WithoutToolTxtTheToolAsksForTheFolderAndExportsTheBundledTablesThere()
 	{
 		StartTool(null);
 		string screen = Run("dump ToolRoot");
 		Assert.Contains("SettingPanel", screen);
 		Assert.DoesNotContain("MainPanel", screen);
+
+		Run("input ToolRoot/SettingPanel/InputField " + _work);
+		string cwd = Directory.GetCurrentDirectory();
+		Directory.SetCurrentDirectory(_work);
+		try
+		{
+			Run("send ToolRoot ClickSettingOk", "wait 0.5");
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(cwd);
+		}
+		Assert.Contains("MainPanel", Run("dump ToolRoot"));
+		Assert.Equal(_work, (string)JObject.Parse(File.ReadAllText(Path.Combine(_work, "tool.txt")))["SavePath"]);
+		Assert.Equal(11000001, (int)JObject.Parse(File.ReadAllText(Path.Combine(_work, "Card.json")))["data"][0]["index"]);
 	}
 
 	[Fact]
