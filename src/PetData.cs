@@ -233,8 +233,41 @@ public class PetData : BaseData
     {
         var result = new Dictionary<string, object>();
 
-        // No row is written back, so the table is not exported (an empty row could not be read again).
-        return null;
+        result.Add("index", Index);
+        result.Add("name", Name);
+        result.Add("class", Class);
+        result.Add("attribute", AttributeStr);
+        result.Add("skintype", SkinTypeStr);
+        result.Add("summon_MP", SummonMp);
+        result.Add("cooltime", SkillCoolTime);
+        result.Add("mat", MultipleAttackCount);
+        result.Add("msa", ContinuousAttackCount);
+        result.Add("hp_s", Hp_s);
+        result.Add("att_s", Attack_s);
+        result.Add("hp_m", Hp_m);
+        result.Add("att_m", Attack_m);
+        result.Add("hp_l", Hp_l);
+        result.Add("att_l", Attack_l);
+        result.Add("hp_o", Hp_o);
+        result.Add("att_o", Attack_o);
+        result.Add("spe", (int)(MoveSpeed * 100.0f));
+        result.Add("rat", AttackSpeed);
+        result.Add("ran", (int)(AttackRange * 100.0f));
+        result.Add("tou", Toughness);
+        result.Add("fire", attributeCorrection[1]);
+        result.Add("water", attributeCorrection[2]);
+        result.Add("wind", attributeCorrection[3]);
+        result.Add("light", attributeCorrection[4]);
+        result.Add("dark", attributeCorrection[5]);
+        result.Add("skilleffect", SkillEffect);
+        result.Add("effect", EffectName);
+        result.Add("origin1", Origin1);
+        result.Add("origin2", Origin2);
+        result.Add("origin3", Origin3);
+        result.Add("origin4", Origin4);
+        result.Add("introduce", Introduce);
+
+        return result;
     }
 
     /// <summary>

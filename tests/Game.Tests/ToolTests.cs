@@ -78,10 +78,9 @@ public class ToolTests : GameSession, IDisposable
 		Assert.Contains("MainPanel", Run("dump ToolRoot"));
 		Assert.Equal(export, (string)JObject.Parse(File.ReadAllText(Path.Combine(_work, "tool.txt")))["SavePath"]);
 
-		// Every table of data/ the client reads is written with its rows, but Pet, whose rows have no JSON writer
-		// (StageWave is the server stand-in's own).
+		// Every table of Resources/Data the client reads is written with its rows (StageWave is the server stand-in's own).
 		string[] tables = Directory.GetFiles(data, "*.json").Select(Path.GetFileName)
-			.Where(f => f != "Pet.json" && Enum.IsDefined(typeof(LocalDataManager.Type), Path.GetFileNameWithoutExtension(f))).OrderBy(f => f).ToArray();
+			.Where(f => Enum.IsDefined(typeof(LocalDataManager.Type), Path.GetFileNameWithoutExtension(f))).OrderBy(f => f).ToArray();
 		Assert.Equal(tables, Directory.GetFiles(export).Select(Path.GetFileName).OrderBy(f => f).ToArray());
 		foreach (string table in tables)
 		{
@@ -92,9 +91,11 @@ public class ToolTests : GameSession, IDisposable
 		JObject card = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(export, "Card.json")))["data"][0];
 		Assert.Equal(11000001, (int)card["index"]);
 
-		// The reload reads the exported folder: Card is back, Pet (not exported) is gone.
+		// Pet's rows are written back as they were read; the reload reads the exported folder: Card and Pet are back.
+		JObject pets = JObject.Parse(File.ReadAllText(Path.Combine(data, "Pet.json")));
+		Assert.True(JToken.DeepEquals(pets, JObject.Parse(File.ReadAllText(Path.Combine(export, "Pet.json")))));
 		Assert.Equal(JObject.Parse(File.ReadAllText(Path.Combine(data, "Card.json")))["data"].Count(), LocalDataManager.Instance.TryGetDic(LocalDataManager.Type.Card).Count);
-		Assert.Null(LocalDataManager.Instance.TryGetDic(LocalDataManager.Type.Pet));
+		Assert.Equal(pets["data"].Count(), LocalDataManager.Instance.TryGetDic(LocalDataManager.Type.Pet).Count);
 	}
 
 	// J48: the battle panel loads the Stage scene under ToolRoot; a hero put in the party's first slot is summoned there.
