@@ -42,7 +42,7 @@ public class DungeonTests : GameSession
 	}
 
 	[Fact]
-	public void TodaysDailyDungeonIsPlayedToItsReportedClear()
+	public void TodaysDailyDungeonIsPlayedToItsReportedClearButADifficultyWithoutAStageIsRefused()
 	{
 		Account account = OpenWorldmap();
 		long gold = account.Gold;
@@ -51,7 +51,13 @@ public class DungeonTests : GameSession
 		string popup = Run("dump " + Popup);
 		Assert.Contains("stageTitle \"Daily Dungeon\"", popup);
 		Assert.Contains("easyBPLabel \"AP.2\"", popup);
+		Assert.Contains("hardBPLabel \"AP.0\"", popup);
+		// Hard has no stage today: its start is refused.
+		Run("send " + Popup + " HardButtonTouched", "send " + Popup + " goStage", "wait 2");
+		Assert.Equal(0, Sent(1800));
+		Assert.Contains("CharacterSelectPopup_eventDungeon(Clone)", Run("dump SceneRoot/Worldmap/worldMapCenter"));
 
+		Run("send " + Popup + " EasyButtonTouched", "wait 0.5");
 		string clear = PlayToTheClear();
 		Assert.Contains("count \"x60\"", clear);
 		Assert.Contains("expLabel \"10\"", clear);
@@ -67,18 +73,6 @@ public class DungeonTests : GameSession
 
 		Run("send " + Result + "/ClearPopup Complete", "send " + Result + "/ClearPopup LoadAnotherScene");
 		Until("SceneRoot/Worldmap/WorldMapFrame/WorldMap/DailyDungeon", 10);
-	}
-
-	[Fact]
-	public void ADailyDungeonDifficultyWithoutAStageIsRefused()
-	{
-		OpenWorldmap();
-		Run("send SceneRoot/Worldmap/WorldMapFrame/WorldMap/DailyDungeon Touched_Stage");
-		Until(Popup, 5);
-		Assert.Contains("hardBPLabel \"AP.0\"", Run("dump " + Popup));
-		Run("send " + Popup + " HardButtonTouched", "send " + Popup + " goStage", "wait 2");
-		Assert.Equal(0, Sent(1800));
-		Assert.Contains("CharacterSelectPopup_eventDungeon(Clone)", Run("dump SceneRoot/Worldmap/worldMapCenter"));
 	}
 
 	[Fact]

@@ -14,7 +14,7 @@ public class GemStoreTests : GameSession
 	}
 
 	[Fact]
-	public void AnUnpaidPurchaseChangesNothing()
+	public void AnUnpaidPurchaseChangesNothingAndAPaidOneAddsTheGemsAndTheBuyCount()
 	{
 		Account account = BootToLobby();
 		OpenGemStore();
@@ -34,15 +34,8 @@ public class GemStoreTests : GameSession
 			Assert.Equal(100, account.Diamond);
 			Assert.Equal(0, account.BuyCount);
 		}
-	}
 
-	[Fact]
-	public void APaidPurchaseAddsTheGemsAndTheBuyCount()
-	{
-		Account account = BootToLobby();
 		StandIn.Activity.PurchasePays = true;
-		OpenGemStore();
-
 		Run("click " + Items, "wait 0.5", "send SceneRoot/GemStore/storePanel Touched_Purchase", "wait 1");
 		Assert.Contains("Lable \"Purchased\nYou bought 60 Gems\"", Run("dump PopupManager"));
 		Assert.Contains("GemText \"160\"", Run("dump SceneRoot/GemStore/DiamondContainer"));

@@ -267,7 +267,7 @@ public class GuildTests : GameSession
 	}
 
 	[Fact]
-	public void AMemberDonatesMaterialToTheAltarAndItsLevelRises()
+	public void AMemberDonatesMaterialUpToWhatItHoldsAndTheAltarRisesAtItsNextLevel()
 	{
 		Account me = OpenGuild("member", setup: account => account.GuildStuff = 1500);
 		Run("send " + Main + "/Facility Touched_FacilityButton");
@@ -298,24 +298,20 @@ public class GuildTests : GameSession
 		Until(Main, 5);
 		Run("wait 0.5");
 		Assert.Contains("altarLv \"Altar : 2\"", Run("dump " + Main));
-	}
 
-	[Fact]
-	public void ADonationBelowTheNextLevelOnlyThanksAndMoreThanTheMaterialHeldIsRefused()
-	{
-		Account me = OpenGuild("member", setup: account => account.GuildStuff = 600);
 		Run("send " + Main + "/Facility Touched_FacilityButton");
 		Until(Facility, 5);
 		Run("send " + Facility + " Touched_gymDonate", "send " + Facility + "/donatePopup Touched_materialButton " + Facility + "/donatePopup/1000", "wait 0.2");
 		Assert.Contains("Not enough guild material.", Run("dump PopupManager"));
-		Assert.False(Sent(2214));
+		lock (Server.Sync)
+			Assert.Single(Server.Received, p => p.Id == 2214);
 
 		Run("send " + Facility + "/donatePopup Touched_materialButton " + Facility + "/donatePopup/500", "wait 0.2");
 		Answer("Donate 500 guild material to the Gym?");
 		Run("wait 1");
 		Assert.Contains("You have donated\n 500 to Gym.", Run("dump PopupManager"));
 		Assert.Contains("gymNextLv \"NextLevel : 499\"", Run("dump " + Facility));
-		Assert.Equal(100, me.GuildStuff);
+		Assert.Equal(0, me.GuildStuff);
 		Assert.Equal(500, GuildOf(me).FacilityStuff[3]);
 	}
 

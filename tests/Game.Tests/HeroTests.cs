@@ -137,9 +137,10 @@ public class HeroTests : GameSession
 		return GameObject.Find(path).GetComponent<BoxCollider>().enabled;
 	}
 
-	// Alden's upgrade popup, for an account holding 1,000 gold.
-	Account OpenAldensUpgrade()
+	[Fact]
+	public void TheUpgradePopupReachesTheLevelsTheGoldPaysForTheServerRefusesMoreAndTheHeroLevelsUp()
 	{
+		// Alden's upgrade popup, for an account holding 1,000 gold.
 		Account account = OpenHeroList(a =>
 		{
 			a.Gold = 1000;
@@ -148,13 +149,6 @@ public class HeroTests : GameSession
 		Run("send " + Card("Alden") + " Touched_Enhance");
 		Until(Upgrade + "/NeedsGold", 5);
 		Run("wait 0.5");
-		return account;
-	}
-
-	[Fact]
-	public void TheUpgradePopupReachesTheLevelsTheGoldPaysForAndLevelsTheHeroUp()
-	{
-		Account account = OpenAldensUpgrade();
 		string popup = Run("dump " + Upgrade);
 		Assert.Contains("CurrentLevel \"Lv. 1\"", popup);
 		Assert.Contains("NextLevel \"Lv. 2\"", popup);
@@ -165,6 +159,15 @@ public class HeroTests : GameSession
 		Press("Increment", 4);
 		Assert.Contains("NeedsGold \"1500\"", Run("dump " + Upgrade));
 		Assert.False(Enabled(Upgrade + "/LevelUpButton"));
+
+		// Pressed all the same, the server refuses: nothing changes.
+		Run("send " + Upgrade + " _Touched_LevelUpButton", "wait 1");
+		Assert.Contains("Lable \"An error occurred. Error_NotEnough_Gold(16_1303)\"", Run("dump PopupManager"));
+		Assert.Equal(1, account.Cards[Alden].Level);
+		Assert.Equal(1000, account.Gold);
+		Assert.Null(GameObject.Find("AnimPanel(Clone)"));
+		Run("send PopupManager/CommonPopup(Clone) ClickNo", "wait 0.5");
+
 		Press("Decrement", 1);
 		Assert.Contains("NextLevel \"Lv. 5\"", Run("dump " + Upgrade));
 		Assert.True(Enabled(Upgrade + "/LevelUpButton"));
@@ -231,18 +234,6 @@ public class HeroTests : GameSession
 		Assert.True(account.Cards.ContainsKey(Dara));
 		Assert.Equal(2, account.UpgradeStones[14000001]);
 		Assert.NotNull(GameObject.Find(Evolution));
-	}
-
-	[Fact]
-	public void TheServerRefusesAnUpgradeTheGoldDoesNotPayFor()
-	{
-		Account account = OpenAldensUpgrade();
-		Press("Increment", 4);
-		Run("send " + Upgrade + " _Touched_LevelUpButton", "wait 1");
-		Assert.Contains("Lable \"An error occurred. Error_NotEnough_Gold(16_1303)\"", Run("dump PopupManager"));
-		Assert.Equal(1, account.Cards[Alden].Level);
-		Assert.Equal(1000, account.Gold);
-		Assert.Null(GameObject.Find("AnimPanel(Clone)"));
 	}
 
 	[Fact]

@@ -174,23 +174,17 @@ public class LobbyTests : LobbySession
 		Assert.Contains("Reward of 1st day", Run("dump " + Lobby + "/DailyLoginEventPopup(Clone)"));
 	}
 
-	// Boots with a rewards card collected yesterday and running 29 more days, the daily login popup closed.
-	Account BootWithRewardsCard(DateTime now)
+	[Fact]
+	public void TheRewardsCardCollectsTheDaysGemsOnceAndNoneAfterItExpires()
 	{
+		// A rewards card collected yesterday and running 29 more days.
+		DateTime now = DateTime.UtcNow;
 		Account account = BootToLobby(setup: a =>
 		{
 			a.LastMc = now.AddDays(-1);
 			a.ExpireMc = now.AddDays(29);
 		});
 		CloseDailyLogin();
-		return account;
-	}
-
-	[Fact]
-	public void TheRewardsCardCollectsTheDaysGems()
-	{
-		DateTime now = DateTime.UtcNow;
-		Account account = BootWithRewardsCard(now);
 		int gems = account.Diamond;
 		Assert.Contains("PointCardButton", Run("dump " + Lobby + "/NotifyButton"));
 		Run("send " + Lobby + "/NotifyButton Touched_PointCard", "wait 0.5");
@@ -201,15 +195,7 @@ public class LobbyTests : LobbySession
 		Assert.Equal(now.Date, account.LastMc.Date);
 		Assert.Contains("\"This gem has been paid normally.\"", Run("dump PopupManager"));
 		Assert.Contains("GemLabel \"" + account.Diamond + "\"", Run("dump " + Lobby));
-	}
 
-	[Fact]
-	public void TheRewardsCardAnswersAlreadyReceivedAndExpired()
-	{
-		DateTime now = DateTime.UtcNow;
-		Account account = BootWithRewardsCard(now);
-		lock (Server.Sync)
-			account.LastMc = now;
 		Run("send " + Lobby + "/NotifyButton Touched_PointCard", "wait 0.5", "send " + Lobby + "/NotifyButton/MonthlyCardPanel Touched_Collect", "wait 1");
 		Assert.Contains("\"Already Received\"", Run("dump PopupManager"));
 

@@ -21,9 +21,13 @@ public class MedalShopTests : GameSession
 	}
 
 	[Fact]
-	public void MedalsBuyABookAndATimedEventHero()
+	public void MedalsBuyABookAndATimedEventHeroButNoHeroAtMaximumAwakening()
 	{
-		Account account = BootToLobby(setup: a => a.Medal = 500);
+		Account account = BootToLobby(setup: a =>
+		{
+			a.Medal = 500;
+			a.Cards[11000001].UltimateCount = 3;
+		});
 		OpenMedalShop();
 		string shop = Run("dump SceneRoot/MedalShop");
 		Assert.Contains("medalLable \"500\"", shop);
@@ -37,6 +41,16 @@ public class MedalShopTests : GameSession
 		Assert.Contains("toastMessageLabel \"Purchased item.\"", Run("dump PopupManager"));
 		Assert.Contains("medalLable \"470\"", Run("dump SceneRoot/MedalShop/MedalBox"));
 
+		// Alden is at his maximum awakening: refused with a toast, nothing sent.
+		Run("send SceneRoot/MedalShop/Tabs Touched_Hero", "wait 0.5");
+		Buy("SceneRoot/MedalShop/Tabs/Heroes/HeroCard_forMedalShop(Clone)");
+		Assert.Contains("toastMessageLabel \"This card is the maximum ultimate.\"", Run("dump PopupManager"));
+		lock (Server.Sync)
+		{
+			Assert.Equal(1, Server.Received.Count(packet => packet.Id == 1611));
+			Assert.Equal(470, account.Medal);
+		}
+
 		Assert.Contains("message \"Buy [Eron] for [200] Medals?\"", Buy("SceneRoot/MedalShop/EventCards/Slot1/HeroCard_forMedalShop(Clone)"));
 		Assert.Contains("Lable \"Purchased item.\"", Run("dump PopupManager/CommonPopup(Clone)"));
 		Run("send PopupManager/CommonPopup(Clone) ClickNo", "wait 0.5");
@@ -47,26 +61,6 @@ public class MedalShopTests : GameSession
 			Assert.Equal(270, account.Medal);
 			Assert.Equal(1, account.UltimateBooks[15000001]);
 			Assert.Contains(11000005, account.Cards.Keys);
-		}
-	}
-
-	[Fact]
-	public void AHeroAtMaximumAwakeningIsRefusedWithAToast()
-	{
-		Account account = BootToLobby(setup: a =>
-		{
-			a.Medal = 500;
-			a.Cards[11000001].UltimateCount = 3;
-		});
-		OpenMedalShop();
-		Run("send SceneRoot/MedalShop/Tabs Touched_Hero", "wait 0.5");
-		Buy("SceneRoot/MedalShop/Tabs/Heroes/HeroCard_forMedalShop(Clone)");
-
-		Assert.Contains("toastMessageLabel \"This card is the maximum ultimate.\"", Run("dump PopupManager"));
-		lock (Server.Sync)
-		{
-			Assert.DoesNotContain(Server.Received, packet => packet.Id == 1611);
-			Assert.Equal(500, account.Medal);
 		}
 	}
 }

@@ -26,12 +26,29 @@ public class MonsterTests : GameSession
 	}
 
 	[Fact]
-	public void AMonsterGrowsByTheStonesChosenInItsDetailView()
+	public void AMonsterGrowsByTheStonesChosenInItsDetailViewOnceTheServerHoldsThem()
 	{
 		Account account = BootToLobby(setup: a => a.UpgradeStones[WaterStone] = 5);
+		lock (Server.Sync)
+			account.UpgradeStones[WaterStone] = 0;
 		OpenUpgradePopup();
+		Run("send UpgradePopup(Clone) _Touched_LevelUpButton", "wait 1");
+
+		// The server holds no stones: it refuses, no success plays, and the popup still closes.
+		Assert.Contains("Error_NotEnough_UpgradeStone(22_1403)", Run("dump PopupManager"));
+		Assert.StartsWith("no object", Run("dump AnimPanel(Clone)"));
 		Assert.Contains("HP \"300\"", Run("dump SceneRoot/MonsterManagement/MonsterDetailView"));
-		string popup = Run("send UpgradePopup(Clone) _Touched_Increment", "send UpgradePopup(Clone) _Touched_Increment", "dump UpgradePopup(Clone)");
+		lock (Server.Sync)
+		{
+			Assert.Equal(1000, account.Monsters.Values.Single().Size);
+			account.UpgradeStones[WaterStone] = 5;
+		}
+		Run("send UpgradePopup(Clone) CloseUpgradePopup", "wait 1");
+		Assert.StartsWith("no object", Run("dump UpgradePopup(Clone)"));
+
+		Run("send PopupManager/CommonPopup(Clone) ClickNo", "send SceneRoot/MonsterManagement/MonsterDetailView Touched_levelup");
+		Until("UpgradePopup(Clone)", 5);
+		string popup = Run("wait 0.5", "send UpgradePopup(Clone) _Touched_Increment", "send UpgradePopup(Clone) _Touched_Increment", "dump UpgradePopup(Clone)");
 		Assert.Contains("materialName \"Water Upgrade Stone\"", popup);
 		Assert.Contains("currentMaterialItemCount \"5\"", popup);
 		Assert.Contains("ExpectedSize \"1.06\"", popup);
@@ -44,25 +61,6 @@ public class MonsterTests : GameSession
 			Assert.Equal(1060, account.Monsters.Values.Single().Size);
 			Assert.Equal(2, account.UpgradeStones[WaterStone]);
 		}
-	}
-
-	[Fact]
-	public void AnUpgradeTheServerRefusesPlaysNoSuccess()
-	{
-		Account account = BootToLobby(setup: a => a.UpgradeStones[WaterStone] = 5);
-		lock (Server.Sync)
-			account.UpgradeStones[WaterStone] = 0;
-		OpenUpgradePopup();
-		Run("send UpgradePopup(Clone) _Touched_LevelUpButton", "wait 1");
-
-		Assert.Contains("Error_NotEnough_UpgradeStone(22_1403)", Run("dump PopupManager"));
-		Assert.StartsWith("no object", Run("dump AnimPanel(Clone)"));
-		Assert.Contains("HP \"300\"", Run("dump SceneRoot/MonsterManagement/MonsterDetailView"));
-		lock (Server.Sync)
-			Assert.Equal(1000, account.Monsters.Values.Single().Size);
-		// With no success animation to remove, the popup still closes.
-		Run("send UpgradePopup(Clone) CloseUpgradePopup", "wait 1");
-		Assert.StartsWith("no object", Run("dump UpgradePopup(Clone)"));
 	}
 
 	[Fact]

@@ -23,16 +23,28 @@ public class RuneTests : GameSession
 	}
 
 	[Fact]
-	public void ARuneGainsPowerByTheStonesChosen()
+	public void ARuneGainsPowerByTheStonesChosenOnceTheServerHoldsThem()
 	{
 		Account account = BootToLobby(setup: a => a.UpgradeStones[FireStone] = 5);
+		lock (Server.Sync)
+			account.UpgradeStones[FireStone] = 0;
 		OpenUpgradePopup();
 		string popup = Run("dump LevelUpPanel(Clone)");
 		Assert.Contains("currentPower \"5\"", popup);
 		Assert.Contains("ExpectedPower \"6\"", popup);
 		Assert.Contains("currentMaterialItemCount \"5\"", popup);
 
+		// The server holds no stones: it refuses and no success plays.
 		Run("send LevelUpPanel(Clone) _Touched_LevelUpButton", "wait 1");
+		Assert.Contains("Error_NotEnough_UpgradeStone(22_1503)", Run("dump PopupManager"));
+		Assert.DoesNotContain("AnimPanel", Run("dump LevelUpPanel(Clone)"));
+		lock (Server.Sync)
+		{
+			Assert.Equal(5000, account.Runes.Values.Single().Power);
+			account.UpgradeStones[FireStone] = 5;
+		}
+
+		Run("send PopupManager/CommonPopup(Clone) ClickNo", "send LevelUpPanel(Clone) _Touched_LevelUpButton", "wait 1");
 		Assert.Contains("AnimPanel", Run("dump LevelUpPanel(Clone)"));
 		Assert.Contains("runePower \"Power : 6.0\"", Run("dump SceneRoot/RuneManagement/RuneCardListPanel"));
 		lock (Server.Sync)
@@ -40,21 +52,6 @@ public class RuneTests : GameSession
 			Assert.Equal(6000, account.Runes.Values.Single().Power);
 			Assert.Equal(4, account.UpgradeStones[FireStone]);
 		}
-	}
-
-	[Fact]
-	public void AnUpgradeTheServerRefusesPlaysNoSuccess()
-	{
-		Account account = BootToLobby(setup: a => a.UpgradeStones[FireStone] = 5);
-		lock (Server.Sync)
-			account.UpgradeStones[FireStone] = 0;
-		OpenUpgradePopup();
-		Run("send LevelUpPanel(Clone) _Touched_LevelUpButton", "wait 1");
-
-		Assert.Contains("Error_NotEnough_UpgradeStone(22_1503)", Run("dump PopupManager"));
-		Assert.DoesNotContain("AnimPanel", Run("dump LevelUpPanel(Clone)"));
-		lock (Server.Sync)
-			Assert.Equal(5000, account.Runes.Values.Single().Power);
 	}
 
 	[Fact]

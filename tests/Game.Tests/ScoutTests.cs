@@ -36,9 +36,11 @@ public class ScoutTests : GameSession
 	}
 
 	[Fact]
-	public void OneGemScoutAddsANewHeroAndTakesItsPrice()
+	public void OneGemScoutAddsANewHeroAndTakesItsPriceOnceTheServerFindsItPaid()
 	{
 		Account account = BootToLobby();
+		lock (Server.Sync)
+			account.Diamond = 10;
 		OpenScout();
 		string menu = Run("dump SceneRoot/ScoutScene");
 		Assert.Contains("diaPriceLabel1 \"50 Gems\"", menu);
@@ -49,6 +51,18 @@ public class ScoutTests : GameSession
 		Assert.Contains("cardName \"Dara\"", pool);
 		Assert.Contains("cardName \"Eron\"", pool);
 		Run("send SceneRoot/ScoutScene/ScoutCardListPanel(Clone) Touched_BackButton", "wait 0.5");
+
+		// The server finds 10 gems: it refuses and nothing changes.
+		Run("send " + Panel + " Spin1", "wait 0.5", "send " + Panel + "/RouletteConfirmPopup Touched_ConfirmButton", "wait 1");
+		Assert.Contains("Error_NotEnough_Diamond(17_1600)", Run("dump PopupManager"));
+		Assert.StartsWith("no object", Run("dump ScoutAnimPanel(Clone)"));
+		lock (Server.Sync)
+		{
+			Assert.Equal(10, account.Diamond);
+			Assert.Equal(3, account.Cards.Count);
+			account.Diamond = 100;
+		}
+		Run("send PopupManager/CommonPopup(Clone) ClickNo", "wait 0.5");
 
 		Assert.Contains("message \"Spend 50 Gems hire?\"", Run("send " + Panel + " Spin1", "wait 0.5", "dump " + Panel + "/RouletteConfirmPopup"));
 		string result = Confirm();
@@ -105,23 +119,5 @@ public class ScoutTests : GameSession
 		Assert.StartsWith("no object", Run("dump " + Panel + "/RouletteConfirmPopup"));
 		lock (Server.Sync)
 			Assert.DoesNotContain(Server.Received, packet => packet.Id == 1600);
-	}
-
-	[Fact]
-	public void AScoutTheServerFindsUnpaidShowsItsErrorAndChangesNothing()
-	{
-		Account account = BootToLobby();
-		lock (Server.Sync)
-			account.Diamond = 10;
-		OpenScout();
-		Run("send " + Panel + " Spin1", "wait 0.5", "send " + Panel + "/RouletteConfirmPopup Touched_ConfirmButton", "wait 1");
-
-		Assert.Contains("Error_NotEnough_Diamond(17_1600)", Run("dump PopupManager"));
-		Assert.StartsWith("no object", Run("dump ScoutAnimPanel(Clone)"));
-		lock (Server.Sync)
-		{
-			Assert.Equal(10, account.Diamond);
-			Assert.Equal(3, account.Cards.Count);
-		}
 	}
 }

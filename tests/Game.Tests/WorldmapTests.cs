@@ -63,12 +63,17 @@ public class WorldmapTests : GameSession
 	}
 
 	[Fact]
-	public void ASweepOfAClearedStageShowsAndKeepsItsRewards()
+	public void ASweepOfAClearedDifficultyShowsAndKeepsItsRewards()
 	{
 		Account account = OpenStage(0);
 		long gold = account.Gold;
 		int monsters = account.Monsters.Count, runes = account.Runes.Count;
-		Run("send " + Popup + " SweepTouched");
+		// Normal was never cleared: no sweep.
+		Run("send " + Popup + " NormalButtonTouched", "send " + Popup + " SweepTouched", "wait 0.5");
+		Assert.Contains("Need to complete this Stage once before Sweep is unlocked.", Run("dump PopupManager"));
+		Assert.Equal(0, Sent(1704));
+
+		Run("send PopupManager/CommonPopup(Clone) ClickNo", "send " + Popup + " EasyButtonTouched", "wait 0.5", "send " + Popup + " SweepTouched");
 		Until(Map + "/WorldmapScene/ClearPopupParent/ClearPopup(Clone)", 5);
 
 		string popup = Run("dump " + Map + "/WorldmapScene/ClearPopupParent/ClearPopup(Clone)");
@@ -84,15 +89,6 @@ public class WorldmapTests : GameSession
 			Assert.Equal(runes + 1, account.Runes.Count);
 			Assert.Equal(1, account.UpgradeStones[14000001]);
 		}
-	}
-
-	[Fact]
-	public void ADifficultyNeverClearedCannotBeSwept()
-	{
-		OpenStage(0);
-		Run("send " + Popup + " NormalButtonTouched", "send " + Popup + " SweepTouched", "wait 0.5");
-		Assert.Contains("Need to complete this Stage once before Sweep is unlocked.", Run("dump PopupManager"));
-		Assert.Equal(0, Sent(1704));
 	}
 
 	[Fact]
