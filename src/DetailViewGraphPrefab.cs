@@ -42,8 +42,7 @@ public class DetailViewGraphPrefab : MonoBehaviour {
             Data.Level = data.level;
             Data.BonusMP = data.mpBonus;
 
-            // PrintLabel is not a coroutine, so starting it by name with StartCoroutine does not
-            // run it.
+            // PrintLabel is not a coroutine; StartCoroutine by name still calls it.
             StartCoroutine("PrintLabel", Data);
         }
     }

@@ -180,6 +180,24 @@ public class HeroTests : GameSession
 		Assert.Contains("Hp \"529\"", card);
 	}
 
+	[Fact]
+	public void AnUpgradeFromTheDetailViewShowsTheNewLevelThere()
+	{
+		OpenHeroList(a =>
+		{
+			a.Gold = 1000;
+			a.LastAttend = System.DateTime.UtcNow.Date;
+		});
+		Run("send " + Card("Alden") + " Touched_Profile");
+		Until(Detail, 5);
+		Run("send " + Detail + " Touched_Reinforcement");
+		Until(Upgrade + "/NeedsGold", 5);
+		Run("wait 0.5", "send " + Upgrade + " _Touched_LevelUpButton", "wait 1", "send AnimPanel(Clone) CloseUpgrade", "wait 0.5");
+		string view = Run("dump " + Detail);
+		Assert.Contains("Level \"2\"", view);
+		Assert.Contains("HP \"522\"", view);
+	}
+
 	// Dara at her class's maximum level, and the stones her evolution takes (2 and 1) less the given shortfall.
 	Account OpenHeroListToEvolve(int shortfall)
 	{

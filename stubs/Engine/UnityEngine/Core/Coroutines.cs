@@ -34,9 +34,18 @@ namespace UnityEngine
 		{
 			object[] args;
 			MethodInfo method = Messages.Pick(owner.GetType(), methodName, value, out args);
-			if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
+			if (method == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			if (!typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
+			{
+				// Unity calls a plain method started by name and gives no coroutine.
+				if (owner.gameObject.activeInHierarchy)
+				{
+					Loop.Invoke(owner, method, args);
+				}
 				return null;
 			}
 			return Start(owner, (IEnumerator)Loop.Invoke(owner, method, args), methodName);
