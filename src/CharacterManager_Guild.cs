@@ -174,6 +174,15 @@ public class CharacterManager_Guild : CharacterManager
     #region Unity callback methods
 	protected override void StartGameImpl(int waveNumber)
 	{
+        for (int i = 0; i < _cardCharacterList.Count; i++)
+        {
+            if(_cardCharacterList[i].IsEnable)
+            {
+                _cardCharacterList[i].ChangeState(BaseCharacter.State.Run, false);
+            }
+            _cardCharacterList[i].StartCharacter();
+        }
+
         if(null != _user)
         {
             _user.ChangeState(BaseCharacter.State.Wait, false);

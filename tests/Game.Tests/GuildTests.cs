@@ -522,6 +522,19 @@ public class GuildTests : GameSession
 		Assert.Contains("cp \"30CP\"", Run("dump " + Battle + "/0"));
 	}
 
+	// The Player lets heroes be tapped in while the wave banner still shows; they join the fight when the wave starts.
+	[Fact]
+	public void HeroesTappedInBeforeTheWaveStartsWinTheAttack()
+	{
+		Attack(12000002);
+		Until(Stage + "/UI/WaveDirection/WaveStart", 20);
+		for (int slot = 0; slot < 5; slot++)
+			Run("send " + Stage + "/UI/CardSlots/Slot" + slot + " ClickCard");
+		Until(Result + "/ClearPopup", 30);
+		lock (Server.Sync)
+			Assert.Contains(Server.Received, p => p.Id == 2301);
+	}
+
 	[Fact]
 	public void ALostAttackIsReportedWhenTheFailPopupIsLeft()
 	{
