@@ -98,6 +98,27 @@ public class LobbyTests : LobbySession
 	}
 
 	[Fact]
+	public void TheLeadersDetailAndStoryOpenFromTheLobbyAndCloseBackToIt()
+	{
+		const string Detail = Lobby + "/HeroListManagementDetail/HeroDetailView";
+		BootToLobby();
+		CloseDailyLogin();
+		Run("send " + Lobby + " Touched_MyProfile");
+		Until(Detail + "/Weapon", 5);
+		string screen = Run("dump " + Detail);
+		Assert.Contains("Weapon \"Longsword\"", screen);
+		Assert.Contains(" Grade1", screen);
+		Assert.DoesNotContain(" Grade2", screen);
+		Assert.DoesNotContain("MainIllustBase", Run("dump " + Lobby));
+
+		Assert.Contains("cardName \"Alden\"", Run("send " + Detail + " Touched_Story", "wait 0.5", "dump " + Detail + "/profileView_hero(Clone)"));
+		Run("send " + Detail + "/profileView_hero(Clone) ClickClose", "wait 0.5", "send " + Detail + " CloseDetailView", "wait 0.5");
+		screen = Run("dump " + Lobby);
+		Assert.DoesNotContain("HeroDetailView", screen);
+		Assert.Contains("MainIllustBase", screen);
+	}
+
+	[Fact]
 	public void TheFirstLoginOfTheDayShowsTheMonthsAttendanceCalendarOnce()
 	{
 		Account account = BootToLobby();
