@@ -57,13 +57,11 @@ public class PartyPageChanger : MonoBehaviour
     /// </summary>
     public void PartyPageScrolling(GameObject direction)
     {
-        // The right arrow allows up to 7 while SetActiveArrows hides it at 6, so PartyPage needs
-        // eight entries for the last step to work.
         if (direction.name == "LeftArrow" && CurrentPage > 0)
         {
             GetComponent<UICenterOnChild>().CenterOn(this.PartyPage[--CurrentPage].transform);
         }
-        else if (direction.name == "RightArrow" && CurrentPage < 7)
+        else if (direction.name == "RightArrow" && CurrentPage < PartyPage.Length - 1)
         {
             GetComponent<UICenterOnChild>().CenterOn(this.PartyPage[++CurrentPage].transform);
         }
