@@ -245,12 +245,14 @@ namespace StandIn.Server
 			return new { Result = Result.Succeed };
 		}
 
-		// EXP levels the player up through UserGrowth.
+		// EXP levels the player up through UserGrowth. A level-up raises AP as much as its maximum, so the AP missing, and the
+		// countdown to full the client holds (the clear replies carry none), stay as they were.
 		void GainExp(Account account, int exp)
 		{
 			account.Exp += exp;
 			while (Growth(account.Level + 1) != null && account.Exp >= (int)Growth(account.Level)["max_exp"])
 			{
+				account.Bp += (int)Growth(account.Level + 1)["max_bp"] - MaxBp(account);
 				account.Level++;
 			}
 		}

@@ -60,7 +60,7 @@ public class DungeonTests : GameSession
 			Assert.Equal(1, Server.Received.Count(p => p.Id == 1800));
 			Assert.Equal(1, Server.Received.Count(p => p.Id == 1801));
 			Assert.Equal(gold + 60, account.Gold);
-			Assert.Equal(28, account.Bp);
+			Assert.Equal(29, account.Bp);
 			Assert.Equal(1, account.UpgradeStones[14000002]);
 			Assert.Null(account.Playing);
 		}

@@ -138,7 +138,7 @@ public class DebugPanelTests : GameSession
 	{
 		Account me = BootToLobby(setup: a =>
 		{
-			a.Bp = 4;
+			a.Bp = 3;
 			a.Diamond = 10;
 		});
 		Run("send DebugPanel ClickAllStageClear");

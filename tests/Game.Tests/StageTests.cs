@@ -80,7 +80,7 @@ public class StageTests : GameSession
 			Assert.Equal(gold + 110, account.Gold);
 			Assert.Equal(20, account.Exp);
 			Assert.Equal(3, account.Level);
-			Assert.Equal(27, account.Bp);
+			Assert.Equal(29, account.Bp);
 			Assert.Equal(2, account.ClearedStages[1][1][1]);
 			Assert.Equal(monsters + 1, account.Monsters.Count);
 			Assert.Equal(runes + 1, account.Runes.Count);
@@ -89,6 +89,10 @@ public class StageTests : GameSession
 
 		Run("send " + Result + "/ClearPopup Complete", "send " + Result + "/ClearPopup LoadAnotherScene");
 		Until("SceneRoot/Worldmap/WorldMapFrame/ProvinceMap_1(Clone)/Stage0/starContainer/Star0", 10);
+		// The level-up raised AP with its maximum: the lobby, counting AP back from the start's countdown, shows the server's.
+		Run("send SceneRoot/menus Touched_Home");
+		Until("SceneRoot/Lobby", 10);
+		Assert.Contains("BattlePointLabel \"29/32\"", Run("wait 1", "dump SceneRoot/Lobby"));
 	}
 
 	// The first play of 1-1-1 runs under its sub-tutorial's wave manager; its clear is reported all the same.

@@ -74,12 +74,12 @@ public class WorldmapTests : GameSession
 		string popup = Run("dump " + Map + "/WorldmapScene/ClearPopupParent/ClearPopup(Clone)");
 		Assert.Contains("expLabel \"20\"", popup);
 		Assert.Contains("count \"x110\"", popup);
-		Assert.Contains("BpLabel \"27/32\"", Run("dump " + Map + "/FeverPanel"));
+		Assert.Contains("BpLabel \"29/32\"", Run("dump " + Map + "/FeverPanel"));
 		lock (Server.Sync)
 		{
 			Assert.Equal(gold + 110, account.Gold);
 			Assert.Equal(20, account.Exp);
-			Assert.Equal(27, account.Bp);
+			Assert.Equal(29, account.Bp);
 			Assert.Equal(monsters + 1, account.Monsters.Count);
 			Assert.Equal(runes + 1, account.Runes.Count);
 			Assert.Equal(1, account.UpgradeStones[14000001]);
