@@ -246,7 +246,8 @@ namespace StandIn.Server
 		}
 
 		// EXP levels the player up through UserGrowth. A level-up raises AP as much as its maximum, so the AP missing, and the
-		// countdown to full the client holds (the clear replies carry none), stay as they were.
+		// countdown to full the client holds (the clear replies carry none), stay as they were. The last level holds EXP up
+		// to its row's max_exp, the client's 100%.
 		void GainExp(Account account, int exp)
 		{
 			account.Exp += exp;
@@ -255,6 +256,7 @@ namespace StandIn.Server
 				account.Bp += (int)Growth(account.Level + 1)["max_bp"] - MaxBp(account);
 				account.Level++;
 			}
+			account.Exp = Math.Min(account.Exp, (int)Growth(account.Level)["max_exp"]);
 		}
 	}
 }

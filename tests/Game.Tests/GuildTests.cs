@@ -503,14 +503,15 @@ public class GuildTests : GameSession
 		Until(Result + "/ClearPopup", 30);
 		string popup = Run("dump " + Result);
 		Assert.Contains("count \"600\"", popup);
-		Assert.Contains("expLabel \"100\"", popup);
+		Assert.Contains("expLabel \"10\"", popup);
+		Assert.Contains("Percent0 \"100%\"", popup);
 		Assert.Contains("cp \"10\"", popup);
 		Guild knights = GuildOf(me);
 		lock (Server.Sync)
 		{
 			Assert.Equal(new[] { 2300, 2301 }, Server.Received.Select(p => p.Id).Where(id => id >= 2300 && id <= 2302));
 			Assert.Equal(gold + 600, me.Gold);
-			Assert.Equal(290, me.Exp);
+			Assert.Equal(200, me.Exp);
 			Assert.Equal(5, me.Gp);
 			Assert.Equal(30, knights.Cp);
 			Assert.Equal(2, knights.LastAttackGuildId);
