@@ -27,6 +27,8 @@ public class StageTests : GameSession
 		});
 		if (!stageTutorialSeen)
 			UnityEngine.PlayerPrefs.SetInt(TutorialManager.Index.Tutorial_Sub_4_2.ToString(), 0);
+		// The story before 1-1-2 seen.
+		UnityEngine.PlayerPrefs.SetInt(StringConst.CurrentQuest + 2, 1);
 		Run("send SceneRoot/menus Touched_Quest");
 		Until("SceneRoot/Worldmap/WorldMapFrame/WorldMap/1_Local", 10);
 		Run("click SceneRoot/Worldmap/WorldMapFrame/WorldMap/1_Local");
