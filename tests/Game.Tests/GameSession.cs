@@ -17,8 +17,10 @@ public abstract class GameSession : IDisposable
 		Directory.CreateDirectory(_folder);
 		File.WriteAllText(Path.Combine(_folder, "device-account.json"),
 			"{\"DeviceId\":\"0123456789abcdef\",\"GuestId\":\"" + DeviceUuid + "\",\"SignedKey\":\"00000000000000000000000000000000\"}");
-		// A new process: the game's process-wide statics start afresh, and the app config has its defaults.
+		// A new process: the game's process-wide statics start afresh, and the app config has its defaults, but for the
+		// startup notice and the rating reward, which the tests of them turn on.
 		StandIn.Activity.Config.Clear();
+		StandIn.Activity.Config["ShowNotice"] = StandIn.Activity.Config["RateShowFlag"] = "0";
 		AppraisalPopup.IsOpenedPopup = false;
 		ResetSingletons();
 		Player.Boot(_folder);

@@ -23,7 +23,7 @@ namespace StandIn
 		// The publisher's back end announcing an hour of maintenance with this notice (a test's setting).
 		public static string Maintenance;
 
-		// App config values the operator set beyond the defaults (e.g. RateShowFlag and Url, ShowNotice and NoticeContent); a test sets them.
+		// App config values set over the operator's (e.g. RateShowFlag or ShowNotice "0", which turns it off); a test sets them.
 		public static readonly Dictionary<string, string> Config = new Dictionary<string, string>();
 
 		Activity() : base("com.unity3d.player.UnityPlayerActivity")
@@ -81,14 +81,19 @@ namespace StandIn
 		static string AppConfig()
 		{
 			Dictionary<string, object> update = new Dictionary<string, object>();
-			foreach (string name in new string[] { "StartTime", "EndTime", "MaintainContent", "Version", "VersionPrompt", "VersionCompel", "Url", "Size", "Content", "CompelContent", "NoticeContent" })
+			foreach (string name in new string[] { "StartTime", "EndTime", "MaintainContent", "Version", "VersionPrompt", "VersionCompel", "Size", "Content", "CompelContent" })
 			{
 				update[name] = "";
 			}
-			foreach (string flag in new string[] { "isMaintain", "CashShowFlag", "RateShowFlag", "OfferShowFlag", "ShowNotice", "LoginTrackFlag", "BugCollectFlag" })
+			foreach (string flag in new string[] { "isMaintain", "CashShowFlag", "OfferShowFlag", "LoginTrackFlag", "BugCollectFlag" })
 			{
 				update[flag] = "0";
 			}
+			// The operator's startup notice, and the rating reward with the store link it opens.
+			update["ShowNotice"] = "1";
+			update["NoticeContent"] = "<p>Welcome, guardian! The guild league opens every Monday.</p>";
+			update["RateShowFlag"] = "1";
+			update["Url"] = "market://details?id=gl";
 			if (Maintenance != null)
 			{
 				update["isMaintain"] = "1";
