@@ -28,16 +28,9 @@ public class ToolTests : GameSession, IDisposable
 		}
 	}
 
-	// The first start asks for the folder; confirming it exports the bundled Data tables (Resources/Data) there and writes tool.txt.
-	[Fact]
-	public void WithoutToolTxtTheToolAsksForTheFolderAndExportsTheBundledTablesThere()
+	// Confirms the folder typed in the setting panel, in the tool's working folder; returns the folder tool.txt names.
+	string ConfirmFolder()
 	{
-		StartTool(null);
-		string screen = Run("dump ToolRoot");
-		Assert.Contains("SettingPanel", screen);
-		Assert.DoesNotContain("MainPanel", screen);
-
-		Run("input ToolRoot/SettingPanel/InputField " + _work);
 		string cwd = Directory.GetCurrentDirectory();
 		Directory.SetCurrentDirectory(_work);
 		try
@@ -49,7 +42,20 @@ public class ToolTests : GameSession, IDisposable
 			Directory.SetCurrentDirectory(cwd);
 		}
 		Assert.Contains("MainPanel", Run("dump ToolRoot"));
-		Assert.Equal(_work, (string)JObject.Parse(File.ReadAllText(Path.Combine(_work, "tool.txt")))["SavePath"]);
+		return (string)JObject.Parse(File.ReadAllText(Path.Combine(_work, "tool.txt")))["SavePath"];
+	}
+
+	// The first start asks for the folder; confirming it exports the bundled Data tables (Resources/Data) there and writes tool.txt.
+	[Fact]
+	public void WithoutToolTxtTheToolAsksForTheFolderAndExportsTheBundledTablesThere()
+	{
+		StartTool(null);
+		string screen = Run("dump ToolRoot");
+		Assert.Contains("SettingPanel", screen);
+		Assert.DoesNotContain("MainPanel", screen);
+
+		Run("input ToolRoot/SettingPanel/InputField " + _work);
+		Assert.Equal(_work, ConfirmFolder());
 		Assert.Equal(11000001, (int)JObject.Parse(File.ReadAllText(Path.Combine(_work, "Card.json")))["data"][0]["index"]);
 	}
 
@@ -65,18 +71,7 @@ public class ToolTests : GameSession, IDisposable
 
 		Run("send ToolRoot ClickSetting", "wait 0.2", "input ToolRoot/SettingPanel/InputField " + export);
 		Assert.Contains("Text \"" + export + "\"", Run("dump ToolRoot/SettingPanel"));
-		string cwd = Directory.GetCurrentDirectory();
-		Directory.SetCurrentDirectory(_work);
-		try
-		{
-			Run("send ToolRoot ClickSettingOk", "wait 0.5");
-		}
-		finally
-		{
-			Directory.SetCurrentDirectory(cwd);
-		}
-		Assert.Contains("MainPanel", Run("dump ToolRoot"));
-		Assert.Equal(export, (string)JObject.Parse(File.ReadAllText(Path.Combine(_work, "tool.txt")))["SavePath"]);
+		Assert.Equal(export, ConfirmFolder());
 
 		// Every table of Resources/Data the client reads is written with its rows (StageWave is the server stand-in's own).
 		string[] tables = Directory.GetFiles(data, "*.json").Select(Path.GetFileName)

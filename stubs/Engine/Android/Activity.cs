@@ -91,7 +91,7 @@ namespace StandIn
 			}
 			// The operator's startup notice, and the rating reward with the store link it opens.
 			update["ShowNotice"] = "1";
-			update["NoticeContent"] = "<p>Welcome, guardian! The guild league opens every Monday.</p>";
+			update["NoticeContent"] = "<p>Welcome back!</p>";
 			update["RateShowFlag"] = "1";
 			update["Url"] = "market://details?id=gl";
 			if (Maintenance != null)
