@@ -19,7 +19,7 @@ public static class Scenes
 	const string ToolList = "+ToolUI_Scroll+content=ListContent";
 	const string ToolCombo = "+ToolUI_Scroll+content=Box/ListContent+ToolUI_ComboBox+ButtonObject=@Tool/ListItem_Text+ListContent=Box/ListContent";
 
-	// A stage background's layers that StageCamera scrolls.
+	// A stage background's layers that StageCamera scrolls; every prefab under Stages/ is one.
 	static readonly string[] Background = { "Near", "Ground", "Far", "Sky" };
 	// A chat row: the leader's illustration and frame, the name, date and text.
 	static readonly string[] UserMessageRow = { "+LogMessageUserInfo+WidgetEnableAnimation", "Illustration+UI2DSprite+LogMessageInfo+InfoType=Illustration",
@@ -87,6 +87,9 @@ public static class Scenes
 			"ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/Name+ToolUI_CardInfo+FieldType=Name", "ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/GutsUpHp+ToolUI_CardInfo+FieldType=GutsUpHp",
 			"ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/Hp+ToolUI_CardInfoEdit+FieldType=Hp", "ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/Hp/InputField+InputField+textComponent=Text",
 			"ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/Att+ToolUI_CardInfoEdit+FieldType=Att", "ToolRoot/BattlePanel/Bottom/ToolCardDetailPanel/Att/InputField+InputField+textComponent=Text",
+			"ToolRoot/BattlePanel/Bottom/ToolMonsterDetailPanel/Name+ToolUI_MonsterInfo+FieldType=Name",
+			"ToolRoot/BattlePanel/Bottom/ToolMonsterDetailPanel/Hp_s+ToolUI_MonsterInfoEdit+FieldType=Hp_s", "ToolRoot/BattlePanel/Bottom/ToolMonsterDetailPanel/Hp_s/InputField+InputField+textComponent=Text",
+			"ToolRoot/BattlePanel/Bottom/ToolMonsterDetailPanel/Att_s+ToolUI_MonsterInfoEdit+FieldType=Att_s", "ToolRoot/BattlePanel/Bottom/ToolMonsterDetailPanel/Att_s/InputField+InputField+textComponent=Text",
 			"ToolRoot/BattlePanel/Top/Party/Slot0-4+ToolUI_Button+ToolUI_CardInfo+FieldType=Name", "ToolRoot/BattlePanel/Top+ToolBattleTopPanel+PartyPanel=Party",
 			"ToolRoot/BattlePanel/Top/Party+ToolPartyPanel+_slotButtonList=Slot0-4", "ToolRoot/BattlePanel/Top/Party/CardList" + ToolList + "+ToolUI_CardList+ButtonObject=@Tool/ListItem_Card+ListContent=ListContent",
 			"ToolRoot/BattlePanel/Top/MonsterPanel/Slot0-4+ToolUI_Button+ToolUI_MonsterInfo+FieldType=Name", "ToolRoot/BattlePanel/Top/MonsterPanel+ToolMonsterPanel+_slotButtonList=Slot0-4",
@@ -231,8 +234,7 @@ public static class Scenes
 				+ "+itemCount=Item0-4/count+inactive",
 			"FailedPopup/Item0-4/count+UILabel", "FailedPopup+NormalStageFailedPopup+itemIcon=Item0-4/icon+itemImage=Item0-4/image+itemLabel=Item0-4/count+inactive" } },
 		{ "UI/Prefab/StagePopupPanel", new[] { "+PausePopup" } },
-		{ "Stages/1_Greenfield/1_Meadow/4010101_1m", Background },
-		{ "Stages/1_Greenfield/1_Meadow/4010102_1m", Background },
+		{ "Stages/*", Background },
 		{ "UI/Prefab/BottomMenuPanel", new[] { "+bottomMenu+PopupEnableTween+SubPopupClosedCheck", "Banner+UITexture+BottomMenuBannerScript+menuPanelRoot=..", "SendMailPopup+inactive" } },
 		{ "UI/Prefab/SettingPanel", new[] { "Sound+SettingOnOffSwitch", "SoundEffect+SettingOnOffSwitch", "Orientation+SettingOnOffSwitch", "TouchEffect+SettingOnOffSwitch",
 			"Notification_FullAp+SettingOnOffSwitch", "+SettingPanel+Sound=Sound+SoundEffect=SoundEffect+Orientation=Orientation+TouchEffect=TouchEffect+Notification_FullAp=Notification_FullAp+PopupEnableTween" } },
@@ -298,7 +300,6 @@ public static class Scenes
 			"settingPanel/BattleDaySettingPopup+GuildBattleDaySetPopup+checkIcon=*7+inactive", "settingPanel/LeaveExecutePopup+GuildLeaveExecutePopup+PopupEnableTween+inactive",
 			"settingPanel+GuildSettingPanel+AuthGuildSettingPopup+PopupEnableTween+inactive", "+GuildSettingDataReceiver" } },
 		{ "Story/Prefab/Prologue1", new[] { "+Prologue1Manager" } },
-		{ "Stages/1_Greenfield/1_Meadow/4010101_2m", Background },
 		{ "UI/Prefab/TutorialDialogue", new[] { "SpeechBox+UILabel", "CenterAnchor", "leftName+UILabel", "centerName+UILabel", "rightName+UILabel", "RenderCamera0-2",
 			"TutorialDataReceiver+TutorialDataReceiver", "TouchCollider", "+UIPanel+Character+DialogueManager+Typewriter+ScreenChanger+TutorialManager+TutorialColliders=Colliders/0-54",
 			"DefaultCollider+UIEventTrigger+onClick=..:NextFunction", "SkipButton+UIEventTrigger+onClick=..:ClickSkip",
@@ -334,7 +335,6 @@ public static class Scenes
 			"ClearPopup+GuildBattleClearPopup+LevelUpObj=LevelUp+expPercentage=Percent0-1+itemIcon=Item0-4/icon+itemAura=Item0-4/aura+itemImage=Item0-4/image"
 				+ "+itemCount=Item0-4/count+inactive",
 			"FailedPopup+GuildBattleFailedPopup+itemIcon=Item0-4/icon+itemImage=Item0-4/image+itemLabel=Item0-4/count+inactive" } },
-		{ "Stages/Guild/GuildStageBackground", Background },
 		{ "Tool/ListItem_Card", new[] { "+Image+ToolUI_Button+ToolUI_ListItem_Card+ToolUI_CardInfo+FieldType=Name" } },
 		{ "Tool/ListItem_Monster", new[] { "+Image+ToolUI_Button+ToolUI_ListItem_Monster+ToolUI_MonsterInfo+FieldType=Name" } },
 		{ "Tool/ListItem_Text", new[] { "+Image+ToolUI_Button+ToolUI_ListItem_Text" } },

@@ -91,6 +91,8 @@ public class StageTests : GameSession
 
 		Run("send " + Result + "/ClearPopup Complete", "send " + Result + "/ClearPopup LoadAnotherScene");
 		Until("SceneRoot/Worldmap/WorldMapFrame/ProvinceMap_1(Clone)/Stage0/starContainer/Star0", 10);
+		// Drops still flying went with the stage's pool.
+		Assert.DoesNotContain(StandIn.Host.Roots, root => root.GetComponent<DropAnimation>() != null);
 		// The level-up raised AP with its maximum: the lobby, counting AP back from the start's countdown, shows the server's.
 		Run("send SceneRoot/menus Touched_Home");
 		Until("SceneRoot/Lobby", 10);

@@ -110,6 +110,39 @@ public class ToolTests : GameSession, IDisposable
 		Assert.Same(hero, UnityEngine.GameObject.Find("ToolRoot/BattlePanel/Bottom/Card0").GetComponent<ToolBattleSlot>().Character);
 	}
 
+	// J48: every stage, wave and time the background panel offers loads a background with the layers StageCamera scrolls.
+	[Fact]
+	public void TheBackgroundPanelLoadsTheChosenStageWaveAndTime()
+	{
+		StartTool(Path.Combine(Player.Root, "Resources", "Data"));
+		Run("send ToolRoot ClickBattle", "wait 0.5", "send ToolRoot/BattlePanel/Top ClickBackgroundButton", "wait 0.2");
+		foreach (string name in new[] { "Greenfield", "Meadow", "Old Bridge", "Normal", "Wave2", "Night" })
+			Run("send ToolRoot/BattlePanel/Top/BackgroundPanel ClickComboButton " + name);
+		Run("send ToolRoot/BattlePanel/Top/BackgroundPanel ClickApply", "wait 0.5");
+		Assert.Equal(new[] { "Near", "Ground", "Far", "Sky" }, Run("dump 4010102_2n(Clone)").Split('\n').Skip(1).Select(line => line.Trim()).Where(line => line != "").ToArray());
+		Assert.Null(UnityEngine.GameObject.Find("4010101_1m(Clone)"));
+	}
+
+	// J48: a monster's value typed in its detail panel is applied to the data the next summon takes; Revert reads the table again.
+	[Fact]
+	public void AMonsterValueIsEditedAppliedAndReverted()
+	{
+		const string panel = "ToolRoot/BattlePanel/Bottom/ToolMonsterDetailPanel";
+		StartTool(Path.Combine(Player.Root, "Resources", "Data"));
+		Run("send ToolRoot ClickBattle", "wait 0.5", "send ToolRoot/BattlePanel/Top ClickMonsterButton", "send ToolRoot/BattlePanel/Top/MonsterPanel ClickSlot 0",
+			"send ToolRoot/BattlePanel/Top/MonsterPanel SelectMonster 12000002", "send ToolRoot/BattlePanel/Top/MonsterPanel ClickApply",
+			"send ToolRoot/BattlePanel/Bottom ClickMonsterModify 0", "wait 0.2");
+		Assert.Contains("Value \"Wolf\"", Run("dump " + panel + "/Name"));
+
+		Run("input " + panel + "/Hp_s/InputField 999", "send " + panel + "/Hp_s ChangeValue " + panel + "/Hp_s/InputField/Text", "send " + panel + " ClickApply",
+			"send ToolRoot/BattlePanel/Bottom ClickMonster 0", "wait 0.2");
+		Assert.Equal(999, UnityEngine.GameObject.Find("ToolRoot/MessageRoot/Characters/Monster_0").GetComponent<MonsterCharacter>().MonsterData.Hp_s);
+
+		Run("send " + panel + " ClickRevert", "wait 0.2");
+		Assert.Equal(10, LocalDataManager.Instance.TryGetData<MonsterData>(LocalDataManager.Type.Monster, 12000002).Hp_s);
+		Assert.Contains("Value \"10\"", Run("dump " + panel + "/Hp_s"));
+	}
+
 	void IDisposable.Dispose()
 	{
 		Dispose();

@@ -47,7 +47,6 @@ namespace PathologicalGames
 				return false;
 			}
 			pools.Remove(poolName);
-			pool.DestroyInstances();
 			Object.Destroy(pool);
 			return true;
 		}

@@ -38,9 +38,11 @@ namespace PathologicalGames
 			PoolManager.Pools.Add(this);
 		}
 
+		// A destroyed pool takes its instances with it, spawned ones that were moved out from under it too.
 		void OnDestroy()
 		{
 			PoolManager.Pools.Remove(this);
+			DestroyInstances();
 		}
 
 		public void CreatePrefabPool(PrefabPool prefabPool)

@@ -96,7 +96,7 @@ namespace UnityEngine
 			string name = LastSegment(path);
 			GameObject prefab = GameObject.Template(name);
 			Action<GameObject> build;
-			if (Host.Prefabs != null && Host.Prefabs.TryGetValue(path, out build))
+			if (Host.Prefabs != null && (Host.Prefabs.TryGetValue(path, out build) || FolderRule(path, out build)))
 			{
 				Loop.building++;
 				try
@@ -116,6 +116,17 @@ namespace UnityEngine
 				prefab.AddComponent(script);
 			}
 			return prefab;
+		}
+
+		// A key "Folder/*" builds every prefab under Folder that has no key of its own.
+		static bool FolderRule(string path, out Action<GameObject> build)
+		{
+			build = null;
+			for (int slash = path.LastIndexOf('/'); slash > 0 && build == null; slash = path.LastIndexOf('/', slash - 1))
+			{
+				Host.Prefabs.TryGetValue(path.Substring(0, slash + 1) + "*", out build);
+			}
+			return build != null;
 		}
 
 		static string TextFile(string path)
