@@ -154,6 +154,11 @@ public class BannerManager : Singleton<BannerManager>
 			return;
 		}
 
+		if (null == _bannerInfos)
+		{
+			return;
+		}
+
 		_waiting = true;
 		_currentRequestType = _requestList.Dequeue();
 		
@@ -161,8 +166,8 @@ public class BannerManager : Singleton<BannerManager>
 		switch (_currentRequestType)
 		{
 			case BannerType.Lobby_Big:
-				// Expects the banner info to be loaded; a request handled before that throws on
-				// the null _bannerInfos.
+				// Expects the banner info to be loaded; a request made before that stays queued
+				// until the info arrives.
 				_requestTextureInfo.Enqueue(_bannerInfos.lobby_big);
 				break;
 			case BannerType.Lobby_Small:
@@ -222,10 +227,10 @@ public class BannerManager : Singleton<BannerManager>
 
 	private void WebLoadedImage(string url, Texture2D texture)
 	{
-		// A failed download returns without continuing, so _waiting stays true and no later
-		// request is processed.
+		// A failed download skips this image and continues with the next one.
 		if (null == texture)
 		{
+			RequestTexture();
 			return;
 		}
 
