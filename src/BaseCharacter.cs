@@ -348,9 +348,10 @@ public class BaseCharacter : MonoBehaviour
 	//----------------------------------------------------------------------------
 	private void OnDisable()
 	{
-		// Stopping coroutines drops label coroutines in progress, but their queue entries stay and
-		// keep delaying later labels.
+		// Stopping coroutines drops label coroutines in progress, so their queue entries are
+		// cleared as well.
 		StopAllCoroutines();
+		_damageLabelCheckQueue.Clear();
 	
 		_lastAnimationName = string.Empty;
 
