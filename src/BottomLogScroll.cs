@@ -133,17 +133,21 @@ public class BottomLogScroll : MonoBehaviour
             text = text.Substring(0, _limitLength) + "...";
 
         // While a message is showing, the notice goes in front of the first normal message. If the
-        // queue has only notices or is empty, the notice is dropped.
+        // queue has only notices or is empty, the notice goes at the end.
         if (_delay)
         {
+            bool queued = false;
             for (int i = 0; i < _textList.Count; i++)
             {
                 if (_textList[i].Type == LabelInfo.LabelType.Normal)
                 {
                     _textList.Insert(i, new LabelInfo(LabelInfo.LabelType.Notice, text));
+                    queued = true;
                     break;
                 }
             }
+            if (!queued)
+                _textList.Add(new LabelInfo(LabelInfo.LabelType.Notice, text));
         }
         else
         {
