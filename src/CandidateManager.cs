@@ -125,6 +125,11 @@ public class CandidateManager : MonoBehaviour
 	public void CurrentSortTypeIs(UI.EnabledSortType sorttype)
 	{
 		currentSortType = sorttype;
+		// While cards are still being built, cardGenerator applies currentSortType once it finishes.
+		if(_CharacterCardObject.Exists(card => card.CardObject == null))
+		{
+			return;
+		}
         switch(sorttype)
 		{			
 		case UI.EnabledSortType.Default:
