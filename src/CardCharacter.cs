@@ -442,7 +442,7 @@ public class CardCharacter : BaseCharacter
 			float lvValue = 1f;
 
 			//アビリティ属性値
-			float attributeValue = _cardData.AttributeCorrection[(int)targetAttribute];
+			float attributeValue = _cardData.AttributeCorrection[(int)targetAttribute] / 100f;
 			float addAttributeValue = 0f;
 			switch(targetAttribute)
 			{
