@@ -102,7 +102,8 @@ public class CardCureAttackState : global::AttackState
 					int attackCount = card.CardData.MultipleAttackCount - 1;
 					for(int index = 0; index < characterList.Count; index++)
 					{
-						if(_targetCard != characterList[index])
+						if(_targetCard != characterList[index] && EnableCardCure(characterList[index]) &&
+						   Character.GetAttackRange() >= Mathf.Abs((int)(characterList[index].Position.x - Character.Position.x)))
 						{
 							if(0 >= attackCount)
 							{
