@@ -78,6 +78,7 @@ public class CardManagement : MonoBehaviour
 				Sell_Possibility = data.CardData[i].Sell_Possibility,
 				Upgrade_Possibility = data.CardData[i].Upgrade_Possibility,
 				CanAwake = data.CardData[i].CanAwake,
+				uniqueId = data.CardData[i].uniqueId,
 			};
 			
 			CardInfo.Add(temp);
