@@ -756,6 +756,7 @@ public class Character : MonoBehaviour {
     }
 
     public void BackButtonTouched() {
+        if(CurrentIndex <= 0) return;
 
         // Live portraits are saved only on the first back tap of a run. Later taps would otherwise
         // save the rebuilt log copies over them.
@@ -774,8 +775,8 @@ public class Character : MonoBehaviour {
         }
 
         // The broadcast also reaches this component's own CurrentIndexModifierMinus, so
-        // CurrentIndex is already decremented when showLog reads it. At index 0 it goes negative
-        // and the lookup throws.
+        // CurrentIndex is already decremented when showLog reads it. At index 0 the tap is
+        // ignored, since there is no earlier entry.
         transform.root.BroadcastMessage("CurrentIndexModifierMinus"); // 카운팅... Dialogue.cs에서
         
         showLog();
