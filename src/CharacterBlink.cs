@@ -51,7 +51,17 @@ public class CharacterBlink : MonoBehaviour
 
 	public void Stop()
 	{
+		if (_changeColor && null != _shader)
+		{
+			// Clear the tint so a flash stopped partway does not leave the character grey.
+			_color.r = 0.0f;
+			_color.g = 0.0f;
+			_color.b = 0.0f;
+			for( int i = 0; i < renderer.materials.Length; ++i )
+				renderer.materials[i].color = _color;
+		}
 		_changeColor = false;
+		_invers = false;
 	}
 
 	void Update()
