@@ -302,6 +302,12 @@ public class CharacterCardForManager : MonoBehaviour
     /// <param name="grade"></param>
     void PrintLabelBG(int grade)
     {
+        for (int i = 0; i < Grade.Length; i++)
+        {
+            Grade[i].SetActive(false);
+        }
+        grade4BorderEffect.SetActive(false);
+        grade5BorderEffect.SetActive(false);
         if (grade > 0)
         {
             for (int i = 0; i < grade; i++)
@@ -347,6 +353,10 @@ public class CharacterCardForManager : MonoBehaviour
     /// <param name="grade"></param>
     void PrintMonsterGradeStar(int grade)
     {
+        for (int i = 0; i < MonsterGrade.Length; i++)
+        {
+            MonsterGrade[i].SetActive(false);
+        }
         if (grade > 0)
         {
             for (int i = 0; i < grade; i++)
