@@ -294,7 +294,6 @@ public class CharacterManager : MonoBehaviour
 	public BaseCharacter GetFurthermostCharacter(int characterType, float basePosX)
 	{
 		BaseCharacter character = null;
-		List<BaseCharacter> characterList = new List<BaseCharacter>();
 		List<BaseCharacter> tempCardCharacterList = null;
 		List<BaseCharacter> tempMonsterCharacterList = null;
 
@@ -359,7 +358,8 @@ public class CharacterManager : MonoBehaviour
 			temp = Mathf.Abs(basePosX - _user.DamagePoint.x);
 			if(temp2 < temp)
 			{
-				characterList.Add(_user);
+				temp2 = temp;
+				character = _user;
 			}
 		}
 
