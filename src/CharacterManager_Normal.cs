@@ -161,12 +161,12 @@ public class CharacterManager_Normal : CharacterManager
 	{
 		for (int i = 0; i < _cardCharacterList.Count; i++)
 		{
-			Singleton<ResourceManager>.Instance.Despawn(ResourceType.GameObjectPool.MonsterCharacter, _cardCharacterList[i].transform, 0f);
+			Singleton<ResourceManager>.Instance.Despawn(ResourceType.GameObjectPool.CardCharacter, _cardCharacterList[i].transform, 0f);
 		}
 
 		for (int i = 0; i < _monsterCharacterList.Count; i++)
 		{
-			Singleton<ResourceManager>.Instance.Despawn(ResourceType.GameObjectPool.CardCharacter, _monsterCharacterList[i].transform, 0f);
+			Singleton<ResourceManager>.Instance.Despawn(ResourceType.GameObjectPool.MonsterCharacter, _monsterCharacterList[i].transform, 0f);
 		}
 	}
 
@@ -220,11 +220,8 @@ public class CharacterManager_Normal : CharacterManager
 	{
 		if (_supportReady && 0 < _supporterDataList.Count && false == _summonSupporterLoading)
 		{
-            // The delay is reset to zero every frame, so the subtraction below always makes it
-            // negative and a supporter is summoned on every eligible frame; the random 1–4 value
-            // is never waited on.
-            _supporterSummonDelay = 0;
-
+            // The delay counts down on each eligible frame; when it runs out a supporter is
+            // summoned and a new random 1–4 second delay begins.
             _supporterSummonDelay -= Time.deltaTime;
             if (0 > _supporterSummonDelay)
             {
