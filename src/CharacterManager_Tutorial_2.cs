@@ -148,12 +148,12 @@ public class CharacterManager_Tutorial_2 : CharacterManager
 	{
 		for (int i = 0; i < _cardCharacterList.Count; i++)
 		{
-			Singleton<ResourceManager>.Instance.Despawn(ResourceType.GameObjectPool.MonsterCharacter, _cardCharacterList[i].transform, 0f);
+			Singleton<ResourceManager>.Instance.Despawn(ResourceType.GameObjectPool.CardCharacter, _cardCharacterList[i].transform, 0f);
 		}
 
 		for (int i = 0; i < _monsterCharacterList.Count; i++)
 		{
-			Singleton<ResourceManager>.Instance.Despawn(ResourceType.GameObjectPool.CardCharacter, _monsterCharacterList[i].transform, 0f);
+			Singleton<ResourceManager>.Instance.Despawn(ResourceType.GameObjectPool.MonsterCharacter, _monsterCharacterList[i].transform, 0f);
 		}
 	}
 
