@@ -40,6 +40,7 @@ public class DetailViewManagement_ScoutScene : MonoBehaviour {
 	public UILabel MonsterSize;
 	
 	public GameObject[] RuneSlot;
+	Texture[] emptyRuneSlotTexture;
 	
 	public UICenterOnChild InformationGrid; 
 	public GameObject StatusGraph;
@@ -64,10 +65,9 @@ public class DetailViewManagement_ScoutScene : MonoBehaviour {
 	void PrintLabel(CardDetailInformation data){
 		CharacterIllust.mainTexture = ResourceManager.Instance.GetTexture(ResourceType.Texture.CardIllustration,data.IllustId);
 		
-		// Stars are only switched on, never off, so a lower grade after a higher one still shows
-		// the old ones; Grade must have at least data.Grade items.
-		for(int i=0; i<data.Grade; i++){
-			Grade[i].SetActive(true);
+		// Stars up to data.Grade are switched on and the rest off.
+		for(int i=0; i<Grade.Length; i++){
+			Grade[i].SetActive(i < data.Grade);
 		}
 		
 		Attribute.text = data.Attribute.ToString();
@@ -90,17 +90,27 @@ public class DetailViewManagement_ScoutScene : MonoBehaviour {
 		VersusLight.text = data.VersusLight.ToString();
 		VersusDark.text = data.VersusDark.ToString();
 		MonsterName.text = data.MonsterName_Equipped.ToString();
-		for(int i=0;i<data.MonsterGrade;i++){
-			MonsterGrade[i].SetActive(true);
+		for(int i=0;i<MonsterGrade.Length;i++){
+			MonsterGrade[i].SetActive(i < data.MonsterGrade);
 		}
 		MonsterSize.text = data.MonsterSize.ToString();
-		for(int i=0; i<data.MaxRuneSlot; i++){
-			RuneSlot[i].SetActive(true);
+		for(int i=0; i<RuneSlot.Length; i++){
+			RuneSlot[i].SetActive(i < data.MaxRuneSlot);
+		}
+		// The slots' own textures are kept from the first call and put back on slots without a rune.
+		if(emptyRuneSlotTexture == null){
+			emptyRuneSlotTexture = new Texture[RuneSlot.Length];
+			for(int i=0; i<RuneSlot.Length; i++){
+				emptyRuneSlotTexture[i] = RuneSlot[i].GetComponent<UITexture>().mainTexture;
+			}
 		}
 		// Equipped runes fill slots from index 0; there must be at least as many slots as equipped
 		// runes.
 		for(int i=0; i<data.RuneId_Equipped.Count;i++){
 			RuneSlot[i].GetComponent<UITexture>().mainTexture = ResourceManager.Instance.GetTexture(ResourceType.Texture.UI_Image, data.RuneId_Equipped[i]);
+		}
+		for(int i=data.RuneId_Equipped.Count; i<RuneSlot.Length; i++){
+			RuneSlot[i].GetComponent<UITexture>().mainTexture = emptyRuneSlotTexture[i];
 		}
 		
 		
