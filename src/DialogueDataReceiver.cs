@@ -115,6 +115,7 @@ public class DialogueDataReceiver : MonoBehaviour
 			List<string> row = new List<string>();
 			while(csvReader.ReadRow(row))
 			{
+				if(row.Count == 0) { continue; }
 				if(row[0].Length > 0)
 				{
                     DialogueCartridge eachCart = new DialogueCartridge();
@@ -161,7 +162,7 @@ public class DialogueDataReceiver : MonoBehaviour
                     else { Data.Cartridge[plusIndex].Emotion.Add(string.Empty); }
                     // Without a twelfth column the whole step's Function list becomes null, even
                     // if earlier rows in the step had one.
-                    if (!(row.Count < 12))
+                    if (!(row.Count < 12) && Data.Cartridge[plusIndex].Function != null)
                     {
                         if (!row[11].Equals(string.Empty)) { Data.Cartridge[plusIndex].Function.Add(System.Convert.ToInt32(row[11])); }
                         else { Data.Cartridge[plusIndex].Function.Add(0); }
