@@ -34,6 +34,7 @@ public class DialogueManager : MonoBehaviour
 
 
     private bool _clickedSkipButton; 
+    private bool _sceneEndSent;
 	
 	void Awake()
 	{
@@ -47,6 +48,7 @@ public class DialogueManager : MonoBehaviour
     public void DialogueDataIs(DialogueData data)
     {
         Data = data;
+        _sceneEndSent = false;
 		SetUserName ();
         CurrentCartridge = Data.startLine;
         transform.root.BroadcastMessage("ScreenChangeReceiver", Data.Cartridge[CurrentCartridge].BackgroundID[0]);
@@ -90,7 +92,7 @@ public class DialogueManager : MonoBehaviour
 						Data.Cartridge[i].CharacterName[j] = UserName;
 				}
 			}
-			transform.root.BroadcastMessage("forTutorialNameChanger" , name, SendMessageOptions.DontRequireReceiver);
+			transform.root.BroadcastMessage("forTutorialNameChanger" , UserName, SendMessageOptions.DontRequireReceiver);
 		}
 		transform.root.BroadcastMessage("CharacterReceiver", Data);
 		Debug.Log ("User name set");
@@ -139,8 +141,9 @@ public class DialogueManager : MonoBehaviour
         {
             _statCheckerCoroutine = StartCoroutine(StatChecker());
         }
-        else if(_isFunctionComplete == true && Data.Cartridge.Count <= CurrentCartridge)
+        else if(_isFunctionComplete == true && Data.Cartridge.Count <= CurrentCartridge && !_sceneEndSent)
            {
+				_sceneEndSent = true;
 				if (_forTestBuild){
 					transform.root.BroadcastMessage (MessageID.DialogMsg.DialogueSceneEnd.ToString());
 					Debug.Log ("Tutorial end");
