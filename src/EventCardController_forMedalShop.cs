@@ -27,9 +27,9 @@ public class EventCardController_forMedalShop : MonoBehaviour
 
 		// Old cards are destroyed before new ones are made, so a refresh does not stack
 		// duplicates.
-		if(card1 != null && card1.activeInHierarchy == true) Destroy(card1);
+		if(card1 != null) Destroy(card1);
 
-		if(card2 != null && card2.activeInHierarchy == true) Destroy(card2);
+		if(card2 != null) Destroy(card2);
 
 
 		switch(data.Count)
