@@ -19,8 +19,6 @@ public class EventDungeonInfo : BaseDungeonInfo {
     
     private Dictionary<int, int>                _eventDungeonList                       = new Dictionary<int, int>();
 
-    private int                                 _eventDungeonId                         = 0;
-    private int                                 _eventDungeonClearedLevelIndex          = 0;
     private int                                 _localIndex                             = 0;
     private int                                 _requestDungeonId                       = 0;
     private RequestEventDungeonDataDelegate     _requestEventDungeonDataDelegate        = null;
@@ -78,7 +76,7 @@ public class EventDungeonInfo : BaseDungeonInfo {
                         
                     SelectData  selectData = new SelectData() { 
                         DungeonType     = Type_Dungeon.EventDungeon, 
-                        Ddata           = GetDifficultData(_eventDungeonClearedLevelIndex, easyIndex, normalIndex, hardIndex, veryhardIndex), 
+                        Ddata           = GetDifficultData(_eventDungeonList[_requestDungeonId], easyIndex, normalIndex, hardIndex, veryhardIndex), 
                         Ppage           = GetPartyPage(), 
                         Rpage           = GetRewardPage(eventStageData.DropMonsterList, eventStageData.DropRuneList, eventStageData.DropUpgradeStoneList) 
                     };  
@@ -129,7 +127,7 @@ public class EventDungeonInfo : BaseDungeonInfo {
                     StageInfoManager.Instance.DungeonBeginScene = Singleton<SceneManager>.Instance.CurrentSceneName;
                 
                     // First-clear rewards are staged only while the cleared level index is 0.
-                    if (0 == _eventDungeonClearedLevelIndex) {
+                    if (0 == _eventDungeonList[_requestDungeonId]) {
                         StageInfoManager.Instance.StageEventDungeon.FirstClearGold        = eventStageData.FirstGold;
                         StageInfoManager.Instance.StageEventDungeon.FirstClearMedal         = eventStageData.FirstMedal;
                         StageInfoManager.Instance.StageEventDungeon.FirstClearDiamond     = eventStageData.FirstDiamond;
@@ -189,7 +187,6 @@ public class EventDungeonInfo : BaseDungeonInfo {
         // next request fetches again, and the pending callback stays set.
         _eventDungeonStageDataList = null;
         _eventDungeonList.Clear();
-        _eventDungeonClearedLevelIndex          = 0;
 
         PacketGetEventDungeonList packetGetEventDungeonList         = packet as PacketGetEventDungeonList;
         if (0 == packetGetEventDungeonList.Recv.Result) {
@@ -218,11 +215,6 @@ public class EventDungeonInfo : BaseDungeonInfo {
                         }    
                     }
                     
-                    // Overwritten on each pass, so after the loop these hold the values of the
-                    // last event enumerated. SendEventDungeon, the select page and StartDungeon
-                    // read them.
-                    _eventDungeonClearedLevelIndex      = pair.Value;
-                    _eventDungeonId                     = pair.Key;
                     _eventDungeonStageDataList.Add(pair.Key, list);
                 }
                 
@@ -252,7 +244,7 @@ public class EventDungeonInfo : BaseDungeonInfo {
                 if (null != eventStageData) {
                     if (_localIndex == eventStageData.LocalIndex) {
                         EventDungeonData    eventDungeonData = new EventDungeonData();
-                        eventDungeonData.ClearProgress      = _eventDungeonClearedLevelIndex;
+                        eventDungeonData.ClearProgress      = _eventDungeonList[eventStageData.EventId];
                         eventDungeonData.EachDiffNeedAP = new int[4];
                         // Fills slots 0 to 3 from Easy through VeryHard, which relies on Easy
                         // being 1 and the four levels being consecutive. For example, VeryHard as
@@ -260,7 +252,7 @@ public class EventDungeonInfo : BaseDungeonInfo {
                         for (Type_StageDifficultyLevelIndex i = Type_StageDifficultyLevelIndex.Easy; (int)i < 5; i++) {
                             eventDungeonData.EachDiffNeedAP[(int)i - 1] = GetNeedAp(i, etr.Current);
                         }
-                        eventDungeonData.EventDungeonId     = _eventDungeonId;
+                        eventDungeonData.EventDungeonId     = eventStageData.EventId;
                                                         
                         transform.root.BroadcastMessage(MessageID.WorldmapMsg.SetEventDungeonData.ToString(), eventDungeonData, SendMessageOptions.DontRequireReceiver);
                         break;
