@@ -273,7 +273,7 @@ public class EventStageData : BaseData
         json.Add("end_date", EndDate);
         json.Add("local", LocalIndex);
         json.Add("difficulty", (int)DifficultyIndex);
-        json.Add("wave_list", WaveList);
+        json.Add("wave_list", WaveList.ToArray());
         json.Add("attribute", Attribute.ToString());
         json.Add("use_bp", UseBp);
         json.Add("exp", Exp);
