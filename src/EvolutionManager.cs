@@ -53,14 +53,17 @@ public class EvolutionManager : MonoBehaviour
 		TextPrint();
 		characterCardIcon.sprite2D = Singleton<ResourceManager>.Instance.GetSprite(ResourceType.Sprite.CardIllustration_Square,Data.illustId);
 		gradeFrame.mainTexture = Singleton<ResourceManager>.Instance.GetTexture(ResourceType.Texture.UI_Image,"thumbnail"+Data.Grade.ToString());
-		// Requires at least two items whenever any exist; TextPrint reads item[0] and item[1]
-		// unconditionally.
+		// Sets the icon of each item that exists; TextPrint likewise reads only the items
+		// present.
 		if(Data.item.Count >0)
 		{
 			itemIcon0.mainTexture = Singleton<ResourceManager>.Instance.GetTexture(ResourceType.Texture.UI_Image,Data.item[0].itemId);
 			itemIcon0.MakePixelPerfect();
-			itemIcon1.mainTexture = Singleton<ResourceManager>.Instance.GetTexture(ResourceType.Texture.UI_Image,Data.item[1].itemId);
-			itemIcon1.MakePixelPerfect();
+			if(Data.item.Count > 1)
+			{
+				itemIcon1.mainTexture = Singleton<ResourceManager>.Instance.GetTexture(ResourceType.Texture.UI_Image,Data.item[1].itemId);
+				itemIcon1.MakePixelPerfect();
+			}
 		}
 
 		// Even grades shift the star row by 10 so the stars stay centered, e.g. grade 4.
@@ -96,6 +99,8 @@ public class EvolutionManager : MonoBehaviour
 		
 		System.Text.StringBuilder sb = new System.Text.StringBuilder();
 		
+		if(Data.item.Count > 0)
+		{
 		sb.Append ("Need : ");
 		sb.Append (Data.item[0].NeedsPiece.ToString());
 		needsItemCount0.text = sb.ToString ();
@@ -114,7 +119,10 @@ public class EvolutionManager : MonoBehaviour
 			notEnoughItem0.text = sb.ToString();
 			sb.Remove(0,sb.Length);
 		}
+		}
 		
+		if(Data.item.Count > 1)
+		{
 		sb.Append ("Need : ");
 		sb.Append(Data.item[1].NeedsPiece.ToString());
 		needsItemCount1.text = sb.ToString();
@@ -129,6 +137,7 @@ public class EvolutionManager : MonoBehaviour
 			sb.Append((Data.item[1].NeedsPiece - Data.item[1].CurrentPiece).ToString());
 			notEnoughItem1.text = sb.ToString();
 			sb.Remove(0,sb.Length);
+		}
 		}
 	}
 	
