@@ -51,6 +51,7 @@ public class FilterButton : MonoBehaviour {
 
 		Default.enabled = true;
 		LevelUp.enabled = true;
+		Sell.enabled = true;
 		Evolve.enabled = true;
 
 		all.mainTexture = defaultRed;
