@@ -19,7 +19,7 @@ public class GoldInform : MonoBehaviour {
 	{
 		get {return GoldData;}
 		set	{
-			if(value <= 4){
+			if(value >= 0){
 				GoldData = value;
 				GoldLabel.text = Gold.ToString("N0"); 
 				return;
