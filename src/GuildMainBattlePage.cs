@@ -50,6 +50,7 @@ public class GuildMainBattlePage : MonoBehaviour
 
             // tagIndex stops at 4, so tag slot 4 is the last one written.
             if(tagIndex < 4) tagIndex++;
+            else break;
         }
     }
 
