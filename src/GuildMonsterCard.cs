@@ -145,13 +145,19 @@ public class GuildMonsterCard : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The modifier is kept from earlier, so a new list appears at the current scroll page. Slots
-	/// with no item at page zero are hidden.
+	/// The modifier is kept from earlier, so a new list appears at the current scroll page, or at
+	/// the last page that still holds this slot's item. Slots with no item at page zero are hidden.
 	/// </summary>
 	public void SetData(List<GuildDefenceMonster> MonsterCardData)
 	{
 		this.Data = MonsterCardData;
 		this.currentIndex = Convert.ToInt32(base.gameObject.name) + this.currentIndexModifier * 10;
+		while (this.currentIndex >= this.Data.Count && this.currentIndexModifier > 0)
+		{
+			this.currentIndexModifier--;
+			this.currentIndex -= 10;
+			base.transform.localPosition = new Vector3((float)this.currentIndex * this.cardToCardDistance, 0f, 0f);
+		}
 		if (Convert.ToInt32(base.gameObject.name) >= this.Data.Count)
 		{
 			base.gameObject.SetActive(false);
