@@ -244,7 +244,10 @@ public class GuildScene : MonoBehaviour
         }
 
         RequestGuildBattleData();
-        InputAuthority(recvPacket);
+        if (recvPacket.Recv.Result == 0)
+        {
+            InputAuthority(recvPacket);
+        }
         transform.root.BroadcastMessage("OpenGuildMainPanel", SendMessageOptions.DontRequireReceiver);
         transform.root.BroadcastMessage(MessageID.GuildUIMsg.SetGuildMainData.ToString(), data, SendMessageOptions.DontRequireReceiver);
     }
@@ -401,14 +404,7 @@ public class GuildScene : MonoBehaviour
             // Sets the number of info replies to wait for and sends one info request per index up
             // to that count. The same count is used by RecvGuildListIs to decide when all replies
             // are in.
-            if (guildListCount > recvPacket.Recv.GuildIdList.Count)
-            {
-                currentPacketCount = guildListCount;
-            }
-            else
-            {
-                currentPacketCount = recvPacket.Recv.GuildIdList.Count;
-            }
+            currentPacketCount = recvPacket.Recv.GuildIdList.Count;
 
             // Each guild's details come from a separate info request, and the replies are
             // collected in RecvGuildListIs.
@@ -450,14 +446,7 @@ public class GuildScene : MonoBehaviour
             }
 
 
-            if (guildListCount > recvPacket.Recv.GuildIdList.Count)
-            {
-                currentPacketCount = guildListCount;
-            }
-            else
-            {
-                currentPacketCount = recvPacket.Recv.GuildIdList.Count;
-            }
+            currentPacketCount = recvPacket.Recv.GuildIdList.Count;
 
             // This runs only after the list count was checked above zero.
             if (currentPacketCount == 0)
@@ -657,13 +646,14 @@ public class GuildScene : MonoBehaviour
 
     /// <summary>
     /// Each member's rank is 1 plus the number of members with strictly more GP, so ties share a
-    /// rank. For example, GP 50, 80 and 80 give ranks 3, 1 and 1. Ranks are added to the existing
-    /// memberRank, which the member data is built with as 1.
+    /// rank. For example, GP 50, 80 and 80 give ranks 3, 1 and 1. Each memberRank is reset to 1
+    /// before counting.
     /// </summary>
     List<GuildMember> MemberRankCalculator(List<GuildMember> data)
     {
         for (int i = 0; i < data.Count; i++)
         {   
+            data[i].memberRank = 1;
             for (int j = 0; j < data.Count; j++)
             {
                 if (data[i].uniqueId == data[j].uniqueId)
