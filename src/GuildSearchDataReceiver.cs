@@ -50,17 +50,18 @@ public class GuildSearchDataReceiver : MonoBehaviour
 
 	private void AddGuildListData(GuildSearchResultData data)
 	{
-		// If the id is already in the list, that entry is replaced and the function returns
-		// without broadcasting. A refresh is only broadcast when the id is new, and the new entry
-		// is not added to the list.
+		// If the id is already in the list, that entry is replaced; otherwise the new entry is
+		// added to the list. A refresh is broadcast in both cases.
 		for(int i = 0; i < Data.Count; i++)
 		{
 			if(Data[i].guildUniqueId.Equals(data.guildUniqueId) == true)
 			{
 				Data[i] = data;
+				transform.root.BroadcastMessage("RefreshedGuildSearchData");
 				return;
 			}
 		}
+		Data.Add(data);
 		transform.root.BroadcastMessage("RefreshedGuildSearchData");
 	}
 
