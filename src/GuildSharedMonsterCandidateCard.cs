@@ -79,7 +79,7 @@ public class GuildSharedMonsterCandidateCard : MonoBehaviour
 		}
 		while (true)
 		{
-			if (base.transform.position.x < this.leftToleranceX && this.currentIndex + 10 < this.Data.Count)
+			if (base.transform.position.x < this.leftToleranceX && this.currentIndexModifier * 10 + Convert.ToInt32(base.gameObject.name) + 10 < this.Data.Count)
 			{
 				this.currentIndexModifier++;
 				this.currentIndex = this.currentIndexModifier * 10 + Convert.ToInt32(base.gameObject.name);
