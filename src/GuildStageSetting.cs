@@ -89,6 +89,7 @@ public class GuildStageSetting : MonoBehaviour
 	{
 		List<string> list = new List<string>(_loadSpriteList.Keys);
 		List<string> loadList = new List<string>();
+		Dictionary<string, List<SpriteRenderer> > fallbackSpriteList = new Dictionary<string, List<SpriteRenderer> >();
 
 		Dictionary<string, Sprite> spriteList = null;
 		Singleton<ResourceManager>.Instance.GetSpriteList(ResourceType.Sprite.StageImage, list,
@@ -116,6 +117,7 @@ public class GuildStageSetting : MonoBehaviour
 							path = findSpriteRenderer[0].name;
 
 						loadList.Add(path);
+						fallbackSpriteList[path] = findSpriteRenderer;
 					}
 				}
 			}
@@ -130,7 +132,7 @@ public class GuildStageSetting : MonoBehaviour
 			List<SpriteRenderer> findSpriteRenderer = null;
 			foreach(var iter in spriteList)
 			{
-				if(_loadSpriteList.TryGetValue(iter.Key, out findSpriteRenderer))
+				if(fallbackSpriteList.TryGetValue(iter.Key, out findSpriteRenderer))
 				{
 					Sprite sprite = iter.Value;
 
