@@ -58,8 +58,8 @@ public class GuildTagPrefab : MonoBehaviour
 		 	
 		gameObject.SetActive(true);
 
-		// currentIndexModifier is not reset here, so a new list shows the same page of rows the
-		// old one was on.
+		// currentIndexModifier is reset here, so a new list starts from its first block of rows.
+		currentIndexModifier = 0;
 		PrintLabel(currentIndexModifier * 7 + System.Convert.ToInt32(gameObject.name));
 
 	}
