@@ -63,9 +63,9 @@ public class Guild_DefenceMonsterCard : MonoBehaviour
 			this.illust.sprite2D = Singleton<ResourceManager>.Instance.GetSprite(ResourceType.Sprite.MonsterIllustration_Square_Small, data.illustId);
 			// Lights the first grade stars. The grade must be at most 5, since Stars holds five
 			// entries.
-			for (int i = 0; i < data.grade; i++)
+			for (int i = 0; i < 5; i++)
 			{
-				this.Stars[i].alpha = 1f;
+				this.Stars[i].alpha = (i < data.grade) ? 1f : 0f;
 			}
 			this.attributeIcon.alpha = 1f;
 			switch (data.attribute)
