@@ -38,6 +38,7 @@ public class HeroAlbumScene : MonoBehaviour
         {
             if (ChangeLeader(Singleton<UserManager>.Instance.UserData.LeaderCard) == true)
             {
+                leaderIndex = Singleton<UserManager>.Instance.UserData.LeaderCard;
                 RequestLocalAlbumData();
             }
         }
@@ -438,7 +439,8 @@ public class HeroAlbumScene : MonoBehaviour
             {
                 if (AlbumData.cardList[i].index == dataPacket.Send.CardIndex)
                 {
-                    if (AlbumData.cardList[i].printType == AlbumPrintType.UseAndStored)
+                    if (AlbumData.cardList[i].printType == AlbumPrintType.UseAndStored ||
+                        (AlbumData.cardList[i].printType == AlbumPrintType.Leader && AlbumData.cardList[i].storedLevel > 0))
                     {
                         int leaderPlus = 0;
                         if (0 < AlbumData.cardList[i].storedLevel)
