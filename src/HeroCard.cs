@@ -266,7 +266,7 @@ public class HeroCard : MonoBehaviour
 		while (true) {
 			pressedTime += Time.deltaTime;
 
-			if (Input.touchCount < 0)
+			if (Input.touchCount > 0)
 			{
 				Touch touch = Input.GetTouch(0);
 
@@ -284,10 +284,10 @@ public class HeroCard : MonoBehaviour
 
 				if (startTouchPos != Vector2.zero && currentTouchPos != Vector2.zero)
 				{
-					if (startTouchPos.x + touchThreshold > currentTouchPos.x || 
-						startTouchPos.x - touchThreshold < currentTouchPos.x || 
+					if (startTouchPos.x + touchThreshold < currentTouchPos.x || 
+						startTouchPos.x - touchThreshold > currentTouchPos.x || 
 						startTouchPos.y + touchThreshold < currentTouchPos.y || 
-						startTouchPos.y - touchThreshold < currentTouchPos.y)
+						startTouchPos.y - touchThreshold > currentTouchPos.y)
 					{
 						Debug.Log("DetailView Press cancel");
 
@@ -545,9 +545,9 @@ public class HeroCard : MonoBehaviour
 				heroListCardDrag.CardGenerate(Data.CardData[currentIndex]);
 			}
 
-			// Local check state always restarts as false; the real mark lives in CheckedSellBox on
-			// the card data, which outlives slot reuse.
-			SellChecked = false;
+			// Local check state is restored from CheckedSellBox on the card data, which outlives
+			// slot reuse.
+			SellChecked = Data.CardData[currentIndex].CheckedSellBox;
 
 			if (SellState) {
 
@@ -798,7 +798,7 @@ public class HeroCard : MonoBehaviour
     }
 
 	/// <summary>
-	/// Only turns stars on, never off, so stars from a higher grade shown before stay lit.
+	/// Turns on the first grade stars and turns off the rest.
 	/// </summary>
 	private void PrintMonsterGradeStar(int grade)
 	{
@@ -808,6 +808,11 @@ public class HeroCard : MonoBehaviour
 			{
 				MonsterGrade[i].SetActive(true);
 			}
+		}
+
+		for (int i = Mathf.Max(grade, 0); i < MonsterGrade.Length; i++)
+		{
+			MonsterGrade[i].SetActive(false);
 		}
 	}
 

@@ -27,6 +27,11 @@ namespace UnityEngine
 			return (int)Math.Round(f, MidpointRounding.ToEven);
 		}
 
+		public static int Max(int a, int b)
+		{
+			return Math.Max(a, b);
+		}
+
 		public static float Clamp(float value, float min, float max)
 		{
 			return value < min ? min : value > max ? max : value;
