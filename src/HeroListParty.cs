@@ -70,7 +70,8 @@ public class HeroListParty : MonoBehaviour {
 		int tempExistSlot = 0;
 		
 		//해당 영웅이 다른슬롯에 있는지 가져온다
-		if(!Party.TryGetValue(tempReadyHeroId, out tempExistSlot))
+		bool tempExist = Party.TryGetValue(tempReadyHeroId, out tempExistSlot);
+		if(!tempExist)
 		{
 			//다른 슬롯에 읍사면 Party DB에 추가한다
 			Party.Add(tempReadyHeroId,tempChangeSlot);
@@ -84,13 +85,12 @@ public class HeroListParty : MonoBehaviour {
 		
 
 		// Swap case: the target slot already shows another hero, so that hero moves to the dropped
-		// hero's old slot. Slot 0 is never treated as an old slot here, because a missing key also
-		// gives 0.
-		if(PartySlotList[tempChangeSlot].IsActiveThumnail() && 0 < tempExistSlot &&
+		// hero's old slot. This only applies when the dropped hero already had a slot.
+		if(PartySlotList[tempChangeSlot].IsActiveThumnail() && tempExist &&
 			System.Convert.ToInt32(PartySlotList[tempChangeSlot].HeroListCardThumbnail.IllustIdValue) != tempReadyHeroId)
 		{
 			//옮겨진 슬롯에 이미 있다면. 기존에 넣으려 했던슬롯으로 옮겨지 영웅 이미로 설정한다.
-			Party[System.Convert.ToInt32(PartySlotList[tempChangeSlot].HeroListCardThumbnail.IllustIdValue)] = tempChangeSlot;
+			Party[System.Convert.ToInt32(PartySlotList[tempChangeSlot].HeroListCardThumbnail.IllustIdValue)] = tempExistSlot;
 			
 			//옮기려 했던 슬롯에 원래있던 영웅 정보를 옮겨준다.
 			PartySlotList[tempExistSlot].SetThumnail(PartySlotList[tempChangeSlot]);
