@@ -69,6 +69,7 @@ public class HeroListPartySlot : MonoBehaviour {
 	/// </summary>
 	public void SetThumnail(HeroListPartySlot heroListPartySlot)
 	{	
+		_inMember = true;
 		HeroListCardThumbnail.gameObject.SetActive(true);	
 		HeroListCardThumbnail.Set(heroListPartySlot.HeroListCardThumbnail.IllustIdValue, heroListPartySlot.HeroListCardThumbnail.CardClassValue, 
 				heroListPartySlot.HeroListCardThumbnail.AttributeValue, heroListPartySlot.HeroListCardThumbnail.JobValue,
