@@ -245,8 +245,12 @@ public class ItemUseTarget : MonoBehaviour
 
     private void PrintMonsterGradeStar(int grade)
     {
-        // Like the hero grade stars, these are only ever turned on. Grade must not exceed
+        // All stars are hidden first, then turned on up to grade. Grade must not exceed
         // MonsterGrade.Length.
+        for (int i = 0; i < MonsterGrade.Length; i++)
+        {
+            MonsterGrade[i].SetActive(false);
+        }
         if( grade > 0 )
         {
             for (int i = 0; i < grade; i++)
