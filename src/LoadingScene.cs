@@ -139,7 +139,8 @@ public class LoadingScene : MonoBehaviour
 					break;
 			}
 			
-			// The start log is sent inside the loop, so it goes out once per wave.
+			// The start log is sent inside the loop, on the first wave only.
+			if(0 == i)
 			switch(StageInfoManager.Instance.CurrentStageType)
 			{
 				case StageInfoManager.StageType.Normal:
