@@ -120,8 +120,18 @@ public class LogManager
         if (text != null)
         {
             _logDataDic.Clear();
-            JsonReader jsonReader = new JsonReader(text);
-            Dictionary<string, object> reader = (Dictionary<string, object>)jsonReader.Deserialize();
+            Dictionary<string, object> reader = null;
+            try
+            {
+                JsonReader jsonReader = new JsonReader(text);
+                reader = jsonReader.Deserialize() as Dictionary<string, object>;
+            }
+            catch (Exception)
+            {
+            }
+
+            if (reader == null)
+                return;
             object tempObj;
             Dictionary<string, object>[] logArray = null;
             List<LogData> list = null;
@@ -404,8 +414,8 @@ public class LogManager
             _currentChannelInfo = null;
         }
 
-        // Without a channel list the list is fetched first and the join retries with the stored
-        // channel id, not the requested chatId. The new attempt is made without a callback.
+        // Without a channel list the list is fetched first and the join retries with the requested
+        // chatId and the same callback.
         if (_chatChannelDic.Count == 0)
         {
             _isLogChatConnecting = true;
@@ -416,7 +426,12 @@ public class LogManager
 
                 if (0 < _chatChannelDic.Count)
                 {
-                    JoinChatRoom(UserChatId, autoChange);
+                    JoinChatRoom(chatId, autoChange, joinedChatRoomDelegate);
+                }
+                else if (joinedChatRoomDelegate != null)
+                {
+                    _joinedChatRoomDelegate = null;
+                    joinedChatRoomDelegate(false);
                 }
             });
         }
