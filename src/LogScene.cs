@@ -163,14 +163,17 @@ public class LogScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Called when guild chat joins. It reloads the current tab the same way as the first-time path
-    /// in RequsetLogMessage.
+    /// Called when guild chat joins. If the current tab has no cache yet, it loads it the same way as
+    /// the first-time path in RequsetLogMessage.
     /// </summary>
     void DelegateGuildChatJoined()
     {
-        GetLogManagerMessage(_currentUIType);
-        SendAllMessage(_currentUIType);
-        SetDelegate(_currentUIType);
+        if (false == _logChatData.ContainsKey(_currentUIType))
+        {
+            GetLogManagerMessage(_currentUIType);
+            SendAllMessage(_currentUIType);
+            SetDelegate(_currentUIType);
+        }
         Singleton<LoadingAnimationManager>.Instance.Hide(true);
     }
 
