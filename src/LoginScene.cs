@@ -319,7 +319,9 @@ public class LoginScene : MonoBehaviour
 			else if (string.Empty != _serverCheck.server_notice) {
 				Singleton<PopupManager>.Instance.ShowMessage(_serverCheck.server_notice, PopupTitle.None, PopupType.OK, delegate(bool yes) {
 					if (yes) {
-						RequestLoadingAsset();
+						Singleton<BannerManager>.Instance.GetBannerInfo(_serverCheck.banner);
+						Singleton<NoticeManager>.Instance.GetNoticeInfo(_serverCheck.notice);
+						Singleton<NetworkManager>.Instance.WWW(_serverCheck.data, CryptographyKey.WebJson, RecvWebData);
 					} else {
 						Application.Quit();
 					}
