@@ -37,10 +37,12 @@ public class LoginTip : MonoBehaviour
 
 	/// <summary>
 	/// Each random index is kept only once, and the loop ends when every index is present. An empty
-	/// list never ends, and a second call has nothing left to add and never ends either.
+	/// list is ignored, and a later call keeps the indexes already drawn.
 	/// </summary>
 	void SetTipList(List<string> tipList)
 	{
+		if(tipList.Count == 0) return;
+
 		_tipList = tipList;
 
 		bool rewrite = false;
