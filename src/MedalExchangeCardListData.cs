@@ -63,7 +63,7 @@ public class MedalExchangeCardListData : BaseData
 
         json.Add("index", CardExchangeIndex);
         json.Add("type", CardType);
-        json.Add("card_list", CardList);
+        json.Add("card_list", CardList.ToArray());
         json.Add("start_date", StartDate);
         json.Add("end_date", EndDate);
 
