@@ -24,10 +24,13 @@ public class MedalShopCardGenerator : MonoBehaviour {
 	/// each.
 	/// </summary>
 	public void MedalShopRightDataIs( MedalShopData data ) {
+		StopCoroutine("TomeGenerater");
+		StopCoroutine("ItemGenerater");
+		StopCoroutine("HeroGenerater");
 		ClearList ();
 		
 		// Coroutines are started by name so StopCoroutine("TomeGenerater") and the like can target
-		// them; a second call while one is still running starts another copy beside it.
+		// them; a second call stops any copy still running before starting a new one.
 		StartCoroutine("TomeGenerater", data);
 		StartCoroutine("ItemGenerater", data);
 		StartCoroutine("HeroGenerater", data);
