@@ -144,7 +144,7 @@ public class MonsterCardPrefab : MonoBehaviour
 		this.currentIndex = this.currentIndexModifier * 10 + System.Convert.ToInt32(this.gameObject.name);
 		
 		// Only reprints when this view is showing the card whose illustration id changed.
-		if( Data != null && Data.monsterCard[currentIndex].monsterIllustId == changedCardId)
+		if( Data != null && currentIndex < Data.monsterCard.Count && Data.monsterCard[currentIndex].monsterIllustId == changedCardId)
 		{
 			PrintData();
 		}
@@ -358,6 +358,7 @@ public class MonsterCardPrefab : MonoBehaviour
 				
 				if(Data.monsterCard[currentIndex].CheckedSellBox == true)
 				{
+					SellChecked = true;
 					if(sellBG.activeInHierarchy == true)
 					{
 						sellBG.SetActive(false);
@@ -420,6 +421,10 @@ public class MonsterCardPrefab : MonoBehaviour
 			break;
 			
 		case 4:
+			for(int i=0; i<EqdByCardsGrade.Length; i++)
+			{
+				EqdByCardsGrade[i].SetActive(false);
+			}
         	if(Data.monsterCard[currentIndex].userCardName == null)
 			{
 				EqdByCardsName.text = "Unequipped";
@@ -431,8 +436,8 @@ public class MonsterCardPrefab : MonoBehaviour
 				EqdByCardsLevel.gameObject.SetActive(true);
 				EqdByCardsName.text = Data.monsterCard[currentIndex].userCardName;
 				EqdByCardsLevel.text = Data.monsterCard[currentIndex].userCardLevel.ToString();
-				// Falls through downward so a grade-N owner lights stars 0..N-1. Stars are never
-				// turned off here, so ones lit for an earlier card can stay on.
+				// Falls through downward so a grade-N owner lights stars 0..N-1. All stars are
+				// turned off first, so none lit for an earlier card stay on.
 				switch(Data.monsterCard[currentIndex].userCardGrade)
 				{
 					case 5:
