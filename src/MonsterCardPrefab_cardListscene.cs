@@ -78,7 +78,7 @@ public class MonsterCardPrefab_cardListscene : MonoBehaviour {
 	
 	public void RefreshLabel(string changedCardId){
 		currentIndex = indexModifier*10+Convert.ToInt32(this.gameObject.name);
-		if(Data != null){
+		if(Data != null && currentIndex < Data.Monster.Count){
 			if(Data.Monster[currentIndex].monsterIllustId == changedCardId){
 				PrintData();
 			}
@@ -233,6 +233,9 @@ public class MonsterCardPrefab_cardListscene : MonoBehaviour {
 				EqdByCardsLevel.text = Data.Monster[currentIndex].userCardLevel.ToString();
 				// Each grade case falls through to the lower ones, so grade 3 lights stars 0, 1
 				// and 2.
+				for(int i = 0; i < EqdByCardsGrade.Length; i++){
+					EqdByCardsGrade[i].SetActive(false);
+				}
 				switch(Data.Monster[currentIndex].userCardGrade){
 				case 5:
 					EqdByCardsGrade[4].SetActive(true);
