@@ -69,8 +69,10 @@ public class MonsterCharacter : BaseCharacter
 
 			Boss = false;
 
-			// A new controller component is added each time the data is set.
-			_skillEffectController = gameObject.AddComponent<SkillEffectController> ();
+			// An existing controller component is reused, and one is added only when missing.
+			_skillEffectController = gameObject.GetComponent<SkillEffectController> ();
+			if (null == _skillEffectController)
+				_skillEffectController = gameObject.AddComponent<SkillEffectController> ();
 			_skillEffectController.InitSkillIcon (new Vector3 (0.25f, Height * 0.8f, -0.01f));
 		} 
 	}
