@@ -324,8 +324,7 @@ public class MonsterDetailViewManagement : MonoBehaviour
 		transform.root.BroadcastMessage("SellListCountIs", count);
 	}
 	/// <summary>
-	/// Locking always disables selling; unlocking re-enables it without checking the sell
-	/// permission or a linked user card.
+	/// Locking always disables selling; unlocking re-enables it only when no user card is linked.
 	/// </summary>
 	void ChangeLockTexture(bool isLock)
 	{
@@ -344,9 +343,12 @@ public class MonsterDetailViewManagement : MonoBehaviour
 			
 			LockTag.mainTexture = unlockTexture;
 			Singleton<PopupManager>.Instance.ShowMessage(PopupNumber.Hero_Unlock);
-			SellButton.GetComponent<BoxCollider>().enabled = true;
-			SellButton.GetComponent<UITexture>().mainTexture = redButton;
-			sellText.color = new Color32(255,255,255,255);
+			if(DetailViewData.userCardIllustId == null)
+			{
+				SellButton.GetComponent<BoxCollider>().enabled = true;
+				SellButton.GetComponent<UITexture>().mainTexture = redButton;
+				sellText.color = new Color32(255,255,255,255);
+			}
 		}
 	}
 
