@@ -39,8 +39,10 @@ public class MonsterDetailViewReceiver : MonoBehaviour
 
 	public void Touched_SellResultOk()
 	{
-		// Throws if the detail view was never found when it was opened.
-		if(detailViewPanel.activeInHierarchy == true)
+		// The detail view may not have been found when it was opened, so look it up again here.
+		if(detailViewPanel == null)
+			detailViewPanel = GameObject.Find("MonsterDetailView");
+		if(detailViewPanel != null && detailViewPanel.activeInHierarchy == true)
 		detailViewPanel.SetActive(false);
 	}
 }
