@@ -199,6 +199,18 @@ public class MysterySpringManager : MonoBehaviour
     IEnumerator AnimationOffTimer()
     {
         yield return new WaitForSeconds(3f);
+        // Waits for a late reply before moving on.
+        while (state == SpringState.Wait && _getItems)
+        {
+            yield return null;
+        }
+        // The reply failed: stop the touched sound loop and allow touches again.
+        if (state == SpringState.Wait)
+        {
+            StopCoroutine(_fxTouchedCoroutine);
+            Collider.enabled = true;
+            yield break;
+        }
         Anim_Spring();
     }
 
