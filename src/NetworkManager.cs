@@ -148,9 +148,11 @@ public class NetworkManager : Singleton<NetworkManager>
 			case ServerType.Chat_Guild:
 				// Closing with false lets the chat close callback rejoin the room.
 				socket.Close(false);
+				NextSendData();
 				break;
 			case ServerType.Chat_Normal:
 				socket.Close(false);
+				NextSendData();
 				break;
 			}
 		}
@@ -486,6 +488,8 @@ public class NetworkManager : Singleton<NetworkManager>
 					type = sendData.ServerType;
 				}
 
+				EndTimeOutCheck();
+
 				if(ServerType.Game == type)
 				{
 					Debug.Log("Update timeoutCheck Game");
@@ -507,8 +511,6 @@ public class NetworkManager : Singleton<NetworkManager>
 					Singleton<LoadingAnimationManager>.Instance.Hide(true);
 					Reconnect(type);
 				}
-
-				EndTimeOutCheck();
 			}
 		}
 	}
