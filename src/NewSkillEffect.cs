@@ -55,6 +55,7 @@ public class NewSkillEffect : MonoBehaviour
 
         // Despawns effects left from a previous call before new ones are spawned, so repeated
         // calls do not pile up pooled objects.
+        StopAllCoroutines();
         RemoveSkillAttack();
 
         int index = 0;
