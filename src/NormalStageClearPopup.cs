@@ -144,7 +144,7 @@ public class NormalStageClearPopup : MonoBehaviour {
 				int userLevel = Singleton<UserManager>.Instance.UserData.Level;
 				// Walks back one level per level-up: at level 22 with 2 level-ups it checks 21
 				// then 20.
-				for(int i = levelUpCount ; i > 0 ; i--) {
+				for(int i = Data.levelupCount ; i > 0 ; i--) {
 					userLevel--;
 					if(userLevel == 20){
 						level20 = true;
