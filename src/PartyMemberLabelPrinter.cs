@@ -34,6 +34,7 @@ public class PartyMemberLabelPrinter : MonoBehaviour
     /// </summary>
     public void PartyDataListIs(PartyListData data)
     {
+        StopCoroutine("CardGenerator");
         if (partyMember.Count > 0)
         {
             ClearCards();
