@@ -26,12 +26,13 @@ public class PlayerProfileMessageContainer : MonoBehaviour
     {
         if (null != _grid)
         {
-            // The index rises while children are removed, so each pass skips one.
-            for (int i = 0; i < _grid.transform.childCount; ++i)
+            // The children are listed once up front, so removing them does not shift the index.
+            System.Collections.Generic.List<Transform> childList = _grid.GetChildList();
+            for (int i = 0; i < childList.Count; ++i)
             {
-                _grid.RemoveChild(_grid.GetChild(i));
-
-                Destroy(_grid.GetChild(i).gameObject);
+                _grid.RemoveChild(childList[i]);
+                childList[i].parent = null;
+                Destroy(childList[i].gameObject);
             }
 
             _grid.transform.localPosition = _gridPos;
