@@ -23,12 +23,13 @@ public class PlayerProfilePlayerListContainer : MonoBehaviour
     {
         if (null != _grid)
         {
-            // The index rises while children are removed, so each pass skips one.
-            for (int i = 0; i < _grid.transform.childCount; ++i)
+            // The index falls while children are removed, so no child is skipped.
+            for (int i = _grid.transform.childCount - 1; i >= 0; --i)
             {
-                _grid.RemoveChild(_grid.GetChild(i));
+                Transform child = _grid.GetChild(i);
+                _grid.RemoveChild(child);
 
-                Destroy(_grid.GetChild(i).gameObject);
+                Destroy(child.gameObject);
             }
 
             _grid.transform.localPosition = _gridPos;
@@ -45,8 +46,9 @@ public class PlayerProfilePlayerListContainer : MonoBehaviour
             // Row names are user ids set by the row itself; only the first match is removed.
             if( _grid.GetChild(i).name == name)
             {
-                _grid.RemoveChild(_grid.GetChild(i));
-                Destroy(_grid.GetChild(i).gameObject);
+                Transform child = _grid.GetChild(i);
+                _grid.RemoveChild(child);
+                Destroy(child.gameObject);
                 break;
             }
         }
