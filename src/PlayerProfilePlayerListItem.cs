@@ -96,7 +96,7 @@ public class PlayerProfilePlayerListItem : MonoBehaviour
 
 	void SetOtherUserInfo( PlayerProfileData profileData )
 	{
-		if( _playerProfileData.UserId == profileData.UserId && _requestOtherUser )
+		if( _requestOtherUser && _playerProfileData.UserId == profileData.UserId )
 		{
 			_playerSearchResultProfileData = profileData;
 			// The profile is passed on only after the new scene has loaded, in the callback.
