@@ -43,9 +43,13 @@ public class PlayerProfileScene : MonoBehaviour
 	void NetRecvGetUserMessageList( PacketBase packet ) {
 		PacketGetUserMessageList recvPacket = packet as PacketGetUserMessageList;
 		if( recvPacket.Recv.Result == (int)ResultID.Succeed ) {
-			// A null list and an empty list are both shown as no messages, even when earlier pages
-			// were already collected.
-			if( recvPacket.Recv.UserMessageList == null ) {
+			// A null list and an empty list end the listing; they are shown as no messages only
+			// when no earlier pages were collected.
+			if( _requestMessageList.Count > 0 &&
+			    ( recvPacket.Recv.UserMessageList == null || recvPacket.Recv.UserMessageList.Count == 0 ) ) {
+				transform.root.BroadcastMessage(MessageID.PlayerProfileMsg.SetMessageList.ToString(), _requestMessageList);
+			}
+			else if( recvPacket.Recv.UserMessageList == null ) {
 				transform.root.BroadcastMessage(MessageID.PlayerProfileMsg.SetNoMessage.ToString());
 			}
 			else if( recvPacket.Recv.UserMessageList.Count == 0 ) {
