@@ -12,11 +12,6 @@ public class PresentEventsPanel : MonoBehaviour
 	private bool _webViewShow;
 	private bool _pause;
 	
-	private void Start()
-	{
-		StartCoroutine(CheckWebViewState());
-	}
-	
 	private void OnEnable()
 	{
 		string acceptKey = null;
@@ -31,6 +26,7 @@ public class PresentEventsPanel : MonoBehaviour
 		if(!string.IsNullOrEmpty(acceptKey))
 			url += System.Uri.EscapeDataString(acceptKey);
 		SetUrl(url);
+		StartCoroutine(CheckWebViewState());
 	}
 	
 	private void OnDisable()
@@ -112,6 +108,7 @@ public class PresentEventsPanel : MonoBehaviour
 		{
 			// Dropping the reference stops later Show and Hide calls on a closed view.
 			_webView = null;
+			_webViewShow = false;
 			return true;
 		}
 		return false;
@@ -153,10 +150,9 @@ public class PresentEventsPanel : MonoBehaviour
 		if (_webViewShow)
 			return;
 		
-		_webViewShow = true;
-		
 		if (_webView != null)
 		{
+			_webViewShow = true;
 			_webView.Show();
 		}
 	}
