@@ -71,12 +71,12 @@ public class PresentWindowScene : MonoBehaviour {
 	}
 	
 	void RequestPresentData() {
-		// pData is built once per window; later refreshes rebroadcast the same list object without
-		// rereading GiftDic.
+		// pData is built once per window; each refresh rereads GiftDic into its list before the
+		// broadcast.
 		if(pData == null) {
 			pData = new PresentData();
-			pData.Present = Singleton<UserManager>.Instance.GetGiftList();
 		}
+		pData.Present = Singleton<UserManager>.Instance.GetGiftList();
 		transform.root.BroadcastMessage(MessageID.PresentMsg.SetPresentData.ToString(), pData);
 	}
 	
@@ -273,6 +273,7 @@ public class PresentWindowScene : MonoBehaviour {
 		// Start time is used only to log how long the whole claim-all took.
 		startTime = System.Environment.TickCount;
 		if(PresentDataInputCheck()) {
+			ReceiveAllProcessing = false;
 			int fullInventoryType = 0;
 			// These counts are local projections: each accepted gift adds one, so the inventory
 			// cap of 100 is checked against items that are still in flight.
@@ -395,6 +396,7 @@ public class PresentWindowScene : MonoBehaviour {
 				}
 			} else {
 				Singleton<PopupManager>.Instance.ShowMessage("There is no gift that you can receive.", PopupTitle.None, PopupType.Toast);
+				takeAllComplete = true;
 			}
 		} else {
 			GetAllPresentData();
