@@ -20,6 +20,8 @@ public class ProfilePage : MonoBehaviour {
 	
 	private GameObject characterAnim;	
 	
+	private GameObject currentIllust;
+	
 	private CardDetailInformation Data;
 
 	public UITexture[] motionButton;
@@ -62,8 +64,12 @@ public class ProfilePage : MonoBehaviour {
 		age.text = data.Age.ToString();
 
 		// The illustration is parented under illustPosition at 100x scale and offset 75 on x;
-		// earlier illustrations are not removed here.
+		// the previous illustration is destroyed first.
+		if(currentIllust!=null){
+			Destroy(currentIllust);
+		}
 		GameObject tempIllust = Singleton<ResourceManager>.Instance.GetGameObject(ResourceType.GameObject.CardIllustration_Animation,data.IllustId.ToString());
+		currentIllust = tempIllust;
 		tempIllust.transform.parent = illustPosition;
 		tempIllust.transform.localPosition = new Vector3(75.0f,0.0f,0.0f);
 		tempIllust.transform.localScale = Vector3.one*100;
@@ -139,7 +145,7 @@ public class ProfilePage : MonoBehaviour {
 			// sets to 180.
 			if(motionContainer.transform.localRotation.y!=0)
 			{
-				motionContainer.transform.localRotation = new Quaternion(0,0,0,0);
+				motionContainer.transform.localRotation = Quaternion.identity;
 			}
 		}else if(objectName.name == "Attack"){
 
@@ -150,7 +156,7 @@ public class ProfilePage : MonoBehaviour {
 			characterAnim.GetComponent<SkeletonAnimation>().state.SetAnimation(0, "Attack", true);
 			if(motionContainer.transform.localRotation.y!=0)
 			{
-				motionContainer.transform.localRotation = new Quaternion(0,0,0,0);
+				motionContainer.transform.localRotation = Quaternion.identity;
 			}
 			
 		}else if(objectName.name=="Run"){
@@ -162,7 +168,7 @@ public class ProfilePage : MonoBehaviour {
 			characterAnim.GetComponent<SkeletonAnimation>().state.SetAnimation(0, "Run", true);
 			if(motionContainer.transform.localRotation.y!=0)
 			{
-				motionContainer.transform.localRotation = new Quaternion(0,0,0,0);
+				motionContainer.transform.localRotation = Quaternion.identity;
 			}
 		}else if(objectName.name=="Hit"){
 
@@ -173,7 +179,7 @@ public class ProfilePage : MonoBehaviour {
 			characterAnim.GetComponent<SkeletonAnimation>().state.SetAnimation(0, "Hit", true);
 			if(motionContainer.transform.localRotation.y!=0)
 			{
-				motionContainer.transform.localRotation = new Quaternion(0,0,0,0);
+				motionContainer.transform.localRotation = Quaternion.identity;
 			}
 		}else if(objectName.name=="Escape"){
 			
