@@ -155,6 +155,10 @@ public class Prologue1Manager : MonoBehaviour
 		// Closing is blocked until every star has shown.
 		this.closeRouletteCollider.SetActive(false);
 		GameObject tempTransform;
+		if (this.CharacterIllustTransform != null)
+		{
+			Destroy(this.CharacterIllustTransform);
+		}
 		switch (this.RouletteCountt)
 		{
 		case 0:
