@@ -257,9 +257,8 @@ public class ResourceManager : Singleton<ResourceManager> {
 		_loadCheckSum.TryGetValue(url, out checkCrc);
 		var next					= true;
 		
-		// A matching checksum with no file on disk loads nothing and moves on, since next stays
-		// true.
-		if(checkCrc == crc) {
+		// A matching checksum with no file on disk is fetched again like a changed one.
+		if(checkCrc == crc && System.IO.File.Exists(Application.persistentDataPath + "/" + crc)) {
 			if(System.IO.File.Exists(Application.persistentDataPath + "/" + crc)) {
 				if(null != _loadingAssetBundleDelegate) {
 					_loadingAssetBundleDelegate(1f, _currentNum, _totalNum);
