@@ -10,7 +10,8 @@ public class RuneUpgradePopupDataReceiver : MonoBehaviour {
 		Data = data;
 		// The panel pulls this stored Data later through GetRuneDetailData, so Data must be set
 		// before the instance is created.
-		GameObject.Instantiate(LevelUpPanel);
+		GameObject panel = (GameObject)GameObject.Instantiate(LevelUpPanel);
+		panel.SetActive(true);
 	}
 	
 	void Start(){
