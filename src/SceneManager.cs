@@ -423,6 +423,7 @@ public class SceneManager : Singleton<SceneManager>
             yield return null;            
             CurrentScene.SetActive(true);            
             _menuTextureChanger.ChangeMenuTexture(CurrentSceneName);
+            MenuActivator();
         }
         
         
