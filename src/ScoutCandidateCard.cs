@@ -38,7 +38,7 @@ public class ScoutCandidateCard : MonoBehaviour {
 		if(Data == null){
 			return;
 		}
-		if(transform.position.y > topTolerance){
+		if(transform.position.y > topTolerance && (currentCardDataModifier + 1) * 10 + Convert.ToInt32(gameObject.name) < Data.Count){
 			currentCardDataModifier += 1;
 			SetCardLabel(currentCardDataModifier * 10 + Convert.ToInt32(gameObject.name));
 		}
