@@ -132,7 +132,7 @@ public class ScoutScene : MonoBehaviour
         ScoutPricePerCountData _ScoutPriceData         = null;
         ScoutPricePerCountData _selectedScoutPriceData = null;
 
-        // For ten draws the row chosen is the one with the largest count whose price is strictly
+        // For ten draws the row chosen is the one with the largest count whose price is at or
         // below the user's balance, which may be fewer than ten cards; gold balances serve every
         // type but Diamond_Normal.
         if(scoutCount == MaxPullCount) {
@@ -151,8 +151,8 @@ public class ScoutScene : MonoBehaviour
             foreach(KeyValuePair<int, BaseData> _object in PriceDic) {
                 _ScoutPriceData = _object.Value as ScoutPricePerCountData;
 
-                // A balance equal to the price does not qualify, because the test is strict.
-                if(_type == _ScoutPriceData.ScoutType && userPayment > _ScoutPriceData.Price && maxPullCount < _ScoutPriceData.Count) {
+                // A balance equal to the price qualifies.
+                if(_type == _ScoutPriceData.ScoutType && userPayment >= _ScoutPriceData.Price && maxPullCount < _ScoutPriceData.Count) {
                     _selectedScoutPriceData = _ScoutPriceData;
                     maxPullCount            = _ScoutPriceData.Count;
                 }
