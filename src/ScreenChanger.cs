@@ -97,16 +97,15 @@ public class ScreenChanger : MonoBehaviour
 		
 		if(FadeEffect.Substring(1, 1).ToUpper() == "O")
 		{
-			// Fading out raises the target alpha by FadeTime and fading in lowers it, so the
-			// target accumulates across calls rather than being set.
-			ScreenFader.GetComponent<TweenAlpha>().to = ScreenFader.GetComponent<TweenAlpha>().to + FadeTime;
+			// Fading out sets the target alpha to full and fading in sets it to zero.
+			ScreenFader.GetComponent<TweenAlpha>().to = 1;
 			StartCoroutine("FadeOutFinished");
 			fading = true;
 			
 		}
 		else if (FadeEffect.Substring(1, 1).ToUpper() == "I")
 		{
-			ScreenFader.GetComponent<TweenAlpha>().to = ScreenFader.GetComponent<TweenAlpha>().to - FadeTime;
+			ScreenFader.GetComponent<TweenAlpha>().to = 0;
 		}
 		
 		ScreenFader.GetComponent<TweenAlpha>().duration = FadeTime*3;
@@ -202,7 +201,9 @@ public class ScreenChanger : MonoBehaviour
 	{
 		float FogFadeTime = 1f;
 		
-		ScreenFader.AddComponent<TweenAlpha>().from = 1;
+		if(ScreenFader.GetComponent<TweenAlpha>() == null)
+			ScreenFader.AddComponent<TweenAlpha>();
+		ScreenFader.GetComponent<TweenAlpha>().from = 1;
 		ScreenFader.GetComponent<TweenAlpha>().to = 0;
 		ScreenFader.GetComponent<TweenAlpha>().duration = FogFadeTime;
 		ScreenFader.GetComponent<TweenAlpha>().ResetToBeginning();
