@@ -146,11 +146,15 @@ public class SelectPopupMemberScript : MonoBehaviour
 			break;
 		}
 
-		// Grade must not exceed stars.Length; stars are only switched on here, so a lower grade on
-		// refresh keeps earlier ones lit.
+		// Grade must not exceed stars.Length; stars beyond the grade are switched off, so a lower
+		// grade on refresh clears earlier ones.
 		for(int i = 0; i < Data.grade; i++)
 		{
 			stars[i].SetActive(true);
+		}
+		for(int i = Data.grade; i < stars.Length; i++)
+		{
+			stars[i].SetActive(false);
 		}
 		
 		GetComponent<worldMapPartyCharacterFontColorChanger>().ApplyColor(Data.grade);
