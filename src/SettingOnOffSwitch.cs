@@ -139,7 +139,7 @@ public class SettingOnOffSwitch : MonoBehaviour
     {
         if(_enable == false)
         {
-            return false;
+            return _isOn;
         }
         if(_isOn)
         {
