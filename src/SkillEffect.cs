@@ -70,11 +70,11 @@ public class SkillEffect : MonoBehaviour {
     public void Create()
     {
         _endPos = EndPos.GetChild(0).transform.position;
-        // With a negative minimum, the offset is Range(0, max - min) - min. For -0.01 to 0.01 that
-        // gives 0.01 to 0.03, not -0.01 to 0.01.
+        // With a negative minimum, the offset is Range(0, max - min) + min, so -0.01 to 0.01 gives
+        // -0.01 to 0.01.
         if(0 > EndPosXMin)
         {
-            _endPos.x += UnityEngine.Random.Range(0, (EndPosXMax - EndPosXMin)) - EndPosXMin;
+            _endPos.x += UnityEngine.Random.Range(0, (EndPosXMax - EndPosXMin)) + EndPosXMin;
         }
         else
         {
@@ -93,7 +93,7 @@ public class SkillEffect : MonoBehaviour {
             Vector3 pos = StartPos.GetChild(UnityEngine.Random.Range(0, StartPos.childCount)).position;
             if(0 > StartPosXMin)
             {
-                pos.x += UnityEngine.Random.Range(0, (StartPosXMax - StartPosXMin)) - StartPosXMin;
+                pos.x += UnityEngine.Random.Range(0, (StartPosXMax - StartPosXMin)) + StartPosXMin;
             }
             else
             {
