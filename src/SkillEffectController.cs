@@ -54,13 +54,15 @@ public class SkillEffectController : MonoBehaviour
         if (_appliedSkill.TryGetValue(newSkillEffectInfo.SkillEffectType, out skillEffectInfo))
         {
             skillEffectInfo.Count += 1;
-            // Stacking past MaxCount clamps Count and sets counting, which skips the apply step:
-            // no broadcast and no icon refresh. Example: with MaxCount 3, a fourth add leaves
+            // Stacking past MaxCount clamps Count and, except for blessing and curse, sets counting,
+            // which skips the apply step: no broadcast and no icon refresh. Blessing and curse still
+            // apply so their timers restart. Example: with MaxCount 3, a fourth add leaves
             // Count 3 and Value1 unchanged.
             if (skillEffectInfo.MaxCount < skillEffectInfo.Count)
             {
                 skillEffectInfo.Count = skillEffectInfo.MaxCount;
-                counting = true;
+                counting = (Type_SkillEffect.TheFairysBlessing != skillEffectInfo.SkillEffectType
+                    && Type_SkillEffect.CurseOfMisfortune != skillEffectInfo.SkillEffectType);
             }
             else
             {
