@@ -116,6 +116,10 @@ public class SkillEffectIconController : MonoBehaviour
             _skillEffectList.Remove(skillEffectIcon);
             _skillEffectIcons.Remove(skillEffect);
             Destroy(skillEffectIcon.gameObject);
+            if (1 == _skillEffectList.Count)
+            {
+                _skillEffectList[0].gameObject.SetActive(true);
+            }
         }
     }
 
