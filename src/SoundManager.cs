@@ -378,8 +378,13 @@ public class SoundManager : Singleton<SoundManager>
 
     void PlayFX(FX fx, AudioSource audioSource, Transform audioSourceTransform = null)
     {
-        // With effects off, a spawned stage object is not despawned here.
-        if (!_onEffect) { return; }
+        // With effects off, a spawned stage object is despawned at once.
+        if (!_onEffect)
+        {
+            if (null != audioSourceTransform)
+                PoolManager.Pools[PoolName.StageFX.ToString()].Despawn(audioSourceTransform);
+            return;
+        }
 
         AudioClip audioClip = null;
 
@@ -401,6 +406,10 @@ public class SoundManager : Singleton<SoundManager>
                 // 1.7 s.
                 PoolManager.Pools[PoolName.StageFX.ToString()].Despawn(audioSource.transform, audioSource.clip.length + 0.2f);
             }
+        }
+        else if (null != audioSourceTransform)
+        {
+            PoolManager.Pools[PoolName.StageFX.ToString()].Despawn(audioSourceTransform);
         }
         
     }
