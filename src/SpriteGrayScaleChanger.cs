@@ -55,25 +55,28 @@ public class SpriteGrayScaleChanger : MonoBehaviour {
 	IEnumerator SetOriginalValueCo()
 	{
 		// Waits 0.1s, so values set during the first frames after Awake are the ones saved as
-		// originals.
+		// originals, unless they were already captured.
 		yield return new WaitForSeconds(0.1f);
-		SetOriginalValue();
+		if(originalAtlas == null && originalUILabelColor == nullColor)
+		{
+			SetOriginalValue();
+		}
 	}
 	
 	
 	public void SetGrayscale()
 	{
-		// texture인지 체크
-		if (uitextureComponent)
-		{
-			uitextureComponent.shader = AtlasData.GrayscaleShader;
-		}
-		// Covers a call that comes before the delayed capture; that capture will still run later
-		// and overwrite these values.
+		// Covers a call that comes before the delayed capture; that capture then keeps these
+		// values.
 		if(originalAtlas == null && originalUILabelColor == nullColor)
 		{
 			// AWAKE에서 못한 부분을 갱신
 			SetOriginalValue();
+		}
+		// texture인지 체크
+		if (uitextureComponent)
+		{
+			uitextureComponent.shader = AtlasData.GrayscaleShader;
 		}
 		
 		if(spriteComponent != null)
