@@ -51,7 +51,10 @@ public class SpriteGrayScaleChanger_forScrollviewItem : MonoBehaviour {
 	IEnumerator SetOriginalValueCo()
 	{
 		yield return new WaitForSeconds(0.1f);
-		SetOriginalValue();
+		if(originalAtlas == null && originalUILabelColor == nullColor)
+		{
+			SetOriginalValue();
+		}
 	}
 	
 	public void SetGrayscale()
@@ -61,8 +64,8 @@ public class SpriteGrayScaleChanger_forScrollviewItem : MonoBehaviour {
 		{
 			uitextureComponent.shader = AtlasData.GrayscaleShader;
 		}
-		// Covers a call that comes before the delayed capture; that capture will still run later
-		// and overwrite these values.
+		// Covers a call that comes before the delayed capture; that capture then keeps these
+		// values.
 		if(originalAtlas == null && originalUILabelColor == nullColor)
 		{
 			// AWAKE에서 못한 부분을 갱신
