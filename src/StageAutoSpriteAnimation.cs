@@ -53,7 +53,7 @@ public class StageAutoSpriteAnimation : MonoBehaviour
 		}
 
 		// Ping-pong needs at least two frames.
-		if( 2 > AnimationCount)
+		if( 2 > _spriteList.Count)
 			Pingpong = false;
 
 		_currentNumber = StartPos;
