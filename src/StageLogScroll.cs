@@ -91,6 +91,7 @@ public class StageLogScroll : MonoBehaviour
             
             UILableList[index].text = _textList[0];
             _textList.RemoveAt(0);
+            _delay = true;
         
             Vector3 position = UILableList[index].transform.localPosition;                    
             position.y = _logVerticalMargine;           
