@@ -15,10 +15,10 @@ public class StageMonsterGroupData : BaseData
     {
         this.GroupCountMin = Convert.ToInt32(json["group_count_min"]);
         this.GroupCountMax = Convert.ToInt32(json["group_count_max"]);
-        // Convert.ToInt32 rounds the value to an int before it is stored in the float, so 1.5
-        // becomes 2 (banker's rounding) and fractional delays are lost.
-        this.SummonDelayMin = Convert.ToInt32(json["summon_delay_min"]);
-        this.SummonDelayMax = Convert.ToInt32(json["summon_delay_max"]);
+        // Convert.ToSingle keeps the fractional part of the value, so a delay of 1.5
+        // is stored as 1.5.
+        this.SummonDelayMin = Convert.ToSingle(json["summon_delay_min"]);
+        this.SummonDelayMax = Convert.ToSingle(json["summon_delay_max"]);
     }
 
     public override Dictionary<string, object> GetJsonData()
