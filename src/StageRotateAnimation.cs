@@ -12,6 +12,7 @@ public class StageRotateAnimation : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
+        resultValue = this.transform.localRotation.eulerAngles;
 
 	}
 	
@@ -20,7 +21,7 @@ public class StageRotateAnimation : MonoBehaviour
     {
         // Scaling by deltaTime keeps the speed frame-rate independent; a value of (0, 0, 90) turns
         // a quarter turn each second.
-        resultValue = this.transform.localRotation.eulerAngles + RotationValue * Time.deltaTime;
+        resultValue += RotationValue * Time.deltaTime;
         this.transform.localRotation = Quaternion.Euler(resultValue); 
 	}
 }
