@@ -39,6 +39,7 @@ public class SupportDieState : DieState
         // Reports the end of support once the character is left of the card exit line.
         if (this.CharacterManager.GetCardOutPositionX() > transform.position.x)
         {
+            _stop = true;
             transform.root.BroadcastMessage(MessageID.StageMsg.EndCharacterSupport.ToString(), this.Character);
         }
     }
