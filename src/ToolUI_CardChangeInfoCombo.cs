@@ -160,9 +160,12 @@ public class ToolUI_CardChangeInfoCombo : MonoBehaviour
 					_cardData.UltimateCount = System.Convert.ToInt32(_changeValue);
 					break;
 				case Type.GutsUp:
-					// GutsUp assumes a CardCharacter was set; with only card data, _cardCharacter
+					// GutsUp needs a CardCharacter; with only card data, _cardCharacter
 					// is null here.
-					_cardCharacter.Guts = System.Convert.ToInt32(_changeValue);
+					if (null != _cardCharacter)
+					{
+						_cardCharacter.Guts = System.Convert.ToInt32(_changeValue);
+					}
 					break;
 				}
 				
