@@ -23,6 +23,9 @@ public class TutorialDataReceiver : MonoBehaviour
 			List<string> row = new List<string>();
 			while(reader.ReadRow(row))
 			{
+				if(row.Count == 0)
+					continue;
+				
 				if(row[0].Length > 0)
 				{
 					//파일 자료 정리
