@@ -29,6 +29,7 @@ public class Typewriter : MonoBehaviour
 	public void TypeText(string text)
 	{
 		transform.root.BroadcastMessage("ClearEmotion");
+		StopCoroutine("TypeSlow");
 		StartCoroutine("TypeSlow", text);
 	}
 	
