@@ -86,6 +86,7 @@ public class UITextureObjectAnimation : MonoBehaviour {
                         transform.GetChild(_currentPos).gameObject.SetActive(true);
                     }
                 } else {
+                    _currentPos = transform.childCount - 1;
                     _isPlaying = false;
                 }
             } else {
