@@ -143,7 +143,7 @@ public class UpgradeManager : MonoBehaviour {
     public void UpgradeSuccess(bool success) {
         if(success) {
             tempObj = Instantiate(AnimPanel) as GameObject;
-            tempObj.transform.parent = GameObject.Find("UI Root").transform;
+            tempObj.transform.parent = Root.transform;
             tempObj.transform.localScale = Vector3.one;
             
             tempObj.SendMessage("SetUpgradeAnimation", Data.illustId);
