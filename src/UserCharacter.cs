@@ -123,8 +123,11 @@ public class UserCharacter : BaseCharacter
 
     public override void PlayAnimation(BaseCharacter.Animation animation, bool loop)
     {
-        // Records the last animation so Damage knows what to resume.
-        _lastAnimationName = animation.ToString();
+        // Records the last non-hit animation so Damage knows what to resume.
+        if (BaseCharacter.Animation.Hit != animation)
+        {
+            _lastAnimationName = animation.ToString();
+        }
         base.PlayAnimation(animation.ToString(), loop);
     }
 
