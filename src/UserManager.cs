@@ -802,6 +802,16 @@ public partial class UserManager : Singleton<UserManager>
                 Singleton<NetworkManager>.Instance.SendPacket(packetGetInfo, RecvGetRuneInfoList);
                 _checkRequestNumber[RequestDataId.RuneList]++;
             }
+            if (0 == runeindexSplitList.Count)
+            {
+                NetworkManager.NetReceiveMessage delegateRecv = null;
+                _recvDelegateDic.TryGetValue(RequestDataId.RuneList, out delegateRecv);
+                if (null != delegateRecv)
+                {
+                    delegateRecv(packet);
+                    _recvDelegateDic.Remove(RequestDataId.RuneList);
+                }
+            }
         }
     }
     void RecvGetRuneInfoList(PacketBase packet)
@@ -902,8 +912,7 @@ public partial class UserManager : Singleton<UserManager>
     void RecvGuildInfo(PacketBase packet)
     {
         PacketGuildInfo recvData = (PacketGuildInfo)packet;
-        // With no guild the completion delegate is not called and the guild fields keep their
-        // previous values.
+        // With no guild the guild fields keep their previous values.
         if (0 == recvData.Recv.Result && null != recvData.Recv.GuildInfo)
         {
             _userData.GuildId = recvData.Recv.GuildInfo.GuildId;
@@ -912,7 +921,9 @@ public partial class UserManager : Singleton<UserManager>
             _userData.GuildCanteenLevel = recvData.Recv.GuildInfo.CanteenLevel;
             _userData.GuildClinicLevel = recvData.Recv.GuildInfo.ClinicLevel;
             _userData.GuildGymLevel = recvData.Recv.GuildInfo.GymLevel;
-
+        }
+        if (0 == recvData.Recv.Result)
+        {
             Debug.Log("End GuildInfo");
             NetworkManager.NetReceiveMessage delegateRecv = null;
             _recvDelegateDic.TryGetValue(RequestDataId.GuildInfo, out delegateRecv);
@@ -943,11 +954,21 @@ public partial class UserManager : Singleton<UserManager>
     void RecvBlockList(PacketBase packet)
     {
         PacketGetBlockUserList recvData = (PacketGetBlockUserList)packet;
-        // RequestBlockList registers a delegate, but this handler never calls or removes it.
+        // RequestBlockList registers a delegate, which this handler calls and removes.
         if (0 == recvData.Recv.Result && null != recvData.Recv.BlockUserList)
         {
             // The received list is used as is, not copied.
             _blockUserList = recvData.Recv.BlockUserList;
+        }
+        if (0 == recvData.Recv.Result)
+        {
+            NetworkManager.NetReceiveMessage delegateRecv = null;
+            _recvDelegateDic.TryGetValue(RequestDataId.BlockList, out delegateRecv);
+            if (null != delegateRecv)
+            {
+                delegateRecv(packet);
+                _recvDelegateDic.Remove(RequestDataId.BlockList);
+            }
         }
     }
 
@@ -1036,13 +1057,23 @@ public partial class UserManager : Singleton<UserManager>
                     _checkRequestNumber[RequestDataId.WorldClearedList] = 0;
                     List<int> localList = Singleton<UserManager>.Instance.UserData.ClearedLocalIndexList;
                     // If the cleared list is empty, no requests go out and the completion delegate
-                    // is never called.
+                    // is called below.
                     for (int i = 0; i < localList.Count; i++)
                     {
                         PacketGetWorldClearedLocalInfoList packet2 = new PacketGetWorldClearedLocalInfoList();
                         packet2.Send.LocalIndex = localList[i];
                         Singleton<NetworkManager>.Instance.SendPacket(packet2, GetWorldClearedLocalInfoList);
                         _checkRequestNumber[RequestDataId.WorldClearedList]++;
+                    }
+                    if (0 == localList.Count)
+                    {
+                        NetworkManager.NetReceiveMessage delegateRecv = null;
+                        _recvDelegateDic.TryGetValue(RequestDataId.WorldClearedList, out delegateRecv);
+                        if (null != delegateRecv)
+                        {
+                            delegateRecv(packet);
+                            _recvDelegateDic.Remove(RequestDataId.WorldClearedList);
+                        }
                     }
                 }
             }
