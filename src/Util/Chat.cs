@@ -158,7 +158,7 @@ namespace Util
 				}
 			}
 			
-			return result.ToString();
+			return Prohibitedlist != null ? result.ToString() : text;
 		}
     }
 }
