@@ -40,9 +40,9 @@ public class WWWBase
 					param += "?";
 				else
 					param += "&";
-				param += iter.Key.ToString();
+				param += System.Uri.EscapeDataString(iter.Key.ToString());
 				param += "=";
-				param += iter.Value.ToString();
+				param += System.Uri.EscapeDataString(iter.Value.ToString());
 
 				++nLoop;
 			}
