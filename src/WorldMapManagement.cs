@@ -167,6 +167,7 @@ public class WorldMapManagement : MonoBehaviour {
 	
 	private IEnumerator ProvinceMapTween (bool isIncrease)
 	{
+		int province = currentProvince;
 		WorldMap.GetComponent<TweenAlpha>().duration = WorldMapTweenSpeed;
 		Vector3 tempProvincePos = new Vector3(0,0,0);
 		Vector3 tempProvinceScale = new Vector3(0,0,0);
@@ -272,7 +273,9 @@ public class WorldMapManagement : MonoBehaviour {
 				
 				// The province is deactivated only after the zoom-out has finished, so the
 				// animation stays visible.
-				MapContainer[currentProvince].SetActive(false);
+				// A province that was opened again during the wait stays active.
+				if(province != currentProvince || !detailMapBackbutton.activeSelf)
+					MapContainer[province].SetActive(false);
 			}
 		}
 	}
