@@ -298,8 +298,8 @@ public class WorldmapScene : MonoBehaviour
     }
 
     /// <summary>
-    /// A missing row gives a cost of 0 for that difficulty. Later, though, StageName, Attribute and
-    /// the three weapon rate lookups read the rows directly.
+    /// A missing row gives a cost of 0 for that difficulty and leaves its weapon rates unset; a
+    /// missing Easy row also leaves the name and attribute unset.
     /// </summary>
     DifficultData GetDifficultData(StageData easyStageData, StageData normalStageData, StageData hardStageData)
     {
@@ -325,8 +325,11 @@ public class WorldmapScene : MonoBehaviour
         int clearFlag = Singleton<UserManager>.Instance.UserData.GetCleardStageDifficulty(_selectedLocal, _selectedArea, _selectedStarge);
 
         DifficultData difficultData = new DifficultData();
-        difficultData.stageName = easyStageData.StageName;
-        difficultData.Attribute = easyStageData.Attribute;
+        if (easyStageData != null)
+        {
+            difficultData.stageName = easyStageData.StageName;
+            difficultData.Attribute = easyStageData.Attribute;
+        }
         difficultData.EasyDifficultInfo.IsClear = 0 != (clearFlag & 2);
         difficultData.NormalDifficultInfo.IsClear = 0 != (clearFlag & 4);
         difficultData.HardDifficultInfo.IsClear = 0 != (clearFlag & 8);
@@ -335,7 +338,7 @@ public class WorldmapScene : MonoBehaviour
         difficultData.HardDifficultInfo.Bp = hardBp;
 
         StageWeaponRateData weaponRateData = null;
-        weaponRateData = LocalDataManager.Instance.TryGetData<StageWeaponRateData>(LocalDataManager.Type.StageWeaponRate, easyStageData.Index);
+        weaponRateData = easyStageData != null ? LocalDataManager.Instance.TryGetData<StageWeaponRateData>(LocalDataManager.Type.StageWeaponRate, easyStageData.Index) : null;
         if (weaponRateData != null)
         {
             difficultData.EasyDifficultInfo.SlashAmplifier = weaponRateData.Slash;
@@ -347,7 +350,7 @@ public class WorldmapScene : MonoBehaviour
             difficultData.EasyDifficultInfo.CureAmplifier = weaponRateData.Healer;
         }
 
-        weaponRateData = LocalDataManager.Instance.TryGetData<StageWeaponRateData>(LocalDataManager.Type.StageWeaponRate, normalStageData.Index);
+        weaponRateData = normalStageData != null ? LocalDataManager.Instance.TryGetData<StageWeaponRateData>(LocalDataManager.Type.StageWeaponRate, normalStageData.Index) : null;
         if (weaponRateData != null)
         {
             difficultData.NormalDifficultInfo.SlashAmplifier = weaponRateData.Slash;
@@ -359,7 +362,7 @@ public class WorldmapScene : MonoBehaviour
             difficultData.NormalDifficultInfo.CureAmplifier = weaponRateData.Healer;
         }
 
-        weaponRateData = LocalDataManager.Instance.TryGetData<StageWeaponRateData>(LocalDataManager.Type.StageWeaponRate, hardStageData.Index);
+        weaponRateData = hardStageData != null ? LocalDataManager.Instance.TryGetData<StageWeaponRateData>(LocalDataManager.Type.StageWeaponRate, hardStageData.Index) : null;
         if (weaponRateData != null)
         {
             difficultData.HardDifficultInfo.SlashAmplifier = weaponRateData.Slash;
@@ -388,10 +391,8 @@ public class WorldmapScene : MonoBehaviour
 
         for (int groupIndex = 0; groupIndex < Singleton<UserManager>.Instance.UserData.PartyList.Count; ++groupIndex)
         {
-            partyData = null;
-            // partyData stays null when a group has no members.
-            if (0 < Singleton<UserManager>.Instance.UserData.PartyList[groupIndex].Count)
-                partyData = new PartyData();
+            // A group with no members still gets a page, with an empty member list.
+            partyData = new PartyData();
 
             partyData.PartyMemberList = new List<PartyMember>();
             for (int memberIndex = 0; memberIndex < Singleton<UserManager>.Instance.UserData.PartyList[groupIndex].Count; ++memberIndex)
