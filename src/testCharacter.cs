@@ -13,9 +13,9 @@ public class euler : MonoBehaviour {
 	void Start () {
 		gameObject.transform.rotation = Quaternion.Euler(new Vector3(xPos,yPos,zPos));
 
-		// Translate works in local space after the rotation, so LxPos moves along the rotated y
-		// axis.
-		transform.Translate(0,LxPos,0);
+		// Translate works in local space after the rotation, so the offsets move along the rotated
+		// axes.
+		transform.Translate(LxPos,LyPos,LzPos);
 	}
 	
 	// Update is called once per frame
