@@ -23,8 +23,12 @@ public class testScript : MonoBehaviour
         returnData = new CardData();
 
         // Color takes components from 0 to 1, so 255 values still give opaque white.
-        GetComponent<UISprite>().color = new Color(255f, 255f, 255f, 255f);
-        GetComponent<UnityEngine.UI.Image>().color = new Color(255f, 255f, 255f, 255f);
+        UISprite sprite = GetComponent<UISprite>();
+        if (sprite != null)
+            sprite.color = new Color(255f, 255f, 255f, 255f);
+        UnityEngine.UI.Image image = GetComponent<UnityEngine.UI.Image>();
+        if (image != null)
+            image.color = new Color(255f, 255f, 255f, 255f);
 
         return returnData as T;
     }
