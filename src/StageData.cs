@@ -112,9 +112,8 @@ public class StageData : BaseData {
         dic.Add("stage", Stage);
         dic.Add("stage_name", StageName);
         dic.Add("difficulty", (int)DifficultyIndex);
-        // The waves are written as a List<int>, while SetJson casts them to int[], so SetJson will
-        // not read this dictionary back directly.
-        dic.Add("wave_list", WaveList);
+        // The waves are written as an int[], the type SetJson casts them to.
+        dic.Add("wave_list", WaveList.ToArray());
         dic.Add("attribute", Attribute.ToString());
         dic.Add("use_bp", UseBp);
         dic.Add("exp", Exp);
