@@ -93,7 +93,7 @@ public class DailyEventStageData : BaseData
 		json.Add("index",			Index);
 		json.Add("week",			Week);
 		json.Add("difficulty",		(int)DifficultyIndex);
-		json.Add("wave_list",		WaveList);
+		json.Add("wave_list",		WaveList.ToArray());
 		json.Add("attribute",		Attribute.ToString());
 		json.Add("use_bp",			UseBp);
 		json.Add("exp",				Exp);
