@@ -120,10 +120,10 @@ public class GuildBattleStageData : BaseData
 
         json.Add("difficulty", Difficulty);
         json.Add("supporter_summon_mp", SupporterSummonMp);
-        json.Add("monster_list", MonsterList);
+        json.Add("monster_list", MonsterList.ToArray());
         json.Add("monster_count", MonsterCount);
         json.Add("defence_monster_prayer_hp_bonus", DefenceMonsterPrayerHpBonus);
-        json.Add("defence_monster_wave_ability_bonus", DefenceMonsterWaveAbilityBonus);
+        json.Add("defence_monster_wave_ability_bonus", DefenceMonsterWaveAbilityBonus.ToArray());
         json.Add("defence_monster_summon_delay", DefenceMonsterSummonDelay);
         json.Add("group_count_min", GroupCountMin);
         json.Add("group_count_max", GroupCountMax);
