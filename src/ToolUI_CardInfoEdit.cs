@@ -50,8 +50,7 @@ public class ToolUI_CardInfoEdit : ToolUI_CardInfo
 			// level change.
 			case Type.Hp:			_cardData.DefaultHp = System.Convert.ToInt32(_changeValue); if (null != _cardCharacter) { _cardCharacter.Guts = _cardCharacter.Guts; } break;
 			case Type.Att:			_cardData.DefaultAttack = System.Convert.ToInt32(_changeValue);										break;
-			// Spe and Ran are stored exactly as typed, without dividing by the 100 used on
-			// display.
+			// Spe and Ran are typed as shown on display; their setters divide by the 100 used there.
 			case Type.Spe:			_cardData.MoveSpeed = System.Convert.ToSingle(_changeValue);										break;
 			case Type.Rat:			_cardData.AttackSpeed = System.Convert.ToSingle(_changeValue);										break;
 			case Type.Ran:			_cardData.AttackRange = System.Convert.ToSingle(_changeValue);										break;

@@ -131,8 +131,8 @@ public class ToolUI_MonsterInfoEdit : ToolUI_MonsterInfo
                     }
                     break;
 
-                // Unlike the display, speed and range are stored as typed, so entering the shown
-                // "200" stores 200, not 2.
+                // Speed and range are typed as shown on display; their setters divide by 100, so
+                // entering the shown "200" stores 2.
                 case Type.Spe:
                     {
                         _monsterData.MoveSpeed = System.Convert.ToSingle(_changeValue);
