@@ -39,6 +39,9 @@ namespace StandIn.Server
 		// NoticeManager's notice list.
 		public object Notices = new[] { new { title = "Welcome", text = "Welcome to Guardian League.", date = "2015-01-01" } };
 
+		// ServerCheck's server_notice, the popup shown before the download; empty shows none (a test sets it).
+		public string ServerNotice = string.Empty;
+
 		// "GET /path?query" of every request, in order.
 		public readonly List<string> Requests = new List<string>();
 		public int Port { get; private set; }
@@ -190,7 +193,7 @@ namespace StandIn.Server
 			{
 			// ServerCheck: an empty server_notice lets the client go on to the banner, notice and data entries.
 			case "connect.json":
-				return new { game = "gl", version = string.Empty, login_url = string.Empty, server_notice = string.Empty, banner = "/banner.json", notice = "/notice.json", data = "/data.json", resource = string.Empty };
+				return new { game = "gl", version = string.Empty, login_url = string.Empty, server_notice = ServerNotice, banner = "/banner.json", notice = "/notice.json", data = "/data.json", resource = string.Empty };
 			case "banner.json":
 				return Banners;
 			case "notice.json":

@@ -14,6 +14,17 @@ public class LoginTests : GameSession
 		Assert.Contains("LevelLabel \"" + account.Level + "\"", screen);
 		Assert.Contains("BattlePointLabel \"" + account.Bp + "/", screen);
 	}
+
+	[Fact]
+	public void AConfirmedServerNoticeGoesOnToTheDataAndTheLobby()
+	{
+		Player.Servers.Web.ServerNotice = "Server check at 4 am.";
+		Until("PopupManager/CommonPopup(Clone)", 20);
+		Assert.Contains("Server check at 4 am.", Run("dump PopupManager"));
+		Run("send PopupManager/CommonPopup(Clone) ClickYes");
+		Account account = BootToLobby();
+		Assert.Contains("LevelLabel \"" + account.Level + "\"", Run("dump SceneRoot/Lobby"));
+	}
 }
 
 public class LoginErrorTests : GameSession
