@@ -414,14 +414,19 @@ public class GuildTests : GameSession
 	}
 
 	[Fact]
-	public void TheLeagueBoardShowsTheGuildFirstAndTheMasterPraysAndCheers()
+	public void TheLeagueBoardShowsAllFiveGuildsTheOwnFirstAndTheMasterPraysAndCheers()
 	{
-		Account me = OpenLeague();
+		Account me = OpenLeague(account =>
+		{
+			foreach (string name in new[] { "Wolves", "Hawks", "Bears" })
+				Server.JoinLeague(Server.CreateGuild(Server.CreateAccount(name, name), name, 2, "We fight"), 1, 2);
+		});
 		Run("wait 0.5");
 		Assert.Contains("guildNameAndLeague \"Knights(A)\"", Run("dump " + Battle + "/0"));
 		Assert.Contains("rankAndCP \"Rank : 2\"", Run("dump " + Battle + "/0"));
 		Assert.Contains("cp \"50CP\"", Run("dump " + Battle + "/1"));
 		Assert.Contains("guildNameAndLeague \"Dragons(A)\"", Run("dump " + Battle + "/1"));
+		Assert.Contains("guildNameAndLeague \"Bears(A)\"", Run("dump " + Battle + "/4"));
 
 		Run("send " + Battle + " Touched_myGuild", "wait 0.5");
 		Assert.Contains("prayConsumePoint \"-3GP\"", Run("dump " + Battle + "/popups/supportPopup"));
