@@ -81,7 +81,8 @@ public class ScoutTests : GameSession
 	[Fact]
 	public void TenGoldScoutsListNewAndAwakenedHeroes()
 	{
-		Account account = BootToLobby(setup: a => a.Gold = 20000);
+		// Gold exactly the ten-card price (9000) buys the ten-card row, not a smaller one.
+		Account account = BootToLobby(setup: a => a.Gold = 9000);
 		long gold = account.Gold;
 		OpenScout();
 		Run("send " + Panel + "/Tabs ChangeActiveTab " + Panel + "/Tabs/gold", "send " + Panel + " Spin10", "wait 0.5");
@@ -91,7 +92,7 @@ public class ScoutTests : GameSession
 		Assert.Contains("popup2", result);
 		lock (Server.Sync)
 		{
-			Assert.Equal(gold - 9000, account.Gold);
+			Assert.Equal(0, account.Gold);
 			// The draw is seeded: Dara is new, Alden and Brina owned before are awakened.
 			Assert.Equal(3, account.Cards[11000004].UltimateCount);
 			Assert.Equal(3, account.Cards[11000001].UltimateCount);
