@@ -202,14 +202,14 @@ public class HeroTests : GameSession
 	}
 
 	// Dara at her class's maximum level, and the stones her evolution takes (2 and 1) less the given shortfall.
-	Account OpenHeroListToEvolve(int shortfall)
+	Account OpenHeroListToEvolve(int shortfall, params int[] cards)
 	{
 		Account account = OpenHeroList(a =>
 		{
 			a.Cards[Dara] = new OwnedCard { Index = Dara, Level = 40 };
 			a.UpgradeStones[14000001] = 2;
 			a.UpgradeStones[14000002] = 1 - shortfall;
-		});
+		}, cards);
 		Run("send " + Card("Dara") + " Touched_Evolve");
 		Until(Evolution + "/OKButton", 5);
 		Run("wait 0.5");
@@ -295,5 +295,18 @@ public class HeroTests : GameSession
 		Assert.Contains("Lable \"The heroes could not be sold.\"", Run("dump PopupManager"));
 		Assert.True(account.Cards.ContainsKey(Dara));
 		Assert.NotNull(Card("Eron"));
+	}
+
+	[Fact]
+	public void AnEvolutionIntoAHeldHeroLeavesFiveThatCannotBeSold()
+	{
+		// Dara evolves into Dara the Bold, already held and awakened instead: six heroes become five.
+		Account account = OpenHeroListToEvolve(0, Eron, Fen);
+		Run("send " + Evolution + " _Touched_OkButton", "wait 1", "send ScoutAnimPanel(Clone) resultAnimationSkip", "wait 0.5", "send " + List + "/ResultPanel ClosePopup", "wait 1");
+		Assert.Equal(5, account.Cards.Count);
+
+		Run("send " + Sell + " Touched_SellButton", "send " + Card("Eron") + " Touched_Card", "send " + Sell + " Touched_SellButton", "wait 0.2");
+		Assert.Contains("Lable \"At least five card is required.\"", Run("dump PopupManager"));
+		Assert.Null(GameObject.Find(Sell + "/sellPopup"));
 	}
 }
