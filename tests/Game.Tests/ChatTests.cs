@@ -2,7 +2,7 @@ using System.Linq;
 using StandIn.Server;
 using Xunit;
 
-// J36 chat rooms, J37 the chat and log panel, J15 battle support.
+// Chat rooms, the chat and log panel, battle support.
 public class ChatTests : GameSession
 {
 	const string Rooms = "ChatRoom/scrollViewObj/grid/ChatRoomPage(Clone)/";

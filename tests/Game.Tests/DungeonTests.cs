@@ -3,7 +3,7 @@ using System.Linq;
 using StandIn.Server;
 using Xunit;
 
-// J13 daily dungeon and J14 event dungeon, from their world map markers to the reported clear.
+// Daily dungeon and event dungeon, from their world map markers to the reported clear.
 public class DungeonTests : GameSession
 {
 	const string Popup = "SceneRoot/Worldmap/worldMapCenter/CharacterSelectPopup_eventDungeon(Clone)";

@@ -2,7 +2,7 @@ using System.Linq;
 using StandIn.Server;
 using Xunit;
 
-// J38 the player profile, search, favourites and block list; J39 private messages.
+// The player profile, search, favourites and block list; private messages.
 public class ProfileTests : GameSession
 {
 	const string Friends = "PlayerProfile0/PlayerList";

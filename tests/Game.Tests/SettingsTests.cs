@@ -131,7 +131,7 @@ public class DebugPanelTests : GameSession
 		Assert.Contains("ButtonPanel", Run("dump DebugPanel"));
 	}
 
-	// J49: stages 1-1-1 and 1-1-2 (Easy, 3 AP each) are started and cleared in turn; with AP for only the first,
+	// Stages 1-1-1 and 1-1-2 (Easy, 3 AP each) are started and cleared in turn; with AP for only the first,
 	// the second start's Error_NotEnough_Bp buys the refill with gems and starts it again.
 	[Fact]
 	public void AllStageClearClearsEachStageInTurnAndRefillsApWithGems()

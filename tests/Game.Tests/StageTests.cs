@@ -4,7 +4,7 @@ using System.Linq;
 using StandIn.Server;
 using Xunit;
 
-// J11: a normal stage played from the select popup to a clear, a fail, a continue and a give-up.
+// A normal stage played from the select popup to a clear, a fail, a continue and a give-up.
 public class StageTests : GameSession
 {
 	const string Popup = "SceneRoot/Worldmap/worldMapCenter/CharacterSelectPopup(Clone)";
@@ -166,7 +166,7 @@ public class StageTests : GameSession
 			Assert.Null(account.Playing);
 	}
 
-	// J15: the start asks the player's chat room for support; Brin answers (3400) and joins the battle under his name.
+	// The start asks the player's chat room for support; Brin answers (3400) and joins the battle under his name.
 	[Fact]
 	public void AStageStartAsksTheChatRoomForSupportAndTheSupporterJoinsTheBattle()
 	{

@@ -93,7 +93,7 @@ public class ToolTests : GameSession, IDisposable
 		Assert.Equal(pets["data"].Count(), LocalDataManager.Instance.TryGetDic(LocalDataManager.Type.Pet).Count);
 	}
 
-	// J48: the battle panel loads the Stage scene under ToolRoot; a hero put in the party's first slot is summoned there.
+	// The battle panel loads the Stage scene under ToolRoot; a hero put in the party's first slot is summoned there.
 	[Fact]
 	public void ASandboxBattleSummonsAHeroOfTheParty()
 	{
@@ -110,7 +110,7 @@ public class ToolTests : GameSession, IDisposable
 		Assert.Same(hero, UnityEngine.GameObject.Find("ToolRoot/BattlePanel/Bottom/Card0").GetComponent<ToolBattleSlot>().Character);
 	}
 
-	// J48: every stage, wave and time the background panel offers loads a background with the layers StageCamera scrolls.
+	// Every stage, wave and time the background panel offers loads a background with the layers StageCamera scrolls.
 	[Fact]
 	public void TheBackgroundPanelLoadsTheChosenStageWaveAndTime()
 	{
@@ -123,7 +123,7 @@ public class ToolTests : GameSession, IDisposable
 		Assert.Null(UnityEngine.GameObject.Find("4010101_1m(Clone)"));
 	}
 
-	// J48: a monster's value typed in its detail panel is applied to the data the next summon takes; Revert reads the table again.
+	// A monster's value typed in its detail panel is applied to the data the next summon takes; Revert reads the table again.
 	[Fact]
 	public void AMonsterValueIsEditedAppliedAndReverted()
 	{

@@ -3,7 +3,7 @@ using System.Linq;
 using StandIn.Server;
 using Xunit;
 
-// J10 world map and stage select, J12 stage sweep, J9 AP refill with gems.
+// World map and stage select, stage sweep, AP refill with gems.
 public class WorldmapTests : GameSession
 {
 	const string Map = "SceneRoot/Worldmap";
