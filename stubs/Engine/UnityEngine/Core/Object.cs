@@ -107,7 +107,7 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (GameObject root in Loop.roots)
+			foreach (GameObject root in Loop.roots.ToArray())
 			{
 				Component found = Components.FirstInChildren(root, type, false);
 				if (found != null)
