@@ -99,10 +99,8 @@ public class SellFunction_heroList : MonoBehaviour {
 		else if(SellArray.Count > 0){
 
 			// At least five cards must remain; with 8 cards, selling 4 leaves 4 and is refused.
-			if(SceneManager.Instance.CurrentSceneName == "HeroListManagement")
-				cardCount = UserManager.Instance.GetCardList().Count;
 			if(SceneManager.Instance.CurrentSceneName == "HeroListManagement"
-			   && (cardCount - SellArray.Count) < 5){
+			   && (UserManager.Instance.GetCardList().Count - SellArray.Count) < 5){
 				PopupManager.Instance.ShowMessage("At least five card is required.",PopupTitle.None,PopupType.OK, null);
 				return;
 			}
