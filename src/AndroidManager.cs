@@ -66,15 +66,15 @@ public class AndroidManager : Singleton<AndroidManager>
 	{
 		if (0 < _responseList.Count)
 		{
-			// A delegate that issues a new Call of the same function gets its entry removed by
-			// RemoveCallData right after, so the reply to that new call will find no pending call.
+			// The entry is removed before the delegate runs, so a new Call of the same function
+			// made by the delegate stays pending for its reply.
 			for (int i = 0; i < _responseList.Count; ++i)
 			{
+				RemoveCallData(_responseList[i].Function);
 				if (_responseList[i].ResponseDelegate != null)
 				{
 					_responseList[i].ResponseDelegate(_responseList[i]);
 				}
-				RemoveCallData(_responseList[i].Function);
 			}
 			// Anything added to the list while delegates run is cleared too and never dispatched.
 			_responseList.Clear();

@@ -232,8 +232,7 @@ public class CharacterCard : MonoBehaviour {
 			}
 			break;
 		case UI.EnabledFilter.Sell:
-			// Note this also clears the sell mark while the overlay stays shown.
-			_SellStack = false;
+			// The sell mark stays with its overlay, so a later tap still takes the card back out.
 			if(!Sell_Possibility)
 			{
 				CannotTouch.SetActive(true);

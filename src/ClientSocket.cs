@@ -109,6 +109,7 @@ public class ClientSocket
             {
                 _sock.Shutdown(SocketShutdown.Both);
                 _sock.Close();
+                _sock = null;
             }
 
             return Connect(_ip, _port, _closedSocket);

@@ -42,7 +42,7 @@ public class GuildMainBattlePage : MonoBehaviour
 
         while(tagIndex < Data.Count)
         {
-			if(!Data[tagIndex].guildUniqueId.Equals(0)){
+			if(!Data[tagIndex].guildUniqueId.Equals("0")){
                 
                 TeamTag[tagIndex].SetActive(true);
                 TeamTag[tagIndex].GetComponent<GuildBattleTeamTag>().SetTag(Data[tagIndex]);

@@ -1771,19 +1771,19 @@ public class GuildScene : MonoBehaviour
             {
                 case Type_MsgId.GLog_Prayer:
                     // A different user continues the combo at comboCount + 1, while the same user
-                    // again restarts it at 1. comboCount itself is not updated here.
+                    // again restarts it at 1. Both counts are kept for the next event.
                     if (logData.Name != lastComboUserName)
                     {
                         lastComboUserName = logData.Name;
                         transform.parent.BroadcastMessage("SuccessPray", 
                             new GuildBattleDataReceiver.GuildPrayData { 
-                            PrayerCount = prayerCount+1, ComboCount = comboCount+1, PrayerExpire = PRAYER_TIME });
+                            PrayerCount = ++prayerCount, ComboCount = ++comboCount, PrayerExpire = PRAYER_TIME });
                     }
                     else
                     {
                         transform.parent.BroadcastMessage("SuccessPray", 
                             new GuildBattleDataReceiver.GuildPrayData { 
-                                PrayerCount = prayerCount + 1, ComboCount = 1, PrayerExpire = PRAYER_TIME });
+                                PrayerCount = ++prayerCount, ComboCount = comboCount = 1, PrayerExpire = PRAYER_TIME });
                     }
                     break;
 
@@ -1795,14 +1795,14 @@ public class GuildScene : MonoBehaviour
                         transform.parent.BroadcastMessage("SuccessSupport", 
                             new GuildBattleDataReceiver.GuildSupportData 
                             {
-                                CheerCount = (-1), ComboCount = comboCount + 1
+                                CheerCount = (-1), ComboCount = ++comboCount
                             });
                     }
                     else
                     {
                         transform.parent.BroadcastMessage("SuccessSupport", 
                             new GuildBattleDataReceiver.GuildSupportData { 
-                                CheerCount = (-1), ComboCount = 1 });
+                                CheerCount = (-1), ComboCount = comboCount = 1 });
                     }
                     break;
 
@@ -1814,7 +1814,7 @@ public class GuildScene : MonoBehaviour
                         transform.parent.BroadcastMessage("SetBattleComboTextData", 
                             new GuildBattleInfo 
                             { 
-                                ComboCount = comboCount + 1, PrayerExpire = -1, PrayerCount = prayerCount
+                                ComboCount = ++comboCount, PrayerExpire = -1, PrayerCount = prayerCount
                             });
                     }
                     break;

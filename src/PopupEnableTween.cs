@@ -24,8 +24,6 @@ public class PopupEnableTween : MonoBehaviour {
 			// update.
 			popupRootPanel.alpha = 0.01f;
 			TweenCoroutine();
-
-			firstRun = false;
 		}
 	}
 	
@@ -36,6 +34,7 @@ public class PopupEnableTween : MonoBehaviour {
 			popupRootPanel.alpha = 0.01f;
 			TweenCoroutine();
 		}
+		firstRun = false;
 	}
 		
 	void OnDisable()

@@ -58,7 +58,7 @@ namespace Util{
 					}
 					break;
 				case Type_ItemType.UltimateBook:
-					UltimateBookData ultimateBookData = LocalDataManager.Instance.TryGetData<UltimateBookData>( LocalDataManager.Type.UpgradeStone , System.Convert.ToInt32( itemCode ) );
+					UltimateBookData ultimateBookData = LocalDataManager.Instance.TryGetData<UltimateBookData>( LocalDataManager.Type.UltimateBook , System.Convert.ToInt32( itemCode ) );
 					if( ultimateBookData != null )
 					{
 						name = ultimateBookData.Name;
